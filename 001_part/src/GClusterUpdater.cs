@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty component that has no fields or callbacks.
+/// </summary>
+public class GClusterUpdater : MonoBehaviour
+{
+}

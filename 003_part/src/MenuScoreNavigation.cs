@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[System.Serializable]
+public  enum MenuScoreNavigation {
+	Up = 0,
+	Down = 1,
+	Left = 2,
+	Right = 3,
+	Valid = 4,
+	Back = 5
+}

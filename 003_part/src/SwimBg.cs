@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class SwimBg : MonoBehaviour
+{
+    public GameObject FirstCaustic;
+
+    /// <summary>
+    /// Lets a new background copy the caustic phase of the previous one so the effect is seamless.
+    /// </summary>
+    public virtual void SetCausticAnimTime(float animTime)
+    {
+        FirstCaustic.animation["Game07_CausticX"].time = animTime;
+    }
+
+    public virtual float GetCausticAnimTime()
+    {
+        return FirstCaustic.animation["Game07_CausticX"].time;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public  enum TeamMenuState {
+	Red = 0,
+	Yellow = 1
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class UnactiveAllChildrenAtStart : MonoBehaviour
+{
+	// Use this for initialization
+	void Start () {
+		// Only children are hidden; this object stays active.
+		foreach (Transform child in transform)
+		{
+			GameObject obj = child.gameObject;
+			obj.SetActiveRecursively(false);
+		}
+	}
+}
