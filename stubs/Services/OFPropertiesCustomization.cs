@@ -1,0 +1,24 @@
+// Stand-in for the GREE web-view properties customisation (not the service): sets up an in-memory table of the properties the website would show; nothing leaves the process.
+using System.Collections.Generic;
+
+namespace Gree.Unity
+{
+	public static class OFPropertiesCustomization
+	{
+		public static bool Initialized;
+
+		// Property name -> value, as sent to the website by UnityToNativeProperties.
+		public static readonly Dictionary<string, string> Properties = new Dictionary<string, string>();
+
+		public static void InitializePropertiesSystem()
+		{
+			Initialized = true;
+		}
+
+		public static void ResetForTest()
+		{
+			Initialized = false;
+			Properties.Clear();
+		}
+	}
+}

@@ -1,0 +1,479 @@
+// Stand-in for the engine's built-in components (engine API, not the engine): audio, camera,
+// renderers, materials, particles and lights keep their state only; nothing is drawn or heard.
+// The camera does the real screen and world maths.
+using System;
+
+namespace UnityEngine
+{
+	public partial class AudioClip : Object
+	{
+		public float length = 1f;
+	}
+
+	public partial class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public bool mute;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public bool loop;
+		public bool playOnAwake = true;
+		[NonSerialized] bool m_Playing;
+		[NonSerialized] float m_StartedAt;
+
+		void Awake()
+		{
+			if (playOnAwake && clip != null)
+			{
+				Play();
+			}
+		}
+
+		public bool isPlaying
+		{
+			get { return m_Playing && (loop || clip == null || Time.time - m_StartedAt < clip.length); }
+		}
+
+		public void Play()
+		{
+			m_Playing = true;
+			m_StartedAt = Time.time;
+		}
+
+		public void Play(ulong delay)
+		{
+			Play();
+		}
+
+		public void PlayOneShot(AudioClip clip)
+		{
+		}
+
+		public void PlayOneShot(AudioClip clip, float volumeScale)
+		{
+		}
+
+		public void Stop()
+		{
+			m_Playing = false;
+		}
+
+		public void Pause()
+		{
+			m_Playing = false;
+		}
+	}
+
+	public partial class AudioListener : Behaviour
+	{
+		public static float volume = 1f;
+		public static bool pause;
+	}
+
+	public partial class Shader : Object
+	{
+		public static Shader Find(string name)
+		{
+			return new Shader { name = name };
+		}
+	}
+
+	public partial class Material : Object
+	{
+		public Color color = Color.white;
+		public Shader shader;
+		public Texture mainTexture;
+		public Vector2 mainTextureOffset;
+		public Vector2 mainTextureScale = Vector2.one;
+		public int renderQueue = 2000;
+		[NonSerialized] readonly System.Collections.Generic.Dictionary<string, object> m_Properties = new System.Collections.Generic.Dictionary<string, object>();
+
+		public Material()
+		{
+		}
+
+		public Material(Material source)
+		{
+			color = source.color;
+			shader = source.shader;
+			mainTexture = source.mainTexture;
+			mainTextureOffset = source.mainTextureOffset;
+			mainTextureScale = source.mainTextureScale;
+			renderQueue = source.renderQueue;
+			name = source.name;
+		}
+
+		public void SetTexture(string propertyName, Texture texture)
+		{
+			m_Properties[propertyName] = texture;
+			if (propertyName == "_MainTex")
+			{
+				mainTexture = texture;
+			}
+		}
+
+		public Texture GetTexture(string propertyName)
+		{
+			return propertyName == "_MainTex" ? mainTexture : m_Properties.TryGetValue(propertyName, out object t) ? t as Texture : null;
+		}
+
+		public void SetTextureOffset(string propertyName, Vector2 offset)
+		{
+			if (propertyName == "_MainTex")
+			{
+				mainTextureOffset = offset;
+			}
+			m_Properties[propertyName + "_ST"] = offset;
+		}
+
+		public Vector2 GetTextureOffset(string propertyName)
+		{
+			return propertyName == "_MainTex" ? mainTextureOffset : m_Properties.TryGetValue(propertyName + "_ST", out object o) ? (Vector2)o : Vector2.zero;
+		}
+
+		public void SetColor(string propertyName, Color value)
+		{
+			if (propertyName == "_Color")
+			{
+				color = value;
+			}
+			m_Properties[propertyName] = value;
+		}
+
+		public Color GetColor(string propertyName)
+		{
+			return propertyName == "_Color" ? color : m_Properties.TryGetValue(propertyName, out object c) ? (Color)c : Color.black;
+		}
+
+		public void SetFloat(string propertyName, float value)
+		{
+			m_Properties[propertyName] = value;
+		}
+
+		public float GetFloat(string propertyName)
+		{
+			return m_Properties.TryGetValue(propertyName, out object f) ? (float)f : 0f;
+		}
+	}
+
+	public partial class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material[] sharedMaterials = { new Material() };
+		[NonSerialized] bool m_Instanced;
+
+		/// Reading the material gives this renderer its own copy, as the engine does.
+		public Material material
+		{
+			get
+			{
+				if (!m_Instanced)
+				{
+					sharedMaterials = Array.ConvertAll(sharedMaterials, m => m == null ? null : new Material(m));
+					m_Instanced = true;
+				}
+				return sharedMaterials.Length > 0 ? sharedMaterials[0] : null;
+			}
+			set
+			{
+				sharedMaterials = new[] { value };
+				m_Instanced = true;
+			}
+		}
+
+		public Material[] materials
+		{
+			get
+			{
+				Material first = material;
+				return sharedMaterials;
+			}
+			set
+			{
+				sharedMaterials = value;
+				m_Instanced = true;
+			}
+		}
+
+		public Material sharedMaterial
+		{
+			get { return sharedMaterials.Length > 0 ? sharedMaterials[0] : null; }
+			set { sharedMaterials = new[] { value }; }
+		}
+
+		public bool isVisible
+		{
+			get { return enabled && gameObject.activeInHierarchy; }
+		}
+	}
+
+	public partial class MeshRenderer : Renderer
+	{
+	}
+
+	public partial class SkinnedMeshRenderer : Renderer
+	{
+	}
+
+	public enum LightType
+	{
+		Spot,
+		Directional,
+		Point,
+	}
+
+	public partial class Light : Behaviour
+	{
+		public Color color = Color.white;
+		public float intensity = 1f;
+		public LightType type = LightType.Point;
+	}
+
+	public static partial class RenderSettings
+	{
+		public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
+		public static bool fog;
+		public static Color fogColor = Color.gray;
+	}
+
+	public enum CameraClearFlags
+	{
+		Skybox = 1,
+		SolidColor = 2,
+		Depth = 3,
+		Nothing = 4,
+	}
+
+	/// A camera: its field of view, clipping and the real projection maths between world, viewport and screen.
+	public partial class Camera : Behaviour
+	{
+		public float fieldOfView = 60f;
+		public float nearClipPlane = 0.3f;
+		public float farClipPlane = 1000f;
+		public bool orthographic;
+		public float orthographicSize = 5f;
+		public float depth;
+		public Color backgroundColor = Color.black;
+		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
+		public int cullingMask = -1;
+		public Rect rect = new Rect(0f, 0f, 1f, 1f);
+
+		public static Camera main
+		{
+			get
+			{
+				foreach (GameObject go in GameObject.FindGameObjectsWithTag("MainCamera"))
+				{
+					Camera c = go.GetComponent<Camera>();
+					if (c != null && c.enabled)
+					{
+						return c;
+					}
+				}
+				return null;
+			}
+		}
+
+		public static Camera mainCamera
+		{
+			get { return main; }
+		}
+
+		public float aspect
+		{
+			get { return pixelWidth / pixelHeight; }
+		}
+
+		public float pixelWidth
+		{
+			get { return Screen.width * rect.width; }
+		}
+
+		public float pixelHeight
+		{
+			get { return Screen.height * rect.height; }
+		}
+
+		/// World to camera space, with the camera looking down its forward axis (negative z in camera space).
+		public Matrix4x4 worldToCameraMatrix
+		{
+			get { return Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * transform.worldToLocalMatrix; }
+		}
+
+		public Vector3 WorldToViewportPoint(Vector3 position)
+		{
+			Vector3 cam = worldToCameraMatrix.MultiplyPoint3x4(position);
+			float depth = -cam.z;
+			float halfHeight = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * depth;
+			if (halfHeight == 0f)
+			{
+				return new Vector3(0.5f, 0.5f, depth);
+			}
+			return new Vector3(cam.x / (halfHeight * aspect) * 0.5f + 0.5f, cam.y / halfHeight * 0.5f + 0.5f, depth);
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 v = WorldToViewportPoint(position);
+			return new Vector3(v.x * pixelWidth + rect.x * Screen.width, v.y * pixelHeight + rect.y * Screen.height, v.z);
+		}
+
+		public Vector3 ViewportToWorldPoint(Vector3 position)
+		{
+			float z = position.z;
+			Vector3 ndc = new Vector3(position.x * 2f - 1f, position.y * 2f - 1f, 0f);
+			Vector3 cam;
+			if (orthographic)
+			{
+				cam = new Vector3(ndc.x * orthographicSize * aspect, ndc.y * orthographicSize, -z);
+			}
+			else
+			{
+				float halfHeight = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z;
+				cam = new Vector3(ndc.x * halfHeight * aspect, ndc.y * halfHeight, -z);
+			}
+			return worldToCameraMatrix.inverse.MultiplyPoint3x4(cam);
+		}
+
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			return ViewportToWorldPoint(ScreenToViewportPoint(position));
+		}
+
+		public Vector3 ScreenToViewportPoint(Vector3 position)
+		{
+			return new Vector3((position.x - rect.x * Screen.width) / pixelWidth, (position.y - rect.y * Screen.height) / pixelHeight, position.z);
+		}
+
+		public Vector3 ViewportToScreenPoint(Vector3 position)
+		{
+			return new Vector3(position.x * pixelWidth + rect.x * Screen.width, position.y * pixelHeight + rect.y * Screen.height, position.z);
+		}
+
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			Vector3 near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
+			Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane + 1f));
+			return new Ray(near, far - near);
+		}
+	}
+
+	public partial class ParticleEmitter : Component
+	{
+		public bool emit = true;
+		public bool enabled = true;
+		public float minEmission = 10f;
+		public float maxEmission = 10f;
+		[NonSerialized] public int emittedCount;
+
+		public int particleCount
+		{
+			get { return emittedCount; }
+		}
+
+		public void Emit()
+		{
+			emittedCount += Mathf.RoundToInt((minEmission + maxEmission) * 0.5f);
+		}
+
+		public void Emit(int count)
+		{
+			emittedCount += count;
+		}
+
+		public void ClearParticles()
+		{
+			emittedCount = 0;
+		}
+	}
+
+	public partial class ParticleAnimator : Component
+	{
+		public bool autodestruct;
+	}
+
+	public partial class ParticleSystem : Component
+	{
+		public bool playOnAwake = true;
+		public bool loop = true;
+		public float duration = 1f;
+		public bool enableEmission = true;
+		public float emissionRate = 10f;
+		public Color startColor = Color.white;
+		public float startSpeed = 1f;
+		public float startSize = 1f;
+		public float startLifetime = 1f;
+		[NonSerialized] bool m_Playing;
+		[NonSerialized] bool m_Woken;
+		[NonSerialized] public int emittedCount;
+
+		public bool isPlaying
+		{
+			get
+			{
+				if (!m_Woken)
+				{
+					m_Woken = true;
+					m_Playing = playOnAwake;
+				}
+				return m_Playing;
+			}
+		}
+
+		public bool isStopped
+		{
+			get { return !isPlaying; }
+		}
+
+		public int particleCount
+		{
+			get { return emittedCount; }
+		}
+
+		public void Play()
+		{
+			m_Woken = true;
+			m_Playing = true;
+			foreach (Transform child in transform)
+			{
+				child.GetComponent<ParticleSystem>()?.Play();
+			}
+		}
+
+		public void Play(bool withChildren)
+		{
+			m_Woken = true;
+			m_Playing = true;
+			if (withChildren)
+			{
+				Play();
+			}
+		}
+
+		public void Stop()
+		{
+			m_Woken = true;
+			m_Playing = false;
+			foreach (Transform child in transform)
+			{
+				child.GetComponent<ParticleSystem>()?.Stop();
+			}
+		}
+
+		public void Pause()
+		{
+			m_Woken = true;
+			m_Playing = false;
+		}
+
+		public void Clear()
+		{
+			emittedCount = 0;
+		}
+
+		public void Emit(int count)
+		{
+			emittedCount += count;
+		}
+	}
+}

@@ -1,0 +1,389 @@
+// Stand-in for the engine's physics (engine API, not the engine): rigidbodies integrated at the
+// fixed step (gravity, velocity, forces, kinematic), box and sphere collider bounds tested for
+// overlap, raising the trigger and collision messages. No collision response: the scripts do their own.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum ForceMode
+	{
+		Force = 0,
+		Acceleration = 5,
+		Impulse = 1,
+		VelocityChange = 2,
+	}
+
+	public partial class Rigidbody : Component
+	{
+		public Vector3 velocity;
+		public Vector3 angularVelocity;
+		public float mass = 1f;
+		public float drag;
+		public float angularDrag = 0.05f;
+		public bool useGravity = true;
+		public bool isKinematic;
+		public bool freezeRotation;
+		[NonSerialized] Vector3 m_Force;
+		[NonSerialized] Vector3 m_Torque;
+
+		public Vector3 position
+		{
+			get { return transform.position; }
+			set { transform.position = value; }
+		}
+
+		public Quaternion rotation
+		{
+			get { return transform.rotation; }
+			set { transform.rotation = value; }
+		}
+
+		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+		{
+			switch (mode)
+			{
+				case ForceMode.Force: m_Force += force / mass; break;
+				case ForceMode.Acceleration: m_Force += force; break;
+				case ForceMode.Impulse: velocity += force / mass; break;
+				case ForceMode.VelocityChange: velocity += force; break;
+			}
+		}
+
+		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force)
+		{
+			AddForce(new Vector3(x, y, z), mode);
+		}
+
+		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force)
+		{
+			AddForce(transform.TransformDirection(force), mode);
+		}
+
+		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
+		{
+			if (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange)
+			{
+				angularVelocity += torque / (mode == ForceMode.Impulse ? mass : 1f);
+			}
+			else
+			{
+				m_Torque += torque / (mode == ForceMode.Force ? mass : 1f);
+			}
+		}
+
+		public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
+		{
+			AddTorque(transform.TransformDirection(torque), mode);
+		}
+
+		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
+		{
+			Vector3 dir = position - explosionPosition;
+			float distance = dir.magnitude;
+			if (explosionRadius > 0f && distance > explosionRadius)
+			{
+				return;
+			}
+			float falloff = explosionRadius > 0f ? 1f - distance / explosionRadius : 1f;
+			Vector3 push = (distance > 0f ? dir / distance : Vector3.up) + Vector3.up * upwardsModifier;
+			AddForce(push.normalized * explosionForce * falloff, mode);
+		}
+
+		public void MovePosition(Vector3 target)
+		{
+			position = target;
+		}
+
+		public void MoveRotation(Quaternion target)
+		{
+			rotation = target;
+		}
+
+		public void Sleep()
+		{
+			velocity = Vector3.zero;
+			angularVelocity = Vector3.zero;
+		}
+
+		public void WakeUp()
+		{
+		}
+
+		internal void Integrate(float dt)
+		{
+			if (isKinematic)
+			{
+				m_Force = m_Torque = Vector3.zero;
+				return;
+			}
+			Vector3 acceleration = m_Force + (useGravity ? Physics.gravity : Vector3.zero);
+			velocity += acceleration * dt;
+			velocity *= Mathf.Clamp01(1f - drag * dt);
+			angularVelocity += m_Torque * dt;
+			angularVelocity *= Mathf.Clamp01(1f - angularDrag * dt);
+			m_Force = m_Torque = Vector3.zero;
+			transform.position += velocity * dt;
+			if (!freezeRotation && angularVelocity.sqrMagnitude > 0f)
+			{
+				transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * Mathf.Rad2Deg * dt, angularVelocity.normalized) * transform.rotation;
+			}
+		}
+	}
+
+	public partial class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+
+		public Rigidbody attachedRigidbody
+		{
+			get
+			{
+				for (Transform t = transform; t != null; t = t.parent)
+				{
+					Rigidbody r = t.GetComponent<Rigidbody>();
+					if (r != null)
+					{
+						return r;
+					}
+				}
+				return null;
+			}
+		}
+
+		public virtual Bounds bounds
+		{
+			get { return new Bounds(transform.position, Vector3.zero); }
+		}
+	}
+
+	public partial class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				return new Bounds(transform.TransformPoint(center), new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), Mathf.Abs(size.z * s.z)));
+			}
+		}
+	}
+
+	public partial class SphereCollider : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f;
+
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
+				return new Bounds(transform.TransformPoint(center), Vector3.one * r * 2f);
+			}
+		}
+	}
+
+	public partial class CapsuleCollider : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f;
+		public float height = 2f;
+
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				return new Bounds(transform.TransformPoint(center), new Vector3(radius * 2f * Mathf.Abs(s.x), height * Mathf.Abs(s.y), radius * 2f * Mathf.Abs(s.z)));
+			}
+		}
+	}
+
+	public partial class MeshCollider : BoxCollider
+	{
+	}
+
+	public struct ContactPoint
+	{
+		public Vector3 point;
+		public Vector3 normal;
+		public Collider thisCollider;
+		public Collider otherCollider;
+	}
+
+	public partial class Collision
+	{
+		public Collider collider;
+		public Vector3 relativeVelocity;
+		public ContactPoint[] contacts;
+
+		public GameObject gameObject
+		{
+			get { return collider.gameObject; }
+		}
+
+		public Transform transform
+		{
+			get { return collider.transform; }
+		}
+
+		public Rigidbody rigidbody
+		{
+			get { return collider.attachedRigidbody; }
+		}
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point;
+		public Vector3 normal;
+		public float distance;
+		public Collider collider;
+
+		public Transform transform
+		{
+			get { return collider == null ? null : collider.transform; }
+		}
+
+		public Rigidbody rigidbody
+		{
+			get { return collider == null ? null : collider.attachedRigidbody; }
+		}
+	}
+
+	public static partial class Physics
+	{
+		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+		static readonly HashSet<(Collider, Collider)> s_Touching = new HashSet<(Collider, Collider)>();
+
+		static IEnumerable<Collider> Colliders()
+		{
+			return PlayerLoop.LiveObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.m_Components.OfType<Collider>()).Where(c => c.enabled && !c.m_Destroyed);
+		}
+
+		internal static void Step()
+		{
+			foreach (GameObject go in PlayerLoop.LiveObjects().Where(g => g.activeInHierarchy).ToArray())
+			{
+				foreach (Rigidbody body in go.m_Components.OfType<Rigidbody>().ToArray())
+				{
+					body.Integrate(Time.fixedDeltaTime);
+				}
+			}
+			Collider[] all = Colliders().ToArray();
+			var now = new HashSet<(Collider, Collider)>();
+			for (int i = 0; i < all.Length; i++)
+			{
+				for (int j = i + 1; j < all.Length; j++)
+				{
+					Collider a = all[i], b = all[j];
+					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					// The engine reports contacts only where at least one side has a rigidbody.
+					if ((ra == null && rb == null) || ra == rb || !a.bounds.Intersects(b.bounds))
+					{
+						continue;
+					}
+					now.Add((a, b));
+				}
+			}
+			foreach ((Collider a, Collider b) pair in now)
+			{
+				Raise(pair.a, pair.b, s_Touching.Contains(pair) ? "Stay" : "Enter");
+			}
+			foreach ((Collider a, Collider b) pair in s_Touching.Where(p => !now.Contains(p)).ToArray())
+			{
+				if (pair.a && pair.b)
+				{
+					Raise(pair.a, pair.b, "Exit");
+				}
+			}
+			s_Touching.Clear();
+			s_Touching.UnionWith(now);
+		}
+
+		static void Raise(Collider a, Collider b, string phase)
+		{
+			if (a.isTrigger || b.isTrigger)
+			{
+				Send(a.gameObject, "OnTrigger" + phase, b);
+				Send(b.gameObject, "OnTrigger" + phase, a);
+				return;
+			}
+			Vector3 va = a.attachedRigidbody != null ? a.attachedRigidbody.velocity : Vector3.zero;
+			Vector3 vb = b.attachedRigidbody != null ? b.attachedRigidbody.velocity : Vector3.zero;
+			Vector3 point = Vector3.Lerp(a.bounds.center, b.bounds.center, 0.5f);
+			Send(a.gameObject, "OnCollision" + phase, Contact(b, a, point, va - vb));
+			Send(b.gameObject, "OnCollision" + phase, Contact(a, b, point, vb - va));
+		}
+
+		static Collision Contact(Collider other, Collider self, Vector3 point, Vector3 relative)
+		{
+			Vector3 normal = (self.bounds.center - other.bounds.center).normalized;
+			return new Collision
+			{
+				collider = other,
+				relativeVelocity = relative,
+				contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } },
+			};
+		}
+
+		static void Send(GameObject go, string message, object arg)
+		{
+			if (!go.activeInHierarchy)
+			{
+				return;
+			}
+			foreach (MonoBehaviour b in go.m_Components.OfType<MonoBehaviour>().ToArray())
+			{
+				// The engine sends these to disabled scripts too.
+				if (!b.m_Destroyed)
+				{
+					Messages.Run(b, message, arg);
+				}
+			}
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity)
+		{
+			return Raycast(origin, direction, out RaycastHit hit, distance);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity)
+		{
+			return Raycast(new Ray(origin, direction), out hitInfo, distance);
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity)
+		{
+			hitInfo = default(RaycastHit);
+			bool found = false;
+			foreach (Collider c in Colliders())
+			{
+				if (!c.isTrigger && c.bounds.IntersectRay(ray, out float d) && d <= distance && (!found || d < hitInfo.distance))
+				{
+					found = true;
+					hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = -ray.direction };
+				}
+			}
+			return found;
+		}
+
+		public static bool Raycast(Ray ray, float distance = Mathf.Infinity)
+		{
+			return Raycast(ray, out RaycastHit hit, distance);
+		}
+
+		internal static void Reset()
+		{
+			s_Touching.Clear();
+			gravity = new Vector3(0f, -9.81f, 0f);
+		}
+	}
+}

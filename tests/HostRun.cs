@@ -1,0 +1,61 @@
+// Starts the game through the host as the program does, on a PlayerPrefs file of the test's own.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	public sealed class HostRun : IDisposable
+	{
+		public readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+		public readonly StringWriter Log = new StringWriter();
+
+		public HostRun(RuntimePlatform platform = RuntimePlatform.WindowsPlayer)
+		{
+			Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", PrefsFile);
+			Application.platform = platform;
+			Debug.Errors.Clear();
+			Debug.Sink = (type, text) => Log.WriteLine(text);
+			Restart();
+		}
+
+		/// A new start of the program on the same PlayerPrefs file.
+		public void Restart()
+		{
+			PlayerLoop.Reset();
+			Host.Program.Start();
+		}
+
+		public void Run(params string[] commands)
+		{
+			foreach (string command in commands)
+			{
+				Host.Program.Execute(command, Log);
+			}
+		}
+
+		public static T Find<T>(string name) where T : Component
+		{
+			GameObject go = GameObject.Find(name);
+			return go == null ? null : go.GetComponent<T>();
+		}
+
+		public string Screen()
+		{
+			var text = new StringWriter();
+			Host.Program.PrintScreen(text);
+			return text.ToString();
+		}
+
+		public void Dispose()
+		{
+			PlayerLoop.Reset();
+			File.Delete(PrefsFile);
+			Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", null);
+		}
+	}
+}
