@@ -38,6 +38,16 @@ namespace Game.Tests
 			}
 		}
 
+		/// Straight into a scene, with the GameData object that the menu would have made.
+		public void Goto(string scene)
+		{
+			if (GameObject.Find("GameData") == null)
+			{
+				PlayerLoop.LoadNow("GameData", true);
+			}
+			PlayerLoop.LoadNow(scene);
+		}
+
 		public static T Find<T>(string name) where T : Component
 		{
 			GameObject go = GameObject.Find(name);

@@ -15,7 +15,7 @@ namespace UnityEngine
 		Canceled,
 	}
 
-	public struct Touch
+	public partial struct Touch
 	{
 		public int fingerId;
 		public Vector2 position;

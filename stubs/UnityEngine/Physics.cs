@@ -210,7 +210,7 @@ namespace UnityEngine
 	{
 	}
 
-	public struct ContactPoint
+	public partial struct ContactPoint
 	{
 		public Vector3 point;
 		public Vector3 normal;
@@ -240,7 +240,7 @@ namespace UnityEngine
 		}
 	}
 
-	public struct RaycastHit
+	public partial struct RaycastHit
 	{
 		public Vector3 point;
 		public Vector3 normal;

@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-	public struct Matrix4x4 : IEquatable<Matrix4x4>
+	public partial struct Matrix4x4 : IEquatable<Matrix4x4>
 	{
 		// mRC: row R, column C
 		public float m00, m01, m02, m03;

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Plane (engine API, not the engine): real maths, no rendering.
 namespace UnityEngine
 {
-	public struct Plane
+	public partial struct Plane
 	{
 		private Vector3 m_Normal;
 		private float m_Distance;

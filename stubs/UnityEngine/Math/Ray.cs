@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Ray (engine API, not the engine): real maths, no rendering.
 namespace UnityEngine
 {
-	public struct Ray
+	public partial struct Ray
 	{
 		private Vector3 m_Origin;
 		private Vector3 m_Direction;
