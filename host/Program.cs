@@ -161,6 +161,13 @@ namespace Host
 			{
 				output.WriteLine(item);
 			}
+			foreach (UIElement element in UIToolkit.Elements)
+			{
+				if (!element.hidden && element.manager != null && element.manager.gameObject.activeInHierarchy)
+				{
+					output.WriteLine(element);
+				}
+			}
 			output.WriteLine("---");
 		}
 	}

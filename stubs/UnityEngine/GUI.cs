@@ -277,6 +277,11 @@ namespace UnityEngine
 			s_Frame = new List<GuiItem>();
 		}
 
+		internal static void EndFrame()
+		{
+			LastFrame = s_Frame.OrderBy(i => i.Depth).ToList();
+		}
+
 		internal static void BeginScript(MonoBehaviour script)
 		{
 			s_Script = script;
@@ -293,10 +298,6 @@ namespace UnityEngine
 		internal static void EndScript(MonoBehaviour script)
 		{
 			s_Depths[script] = depth;
-			if (Event.current.type == EventType.Repaint)
-			{
-				LastFrame = s_Frame.OrderBy(i => i.Depth).ToList();
-			}
 			s_Script = null;
 		}
 

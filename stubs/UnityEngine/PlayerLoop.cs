@@ -552,6 +552,7 @@ namespace UnityEngine
 				}
 			}
 			Event.current = null;
+			GUI.EndFrame();
 		}
 
 		static void RunDestroys()
