@@ -78,8 +78,8 @@ namespace Host
 			return 0;
 		}
 
-		/// Registers every scene and prefab of the host, then loads the first scene.
-		public static void Start()
+		/// Registers every scene and prefab of the host, then loads the first scene (or the one given).
+		public static void Start(string scene = null)
 		{
 			foreach (MethodInfo m in typeof(Program).Assembly.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
 			{
@@ -87,13 +87,13 @@ namespace Host
 				{
 					m.Invoke(null, null);
 				}
-				SceneAttribute scene = m.GetCustomAttribute<SceneAttribute>();
-				if (scene != null)
+				SceneAttribute attribute = m.GetCustomAttribute<SceneAttribute>();
+				if (attribute != null)
 				{
-					PlayerLoop.RegisterScene(scene.Name, (Action)Delegate.CreateDelegate(typeof(Action), m));
+					PlayerLoop.RegisterScene(attribute.Name, (Action)Delegate.CreateDelegate(typeof(Action), m));
 				}
 			}
-			PlayerLoop.LoadNow(FirstScene);
+			PlayerLoop.LoadNow(scene ?? FirstScene);
 		}
 
 		public static void Frames(int count)

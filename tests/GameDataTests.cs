@@ -10,7 +10,7 @@ namespace Game.Tests
 		[Fact]
 		public void FirstStartCreditsThePearlsOnce()
 		{
-			using (var run = new HostRun())
+			using (var run = new HostRun(firstScene: "GameData"))
 			{
 				run.Run("frames 2");
 				Assert.Equal(6000u, HostRun.Find<GameData>("GameData").GetDiamondCount());
@@ -25,7 +25,7 @@ namespace Game.Tests
 		[Fact]
 		public void BestScoresAreSortedAndKeptAcrossARestart()
 		{
-			using (var run = new HostRun())
+			using (var run = new HostRun(firstScene: "GameData"))
 			{
 				run.Run("frames 1");
 				GameData data = HostRun.Find<GameData>("GameData");
@@ -49,7 +49,7 @@ namespace Game.Tests
 		[Fact]
 		public void TextsLoadWithTheirArguments()
 		{
-			using (var run = new HostRun())
+			using (var run = new HostRun(firstScene: "GameData"))
 			{
 				TextManager text = HostRun.Find<TextManager>("GameData");
 				Assert.True(text.TextExist("Game_Name"));
@@ -61,7 +61,7 @@ namespace Game.Tests
 		[Fact]
 		public void CharacterMaximaComeFromCarac()
 		{
-			using (var run = new HostRun())
+			using (var run = new HostRun(firstScene: "GameData"))
 			{
 				CharacterCarac carac = HostRun.Find<CharacterCarac>("GameData");
 				var xml = new System.Xml.XmlDocument();

@@ -14,8 +14,12 @@ namespace Game.Tests
 		public readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
 		public readonly StringWriter Log = new StringWriter();
 
-		public HostRun(RuntimePlatform platform = RuntimePlatform.WindowsPlayer)
+		readonly string m_FirstScene;
+
+		/// The program's start, or straight into the scene given.
+		public HostRun(RuntimePlatform platform = RuntimePlatform.WindowsPlayer, string firstScene = null)
 		{
+			m_FirstScene = firstScene;
 			Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", PrefsFile);
 			Application.platform = platform;
 			Debug.Errors.Clear();
@@ -27,7 +31,7 @@ namespace Game.Tests
 		public void Restart()
 		{
 			PlayerLoop.Reset();
-			Host.Program.Start();
+			Host.Program.Start(m_FirstScene);
 		}
 
 		public void Run(params string[] commands)

@@ -857,17 +857,16 @@ public class AdventureData : MonoBehaviour
 	public int GetRemovablePlayerId(int index)
 	{
 		int id = 0;
-		// Outside the merge this looks up the opposing team's list: Yellow reads red and Red reads
-		// yellow. ApplyElimination instead works on the player's own team. An unknown team value
+		// Looks up the player's own team, as ApplyElimination does. An unknown team value
 		// returns 0.
 		switch(m_eCurrentTeam)
 		{
 		case AdvTeam.Yellow:
-			id = GetRemovableRedPlayerId(ref index);
+			id = GetRemovableYellowPlayerId(ref index);
 			break;
 			
 		case AdvTeam.Red:
-			id = GetRemovableYellowPlayerId(ref index);
+			id = GetRemovableRedPlayerId(ref index);
 			break;
 			
 		case AdvTeam.Merge:

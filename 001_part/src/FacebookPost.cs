@@ -78,7 +78,7 @@ public class FacebookPost
                 m_ShowAnim = false;
                 // The 50-diamond reward is given only from the success callback and is broadcast
                 // to GameData and its children.
-                GameObject.Find("GameData").BroadcastMessage("AddDiamond", 50);
+                GameObject.Find("GameData").BroadcastMessage("AddDiamond", 50u);
             });
 		}
 	}

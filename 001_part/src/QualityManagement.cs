@@ -22,12 +22,12 @@ public class QualityManagement : MonoBehaviour {
 		string[] words;
 
 		words = SystemInfo.operatingSystem.Split(' ');
-		// Takes the first space-separated word containing a digit or dot, so "Android OS 2.3.4"
-		// yields "2.3.4".
+		// Takes the digits and dots of the first space-separated word holding any, so "Android OS
+		// 2.3.4" yields "2.3.4" and "(6.1.7601)" yields "6.1.7601".
 		Regex regexObj = new Regex(@"[\d\.]+");
 		foreach (string i in words) {
 			if (regexObj.IsMatch(i)) {
-				return i;
+				return regexObj.Match(i).Value;
 			}
 		}
 		return "null";
@@ -38,10 +38,15 @@ public class QualityManagement : MonoBehaviour {
 		string[] versionComponent;
 
 		str = getVersion();
+		// No version number: the device check decides.
+		if (str == "null")
+			return -1;
 		versionComponent = str.Split(new char[] {'.'});
-		// A major version of at most 2 with a minor of at most 3, such as 2.3, selects low
-		// quality.
-		if (int.Parse(versionComponent[0]) <= 2 && int.Parse(versionComponent[1]) <= 3) {
+		int major = int.Parse(versionComponent[0]);
+		// A lone number, such as the "7" of "Windows 7", has minor 0.
+		int minor = versionComponent.Length > 1 ? int.Parse(versionComponent[1]) : 0;
+		// Versions up to 2.3, such as 1.6 or 2.3, select low quality.
+		if (major < 2 || (major == 2 && minor <= 3)) {
 			setQuality(false);
 			return 0;
 		}

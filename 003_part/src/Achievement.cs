@@ -113,7 +113,7 @@ public class Achievement : MonoBehaviour
 		// ReinitSize does not rebuild them.
 		if( AchievementTextStyle == null )
 		{
-			AchievementTextStyle = AllText.GetStyleForSize(TextManager.FontType.AvantGarde, TextAnchor.MiddleCenter, 20, 
+			AchievementTextStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 20, 
 		                                               GroupSize.x * 0.33f);
 
 			AchievementTextStyle2 = new GUIStyle(AchievementTextStyle);
@@ -121,10 +121,10 @@ public class Achievement : MonoBehaviour
 
 			// This style is sized from BackNextButtonSize, so Init must have run before the first
 			// draw.
-			AchievementTextStyle3 = AllText.GetStyleForSize(TextManager.FontType.AvantGarde, TextAnchor.MiddleCenter, 6, 
+			AchievementTextStyle3 = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 6, 
 		                                               BackNextButtonSize.x * 0.65f);
 
-			AchievementTextStyle4 = AllText.GetStyleForSize(TextManager.FontType.AvantGarde, TextAnchor.MiddleCenter, 20, 
+			AchievementTextStyle4 = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 20, 
 		                                               GroupSize.x * 0.7f);
 		}
 		

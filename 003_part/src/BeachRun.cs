@@ -79,8 +79,8 @@ public class BeachRun : MonoBehaviour {
 			var TutorialScreenSize = new Vector2 (Screen.height, Screen.height * 3.0f / 4.0f);
 			var TutoralScreenPos = new Vector2 ((Screen.width - TutorialScreenSize.x) / 2.0f, (Screen.height - TutorialScreenSize.y) / 2.0f);
 			
-			if (((GameData) GameObject.Find ("GameData").GetComponent (typeof (GameData))).GetGameMode () == GameMode.DailyChallenge) {
-				// In the daily challenge the tutorial only waits for input when GameData still
+			if (((GameData) GameObject.Find ("GameData").GetComponent (typeof (GameData))).GetGameMode () == GameMode.Adventure) {
+				// In adventure mode the tutorial only waits for input when GameData still
 				// asks for it for entry 5.
 				if (!((GameData) GameObject.Find ("GameData").GetComponent (typeof (GameData))).NeedShowTuto (5))
 					FirstTry = false;
@@ -115,7 +115,7 @@ public class BeachRun : MonoBehaviour {
 				StartGame ();
 				FirstTry = false;
 				// The tutorial is marked as seen for entry 5 so it is skipped next time.
-				if (((GameData) GameObject.Find ("GameData").GetComponent (typeof (GameData))).GetGameMode () == GameMode.DailyChallenge) {
+				if (((GameData) GameObject.Find ("GameData").GetComponent (typeof (GameData))).GetGameMode () == GameMode.Adventure) {
 					((GameData) GameObject.Find ("GameData").GetComponent (typeof (GameData))).StopShowTuto (5);
 				}
 			}

@@ -256,7 +256,7 @@ public class BeachRunScore : MonoBehaviour
             {
                 if (AllText == null) return;
 
-                GameScoreGOTextStyle2 = AllText.GetStyleForSize(TextManager.FontType.Type01,
+                GameScoreGOTextStyle2 = AllText.GetStyleForSize(TextManager.FontType.Survivant,
                                                                 TextAnchor.MiddleLeft,
                                                                 20,
                                                                 MaxSize.x);
@@ -264,22 +264,22 @@ public class BeachRunScore : MonoBehaviour
                 GameScoreGOTextStyle3 = new GUIStyle(GameScoreGOTextStyle2);
                 GameScoreGOTextStyle3.alignment = TextAnchor.MiddleRight;
 
-                GameScoreGOTextStyle4 = AllText.GetStyleForSize(TextManager.FontType.Type01,
+                GameScoreGOTextStyle4 = AllText.GetStyleForSize(TextManager.FontType.Survivant,
                                                                 TextAnchor.MiddleCenter,
                                                                 10,
                                                                 MaxSize.x * 0.25f);
 
-                GameScorePauseTextStyle = AllText.GetStyleForSize(TextManager.FontType.Type01,
+                GameScorePauseTextStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant,
                                                                   TextAnchor.MiddleCenter,
                                                                   16,
                                                                   MaxSize.x * 0.8f);
 
-                GameScorePauseButtonTextStyle = AllText.GetStyleForSize(TextManager.FontType.Type01,
+                GameScorePauseButtonTextStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant,
                                                                         TextAnchor.MiddleCenter,
                                                                         19,
                                                                         MaxSize.x * 0.7f);
 
-                GameScoreTextStyle = AllText.GetStyleForSize(TextManager.FontType.Type01,
+                GameScoreTextStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant,
                                                              TextAnchor.MiddleLeft,
                                                              15,
                                                              PlanchePos.x);
@@ -358,7 +358,7 @@ public class BeachRunScore : MonoBehaviour
                 Rect PauseButtonQuitRectText = new Rect(PauseButtonQuitRect.x + 1.0f, PauseButtonQuitRect.y + 1.0f, PauseButtonQuitRect.width, PauseButtonQuitRect.height);
 
                 Vector2 FlammeSize = new Vector2(PauseButtonMenuRect.height * 0.75f, PauseButtonMenuRect.height * 1.0f);
-                if (GlobalData.GetGameMode() == GameMode.Classic)
+                if (GlobalData.GetGameMode() == GameMode.Scoring)
                 {
                     if (GUI.Button(PauseButtonMenuRect, Planche))
                     {
@@ -469,9 +469,9 @@ public class BeachRunScore : MonoBehaviour
                         uint Left = 0;
                         // A pressed direction picks the second texture, so GameButton needs two
                         // entries: released and pressed.
-                        if (GameObject.Find("InputManager").GetComponent<inputManager>().isPress((int)inputType.RIGHT) != 0)
+                        if (GameObject.Find("InputManager").GetComponent<inputManager>().isPress((int)NavigAction.UseByGame) != 0)
                             Right = 1;
-                        if (GameObject.Find("InputManager").GetComponent<inputManager>().isPress((int)inputType.LEFT) != 0)
+                        if (GameObject.Find("InputManager").GetComponent<inputManager>().isPress((int)NavigAction.UseByGame2) != 0)
                             Left = 1;
 
                         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
@@ -497,7 +497,7 @@ public class BeachRunScore : MonoBehaviour
                         // only the on-screen button is checked.
                         WaitInputClear = Mathf.Max(0.0f, WaitInputClear - Time.deltaTime);
                         if (WaitInputClear == 0)
-                            if (GameObject.Find("InputManager").GetComponent<inputManager>().hasBeenPress((int)inputType.START) != 0
+                            if (GameObject.Find("InputManager").GetComponent<inputManager>().hasBeenPress((int)NavigAction.Back) != 0
                                 || Input.GetKeyDown(KeyCode.Escape))
                             {
                                 KeyBack = true;
@@ -580,7 +580,7 @@ public class BeachRunScore : MonoBehaviour
                         // This matches the flame position used for Adventure in ComputeFlammePos.
                         Rect ButtonUp = PauseButtonRetryRect;
                         Rect ButtonUpText = PauseButtonRetryRectText;
-                        if (GlobalData.GetGameMode() == GameMode.Classic)
+                        if (GlobalData.GetGameMode() == GameMode.Scoring)
                         {
                             ButtonUp = PauseButtonResumeRect;
                             ButtonUpText = PauseButtonResumeRectText;
@@ -596,7 +596,7 @@ public class BeachRunScore : MonoBehaviour
                         if (!OnMobile)
                             GUI.DrawTexture(new Rect(ButtonUp.x + FlammeSize.x, ButtonUp.y - FlammeSize.y * 0.1f, -1.0f * FlammeSize.x, FlammeSize.y), TorchTexture);
 
-                        if (GlobalData.GetGameMode() == GameMode.Classic)
+                        if (GlobalData.GetGameMode() == GameMode.Scoring)
                         {
                             if (GUI.Button(PauseButtonRetryRect, Planche))
                                 RetryFunction();
@@ -620,7 +620,7 @@ public class BeachRunScore : MonoBehaviour
                         if (!OnMobile)
                             GUI.DrawTexture(new Rect(PauseButtonHelpRect.x + FlammeSize.x, PauseButtonHelpRect.y - FlammeSize.y * 0.1f, -1.0f * FlammeSize.x, FlammeSize.y), TorchTexture);
 
-                        if (GlobalData.GetGameMode() == GameMode.Classic)
+                        if (GlobalData.GetGameMode() == GameMode.Scoring)
                         {
                             if (GUI.Button(PauseButtonQuitRect, Planche))
                             {
@@ -644,7 +644,7 @@ public class BeachRunScore : MonoBehaviour
                         // same as the Resume button.
                         if (GUI.Button(new Rect(0, 0, MaxPos.x, Screen.height), string.Empty) ||
                             GUI.Button(new Rect(0, 0, Screen.width, MaxPos.y), string.Empty) ||
-                            GUI.Button(new Rect(MaxPos.x + MaxSize.x, 0, Screen.width - MaxPos.x - MaxBackButtonSize.x, Screen.height), string.Empty) ||
+                            GUI.Button(new Rect(MaxPos.x + MaxSize.x, 0, Screen.width - MaxPos.x - MaxSize.x, Screen.height), string.Empty) ||
                             GUI.Button(new Rect(0, MaxPos.y + MaxSize.y, Screen.width, Screen.height - MaxPos.y - MaxSize.y), string.Empty))
                            ResumeFunction();
                     }
@@ -778,7 +778,7 @@ public class BeachRunScore : MonoBehaviour
             if (IsNewRecord)
                 FacebookPost.instance.InitFacebookButton(Mathf.FloorToInt(DistanceScore), AllText, "MiniGame_Parkour");
 
-            if (GlobalData.GetGameMode() == GameMode.Classic)
+            if (GlobalData.GetGameMode() == GameMode.Scoring)
             {
                 if (IsNewRecord)
                     SoundVictoryObject.audio.Play();
@@ -853,8 +853,8 @@ public class BeachRunScore : MonoBehaviour
             if (ShowTutorialScreen == true)
             {
                 // On the help screen, A, Start or Escape closes it.
-                if (Input.hasBeenPress((int)inputType.A) != 0 ||
-                   Input.hasBeenPress((int)inputType.START) != 0 ||
+                if (Input.hasBeenPress((int)NavigAction.Valid) != 0 ||
+                   Input.hasBeenPress((int)NavigAction.Back) != 0 ||
                    UnityEngine.Input.GetKeyDown(KeyCode.Escape))
                 {
                     ShowTutorialScreen = false;
@@ -863,7 +863,7 @@ public class BeachRunScore : MonoBehaviour
             }
             else
             {
-                if (Input.hasBeenPress((int)inputType.A) != 0)
+                if (Input.hasBeenPress((int)NavigAction.Valid) != 0)
                 {
                     if (OnGameOver)
                     {
@@ -880,7 +880,7 @@ public class BeachRunScore : MonoBehaviour
                                 SpriteDrawer.Show(false);
                                 FacebookPost.instance.Show(false);
 
-                                if (GlobalData.GetGameMode() == GameMode.Classic)
+                                if (GlobalData.GetGameMode() == GameMode.Scoring)
                                     SceneToLoad = "MainMenu";
                                 else
                                 {
@@ -924,11 +924,11 @@ public class BeachRunScore : MonoBehaviour
 
                 // Start or Escape resumes from pause. On the game-over screen it retries in
                 // Classic and does nothing in Adventure.
-                if (Input.hasBeenPress((int)inputType.START) != 0 || UnityEngine.Input.GetKeyDown(KeyCode.Escape))
+                if (Input.hasBeenPress((int)NavigAction.Back) != 0 || UnityEngine.Input.GetKeyDown(KeyCode.Escape))
                 {
                     if (OnGameOver)
                     {
-                        if (GlobalData.GetGameMode() == GameMode.Classic)
+                        if (GlobalData.GetGameMode() == GameMode.Scoring)
                             RetryFunction();
                     }
                     else
@@ -939,11 +939,11 @@ public class BeachRunScore : MonoBehaviour
 
                 // On the game-over screen, only Classic has two entries to move between. In
                 // Adventure the cursor stays on quit.
-                if (Input.hasBeenPress((int)inputType.UP) != 0)
+                if (Input.hasBeenPress((int)NavigAction.Up) != 0)
                 {
                     if (OnGameOver)
                     {
-                        if (GlobalData.GetGameMode() == GameMode.Classic)
+                        if (GlobalData.GetGameMode() == GameMode.Scoring)
                         {
                             if (CurrentGOState != NavigPauseState.GORetry)
                                 SoundSelect.audio.Play();
@@ -959,11 +959,11 @@ public class BeachRunScore : MonoBehaviour
                     }
                     WaitInputClear = 0.5f;
                 }
-                else if (Input.hasBeenPress((int)inputType.DOWN) != 0)
+                else if (Input.hasBeenPress((int)NavigAction.Down) != 0)
                 {
                     if (OnGameOver)
                     {
-                        if (GlobalData.GetGameMode() == GameMode.Classic)
+                        if (GlobalData.GetGameMode() == GameMode.Scoring)
                         {
                             if (CurrentGOState != NavigPauseState.GOQuit)
                                 SoundSelect.audio.Play();

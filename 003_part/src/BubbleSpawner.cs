@@ -90,8 +90,7 @@ public class BubbleSpawner : MonoBehaviour
 		
 		bool bFirst = true;
 		uint i = 0;
-		// Pop flags are indexed by position among spawned bubbles; i is never advanced, so every
-		// bubble checks entry 0.
+		// Pop flags are indexed by position among spawned bubbles.
 		foreach(Object obj in SpawnBubbleContainer.transform){
 			Transform ch = (Transform)obj;
 			float newY = ch.position.y + (BubbleSpeed * Time.deltaTime * SpeedFactor);
@@ -113,6 +112,7 @@ public class BubbleSpawner : MonoBehaviour
 				ch.localScale = new Vector3(newSize, newSize * SecondBoingBoingFactor, newSize);
 				
 			bFirst = !bFirst;
+			i++;
 		}
 		
 		

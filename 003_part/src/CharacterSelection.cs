@@ -157,9 +157,9 @@ public class CharacterSelection : MonoBehaviour
 		// once drawing begins. ReinitSize does not rebuild them.
 		if(CharSelectionTextStyle == null)
 		{
-			CharSelectionTextStyle = AllText.GetStyleForSize(TextManager.FontType.PopupTitle, TextAnchor.UpperLeft, 9, GroupSize.x*0.2f);
-			CharSelectionTextStyle2 = AllText.GetStyleForSize(TextManager.FontType.GUI, TextAnchor.MiddleCenter, 6, BackNextButtonSize.x*0.65f);
-			CharSelectionTextStyle3 = AllText.GetStyleForSize(TextManager.FontType.GUI, TextAnchor.MiddleCenter, 20, GroupSize.x* 0.7f);
+			CharSelectionTextStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 9, GroupSize.x*0.2f);
+			CharSelectionTextStyle2 = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 6, BackNextButtonSize.x*0.65f);
+			CharSelectionTextStyle3 = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 20, GroupSize.x* 0.7f);
 		}		
 
 		KeyboardAndPadNavigation(GroupSize);
@@ -449,12 +449,12 @@ public class CharacterSelection : MonoBehaviour
 		
 		if(GUITextStyle == null)
 		{
-			GUITextStyle = AllText.GetStyleForSize(TextManager.FontType.GUI, TextAnchor.MiddleCenter, 10, PopupPos.x*0.8f);
-			BenjaminButtonStyle = AllText.GetStyleForSize(TextManager.FontType.GUI, TextAnchor.MiddleCenter, 19, PopupPos.x*0.7f);
-			BenjaminDescStyle = AllText.GetStyleForSize(TextManager.FontType.GUI, TextAnchor.UpperLeft, 25, PopupPos.x*0.8f);
+			GUITextStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 10, PopupPos.x*0.8f);
+			BenjaminButtonStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 19, PopupPos.x*0.7f);
+			BenjaminDescStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 25, PopupPos.x*0.8f);
 			
-			PearlStyle = AllText.GetStyleForSize(TextManager.FontType.GUI, TextAnchor.UpperLeft, 20, a_oGroupSize.x*0.5f);
-			PearlStyleGetMore = AllText.GetStyleForSize(TextManager.FontType.GUI, TextAnchor.UpperLeft, 24, a_oGroupSize.x*0.5f);
+			PearlStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 20, a_oGroupSize.x*0.5f);
+			PearlStyleGetMore = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 24, a_oGroupSize.x*0.5f);
 		}
 		
 		Color g_GUIColor = GUI.color;
@@ -760,14 +760,14 @@ public class CharacterSelection : MonoBehaviour
 			// Hardware
 			if(WaitInputClear == 0 && (Application.platform != RuntimePlatform.IPhonePlayer && Application.platform != RuntimePlatform.Android))
 			{
-				if(m_InputMan.hasBeenPress((uint)XBOX.BUTTON_X) != 0)
+				if(m_InputMan.hasBeenPress((uint)MenuCharacterNavigation.Back) != 0)
 				{
 					BackSound.audio.Play();
 					BeginAnimationLeave();
 					TargetMenuState = MainMenuState.Main;
 				}
 				
-				else if(m_InputMan.hasBeenPress((uint)XBOX.BUTTON_A) != 0)
+				else if(m_InputMan.hasBeenPress((uint)MenuCharacterNavigation.Valid) != 0)
 				{
 					// Pressing A on a locked Benjamin opens the popup instead of confirming. The
 					// cursor starts on Unlock, or on Back when the player cannot afford it.
@@ -795,6 +795,7 @@ public class CharacterSelection : MonoBehaviour
 					else
 					{
 						ValidSound.audio.Play();
+						SetGameDataInfo(CharacterName[(int) CurrentCharacter]);
 						TheMenu.NextAfterCharacterSelection();
 						
 						WaitInputClear = 0.5f;
@@ -805,7 +806,7 @@ public class CharacterSelection : MonoBehaviour
 					// Moves follow the map built by UpdateNavigationInfo. A move onto the current
 					// character, for example Down from Robert, still plays a sound and resets the
 					// cooldown.
-					if(m_InputMan.hasBeenPress((uint)(XBOX.DPAD_UP)) != 0)
+					if(m_InputMan.hasBeenPress((uint)(MenuCharacterNavigation.Up)) != 0)
 					{
 						SelectSound.audio.Play();
 
@@ -815,7 +816,7 @@ public class CharacterSelection : MonoBehaviour
 						WaitInputClear = 0.5f;
 					}
 					
-					else if(m_InputMan.hasBeenPress((uint)(XBOX.DPAD_DOWN)) != 0)
+					else if(m_InputMan.hasBeenPress((uint)(MenuCharacterNavigation.Down)) != 0)
 					{
 						SelectSound.audio.Play();
 
@@ -825,7 +826,7 @@ public class CharacterSelection : MonoBehaviour
 						WaitInputClear = 0.5f;
 					}
 					
-					else if(m_InputMan.hasBeenPress((uint)(XBOX.DPAD_RIGHT)) != 0)
+					else if(m_InputMan.hasBeenPress((uint)(MenuCharacterNavigation.Right)) != 0)
 					{
 						if(NextOnRight == CharacterMenuState.Benjamin && !AllGameData.BenjaminIsUnlock())
 						{
@@ -845,7 +846,7 @@ public class CharacterSelection : MonoBehaviour
 						WaitInputClear = 0.5f;
 					}
 					
-					else if(m_InputMan.hasBeenPress((uint)(XBOX.DPAD_LEFT)) != 0)
+					else if(m_InputMan.hasBeenPress((uint)(MenuCharacterNavigation.Left)) != 0)
 					{
 						if(NextOnLeft == CharacterMenuState.Benjamin && !AllGameData.BenjaminIsUnlock())
 						{
@@ -898,7 +899,7 @@ public class CharacterSelection : MonoBehaviour
 						break;
 				}
 				
-				if(m_InputMan.hasBeenPress((uint)XBOX.BUTTON_X) != 0)
+				if(m_InputMan.hasBeenPress((uint)MenuCharacterNavigation.Back) != 0)
 				{
 					IsBenjaminPopupOpen = false;
 					BackSound.audio.Play();
@@ -912,7 +913,7 @@ public class CharacterSelection : MonoBehaviour
 				{	
 					// A acts on the cursor's button, Top to unlock or Bottom to go back, and
 					// closes the popup either way.
-					if(m_InputMan.hasBeenPress((uint)XBOX.BUTTON_A) != 0)
+					if(m_InputMan.hasBeenPress((uint)MenuCharacterNavigation.Valid) != 0)
 					{
 						switch(CurrentBuyState)
 						{
@@ -932,14 +933,14 @@ public class CharacterSelection : MonoBehaviour
 				
 					// This is an if rather than else-if, so up or down in the same frame as A is
 					// also read.
-					if(m_InputMan.hasBeenPress((uint)(XBOX.DPAD_UP)) != 0 && mCanUnlockbenj == true)
+					if(m_InputMan.hasBeenPress((uint)(MenuCharacterNavigation.Up)) != 0 && mCanUnlockbenj == true)
 					{
 						CurrentBuyState = CharacterMenuState.Top;
 						SelectSound.audio.Play();
 						
 						WaitInputClear = 0.5f;
 					}
-					else if(m_InputMan.hasBeenPress((uint)(XBOX.DPAD_DOWN)) != 0)
+					else if(m_InputMan.hasBeenPress((uint)(MenuCharacterNavigation.Down)) != 0)
 					{
 						if(mCanUnlockbenj == true)
 						{

@@ -17,7 +17,7 @@ public class MainMenuAnimSpeed : MonoBehaviour
     /// Runs once when the object wakes; a clip added to the Animation after this keeps its own
     /// speed.
     /// </summary>
-    public override void Awake()
+    public virtual void Awake()
     {
         IEnumerator e = UnityRuntimeServices.GetEnumerator(this.animation);
         while (e.MoveNext())
@@ -31,7 +31,7 @@ public class MainMenuAnimSpeed : MonoBehaviour
         }
     }
 
-    public override void Main()
+    public virtual void Main()
     {
     }
 }

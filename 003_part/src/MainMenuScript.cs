@@ -176,11 +176,11 @@ public class MainMenuScript : UnityEngine.MonoBehaviour {
 			// Styles are built once on the first GUI pass, because GetStyleForSize depends on
 			// MainScreenButtonSize, which Start has already computed.
 			if (MainMenuTextStyle == null) {
-				MainMenuTextStyle = AllText.GetStyleForSize(TextManager.FontType.Normal, UnityEngine.TextAnchor.MiddleCenter, 18, MainScreenButtonSize.x);
-				MainMenuTextStyle2 = AllText.GetStyleForSize(TextManager.FontType.Normal, UnityEngine.TextAnchor.UpperLeft, 24, MainScreenButtonSize.x);
+				MainMenuTextStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant, UnityEngine.TextAnchor.MiddleCenter, 18, MainScreenButtonSize.x);
+				MainMenuTextStyle2 = AllText.GetStyleForSize(TextManager.FontType.Survivant, UnityEngine.TextAnchor.UpperLeft, 24, MainScreenButtonSize.x);
 				MainMenuTextStyle3 = new UnityEngine.GUIStyle(MainMenuTextStyle2);
 				MainMenuTextStyle3.alignment = UnityEngine.TextAnchor.UpperLeft;
-				MainMenuTextStyle4 = AllText.GetStyleForSize(TextManager.FontType.Normal, UnityEngine.TextAnchor.UpperLeft, 24, MainScreenButtonSize.x);
+				MainMenuTextStyle4 = AllText.GetStyleForSize(TextManager.FontType.Survivant, UnityEngine.TextAnchor.UpperLeft, 24, MainScreenButtonSize.x);
 			}
 			switch (MenuState) {
 				case MainMenuState.Splash:

@@ -105,9 +105,9 @@ public class MiniGameSelection : MonoBehaviour
 		{
 			// These styles need the sizes computed in Init, so Init must run before the first
 			// draw.
-			GameSelectionTextStyle2 = AllText.GetStyleForSize( TextManager.FontType.Hand, TextAnchor.MiddleCenter, 6, BackNextButtonSize.x * 0.65f );
-			GameSelectionTextStyle3 = AllText.GetStyleForSize( TextManager.FontType.Hand, TextAnchor.MiddleCenter, 20, GroupSize.x * 0.7f );
-			GameSelectionTextStyle4 = AllText.GetStyleForSize( TextManager.FontType.Hand, TextAnchor.MiddleCenter, 20, GroupSize.x * 0.6f );
+			GameSelectionTextStyle2 = AllText.GetStyleForSize( TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 6, BackNextButtonSize.x * 0.65f );
+			GameSelectionTextStyle3 = AllText.GetStyleForSize( TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 20, GroupSize.x * 0.7f );
+			GameSelectionTextStyle4 = AllText.GetStyleForSize( TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 20, GroupSize.x * 0.6f );
 		}
 
 		KeyboardAndPadNavigation(  );

@@ -117,13 +117,13 @@ public class ScoreBoard : MonoBehaviour
 		// Load Fonts
 		if (ScoreTextStyle == null)
 		{		
-			ScoreTextStyle	= AllText.GetStyleForSize(TextManager.FontType.KOMIKADISPLAY, TextAnchor.MiddleCenter, 20, PlanchSize.x*0.8f);
-			ScoreTextStyle2	= AllText.GetStyleForSize(TextManager.FontType.KOMIKADISPLAY, TextAnchor.MiddleCenter, 32, PlanchSize.x * 0.8f);
+			ScoreTextStyle	= AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 20, PlanchSize.x*0.8f);
+			ScoreTextStyle2	= AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 32, PlanchSize.x * 0.8f);
 			
 			ScoreTextStyle3 = new GUIStyle(ScoreTextStyle2); ScoreTextStyle3.alignment = TextAnchor.MiddleLeft;
 			ScoreTextStyle4 = new GUIStyle(ScoreTextStyle2); ScoreTextStyle4.alignment = TextAnchor.MiddleRight;
 			
-			ScoreTextStyle5	= AllText.GetStyleForSize(TextManager.FontType.KOMIKADISPLAY, TextAnchor.MiddleCenter, 6, BackNextButtonSize.x*0.65f);
+			ScoreTextStyle5	= AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 6, BackNextButtonSize.x*0.65f);
 		}
 		
 		// Navigation runs before drawing, so a selection change shows in the same frame.

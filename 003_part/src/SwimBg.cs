@@ -18,4 +18,17 @@ public class SwimBg : MonoBehaviour
     {
         return FirstCaustic.animation["Game07_CausticX"].time;
     }
+
+    /// <summary>
+    /// Shows the decoration child named by the spawner's descriptor and hides the other ones; the
+    /// caustic layer is left as it is.
+    /// </summary>
+    public virtual void InitWith(string description)
+    {
+        foreach (Transform Decoration in transform)
+        {
+            if (Decoration.gameObject != FirstCaustic)
+                Decoration.gameObject.SetActiveRecursively(Decoration.name == description);
+        }
+    }
 }

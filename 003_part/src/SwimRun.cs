@@ -80,7 +80,7 @@ public class SwimRun : MonoBehaviour
 			
 			
 			//Tutorial Ta race!
-			if(((GameData)GameObject.Find("GameData").GetComponent(typeof(GameData))).GetGameMode() == GameMode.TUTORIAL && !((GameData)GameObject.Find("GameData").GetComponent(typeof(GameData))).NeedShowTuto(6))
+			if(((GameData)GameObject.Find("GameData").GetComponent(typeof(GameData))).GetGameMode() == GameMode.Adventure && !((GameData)GameObject.Find("GameData").GetComponent(typeof(GameData))).NeedShowTuto(6))
 			{
 				// In tutorial mode, once tutorial 6 has been shown, the screen is skipped and play
 				// starts on this frame.
@@ -102,14 +102,14 @@ public class SwimRun : MonoBehaviour
 				GUI.DrawTexture(tutorialRect, TutorialScreen);
 				// A tap anywhere on the texture, the action input, or any try after the first
 				// starts play; with FirstTry false the screen never waits for input again.
-				if (GUI.Button(tutorialRect, string.Empty) || ((inputManager)GameObject.Find("InputManager").GetComponent(typeof(inputManager))).hasBeenPress((uint)inputManager.inputCode.IC_ACTION_1) != 0 || !FirstTry)
+				if (GUI.Button(tutorialRect, string.Empty) || ((inputManager)GameObject.Find("InputManager").GetComponent(typeof(inputManager))).hasBeenPress((uint)NavigActionSwim.Valid) != 0 || !FirstTry)
 				{
 					SoundValid.audio.Play();
 					StartGame();
 
 					FirstTry = false;
 					
-					if(((GameData)GameObject.Find("GameData").GetComponent(typeof(GameData))).GetGameMode() == GameMode.TUTORIAL)
+					if(((GameData)GameObject.Find("GameData").GetComponent(typeof(GameData))).GetGameMode() == GameMode.Adventure)
 					{
 						((GameData)GameObject.Find("GameData").GetComponent(typeof(GameData))).StopShowTuto(6);
 					}
@@ -127,7 +127,7 @@ public class SwimRun : MonoBehaviour
 				
 				GUI.DrawTexture(new Rect(tutorialRect.x + tutorialRect.width*0.185f, tutorialRect.y+tutorialRect.height*0.7f, sizeBut, sizeBut), TutorialScreenTVButton1);
 				
-				if (GUI.Button(tutorialRect, string.Empty) || ((inputManager)GameObject.Find("InputManager").GetComponent(typeof(inputManager))).hasBeenPress((uint)inputManager.inputCode.IC_ACTION_1) != 0 || !FirstTry)
+				if (GUI.Button(tutorialRect, string.Empty) || ((inputManager)GameObject.Find("InputManager").GetComponent(typeof(inputManager))).hasBeenPress((uint)NavigActionSwim.Valid) != 0 || !FirstTry)
 				{
 					SoundValid.audio.Play();
 					
@@ -135,7 +135,7 @@ public class SwimRun : MonoBehaviour
 
 					FirstTry = false;
 					
-					if(((GameData)GameObject.Find("GameData").GetComponent(typeof(GameData))).GetGameMode() == GameMode.TUTORIAL)
+					if(((GameData)GameObject.Find("GameData").GetComponent(typeof(GameData))).GetGameMode() == GameMode.Adventure)
 					{
 						((GameData)GameObject.Find("GameData").GetComponent(typeof(GameData))).StopShowTuto(6);
 					}

@@ -308,7 +308,7 @@ public class SwimRunScore : MonoBehaviour
 
         // Reads GlobalData without a null check, so this relies on GameData being found earlier in
         // the same frame.
-        if (ObjNotDone && GlobalData.GetGameMode() == GameMode.ADVENTURE && GlobalData.IsObjectiveComplete((int)DistanceScore))
+        if (ObjNotDone && GlobalData.GetGameMode() == GameMode.Adventure && GlobalData.IsObjectiveComplete((int)DistanceScore))
         {
             ObjNotDone = false;
         }
@@ -358,7 +358,7 @@ public class SwimRunScore : MonoBehaviour
 				m_PearlString = string.Format(DiamonStringFormat, DiamondCount).Replace (",", SeparatorString);
 				
 				GameOverScoreLabel = new Rect(GroupSizeGOver.x*0.15f, GroupSizeGOver.y*0.185f,GroupSizeGOver.x*0.7f, GroupSizeGOver.y/10.0f);
-				GameOverPearlLabel = new Rect(GroupSizeGOver.x*0.15f+1, GroupSizeGOver.y*0.365f+1,GroupSizeGOver.x*0.7f, GroupSizeGOver.y/10.0f);
+				GameOverPearlLabel = new Rect(GroupSizeGOver.x*0.15f, GroupSizeGOver.y*0.365f,GroupSizeGOver.x*0.7f, GroupSizeGOver.y/10.0f);
 				GameOverScoreLabelShadow = new Rect(GameOverScoreLabel.x+1, GameOverScoreLabel.y+1,GameOverScoreLabel.width, GameOverScoreLabel.height);
 				GameOverPearlLabelShadow = new Rect(GameOverPearlLabel.x+1, GameOverPearlLabel.y+1,GameOverPearlLabel.width, GameOverPearlLabel.height);
 				
@@ -374,16 +374,16 @@ public class SwimRunScore : MonoBehaviour
 				if(AllText==null)
 					return;
 				
-				GameScoreGOTextStyle2 = AllText.GetStyleForSize(TextManager.FontType.NORMAL,TextAnchor.MiddleLeft, 20, GroupSizeGOver.x);
+				GameScoreGOTextStyle2 = AllText.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.MiddleLeft, 20, GroupSizeGOver.x);
 				GameScoreGOTextStyle3 = new GUIStyle(GameScoreGOTextStyle2);
 				GameScoreGOTextStyle3.alignment=TextAnchor.MiddleRight;
 				
-				GameScoreGOTextStyle4 = AllText.GetStyleForSize(TextManager.FontType.NORMAL,TextAnchor.MiddleCenter, 10, GroupSizeGOver.x*0.25f);
+				GameScoreGOTextStyle4 = AllText.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.MiddleCenter, 10, GroupSizeGOver.x*0.25f);
 				
-				GameScorePauseTextStyle = AllText.GetStyleForSize(TextManager.FontType.NORMAL,TextAnchor.MiddleCenter, 16, GroupSizeGOver.x*0.8f);
-				GameScorePauseButtonTextStyle = AllText.GetStyleForSize(TextManager.FontType.NORMAL,TextAnchor.MiddleCenter, 19, GroupSizeGOver.x*0.7f);
+				GameScorePauseTextStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.MiddleCenter, 16, GroupSizeGOver.x*0.8f);
+				GameScorePauseButtonTextStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.MiddleCenter, 19, GroupSizeGOver.x*0.7f);
 				
-				GameScoreTextStyle = AllText.GetStyleForSize(TextManager.FontType.NORMAL,TextAnchor.MiddleLeft, 15, ScorePlancheSize.x);
+				GameScoreTextStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.MiddleLeft, 15, ScorePlancheSize.x);
 				GameScoreTextStyle2 = new GUIStyle(GameScoreTextStyle);
 				GameScoreTextStyle2.alignment=TextAnchor.MiddleRight;
 			}
@@ -401,7 +401,7 @@ public class SwimRunScore : MonoBehaviour
 					
 					//game mode adventure victory ?
 					Texture2D ArticyTexture=null;
-					if(GlobalData.GetGameMode()==GameMode.ADVENTURE)
+					if(GlobalData.GetGameMode()==GameMode.Adventure)
 					{
 						// In adventure mode reaching the stored adventure score counts as success,
 						// even if exactly equal.
@@ -467,7 +467,7 @@ public class SwimRunScore : MonoBehaviour
 					Vector2 TorchSize=new Vector2(RetryRect.height*0.75f,RetryRect.height*1.0f);
 					
 					//game mode normal ?
-					if(GlobalData.GetGameMode()==GameMode.NORMAL)
+					if(GlobalData.GetGameMode()==GameMode.Scoring)
 					{
 						if(GUI.Button(RetryRect, Planche) )
 						{
@@ -489,7 +489,7 @@ public class SwimRunScore : MonoBehaviour
 			
 					string BackString=AllText.GetLocText("MainMenu_Back");
 					string BackLevel="MainMenu";
-					if(GlobalData.GetGameMode()==GameMode.ADVENTURE)
+					if(GlobalData.GetGameMode()==GameMode.Adventure)
 					{
 						BackString=AllText.GetLocText("MainMenu_Next");
 						BackLevel="Adventure";
@@ -612,7 +612,7 @@ public class SwimRunScore : MonoBehaviour
 						if(WaitInputClear==0 )
 						{
 							inputManager inputManagerInstance = GameObject.Find("InputManager").GetComponent(typeof(inputManager)) as inputManager;
-							if(inputManagerInstance.hasBeenPress(3)>0 || Input.GetKeyDown(KeyCode.Escape))
+							if(inputManagerInstance.hasBeenPress(0)>0 || Input.GetKeyDown(KeyCode.Escape))
 							{
 								KeyboardUsed=true;
 								WaitInputClear=0.5f;
@@ -695,7 +695,7 @@ public class SwimRunScore : MonoBehaviour
 							//special decal
 							Rect ToDecalResume=RetryRect;
 							Rect ToDecalResumeLabel=RetryLabelRect;
-							if(GlobalData.GetGameMode()==GameMode.NORMAL)
+							if(GlobalData.GetGameMode()==GameMode.Scoring)
 							{
 								ToDecalResume=ResumeRect;
 								ToDecalResumeLabel=ResumeLabelRect;
@@ -715,7 +715,7 @@ public class SwimRunScore : MonoBehaviour
 								GUI.DrawTexture(new Rect(ToDecalResume.x+TorchSize.x,ToDecalResume.y-TorchSize.y*0.1f,-1.0f*TorchSize.x,TorchSize.y),TorchTexture);
 							}
 							
-							if(GlobalData.GetGameMode()==GameMode.NORMAL)
+							if(GlobalData.GetGameMode()==GameMode.Scoring)
 							{
 								if(GUI.Button(RetryRect, Planche) )
 									RetryFunction();
@@ -742,7 +742,7 @@ public class SwimRunScore : MonoBehaviour
 							if(!OnMobile)
 								GUI.DrawTexture(new Rect(HelpRect.x+TorchSize.x,HelpRect.y-TorchSize.y*0.1f,-1.0f*TorchSize.x,TorchSize.y),TorchTexture);
 							
-							if(GlobalData.GetGameMode()==GameMode.NORMAL)
+							if(GlobalData.GetGameMode()==GameMode.Scoring)
 							{
 								if(GUI.Button(BackRect, Planche) )
 								{
@@ -926,7 +926,7 @@ public class SwimRunScore : MonoBehaviour
 			if(!OnMobile)
 			{
 				SpriteDrawer.Show(true);
-				if(GlobalData.GetGameMode()==GameMode.ADVENTURE)
+				if(GlobalData.GetGameMode()==GameMode.Adventure)
 					CurrentGOState=NavigPauseStateSwim.GOQuit;
 			}
 			
@@ -957,7 +957,7 @@ public class SwimRunScore : MonoBehaviour
 				FacebookPost.instance.InitFacebookButton(Mathf.FloorToInt(DistanceScore), AllText, "MiniGame_Underwater");
 			
 			//play gameover sound and stop music or play victory sound
-			if(GlobalData.GetGameMode()==GameMode.NORMAL)
+			if(GlobalData.GetGameMode()==GameMode.Scoring)
 			{
 				if(IsNewRecord)
 					SoundVictoryObject.audio.Play();
@@ -1067,7 +1067,7 @@ public class SwimRunScore : MonoBehaviour
 								SpriteDrawer.Show(false);
 								FacebookPost.instance.Show(false);
 								
-								if(GlobalData.GetGameMode()==GameMode.NORMAL)
+								if(GlobalData.GetGameMode()==GameMode.Scoring)
 									SceneToLoad="MainMenu";
 								else
 								{
@@ -1108,13 +1108,13 @@ public class SwimRunScore : MonoBehaviour
 					WaitInputClear=0.5f;
 				}
 				
-				// Button 3 or Escape is a shortcut: retry on game over in normal mode, otherwise
-				// resume. Button 3 then falls through to the navigation below in the same call.
-				if(InputManagerInstance.hasBeenPress(3)>0 || Input.GetKeyDown(KeyCode.Escape))
+				// Back (button 0) or Escape is a shortcut: retry on game over in normal mode,
+				// otherwise resume.
+				if(InputManagerInstance.hasBeenPress(0)>0 || Input.GetKeyDown(KeyCode.Escape))
 				{
 					if(OnGameOver)
 					{
-						if(GlobalData.GetGameMode()==GameMode.NORMAL)
+						if(GlobalData.GetGameMode()==GameMode.Scoring)
 							RetryFunction();
 					}
 					else
@@ -1128,7 +1128,7 @@ public class SwimRunScore : MonoBehaviour
 				{
 					if(OnGameOver)
 					{
-						if(GlobalData.GetGameMode()==GameMode.NORMAL)
+						if(GlobalData.GetGameMode()==GameMode.Scoring)
 						{
 							if(CurrentGOState!=NavigPauseStateSwim.GORetry)
 								SoundSelect.audio.Play ();
@@ -1148,7 +1148,7 @@ public class SwimRunScore : MonoBehaviour
 				{
 					if(OnGameOver)
 					{
-						if(GlobalData.GetGameMode()==GameMode.NORMAL)
+						if(GlobalData.GetGameMode()==GameMode.Scoring)
 						{
 							if(CurrentGOState!=NavigPauseStateSwim.GOQuit)
 								SoundSelect.audio.Play ();
@@ -1185,7 +1185,7 @@ public class SwimRunScore : MonoBehaviour
 			case NavigPauseStateSwim.Resume:
 					NextOnPauseUp=NavigPauseStateSwim.Resume;
 					NextOnPauseDown=NavigPauseStateSwim.Retry;
-					if(GlobalData.GetGameMode()==GameMode.ADVENTURE)
+					if(GlobalData.GetGameMode()==GameMode.Adventure)
 						NextOnPauseDown=NavigPauseStateSwim.Help;
 			break;
 			case NavigPauseStateSwim.Retry:
@@ -1195,7 +1195,7 @@ public class SwimRunScore : MonoBehaviour
 			case NavigPauseStateSwim.Help:
 					NextOnPauseUp=NavigPauseStateSwim.Retry;
 					NextOnPauseDown=NavigPauseStateSwim.Quit;
-					if(GlobalData.GetGameMode()==GameMode.ADVENTURE)
+					if(GlobalData.GetGameMode()==GameMode.Adventure)
 					{
 						NextOnPauseUp=NavigPauseStateSwim.Resume;
 						NextOnPauseDown=NavigPauseStateSwim.Help;
@@ -1242,7 +1242,7 @@ public class SwimRunScore : MonoBehaviour
 						SpriteDrawer.m_RectDraw.x=GroupSize.x*0.165f;
 						// In adventure mode Resume sits in the Retry slot, so the cursor uses that
 						// row.
-						if(GlobalData.GetGameMode()==GameMode.ADVENTURE)
+						if(GlobalData.GetGameMode()==GameMode.Adventure)
 							SpriteDrawer.m_RectDraw.y=GroupSize.y*0.1f+PauseItemSize.y*1.3f;
 						else
 							SpriteDrawer.m_RectDraw.y=GroupSize.y*0.1f+PauseItemSize.y*0.1f;

@@ -151,22 +151,22 @@ public class SwimRunner : MonoBehaviour
     
 	public virtual void TryGoDown(){
 		bool bCanGoDown = true;
-		if(((inputManager)TheInputManager.GetComponent(typeof(inputManager))).isPress((uint)inputtype.KEY_DOWN) != 0 && CanGoDown == bCanGoDown && !(TimeOnSwim > (float)0)) SwimDown();
+		if(((inputManager)TheInputManager.GetComponent(typeof(inputManager))).isPress((uint)NavigActionSwim.UseByGame) != 0 && CanGoDown == bCanGoDown && !(TimeOnSwim > (float)0)) SwimDown();
     }
 	
 	public virtual void TryStopSwimUp(){
-		if(((inputManager)TheInputManager.GetComponent(typeof(inputManager))).isPress((uint)inputtype.KEY_DOWN) != 0) StopSwimUp();
+		if(((inputManager)TheInputManager.GetComponent(typeof(inputManager))).isPress((uint)NavigActionSwim.UseByGame) != 0) StopSwimUp();
     }
 	
 	public virtual void TryGoUp(){
 		bool bCanGoUp = true;
 		// Holding the down key dives; releasing it climbs, so the swimmer rises whenever the key
 		// is up.
-		if(((inputManager)TheInputManager.GetComponent(typeof(inputManager))).isRelease((uint)inputtype.KEY_DOWN) != 0 && CanGoUp == bCanGoUp && !(TimeOnSwim > (float)0)) SwimUp();
+		if(((inputManager)TheInputManager.GetComponent(typeof(inputManager))).isRelease((uint)NavigActionSwim.UseByGame) != 0 && CanGoUp == bCanGoUp && !(TimeOnSwim > (float)0)) SwimUp();
     }
 	
 	public virtual void TryStopSwimDown(){
-		if(((inputManager)TheInputManager.GetComponent(typeof(inputManager))).isRelease((uint)inputtype.KEY_DOWN) != 0) StopSwimDown();
+		if(((inputManager)TheInputManager.GetComponent(typeof(inputManager))).isRelease((uint)NavigActionSwim.UseByGame) != 0) StopSwimDown();
     }
 	
 	 public virtual void OnCollisionEnter(Collision collisionInfo)  { OnSwimerCollidWith(collisionInfo.gameObject); }

@@ -77,9 +77,9 @@ public class TeamSelection : MonoBehaviour
 		// Styles are built once, on the first draw, since they depend on the group size and on
 		// BackNextButtonSize set in Init.
 		if( TeamSelectionTextStyle == null ){
-			TeamSelectionTextStyle = AllText.GetStyleForSize( TextManager.FontType.Chango, TextAnchor.MiddleCenter, 16, GroupSize.x * 0.30f);
-			TeamSelectionTextStyle2 = AllText.GetStyleForSize( TextManager.FontType.RockASoulLight, TextAnchor.MiddleCenter, 6, BackNextButtonSize.x * 0.65f);
-			TeamSelectionTextStyle3 = AllText.GetStyleForSize( TextManager.FontType.Chango, TextAnchor.MiddleCenter, 19, GroupSize.x * 0.70f);
+			TeamSelectionTextStyle = AllText.GetStyleForSize( TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 16, GroupSize.x * 0.30f);
+			TeamSelectionTextStyle2 = AllText.GetStyleForSize( TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 6, BackNextButtonSize.x * 0.65f);
+			TeamSelectionTextStyle3 = AllText.GetStyleForSize( TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 19, GroupSize.x * 0.70f);
 		}
 		
 		KeyboardAndPadNavigation();
@@ -212,10 +212,10 @@ public class TeamSelection : MonoBehaviour
 		string 	PlayerTeamDesc = string.Empty;
 		switch (CurrentTeam) {
 			case TeamMenuState.Red:
-				PlayerTeamDesc = AllText.GetLocText("MainMenu_YellowTeamDesc");
+				PlayerTeamDesc = AllText.GetLocText("MainMenu_RedTeamDesc");
 				break;
 			case TeamMenuState.Yellow:
-				PlayerTeamDesc = AllText.GetLocText("MainMenu_RedTeamDesc");
+				PlayerTeamDesc = AllText.GetLocText("MainMenu_YellowTeamDesc");
 			break;
 		}
 		return PlayerTeamDesc;
@@ -288,22 +288,22 @@ public class TeamSelection : MonoBehaviour
 					inputManager TheInputManager = (inputManager) IM.GetComponent( typeof( inputManager ) );
 								
 					/* ----------------- Controls Input------------------*/
-					if( 5 == TheInputManager.hasBeenPress(5) ){//Cancel
+					if( TheInputManager.hasBeenPress(5) != 0 ){//Cancel
 						BackSound.audio.Play();
 						BeginLeaveAnimation();
 						TargetMenuState = MainMenuState.CharacterSelection;
 					}else{
-						if( 4 == TheInputManager.hasBeenPress(4) ){//Valid
+						if( TheInputManager.hasBeenPress(4) != 0 ){//Valid
 							ValidSound.audio.Play();
 							BeginAnimationNext();
 							TargetMenuState = MainMenuState.GoToAdventure;
 						}else{
-							if( 3 == TheInputManager.hasBeenPress(3) ){//Right
+							if( TheInputManager.hasBeenPress(3) != 0 ){//Right
 								SelectSound.audio.Play();
 								CurrentTeam = NextOnRight;
 								WaitInputClear = 0.5f;
 							}else{
-								if( 2 == TheInputManager.hasBeenPress(2) ){//Left
+								if( TheInputManager.hasBeenPress(2) != 0 ){//Left
 									SelectSound.audio.Play();
 									CurrentTeam = NextOnLeft;
 									WaitInputClear = 0.5f;

@@ -396,6 +396,7 @@ public class runner : MonoBehaviour
         Pause();
         RestartAnim();
         NeedFadeBonusMusic = true;
+        FantomModeActivate = false;
     }
 
     // ********************************************

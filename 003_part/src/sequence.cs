@@ -30,9 +30,46 @@ public class sequence : MonoBehaviour
     uint	FreeBlockOnSequenceStart = 2;
     
     /// <summary>
-    /// BlockSpace and FreeBlockOnSequenceStart are not read anywhere in this class.
+    /// Ecart entre deux blocs de la séquence.
     /// </summary>
     private float BlockSpace = 0.05f;
+
+    /// <summary>
+    /// Builds the row from its descriptor, one character a block: '1' to '9' and 'A' stand for
+    /// Element1Name to Element10Name, any other character for a free block. Each element is taken
+    /// from "ObstaclesContainer"; a bonus is placed only while the game still allows one, and a
+    /// reused crate is reset.
+    /// </summary>
+    public virtual void InitWith(string description)
+    {
+        Transform ObstaclesContainer = GameObject.Find("ObstaclesContainer").transform;
+        string[] ElementNames = { Element1Name, Element2Name, Element3Name, Element4Name, Element5Name,
+                                  Element6Name, Element7Name, Element8Name, Element9Name, Element10Name };
+        for (int i = 0; i < description.Length; i++)
+        {
+            int ElementIndex = "123456789A".IndexOf(char.ToUpper(description[i]));
+            if (ElementIndex < 0)
+                continue;
+            Transform SequenceElement = ObstaclesContainer.Find(ElementNames[ElementIndex]);
+            if (SequenceElement == null)
+                continue;
+            // Element9 and Element10 are the bonus items, asked of the game root above the row.
+            if (ElementIndex >= 8)
+            {
+                BeachRunScore Score = null;
+                for (Transform Parent = transform.parent; Score == null; Parent = Parent.parent)
+                    Score = (BeachRunScore)Parent.GetComponent(typeof(BeachRunScore));
+                if (!Score.CanSpawnBonusItem())
+                    continue;
+                Score.SetBonusItemSpawn();
+            }
+            SequenceElement.parent = transform;
+            SequenceElement.localPosition = new Vector3((FreeBlockOnSequenceStart + (uint)i) * BlockSpace, 0, 0);
+            SequenceElement.gameObject.SetActiveRecursively(true);
+            foreach (Crate ReusedCrate in SequenceElement.GetComponentsInChildren(typeof(Crate)))
+                ReusedCrate.Reset();
+        }
+    }
 
     /// <summary>
     /// Déplace les obstacles dans le conteneur d'obstacle.

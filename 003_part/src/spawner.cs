@@ -146,6 +146,7 @@ public class spawner : MonoBehaviour
 		// Starting the accumulator at the full interval makes the first spawn happen on the first
 		// unpaused frame.
 		TimeAccumulator = SpawnInterval;
+		ForceEmptyInit = false;
 		SpeedFactor = (float)1;
 		CurrentLevel = (uint)1;
 		Random.seed = (int)Time.realtimeSinceStartup;

@@ -84,10 +84,10 @@ public class AdvActionMenu : MonoBehaviour {
 		// that first call.
 		if (GUITextStyle == null)
 		{
-			GUITextStyle = m_oTexts.GetStyleForSize ( TextManager.FontType.FONT_REGULAR, TextAnchor.MiddleCenter, 16, oGroupSize.x*0.8f );
-			PearlStyle = m_oTexts.GetStyleForSize ( TextManager.FontType.FONT_REGULAR, TextAnchor.UpperLeft, 20, a_oGroupSize.x*0.5f );
-			PearlStyleGetMore =  m_oTexts.GetStyleForSize ( TextManager.FontType.FONT_REGULAR, TextAnchor.UpperLeft, 24, a_oGroupSize.x*0.5f );
-			PopupButtonStyle = m_oTexts.GetStyleForSize ( TextManager.FontType.FONT_REGULAR, TextAnchor.MiddleCenter, 19, oGroupSize.x*0.7f );
+			GUITextStyle = m_oTexts.GetStyleForSize ( TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 16, oGroupSize.x*0.8f );
+			PearlStyle = m_oTexts.GetStyleForSize ( TextManager.FontType.Survivant, TextAnchor.UpperLeft, 20, a_oGroupSize.x*0.5f );
+			PearlStyleGetMore =  m_oTexts.GetStyleForSize ( TextManager.FontType.Survivant, TextAnchor.UpperLeft, 24, a_oGroupSize.x*0.5f );
+			PopupButtonStyle = m_oTexts.GetStyleForSize ( TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 19, oGroupSize.x*0.7f );
 		}
 		
 		// Draw background

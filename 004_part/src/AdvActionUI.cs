@@ -83,7 +83,7 @@ public class AdvActionUI : MonoBehaviour
 	private int					m_TeamOnLoose=0;
 	
 	/// <summary>
-	/// False when the current team is Border. Then the team column is hidden and the health and
+	/// False when the current team is Merge. Then the team column is hidden and the health and
 	/// social icons shift half an item to the right to stay centred.
 	/// </summary>
 	private bool				m_BeforeMerge=true;
@@ -191,6 +191,7 @@ public class AdvActionUI : MonoBehaviour
 		//Setting up Title and Desc
 		m_CanBeShare=false;
 		m_ForWood=false;
+		m_CurrentShareState=ShareState.ForMe;
 		
 		m_uCurrentStraw=0;
 		
@@ -248,7 +249,7 @@ public class AdvActionUI : MonoBehaviour
 		}
 		
 		m_BeforeMerge=true;
-		if (m_oAdvData.GetCurrentTeam()==AdventureData.AdvTeam.Border)
+		if (m_oAdvData.GetCurrentTeam()==AdventureData.AdvTeam.Merge)
 		{
 			m_BeforeMerge=false;
 		}
@@ -334,13 +335,13 @@ public class AdvActionUI : MonoBehaviour
 		// starts in Desc.
 		if (GUITextStyle==null)
 		{
-			GUITextStyle=m_oTexts.GetStyleForSize(TextManager.FontType.RobotoCondensed,TextAnchor.MiddleCenter,16,l_GroupSize.x*0.8f);
+			GUITextStyle=m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.MiddleCenter,16,l_GroupSize.x*0.8f);
 			GUITextStyleUpperLeft=new GUIStyle(GUITextStyle);
 			GUITextStyleUpperLeft.alignment=TextAnchor.UpperLeft;
-			GUITextStyle2=m_oTexts.GetStyleForSize(TextManager.FontType.RobotoCondensed,TextAnchor.UpperLeft,20,l_GroupSize.x*0.8f);
-			PearlStyleTop=m_oTexts.GetStyleForSize(TextManager.FontType.RobotoCondensed,TextAnchor.UpperLeft,7,a_oGroupSize.x*0.20f);
-			PearlStyleBottom=m_oTexts.GetStyleForSize(TextManager.FontType.RobotoCondensed,TextAnchor.LowerLeft,5,a_oGroupSize.x*0.10f);
-			ModifierStyle=m_oTexts.GetStyleForSize(TextManager.FontType.RobotoCondensed,TextAnchor.LowerRight,3,a_oGroupSize.x*0.10f);
+			GUITextStyle2=m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.UpperLeft,20,l_GroupSize.x*0.8f);
+			PearlStyleTop=m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.UpperLeft,7,a_oGroupSize.x*0.20f);
+			PearlStyleBottom=m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.LowerLeft,5,a_oGroupSize.x*0.10f);
+			ModifierStyle=m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.LowerRight,3,a_oGroupSize.x*0.10f);
 		}
 		
 		Color l_PreviousColor=GUI.color;
@@ -861,9 +862,6 @@ public class AdvActionUI : MonoBehaviour
 		if (m_ForWood && m_StrawValue[m_SelectedStraw]>=m_TargetScore)
 		{
 			m_oAdvData.IncreaseFireLevel();
-			// Added on top of the value passed in, which already holds the gain that SetupUI added
-			// for display.
-			Social+=m_oAdvData.m_uSocialGainOnFireHutUpgrade;
 		}
 		
 		m_oAdventure.ApplyActionModifier(Health,Social,Team);

@@ -155,37 +155,37 @@ public class AdvBoardUI : MonoBehaviour {
 		// that time. They are not rebuilt if the resolution changes later.
 		if (GUITextStyle == null)
 		{
-			GUITextRightStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Font_LCARSFLFG08,
+			GUITextRightStyle = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,
 				                                            TextAnchor.MiddleCenter,
 				                                            24,
 				                                            LateralBgSize.x * 0.75f);
 
-			GUITextStyleGetMore = m_oTexts.GetStyleForSize(TextManager.FontType.Font_LCARSFLFG08,
+			GUITextStyleGetMore = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,
 				                                               TextAnchor.MiddleCenter,
 				                                               16,
 				                                               LateralBgSize.x * 0.75f);
 
-			GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Font_LCARSFLFG08,
+			GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,
 				                                        TextAnchor.MiddleCenter,
 				                                        20,
 				                                        LateralBgSize.x * 0.75f);
 
-			GUITextStyleAlign = m_oTexts.GetStyleForSize(TextManager.FontType.Font_LCARSFLFG08,
+			GUITextStyleAlign = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,
 				                                             TextAnchor.MiddleCenter,
 				                                             10,
 				                                             LateralBgSize.x * 0.75f);
 
-			GUITextStyleBig = m_oTexts.GetStyleForSize(TextManager.FontType.Font_LCARSFLFG08,
+			GUITextStyleBig = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,
 				                                          TextAnchor.MiddleCenter,
 				                                          1,
 				                                          LeftColorSize.x * 0.5f);
 
-			GUITextStyleHut = m_oTexts.GetStyleForSize(TextManager.FontType.Font_LCARSFLFG08,
+			GUITextStyleHut = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,
 				                                           TextAnchor.LowerRight,
 				                                           1,
 				                                           LeftColorSize.x * 0.3f);
 
-			GUITextStyleVerySmallButton = m_oTexts.GetStyleForSize(TextManager.FontType.Font_LCARSFLFG08,
+			GUITextStyleVerySmallButton = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,
 				                                                       TextAnchor.MiddleCenter,
 				                                                       10,
 				                                                       a_oGroupSize.x * 1.0f / 6.0f);
@@ -382,26 +382,26 @@ public class AdvBoardUI : MonoBehaviour {
 						}
 						else
 						{
-							// States not listed here, such as DS_Begin, do nothing when confirmed.
+							// States not listed here, such as DayEvent, do nothing when confirmed.
 							switch(m_oAdventureData.GetDayState())
 							{
-							case AdventureData.DayState.DS_DayAction:
+							case AdventureData.DayState.Actions:
 								m_oManager.OpenActionMenu();
 								break;
 
-							case AdventureData.DayState.DS_DayImmunity:
+							case AdventureData.DayState.Immunity:
 								m_oManager.OpenPlayImmunity();
 								break;
 
-							case AdventureData.DayState.DS_DayComfort:
+							case AdventureData.DayState.Comfort:
 								m_oManager.OpenPlayComfort();
 								break;
 
-							case AdventureData.DayState.DS_NightAction:
+							case AdventureData.DayState.Night:
 								m_oManager.OpenSelectNightActionMenu();
 								break;
 
-							case AdventureData.DayState.DS_NextDayWantPlay:
+							case AdventureData.DayState.WaitForDay:
 								m_oManager.OpenBuyDayMenu();
 								break;
 							}
@@ -570,7 +570,7 @@ public class AdvBoardUI : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Draws the health, social and team bars, filled from values on a 0–100 scale. SOLO shows only
+	/// Draws the health, social and team bars, filled from values on a 0–100 scale. Merge shows only
 	/// health and social, centred. Other teams show all three, spread across the screen.
 	/// </summary>
 	private void DrawSocialHealthTeamBar()
@@ -585,7 +585,7 @@ public class AdvBoardUI : MonoBehaviour {
 		float fSocialFill = 1.0f - 1.0f * m_oAdventureData.GetSocialToShow() / 100.0f;
 		float fTeamFill = 1.0f - 1.0f * m_oAdventureData.GetTeamToShow() / 100.0f;
 		
-		if (m_oAdventureData.GetCurrentTeam() != AdventureData.AdvTeam.SOLO)
+		if (m_oAdventureData.GetCurrentTeam() != AdventureData.AdvTeam.Merge)
 		{
 			Vector2 HealthBarPos = new Vector2(0.0f, Screen.height - HudGroupSize.y + LifeBarSize.y * 0.2f);
 			Vector2 SocialBarPos = new Vector2(Screen.width / 2.0f - LifeBarSize.x / 2.0f, HealthBarPos.y);
@@ -661,15 +661,15 @@ public class AdvBoardUI : MonoBehaviour {
 		{
 			switch(m_oAdventureData.GetDayState())
 			{
-			case AdventureData.DayState.DS_Begin:
-			case AdventureData.DayState.DS_BeginNextDay:
-			case AdventureData.DayState.DS_DayAction:
+			case AdventureData.DayState.DayEvent:
+			case AdventureData.DayState.AfterDayEvent:
+			case AdventureData.DayState.Actions:
 				
 				LabelText = m_oTexts.GetLocText("Adv_ActionLeft", m_oAdventureData.GetActionLeft().ToString());
 				ToDoText = m_oTexts.GetLocText("Adv_TakeAction");
 				break;
 				
-			case AdventureData.DayState.DS_DayImmunity:
+			case AdventureData.DayState.Immunity:
 				
 				LabelText = m_oTexts.GetLocText("Adv_NoMoreAction");
 				ToDoText = m_oTexts.GetLocText("Adv_Immunity");
@@ -681,21 +681,21 @@ public class AdvBoardUI : MonoBehaviour {
 
 				break;
 			
-			case AdventureData.DayState.DS_DayComfort:
+			case AdventureData.DayState.Comfort:
 				
 				LabelText = m_oTexts.GetLocText("Adv_NoMoreAction");
 				ToDoText = m_oTexts.GetLocText("Adv_Comfort");
 
 				break;
 				
-			case AdventureData.DayState.DS_NightAction:
+			case AdventureData.DayState.Night:
 				
 				LabelText = m_oTexts.GetLocText("Adv_Night");
 				ToDoText = m_oTexts.GetLocText("Adv_TakeAction");
 				
 				break;
 				
-			case AdventureData.DayState.DS_NextDayWantPlay:
+			case AdventureData.DayState.WaitForDay:
 				
 				LabelText = m_oTexts.GetLocText("Adv_Night") + ". " + m_oTexts.GetLocText("Adv_ComeBack");
 				ToDoText = m_oTexts.GetLocText("Adv_NextDay");
@@ -756,23 +756,23 @@ public class AdvBoardUI : MonoBehaviour {
 					{
 						switch(m_oAdventureData.GetDayState())
 						{
-						case AdventureData.DayState.DS_DayAction:
+						case AdventureData.DayState.Actions:
 							m_oManager.OpenActionMenu();
 							break;
 							
-						case AdventureData.DayState.DS_DayImmunity:
+						case AdventureData.DayState.Immunity:
 							m_oManager.OpenPlayImmunity();
 							break;
 							
-						case AdventureData.DayState.DS_DayComfort:
+						case AdventureData.DayState.Comfort:
 							m_oManager.OpenPlayComfort();
 							break;
 							
-						case AdventureData.DayState.DS_NightAction:
+						case AdventureData.DayState.Night:
 							m_oManager.OpenSelectNightActionMenu();
 							break;
 							
-						case AdventureData.DayState.DS_NextDayWantPlay:
+						case AdventureData.DayState.WaitForDay:
 							m_oManager.OpenBuyDayMenu();
 							break;
 						}
@@ -780,8 +780,8 @@ public class AdvBoardUI : MonoBehaviour {
 				}
 			}
 
-			// The pulsing notification shows in every state except DS_NextDayWantPlay.
-			if (m_oAdventureData.GetDayState() != AdventureData.DayState.DS_NextDayWantPlay)
+			// The pulsing notification shows in every state except WaitForDay.
+			if (m_oAdventureData.GetDayState() != AdventureData.DayState.WaitForDay)
 			{
 				Color fader = GUI.color;
 				Color fader1 = fader;

@@ -50,23 +50,23 @@ public class AdvBuyBonusMenu : MonoBehaviour
 				// so a later change of group size or screen size does not resize the text.
 				if (GUITextStyle == null) {
 					GUITextStyle = m_oTexts.GetStyleForSize (
-						TextManager.FontType.Regular, TextAnchor.MiddleCenter, 
+						TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 
 						16, v2BuyBonusSize.x * 0.8f);
 					
 					PearlStyle = m_oTexts.GetStyleForSize (
-						TextManager.FontType.Regular, TextAnchor.UpperLeft, 
+						TextManager.FontType.Survivant, TextAnchor.UpperLeft, 
 						20, a_oGroupSize.x * 0.5f);
 					
 					PearlStyleGetMore = m_oTexts.GetStyleForSize (
-						TextManager.FontType.Regular, TextAnchor.UpperLeft, 
+						TextManager.FontType.Survivant, TextAnchor.UpperLeft, 
 						24, a_oGroupSize.x * 0.5f);
 					
 					PopupButtonStyle = m_oTexts.GetStyleForSize (
-						TextManager.FontType.Regular, TextAnchor.MiddleCenter, 
+						TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 
 						19, v2BuyBonusSize.x * 0.7f);
 					
 					PopupDescStyle = m_oTexts.GetStyleForSize (
-						TextManager.FontType.Regular, TextAnchor.UpperLeft, 
+						TextManager.FontType.Survivant, TextAnchor.UpperLeft, 
 						25, v2BuyBonusSize.x * 0.8f);
 				}
 

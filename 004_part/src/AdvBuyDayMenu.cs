@@ -72,11 +72,13 @@ public class AdvBuyDayMenu : MonoBehaviour
 
     /// <summary>
     /// Reset the input delay so a press that opened this popup is not read again by the popup on
-    /// its first frames.
+    /// its first frames. Each opening starts on the cost screen, where the balance is checked.
     /// </summary>
     public void SetupInputClear()
     {
         WaitInputClear = 0.5f;
+        m_Confirm = false;
+        m_eCurrent = NavigationBuyMenu.Buy;
     }
 
 
@@ -94,11 +96,11 @@ public class AdvBuyDayMenu : MonoBehaviour
 
 		// Set design data
 		if (GUITextStyle == null) {
-			GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.BasaBlack, TextAnchor.MiddleCenter, 16, a_oMenuGroupSize.x * 0.8f);
-            PearlStyle = m_oTexts.GetStyleForSize(TextManager.FontType.BasaBlack, TextAnchor.UpperLeft, 20, a_oGroupSize.x * 0.5f);
-            PearlStyleGetMore = m_oTexts.GetStyleForSize(TextManager.FontType.BasaBlack, TextAnchor.UpperLeft, 24, a_oGroupSize.x * 0.5f);
-            PopupButtonStyle = m_oTexts.GetStyleForSize(TextManager.FontType.BasaBlack, TextAnchor.MiddleCenter, 19, a_oMenuGroupSize.x * 0.7f);
-            PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.BasaBlack, TextAnchor.UpperLeft, 25, a_oMenuGroupSize.x * 0.8f);
+			GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 16, a_oMenuGroupSize.x * 0.8f);
+            PearlStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 20, a_oGroupSize.x * 0.5f);
+            PearlStyleGetMore = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 24, a_oGroupSize.x * 0.5f);
+            PopupButtonStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 19, a_oMenuGroupSize.x * 0.7f);
+            PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 25, a_oMenuGroupSize.x * 0.8f);
 		}
 
         // Keep the incoming GUI colour so the half-transparent fade does not tint the rest of the

@@ -71,15 +71,15 @@ public class AdvBuyRetryMenu : MonoBehaviour
 		if (GUITextStyle == null)
 		{
 			GUITextStyle = m_oTexts.GetStyleForSize(
-				TextManager.FontType.eNewRodin_DB, TextAnchor.MiddleCenter, 16, MenuGroupSize.x * 0.8f);
+				TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 16, MenuGroupSize.x * 0.8f);
 			PearlStyle = m_oTexts.GetStyleForSize(
-				TextManager.FontType.eNewRodin_DB, TextAnchor.UpperLeft, 20, a_oGroupSize.x * 0.5f);
+				TextManager.FontType.Survivant, TextAnchor.UpperLeft, 20, a_oGroupSize.x * 0.5f);
 			PearlStyleGetMore = m_oTexts.GetStyleForSize(
-				TextManager.FontType.eNewRodin_DB, TextAnchor.UpperLeft, 24, a_oGroupSize.x * 0.5f);
+				TextManager.FontType.Survivant, TextAnchor.UpperLeft, 24, a_oGroupSize.x * 0.5f);
 			PopupButtonStyle = m_oTexts.GetStyleForSize(
-				TextManager.FontType.eNewRodin_DB, TextAnchor.MiddleCenter, 19, MenuGroupSize.x * 0.7f);
+				TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 19, MenuGroupSize.x * 0.7f);
 			PopupDescStyle = m_oTexts.GetStyleForSize(
-				TextManager.FontType.eNewRodin_DB, TextAnchor.UpperLeft, 25, MenuGroupSize.x * 0.8f);
+				TextManager.FontType.Survivant, TextAnchor.UpperLeft, 25, MenuGroupSize.x * 0.8f);
 		}
 		
 		// The screen is dimmed at half alpha behind the popup, and the colour is restored so later

@@ -99,32 +99,32 @@ public class AdvChallengeUI : MonoBehaviour {
 		// rebuild them.
 		if(GUITextStyle == null)
 		{
-			GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.SmallFont,
+			GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,
 				TextAnchor.MiddleCenter,
 				16,
 				PauseItemSize.x * 0.8f);
 			
-			PearlStyle = m_oTexts.GetStyleForSize(TextManager.FontType.SmallFont,
+			PearlStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,
 				TextAnchor.UpperLeft,
 				20,
 				a_oGroupSize.x * 0.5f);
 			
-			PearlStyleGetMore = m_oTexts.GetStyleForSize(TextManager.FontType.SmallFont,
+			PearlStyleGetMore = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,
 				TextAnchor.UpperLeft,
 				24,
 				a_oGroupSize.x * 0.5f);
 			
-			PopupButtonStyle = m_oTexts.GetStyleForSize(TextManager.FontType.SmallFont,
+			PopupButtonStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,
 				TextAnchor.MiddleCenter,
 				19,
 				PauseItemSize.x * 0.7f);
 			
-			PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.SmallFont,
+			PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,
 				TextAnchor.UpperLeft,
 				25,
 				PauseItemSize.x * 0.8f);
 
-			ModifierStyle = m_oTexts.GetStyleForSize(TextManager.FontType.SmallFont,
+			ModifierStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,
 				TextAnchor.LowerRight,
 				10,
 				PauseItemSize.x * 0.8f);			

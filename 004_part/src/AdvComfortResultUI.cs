@@ -83,14 +83,14 @@ public class AdvComfortResultUI : MonoBehaviour
 		// Init Styles
 		if(GUITextStyle == null)
 		{
-			GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.NORMAL, TextAnchor.MiddleCenter, 16, ButtonSize.x*0.8f);
-			PearlStyleTop = m_oTexts.GetStyleForSize(TextManager.FontType.NORMAL, TextAnchor.UpperLeft, 7, a_oGroupSize.x * 0.2f);
-			PearlStyleBottom = m_oTexts.GetStyleForSize(TextManager.FontType.NORMAL, TextAnchor.LowerLeft, 5, a_oGroupSize.x * 0.1f);
+			GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 16, ButtonSize.x*0.8f);
+			PearlStyleTop = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 7, a_oGroupSize.x * 0.2f);
+			PearlStyleBottom = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.LowerLeft, 5, a_oGroupSize.x * 0.1f);
 			
-			m_ModifierStyle = m_oTexts.GetStyleForSize(TextManager.FontType.NORMAL, TextAnchor.LowerRight, 3, a_oGroupSize.x * 0.1f);
+			m_ModifierStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.LowerRight, 3, a_oGroupSize.x * 0.1f);
 			
-			PopupButtonStyle = m_oTexts.GetStyleForSize(TextManager.FontType.NORMAL, TextAnchor.MiddleCenter, 19, ButtonSize.x*0.7f);
-			PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.NORMAL, TextAnchor.UpperLeft, 25, ButtonSize.x*0.8f);
+			PopupButtonStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 19, ButtonSize.x*0.7f);
+			PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 25, ButtonSize.x*0.8f);
 		}
 		
 		// Make background
@@ -126,7 +126,7 @@ public class AdvComfortResultUI : MonoBehaviour
 		string Desc = string.Empty;
 		// After the merge there are no separate tribes, so different texts are used. A team win
 		// that is shared picks its own after-merge key.
-		if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.MERGE)
+		if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.Merge)
 		{
 			if(m_oAdvData.IsChallengeWin())
 			{

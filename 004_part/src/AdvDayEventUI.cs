@@ -88,11 +88,11 @@ public class AdvDayEventUI : MonoBehaviour
 
         if (GUITextStyle == null)
         {
-            GUITextStyle = m_allText.GetStyleForSize(TextManager.FontType.Resizable, TextAnchor.MiddleCenter, 16, MenuGroupSize.x * 0.8f);
-            PearlStyleTop = m_allText.GetStyleForSize(TextManager.FontType.Resizable, TextAnchor.UpperLeft, 7, a_oGroupSize.x * 0.2f);
-            PearlStyleBottom = m_allText.GetStyleForSize(TextManager.FontType.Resizable, TextAnchor.LowerLeft, 5, a_oGroupSize.x * 0.1f);
-            m_ModifierStyle = m_allText.GetStyleForSize(TextManager.FontType.Resizable, TextAnchor.LowerRight, 3, a_oGroupSize.x * 0.1f);
-            PopupDescStyle = m_allText.GetStyleForSize(TextManager.FontType.Resizable, TextAnchor.UpperLeft, 25, MenuGroupSize.x * 0.8f);
+            GUITextStyle = m_allText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 16, MenuGroupSize.x * 0.8f);
+            PearlStyleTop = m_allText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 7, a_oGroupSize.x * 0.2f);
+            PearlStyleBottom = m_allText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.LowerLeft, 5, a_oGroupSize.x * 0.1f);
+            m_ModifierStyle = m_allText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.LowerRight, 3, a_oGroupSize.x * 0.1f);
+            PopupDescStyle = m_allText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 25, MenuGroupSize.x * 0.8f);
         }
         // Dims the whole screen at half alpha, then restores GUI.color so the panel itself is
         // drawn opaque.

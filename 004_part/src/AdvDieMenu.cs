@@ -77,11 +77,11 @@ public class AdvDieMenu : MonoBehaviour
 
         if (GUITextStyle == null)
         {
-            GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Resizable, TextAnchor.MiddleCenter, 16, MenuGroupSize.x * 0.8f);
-            PearlStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Resizable, TextAnchor.UpperLeft, 20, a_oGroupSize.x * 0.5f);
-            PearlStyleGetMore = m_oTexts.GetStyleForSize(TextManager.FontType.Resizable, TextAnchor.UpperLeft, 24, a_oGroupSize.x * 0.5f);
-            PopupButtonStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Resizable, TextAnchor.MiddleCenter, 19, MenuGroupSize.x * 0.7f);
-            PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Resizable, TextAnchor.UpperLeft, 25, MenuGroupSize.x * 0.8f);
+            GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 16, MenuGroupSize.x * 0.8f);
+            PearlStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 20, a_oGroupSize.x * 0.5f);
+            PearlStyleGetMore = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 24, a_oGroupSize.x * 0.5f);
+            PopupButtonStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 19, MenuGroupSize.x * 0.7f);
+            PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 25, MenuGroupSize.x * 0.8f);
         }
         Color saveColor = GUI.color;
         Color overlayColor = saveColor;

@@ -95,11 +95,11 @@ public class AdvExitMenu : MonoBehaviour {
 		// group size do not rescale the fonts.
 		if(GUITextStyle == null)
 		{
-			GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Cartoon,TextAnchor.MiddleCenter, 16, MenuGroupSize.x * (0.8f));
-			PearlStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Cartoon,TextAnchor.UpperLeft, 20, a_oGroupSize.x * (0.5f));
-			PearlStyleGetMore = m_oTexts.GetStyleForSize(TextManager.FontType.Cartoon,TextAnchor.UpperLeft, 24, a_oGroupSize.x * (0.5f));
-			PopupButtonStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Cartoon,TextAnchor.MiddleCenter, 19, MenuGroupSize.x * (0.7f));
-			PopupDescStyle     = m_oTexts.GetStyleForSize(TextManager.FontType.Cartoon,TextAnchor.UpperLeft, 25, MenuGroupSize.x*(0.8f));
+			GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.MiddleCenter, 16, MenuGroupSize.x * (0.8f));
+			PearlStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.UpperLeft, 20, a_oGroupSize.x * (0.5f));
+			PearlStyleGetMore = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.UpperLeft, 24, a_oGroupSize.x * (0.5f));
+			PopupButtonStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.MiddleCenter, 19, MenuGroupSize.x * (0.7f));
+			PopupDescStyle     = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.UpperLeft, 25, MenuGroupSize.x*(0.8f));
 		}
 		
 		// The fade is drawn at half alpha, then the previous GUI color is restored so the later

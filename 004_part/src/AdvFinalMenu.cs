@@ -116,8 +116,8 @@ public class AdvFinalMenu : MonoBehaviour
 		// known during OnGUI.
 		if (PopupDescStyle == null)
         {
-			PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.FontSerif, TextAnchor.UpperLeft, 25, GroupSize.x*0.8f);
-			PearlStyle = m_oTexts.GetStyleForSize(TextManager.FontType.FontSerif, TextAnchor.MiddleCenter, 10, Board.x*0.75f);
+			PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 25, GroupSize.x*0.8f);
+			PearlStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 10, Board.x*0.75f);
         }
         
         
@@ -177,7 +177,7 @@ public class AdvFinalMenu : MonoBehaviour
 		{
 			m_oAdvData.AddPearlCount(RewardToDisplay);
 			GameObject.Find("GameData").GetComponent<CharacterCarac>().IncreasePlayerLevel(m_oAdvData.GetPlayerName());
-			GameObject.Find("GameData").GetComponent<GameData>().UnlockAchievement((uint)GameData.Success.stat_04_Finish7DaysIn1Adventure);
+			GameObject.Find("GameData").GetComponent<GameData>().UnlockAchievement(4);
 			m_oManager.GiveUp();
 		}
 		
@@ -255,9 +255,9 @@ public class AdvFinalMenu : MonoBehaviour
 		
 		if (GUITextStyle == null)
         {
-            GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.FontSerif, TextAnchor.MiddleCenter, 16, GroupSize.x*0.8f);
+            GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 16, GroupSize.x*0.8f);
 			// Also sets PopupDescStyle, so the loss screen works even if the win screen never ran.
-			PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.FontSerif, TextAnchor.UpperLeft, 25, GroupSize.x*0.8f);
+			PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 25, GroupSize.x*0.8f);
         }
         
 		// Half-alpha fade over the whole screen, then the previous GUI colour is restored.
@@ -316,7 +316,7 @@ public class AdvFinalMenu : MonoBehaviour
 				WaitInputClear = 0.5f;
                 m_oAdvData.AddPearlCount((uint)Reward);
 				GameObject.Find("GameData").GetComponent<CharacterCarac>().IncreasePlayerLevel(m_oAdvData.GetPlayerName());
-				GameObject.Find("GameData").GetComponent<GameData>().UnlockAchievement((uint)GameData.Success.stat_04_Finish7DaysIn1Adventure);
+				GameObject.Find("GameData").GetComponent<GameData>().UnlockAchievement(4);
 				m_oManager.GiveUp();
 			}
 		}

@@ -76,11 +76,11 @@ public class AdvFireMenu : MonoBehaviour
 		
 		if (GUITextStyle == null)
         {
-            GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.FontSerif, TextAnchor.MiddleCenter, 16, GroupSize.x*0.8f);
-			PearlStyle = m_oTexts.GetStyleForSize(TextManager.FontType.FontSerif, TextAnchor.UpperLeft, 20, a_oGroupSize.x*0.5f);
-			PearlStyleGetMore = m_oTexts.GetStyleForSize(TextManager.FontType.FontSerif, TextAnchor.UpperLeft, 24, a_oGroupSize.x*0.5f);
-			PopupButtonStyle = m_oTexts.GetStyleForSize(TextManager.FontType.FontSerif, TextAnchor.MiddleCenter, 19, GroupSize.x*0.7f);
-			PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.FontSerif, TextAnchor.UpperLeft, 25, GroupSize.x*0.8f);
+            GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 16, GroupSize.x*0.8f);
+			PearlStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 20, a_oGroupSize.x*0.5f);
+			PearlStyleGetMore = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 24, a_oGroupSize.x*0.5f);
+			PopupButtonStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 19, GroupSize.x*0.7f);
+			PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 25, GroupSize.x*0.8f);
         }
         
 		Color TmpColor = GUI.color;
@@ -113,10 +113,10 @@ public class AdvFireMenu : MonoBehaviour
 			bool	CanPlay = false;
 			
 			// The fire tops out at level 3; an upgrade also needs an action left and the day in
-			// its DayRiseUp state.
+			// its Actions state.
 			if (m_oAdvData.GetFireLevel() < 3)
 			{
-				if (m_oAdvData.GetActionLeft() > 0 && m_oAdvData.GetDayState() == AdventureData.DayState.DayRiseUp)
+				if (m_oAdvData.GetActionLeft() > 0 && m_oAdvData.GetDayState() == AdventureData.DayState.Actions)
 				{
 		            sTmpLine = m_oTexts.GetLocText("Adv_FireUpgrade");
 					CanPlay = true;
@@ -261,7 +261,7 @@ public class AdvFireMenu : MonoBehaviour
 
 					// Checks the upgrade rules again, because Ok can still be selected after they
 					// stopped being met.
-					if (m_oAdvData.GetFireLevel() < 3 && m_oAdvData.GetActionLeft() > 0 && m_oAdvData.GetDayState() == AdventureData.DayState.DayRiseUp)
+					if (m_oAdvData.GetFireLevel() < 3 && m_oAdvData.GetActionLeft() > 0 && m_oAdvData.GetDayState() == AdventureData.DayState.Actions)
 					{
 						m_oManager.LaunchSearchingWoodAction();
 					}

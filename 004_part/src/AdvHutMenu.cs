@@ -95,11 +95,11 @@ MonoBehaviour
 		// changes do not resize them.
 		if(GUITextStyle == null )
 		{
-			GUITextStyle	= m_oTexts.GetStyleForSize(TextManager.FontType.MENU_32,TextAnchor.MiddleCenter,16, vSize.x * 0.8f);
-			PearlStyle	= m_oTexts.GetStyleForSize(TextManager.FontType.MENU_32,TextAnchor.UpperLeft,20, a_oGroupSize.x * 0.5f);
-			PearlStyleGetMore	= m_oTexts.GetStyleForSize(TextManager.FontType.MENU_32,TextAnchor.UpperLeft,24, a_oGroupSize.x * 0.5f);
-			PopupButtonStyle	= m_oTexts.GetStyleForSize(TextManager.FontType.MENU_32,TextAnchor.MiddleCenter,19, vSize.x * 0.7f);
-			PopupDescStyle	= m_oTexts.GetStyleForSize(TextManager.FontType.MENU_32,TextAnchor.UpperLeft,25, vSize.x * 0.8f);
+			GUITextStyle	= m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.MiddleCenter,16, vSize.x * 0.8f);
+			PearlStyle	= m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.UpperLeft,20, a_oGroupSize.x * 0.5f);
+			PearlStyleGetMore	= m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.UpperLeft,24, a_oGroupSize.x * 0.5f);
+			PopupButtonStyle	= m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.MiddleCenter,19, vSize.x * 0.7f);
+			PopupDescStyle	= m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.UpperLeft,25, vSize.x * 0.8f);
 		}
 
 
@@ -206,13 +206,13 @@ MonoBehaviour
 						m_oManager.PlayValidSound();
 						if(CanRepair)
 						{
-							// The popup is closed and the game saved before the action is removed,
-							// so that spent action is not part of this save.
+							// As after any action, the day moves on once none is left.
 							m_oAdvData.RepairHut();
 							m_oManager.ClosePopupMenu(true);
-							m_oAdvData.SaveAdventure();
-
 							m_oAdvData.RemoveAction(1);
+							if (m_oAdvData.GetActionLeft() == 0)
+								m_oAdvData.NextDayEvent();
+							m_oAdvData.SaveAdventure();
 						}
 						else if(CanUpgrade)
 						{
@@ -360,9 +360,10 @@ MonoBehaviour
 					{
 						m_oAdvData.RepairHut();
 						m_oManager.ClosePopupMenu(true);
-						m_oAdvData.SaveAdventure();
-
 						m_oAdvData.RemoveAction(1);
+						if (m_oAdvData.GetActionLeft() == 0)
+							m_oAdvData.NextDayEvent();
+						m_oAdvData.SaveAdventure();
 					}
 					else if(CanUpgrade)
 					{

@@ -272,10 +272,10 @@ public class AdvImmunityResultUI : MonoBehaviour {
 		// in. Later calls reuse them even if the size changes.
 		if(GUITextStyle 	== null)
 		{
-			GUITextStyle 		= m_oTexts.GetStyleForSize(TextManager.FontType.Default, TextAnchor.MiddleCenter, 16, Size.x * 0.8f);
-			m_ModifierStyle		= m_oTexts.GetStyleForSize(TextManager.FontType.Default, TextAnchor.LowerRight, 3, a_oGroupSize.x * 0.1f);
-			PopupButtonStyle 	= m_oTexts.GetStyleForSize(TextManager.FontType.Default, TextAnchor.MiddleCenter, 19,  Size.x * 0.7f);
-			PopupDescStyle		= m_oTexts.GetStyleForSize(TextManager.FontType.Default, TextAnchor.UpperLeft, 25,  Size.x * 0.8f);
+			GUITextStyle 		= m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 16, Size.x * 0.8f);
+			m_ModifierStyle		= m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.LowerRight, 3, a_oGroupSize.x * 0.1f);
+			PopupButtonStyle 	= m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 19,  Size.x * 0.7f);
+			PopupDescStyle		= m_oTexts.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 25,  Size.x * 0.8f);
 		}
 
 		bool bShowCouncil = true;
@@ -606,7 +606,7 @@ public class AdvImmunityResultUI : MonoBehaviour {
 		
 		if(m_oAdvData.IsChallengeWin())
 		{
-			if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.Merged)
+			if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.Merge)
             {
                 // Winning individually while not merged gives both team and social gains. When
                 // merged it costs social instead.
@@ -627,7 +627,7 @@ public class AdvImmunityResultUI : MonoBehaviour {
 			
 			// A team win without a personal win still costs social.
 			Social = -1.0f * m_oAdvData.m_uSocialGainOnWinImmunity;
-			if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.Merged)
+			if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.Merge)
 			{
 				Team = m_oAdvData.m_uTeamGainOnImmunity;
 			}
@@ -637,7 +637,7 @@ public class AdvImmunityResultUI : MonoBehaviour {
 			oNameDesc = m_oTexts.GetLocText("Adv_ImmunityFail");
 			bShowResult = true;
 			
-			if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.Merged)
+			if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.Merge)
 				Team = -1.0f * m_oAdvData.m_uTeamGainOnImmunity;
 			
 			Social = -1.0f * m_oAdvData.m_uSocialGainOnWinImmunity;
@@ -662,7 +662,7 @@ public class AdvImmunityResultUI : MonoBehaviour {
 		
 		// Outside the merged team, the social icon moves left to make room for the team icon. When
 		// merged it stays centred alone.
-		if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.Merged)
+		if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.Merge)
 			SocialPosRealX = TeamPosX;
 		
 		GUI.DrawTexture(new Rect(SocialPosRealX, a_oGroupSize.y * 0.6f, IconSize.x, IconSize.y), m_oSocial);
@@ -677,7 +677,7 @@ public class AdvImmunityResultUI : MonoBehaviour {
 		}
 		GUI.Label(new Rect(SocialPosRealX, a_oGroupSize.y * 0.6f, IconSize.x, IconSize.y), Social.ToString(), m_ModifierStyle);
 		GUI.color = Color.white;
-        if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.Merged)
+        if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.Merge)
         {
             GUI.DrawTexture(new Rect(SocialPosX, a_oGroupSize.y * 0.6f, IconSize.x, IconSize.y), m_oTeam);
 			GUI.color = Color.black;

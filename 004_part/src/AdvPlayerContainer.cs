@@ -22,7 +22,7 @@ public class AdvPlayerContainer : MonoBehaviour
             name = oAdvData.GetPlayerName();
             iLevel = (uint) oPlayerData.GetPlayerLevel(name);
 
-            if (oAdvData.GetDayState() == AdventureData.DayState.ObjectiveValidated &&
+            if (oAdvData.GetDayState() == AdventureData.DayState.FinalResult &&
                 oGame.IsObjectiveDone() == true)
             {
                 // One level higher once the day's objective is validated and done, capped at 3;

@@ -87,12 +87,12 @@ public class AdvSelectNightActionUI : MonoBehaviour
 		// size does not resize the fonts until the styles are reset to null.
 		if(GUITextStyle == null)
 		{
-			GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Decorated,TextAnchor.MiddleCenter,16,v2ButtonSize.x * 0.8f);
-			PearlStyleTop = m_oTexts.GetStyleForSize(TextManager.FontType.Decorated,TextAnchor.UpperLeft,7,(a_oGroupSize.x * 0.2f));
-			PearlStyleBottom = m_oTexts.GetStyleForSize(TextManager.FontType.Decorated,TextAnchor.LowerLeft,5,(a_oGroupSize.x * 0.1f));
-			m_ModifierStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Decorated,TextAnchor.LowerRight,3,(a_oGroupSize.x * 0.1f));
-			PopupButtonStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Decorated,TextAnchor.MiddleCenter,19,v2ButtonSize.x * 0.7f);
-			PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Decorated,TextAnchor.UpperLeft,25,v2ButtonSize.x * 0.8f);
+			GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,TextAnchor.MiddleCenter,16,v2ButtonSize.x * 0.8f);
+			PearlStyleTop = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,TextAnchor.UpperLeft,7,(a_oGroupSize.x * 0.2f));
+			PearlStyleBottom = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,TextAnchor.LowerLeft,5,(a_oGroupSize.x * 0.1f));
+			m_ModifierStyle = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,TextAnchor.LowerRight,3,(a_oGroupSize.x * 0.1f));
+			PopupButtonStyle = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,TextAnchor.MiddleCenter,19,v2ButtonSize.x * 0.7f);
+			PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,TextAnchor.UpperLeft,25,v2ButtonSize.x * 0.8f);
 		}
 
 		// The fade is tinted to half alpha and GUI.color is restored right after, so later draws
@@ -203,9 +203,9 @@ public class AdvSelectNightActionUI : MonoBehaviour
 		float fTeamPosX = a_oGroupSize.x / 2f - (v2IconSize.x / 2);
 		float fSocialPosX = fTeamPosX + (v2IconSize.x * 1.5f);
 		float fLifePosX = fTeamPosX - (v2IconSize.x * 1.5f);
-		// A three-hero team has no team stat. The team icon is skipped, and life and social move
+		// The merged team has no team stat. The team icon is skipped, and life and social move
 		// closer together so the pair stays centred on the middle slot.
-		if(m_oAdvData.GetCurrentTeam() == AdventureData.AdvTeam.ThreeHeroes)
+		if(m_oAdvData.GetCurrentTeam() == AdventureData.AdvTeam.Merge)
 		{
 			fSocialPosX = fTeamPosX + (v2IconSize.x * 1);
 			fLifePosX = fTeamPosX - (v2IconSize.x * 1);
@@ -231,7 +231,7 @@ public class AdvSelectNightActionUI : MonoBehaviour
 			GUI.color = Color.red;
 		}
 		GUI.Label(new Rect(fSocialPosX, a_oGroupSize.y * 0.6f, v2IconSize.x , v2IconSize.y), SocialModifier.ToString(), m_ModifierStyle);
-		if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.ThreeHeroes)
+		if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.Merge)
 		{
 			GUI.color = Color.white;
 			GUI.DrawTexture(new Rect(fTeamPosX, a_oGroupSize.y * 0.6f, v2IconSize.x , v2IconSize.y), m_TeamChange);

@@ -167,11 +167,11 @@ public class AdvUIManager : MonoBehaviour
 		// open on the night background.
 		switch(m_oData.GetDayState())
 		{
-		case AdventureData.DayState.FINAL:
-		case AdventureData.DayState.COUNCIL:
-		case AdventureData.DayState.NIGHT:
-		case AdventureData.DayState.COMFORT_RESULT:
-		case AdventureData.DayState.FIRE:
+		case AdventureData.DayState.FinalResult:
+		case AdventureData.DayState.Council:
+		case AdventureData.DayState.WaitForDay:
+		case AdventureData.DayState.ComfortResult:
+		case AdventureData.DayState.Night:
 			m_DayBg.SetActiveRecursively(false);
 			m_NightBg.SetActiveRecursively(true);
 			break;
@@ -223,11 +223,11 @@ public class AdvUIManager : MonoBehaviour
 		{
 			m_eStatus = AdvUIStatus.Board;
 
-			if(m_oData.GetDayState() == AdventureData.DayState.DAY)
+			if(m_oData.GetDayState() == AdventureData.DayState.DayEvent)
 			{
 				NewDayEvent();
 			}
-			else if(m_oData.GetDayState() == AdventureData.DayState.COMFORT_RESULT)
+			else if(m_oData.GetDayState() == AdventureData.DayState.ComfortResult)
 			{
 				m_eStatus = AdvUIStatus.ComfortResult;
 				// The comfort reward and objective come from GameData, which is where the previous
@@ -235,7 +235,7 @@ public class AdvUIManager : MonoBehaviour
 				m_oData.SetChallengeResult(m_oGameData.GetComfortReward(), m_oGameData.IsObjectiveDone(), false);
 				m_oTorch.Show(true); // to prevent all torches from being put in comfort results instead of group result
 			}
-			else if(m_oData.GetDayState() == AdventureData.DayState.COUNCIL)
+			else if(m_oData.GetDayState() == AdventureData.DayState.Council)
 			{
 				m_eStatus = AdvUIStatus.Council;
 				// Council and final results carry no reward, only the objective flag. The last
@@ -243,7 +243,7 @@ public class AdvUIManager : MonoBehaviour
 				m_oData.SetChallengeResult(0, m_oGameData.IsObjectiveDone(), true);
 				m_oCouncil.ResetCouncil();
 			}
-			else if(m_oData.GetDayState() == AdventureData.DayState.FINAL)
+			else if(m_oData.GetDayState() == AdventureData.DayState.FinalResult)
 			{
 				m_eStatus = AdvUIStatus.FinalResult;
 				m_oData.SetChallengeResult(0, m_oGameData.IsObjectiveDone(), true);
@@ -258,17 +258,17 @@ public class AdvUIManager : MonoBehaviour
 		}
 		
 		// The player pose follows the day state even when the intro is showing.
-		if(m_oData.GetDayState() == AdventureData.DayState.NIGHT)
+		if(m_oData.GetDayState() == AdventureData.DayState.WaitForDay)
 		{
 			Animation oPlayerAnim = m_PlayerContainer.transform.GetChild(0).animation;
 			oPlayerAnim.Play("Board_Sleep");
 		}
-		else if(m_oData.GetDayState() == AdventureData.DayState.DIE)
+		else if(m_oData.GetDayState() == AdventureData.DayState.Eliminated)
 		{
 			Animation oPlayerAnim = m_PlayerContainer.transform.GetChild(0).animation;
 			oPlayerAnim.Play("Board_GameOver");
 		}
-		else if(m_oData.GetDayState() == AdventureData.DayState.FINAL && m_oData.IsChallengeWin())
+		else if(m_oData.GetDayState() == AdventureData.DayState.FinalResult && m_oData.IsChallengeWin())
 		{
 			Animation oPlayerAnim = m_PlayerContainer.transform.GetChild(0).animation;
 			oPlayerAnim.Play("Board_Victory");
@@ -522,20 +522,20 @@ public class AdvUIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// During DAY and NIGHT the poses are set by transitions and menus instead. A won FINAL keeps
+	/// During DayEvent and WaitForDay the poses are set by transitions and menus instead. A won FinalResult keeps
 	/// its victory animation.
 	/// </summary>
 	void Update()
 	{
-		if(m_oData.GetDayState() != AdventureData.DayState.NIGHT && m_oData.GetDayState() != AdventureData.DayState.DAY)
+		if(m_oData.GetDayState() != AdventureData.DayState.WaitForDay && m_oData.GetDayState() != AdventureData.DayState.DayEvent)
 		{
-			if(m_oData.GetDayState() == AdventureData.DayState.FINAL && m_oData.IsChallengeWin())
+			if(m_oData.GetDayState() == AdventureData.DayState.FinalResult && m_oData.IsChallengeWin())
 			{
 				return;
 			}
 
 			int iHealth = m_oData.GetHealthValue();
-			bool bIsDead = m_oData.GetDayState() == AdventureData.DayState.DIE;
+			bool bIsDead = m_oData.GetDayState() == AdventureData.DayState.Eliminated;
 			Animation oPlayerAnim = m_PlayerContainer.transform.GetChild(0).animation;
 
 			// Dead players play the game-over animation. The idle crossfades below are skipped
@@ -615,7 +615,7 @@ public class AdvUIManager : MonoBehaviour
 
 		// Closing a menu at night puts the player to sleep unless a sleep animation is already
 		// playing.
-		if(m_oData.GetDayState() == AdventureData.DayState.NIGHT)
+		if(m_oData.GetDayState() == AdventureData.DayState.WaitForDay)
 		{
 			Animation oPlayerAnim = m_PlayerContainer.transform.GetChild(0).animation;
 			if(!oPlayerAnim.IsPlaying("Board_Sleep") && !oPlayerAnim.IsPlaying("Board_GoToSleep"))
@@ -966,7 +966,7 @@ public class AdvUIManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The event is chosen and saved right away, so a reload during DAY calls this again from
+	/// The event is chosen and saved right away, so a reload during DayEvent calls this again from
 	/// Start.
 	/// </summary>
 	public void NewDayEvent()

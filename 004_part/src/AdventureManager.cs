@@ -45,7 +45,7 @@ public class AdventureManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Order: pick the event, handle a merge, scale, apply the special effect, zero team for SAMD,
+	/// Order: pick the event, handle a merge, scale, apply the special effect, zero team for Merge,
 	/// apply, then save; the UI shows the scaled values.
 	/// </summary>
 	public void SelectAndComputeDayEvent(ref AdvDayEventUI uiDayEvent)
@@ -70,7 +70,7 @@ public class AdventureManager : MonoBehaviour
 			}
 
 			concatTeam = tm.GetLocText("Adv_Yellow");
-			if (m_oData.BestTeamAtMerge() == AdventureData.AdvTeam.RED)
+			if (m_oData.BestTeamAtMerge() == AdventureData.AdvTeam.Red)
 			{
 				concatTeam = tm.GetLocText("Adv_Red");
 			}
@@ -121,9 +121,9 @@ public class AdventureManager : MonoBehaviour
 				break;
 		}
 
-		// Applied after scaling, so SAMD players never receive a team change from the day event,
+		// Applied after scaling, so merged players never receive a team change from the day event,
 		// and the UI shows 0.
-		if (m_oData.GetCurrentTeam()==AdventureData.AdvTeam.SAMD)
+		if (m_oData.GetCurrentTeam()==AdventureData.AdvTeam.Merge)
 		{
 			finalTeamModifier=0;
 		}
@@ -318,8 +318,8 @@ public class AdventureManager : MonoBehaviour
 	
 	private void ComputeTeamOnModifier(ref float Social, ref float Team)
 	{
-		// Teams other than YELLOW and RED, such as a merged team, are left unscaled here.
-		if(m_oData.GetCurrentTeam() == AdventureData.AdvTeam.YELLOW)
+		// Teams other than Yellow and Red, such as a merged team, are left unscaled here.
+		if(m_oData.GetCurrentTeam() == AdventureData.AdvTeam.Yellow)
 		{
 			if(Social < 0)
 			{
@@ -335,7 +335,7 @@ public class AdventureManager : MonoBehaviour
 				Team = Team * m_YellowTeamBonusFactor;
 			}
 		}
-		else if(m_oData.GetCurrentTeam() == AdventureData.AdvTeam.RED)
+		else if(m_oData.GetCurrentTeam() == AdventureData.AdvTeam.Red)
 		{
 			if(Social < 0)
 			{

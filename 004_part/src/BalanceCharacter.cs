@@ -184,7 +184,7 @@ public class BalanceCharacter : MainGame
 
 		// The objective is tested against whole seconds, e.g. a chrono of 9.8 counts as 9.
 		if (m_ObjNotDone && m_GlobalData != null && 
-			m_GlobalData.GetGameMode() == GameMode.OBJECTIVE_MODE &&
+			m_GlobalData.GetGameMode() == GameMode.Adventure &&
 		    m_GlobalData.IsObjectiveComplete(Mathf.FloorToInt(m_Chrono)))
 		{
 			m_ObjNotDone = false;
@@ -301,7 +301,7 @@ public class BalanceCharacter : MainGame
 		int idNewAnim = m_Animations.GetCurrentIdAnim();
 
 		// If we change animation and that we are not on the legs animation, then play falling sound
-		if(idAnim != idNewAnim && idNewAnim != (int)BalanceAnimation.ID_ANIM.LEGS_START && m_TimerSound > 5.0f)
+		if(idAnim != idNewAnim && idNewAnim != (int)BalanceAnimation.DIRECTION.CENTER && m_TimerSound > 5.0f)
 		{
 			m_TimerSound = 0.0f;
 			// Get female or male sound to play.
@@ -341,8 +341,7 @@ public class BalanceCharacter : MainGame
 			}
 			else
 			{
-				// The int max is exclusive, so this picks WIND_1 or WIND_2 only.
-				int idxSound = UnityEngine.Random.Range((int)SOUNDS_NAME.WIND_1, (int)SOUNDS_NAME.WIND_3);
+				int idxSound = UnityEngine.Random.Range((int)SOUNDS_NAME.WIND_1, (int)SOUNDS_NAME.WIND_3 + 1);
 	            m_Sounds[idxSound].Play ();
 			}
 		}
@@ -485,7 +484,7 @@ public class BalanceCharacter : MainGame
 			// The achievement is unlocked only the first time the best score passes
 			// TIME_ACHIEVEMENT.
 			if (m_GlobalData != null && m_Chrono > TIME_ACHIEVEMENT 
-                && m_GlobalData.GetBestScoreMG08() < TIME_ACHIEVEMENT && m_IsNewBestScore)
+                && m_GlobalData.GetBestScoreMG08() < TIME_ACHIEVEMENT)
 			{
 				m_GlobalData.UnlockAchievement(15); // Get succes 15
 			}

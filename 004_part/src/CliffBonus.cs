@@ -203,13 +203,14 @@ public class CliffBonus : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns false at the first inactive bonus in either set.
+	/// Returns false at the first placed bonus whose pickup (child 0, switched off when taken)
+	/// is still there, in either set.
 	/// </summary>
 	public bool IsAllBonusTaken() {
 		bool bOk = true;
 		int i = 0;
 		while(bOk && i < m_LittleBonus.Length) {
-			if(!m_LittleBonus[i].active){
+			if(m_LittleBonus[i].active && m_LittleBonus[i].transform.GetChild(0).gameObject.active){
 				bOk = false;
 			} else {
 				i++;
@@ -217,7 +218,7 @@ public class CliffBonus : MonoBehaviour {
 		}
 		i = 0;
 		while(bOk && i < m_BigBonus.Length) {
-			if(!m_BigBonus[i].active){
+			if(m_BigBonus[i].active && m_BigBonus[i].transform.GetChild(0).gameObject.active){
 				bOk = false;
 			} else {
 				i++;

@@ -305,7 +305,7 @@ public class CliffCharacter : MainGame {
 		for(int i=0; i<NB_OBJECTIVES-1; i++){
 			m_Actions[i] = m_ManagerSequences.GetAction(i);
 			m_ScoreObjective[i] = 0;
-			if(m_Actions[i].m_Type != CliffAction.TYPE.NO){
+			if(m_Actions[i].m_Type != CliffAction.TYPE.NONE){
 				m_Objectives[i].InitObjective(
 					m_Actions[i].m_NbFlip.ToString(),
 					m_PosObjectives[currentObjectivePos],
@@ -511,10 +511,10 @@ public class CliffCharacter : MainGame {
 		m_Gravity = MIN_GRAVITY;
 
 		// actions
-		if(m_Actions[0].m_Type != CliffAction.TYPE.NO){
+		if(m_Actions[0].m_Type != CliffAction.TYPE.NONE){
 			m_CurrentAction = 0;
 		}
-		else if(m_Actions[1].m_Type != CliffAction.TYPE.NO){
+		else if(m_Actions[1].m_Type != CliffAction.TYPE.NONE){
 			m_CurrentAction = 1;
 		}
 		else{
@@ -532,13 +532,19 @@ public class CliffCharacter : MainGame {
 
 	public override void FixedUpdate()
 	{
-		base.FixedUpdate();
+		// The states below run the game themselves; the base class would run UpdateGame a
+		// second time in GAME.
 
 		if(m_cliffGUI){
 			m_cliffGUI.UpdateTries(m_NbTries);
 		}
 
-		if(m_IsPaused || m_MainState == MAIN_STATE.WAIT){
+		if(m_IsPaused){
+			return;
+		}
+		// ResetTry leaves WAIT for one step; the try then goes on in GAME.
+		if(m_MainState == MAIN_STATE.WAIT){
+			ChangeMainState(MAIN_STATE.GAME);
 			return;
 		}
 		switch(m_State){
@@ -865,16 +871,16 @@ public class CliffCharacter : MainGame {
             CliffNextTextStyle.alignment = TextAnchor.MiddleCenter;
 
             if (m_GlobalText != null) {
-                CliffScoreTitleTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.COMIC_BOOK,
+                CliffScoreTitleTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.Survivant,
           TextAnchor.MiddleCenter, 12, m_RectTitleScore.width * 0.8f);
 
-                CliffScoreBigTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.COMIC_BOOK,
+                CliffScoreBigTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.Survivant,
           TextAnchor.MiddleCenter, 6, m_RectResult.width * 0.8f);
 
-                CliffScoreTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.COMIC_BOOK,
+                CliffScoreTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.Survivant,
  TextAnchor.MiddleCenter, 12, m_RectNumberPearl.width);
 
-                CliffNextTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.COMIC_BOOK,
+                CliffNextTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.Survivant,
 TextAnchor.MiddleCenter, 6, m_BackNextButtonSize.x*0.65f);
             }
         }
@@ -977,7 +983,7 @@ TextAnchor.MiddleCenter, 6, m_BackNextButtonSize.x*0.65f);
 		// validate action
 		int compt = 0;
 		for(int i=0; i<NB_OBJECTIVES-1; i++){
-			if(m_Actions[i].m_Type != CliffAction.TYPE.NO){
+			if(m_Actions[i].m_Type != CliffAction.TYPE.NONE){
 				string text = FormatNumberText(m_ScoreObjective[i]);
 				if(m_PerfectObjective[i] && m_ComptOpening <= 6)
 					text += "\n" + GetText("Cliff_Perfect");
@@ -1072,7 +1078,7 @@ TextAnchor.MiddleCenter, 6, m_BackNextButtonSize.x*0.65f);
 				m_Bonus.ResetDraw();
 				for(idPos=0; idPos<m_Objectives.Length; idPos++){
 					m_Objectives[idPos].ResetTry();
-					if(idPos < 2 && m_Actions[idPos].m_Type != CliffAction.TYPE.NO){
+					if(idPos < 2 && m_Actions[idPos].m_Type != CliffAction.TYPE.NONE){
 						m_Objectives[idPos].SetText(m_Actions[idPos].m_NbFlip.ToString());
 					}
 				}
@@ -1228,7 +1234,7 @@ TextAnchor.MiddleCenter, 6, m_BackNextButtonSize.x*0.65f);
 		int currentObjectivePos = 0;
 		for(int i=0; i<NB_OBJECTIVES-1; i++){
 			m_Actions[i] = m_ManagerSequences.GetAction(i);
-			if(m_Actions[i].m_Type != CliffAction.TYPE.NO){
+			if(m_Actions[i].m_Type != CliffAction.TYPE.NONE){
 				m_Objectives[i].ChangeObjective(
 					m_PosObjectives[currentObjectivePos],
 					m_Actions[i].m_NbFlip.ToString(),
@@ -1248,10 +1254,10 @@ TextAnchor.MiddleCenter, 6, m_BackNextButtonSize.x*0.65f);
 
 		
 		// set current action
-		if(m_Actions[0].m_Type != CliffAction.TYPE.NO){
+		if(m_Actions[0].m_Type != CliffAction.TYPE.NONE){
 			m_CurrentAction = 0;
 		}
-		else if(m_Actions[1].m_Type != CliffAction.TYPE.NO){
+		else if(m_Actions[1].m_Type != CliffAction.TYPE.NONE){
 			m_CurrentAction = 1;
 		}
 		else{
@@ -1306,7 +1312,7 @@ TextAnchor.MiddleCenter, 6, m_BackNextButtonSize.x*0.65f);
 				ChooseAnimationDiving();
 
 				// calcul angle flip
-				if(m_ManagerSequences.GetIdDiving() == CliffActionDiving.POS_DIVING.PLANCHE){
+				if(m_ManagerSequences.GetIdDiving() == CliffActionDiving.POS_DIVING.POS_3H){
 					int id = System.Convert.ToInt32(m_CurrentFrontFlip);
 					// Both halves reduce to m_AngleFlip[id] == 0, so for the plank entry the entry
 					// angle is recorded only if no earlier direction change already set that slot.
@@ -1418,7 +1424,7 @@ TextAnchor.MiddleCenter, 6, m_BackNextButtonSize.x*0.65f);
 
 		// SCORE TOTAL
 		for(int i=0; i<NB_OBJECTIVES-1; i++){
-			if(m_Actions[i].m_Type != CliffAction.TYPE.NO){
+			if(m_Actions[i].m_Type != CliffAction.TYPE.NONE){
 				m_ScoreTotal += SCORE_PERFECT_FLIP * m_Actions[i].m_NbFlip;
 			}
 		}
@@ -1452,7 +1458,7 @@ TextAnchor.MiddleCenter, 6, m_BackNextButtonSize.x*0.65f);
 		int totalFlips = 0;
 		bool perfectScore = true;
 		for(int i=0; i<NB_OBJECTIVES-1; i++){
-			if(m_Actions[i].m_Type != CliffAction.TYPE.NO &&
+			if(m_Actions[i].m_Type != CliffAction.TYPE.NONE &&
 			   m_Actions[i].m_NbFlip > 0){
 				totalFlips += m_Actions[i].m_NbFlip;
 				int nbFlip = 0;
@@ -1569,7 +1575,7 @@ TextAnchor.MiddleCenter, 6, m_BackNextButtonSize.x*0.65f);
 			m_NbTries++;
 		}
 
-		if(m_ObjNotDone && m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.BEST_OBJECTIVE && 
+		if(m_ObjNotDone && m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.Adventure && 
 		   m_GlobalData.IsObjectiveComplete(Mathf.FloorToInt(m_Score)))
 			m_ObjNotDone = false;
 	}
@@ -1619,14 +1625,12 @@ TextAnchor.MiddleCenter, 6, m_BackNextButtonSize.x*0.65f);
 
 	public override void ChangeMainState(MAIN_STATE newState){
 		m_WaitTime = 0.5f;
-		// Going from waiting to game restarts the try instead of passing the state to the base
-		// class; ResetTry sets the main state back to WAIT itself.
-		if(m_MainState == MAIN_STATE.WAIT && newState == MAIN_STATE.GAME){
+		// Leaving the tutorial starts the first try: ResetTry passes through WAIT, then the base
+		// class enters GAME.
+		if(m_MainState == MAIN_STATE.TUTO && newState == MAIN_STATE.GAME){
 			ResetTry();
 		}
-		else{
-			base.ChangeMainState(newState);
-		}
+		base.ChangeMainState(newState);
 		
 	}
 

@@ -64,19 +64,19 @@ public class CliffObjective : MonoBehaviour {
 		m_IdTexture = 0;
 		m_Height = m_InitHeight;
 		switch(id) {
-		case (int)HandleDiving.POS_HANDLE_DIVING.LEFT :
+		case (int)CliffActionDiving.POS_DIVING.POS_6H :
 			m_Angle = 180.0f;
 			break;
-		case (int)HandleDiving.POS_HANDLE_DIVING.NORMAL_LEFT :
+		case (int)CliffActionDiving.POS_DIVING.POS_3H :
 			m_Angle = -90.0f;
 			break;
-		case (int)HandleDiving.POS_HANDLE_DIVING.QUARTER_LEFT :
+		case (int)CliffActionDiving.POS_DIVING.POS_5H :
 			m_Angle = -45.0f;
 			break;
-		case (int)HandleDiving.POS_HANDLE_DIVING.QUARTER_RIGHT :
+		case (int)CliffActionDiving.POS_DIVING.POS_7H :
 			m_Angle = 45.0f;;
 			break;
-		case (int)HandleDiving.POS_HANDLE_DIVING.OBLIQUE_RUN :
+		case (int)CliffActionDiving.POS_DIVING.ROLL :
 			m_IdTexture = 1;
 			// The run icon uses a fixed size of 12% of screen height instead of the initial size.
 			m_Height = 0.12f * (float)Screen.height;	// Taille diff

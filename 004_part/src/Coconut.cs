@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Fruit that, while moving, pushes away the first other cuttable fruit it touches.
+/// Fruit that, while moving, bumps away from the first other cuttable fruit it touches.
 /// </summary>
 public class Coconut : Fruit {
 	private ArrayList m_Fruits;

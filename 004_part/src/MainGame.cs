@@ -199,7 +199,7 @@ public class MainGame : MonoBehaviour {
 				case "Balance":m_IdxGame = 7;break;
 				default:m_IdxGame = 0;break;
 			}
-			if(m_GlobalData.GetGameMode() == GameMode.MODE_ADVENTURE)
+			if(m_GlobalData.GetGameMode() == GameMode.Adventure)
 			{
 				if(m_GlobalData.NeedShowTuto(m_IdxGame) == false)
 				{
@@ -473,7 +473,7 @@ public class MainGame : MonoBehaviour {
 			m_LabelScore = m_LabelScore + "\n" + GetText("Score_Pearl") + " " + FormatNumberText(m_NbPearls); ;
 			
 			// Musique 
-			if(m_GlobalData == null || m_GlobalData.GetGameMode() == GameMode.MODE_FREEPLAY) {
+			if(m_GlobalData == null || m_GlobalData.GetGameMode() == GameMode.Scoring) {
 				if(m_IsNewBestScore == true){
 					m_Musics[(int)MUSICS_NAME.BEST_SCORE].Play();
 				}else{
@@ -549,22 +549,22 @@ public class MainGame : MonoBehaviour {
 			
 			
 			if( m_GlobalText != null ){
-				GameOverTitleTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.RUBIK_BOLD, TextAnchor.MiddleCenter, 16, m_RectGroupGameOver.width*0.8f );
+				GameOverTitleTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 16, m_RectGroupGameOver.width*0.8f );
 				
-				GameOverLeftTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.RUBIK_BOLD, TextAnchor.MiddleLeft, 20, m_RectGroupGameOver.width );
+				GameOverLeftTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleLeft, 20, m_RectGroupGameOver.width );
 				
 				GameOverRightTextStyle = new GUIStyle(GameOverLeftTextStyle);
 				GameOverRightTextStyle.alignment = TextAnchor.MiddleRight;
 				
-				GameOverBackTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.RUBIK_BOLD, TextAnchor.MiddleCenter, 19, m_RectGroupGameOver.width*0.7f );
+				GameOverBackTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 19, m_RectGroupGameOver.width*0.7f );
 				
 				
-				ScoreLeftTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.RUBIK_BOLD, TextAnchor.MiddleLeft, 15, m_RectTXPlank.width);
+				ScoreLeftTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleLeft, 15, m_RectTXPlank.width);
 				
 				ScoreRightTextStyle = new GUIStyle(ScoreLeftTextStyle);
 				ScoreRightTextStyle.alignment = TextAnchor.MiddleRight;
 				
-				BalanceChronoTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.RUBIK_BOLD, TextAnchor.MiddleLeft, 12, m_RectTXPlank.width*0.8f );
+				BalanceChronoTextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleLeft, 12, m_RectTXPlank.width*0.8f );
 			}
 		}
 		
@@ -643,7 +643,7 @@ public class MainGame : MonoBehaviour {
 			// dismissal.
 			if(GUI.Button(m_RectGroupTuto, string.Empty ) || m_PauseObject.HasBeenPressedTuto() || m_FirstTry == false) {
 				m_FirstTry = false;
-				if(m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.MODE_ADVENTURE)
+				if(m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.Adventure)
 				{
 						m_GlobalData.StopShowTuto(m_IdxGame);
 				}
@@ -657,7 +657,7 @@ public class MainGame : MonoBehaviour {
 		 case MAIN_STATE.END :
 			// In adventure mode the selection is forced to EXIT on every frame, because Retry is
 			// only offered in free play.
-			if(m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.MODE_ADVENTURE) {
+			if(m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.Adventure) {
 				m_CurrentNavigationState = KeyboardNavigation.EXIT;
 			}	
 			
@@ -679,7 +679,7 @@ public class MainGame : MonoBehaviour {
 				string Titletext = string.Empty;
 				string scoretext = GetText("InGame_Score")+":";
 
-				if(m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.MODE_ADVENTURE) {
+				if(m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.Adventure) {
 					if(m_GlobalData != null && m_GlobalData.GetAdventureScore() <= m_ValueOnPlank) {
 						Titletext = GetText("Game_WellDone");
 					}else{
@@ -749,7 +749,7 @@ public class MainGame : MonoBehaviour {
 				torchsize = new Vector2(Rect1.height*0.75f, Rect1.height*1.0f);
 				
 				
-				if(m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.MODE_FREEPLAY) {
+				if(m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.Scoring) {
 					if( GUI.Button(Rect1, m_TXPlank) ) {
 						MonoSingleton<FacebookPost>.instance.Show(false);
 						m_PauseObject.m_SoundValid.Play();
@@ -778,7 +778,7 @@ public class MainGame : MonoBehaviour {
 				
 				string nexttext = GetText("MainMenu_Back");
 				string nextscreen = "MainMenu";
-				if(m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.MODE_ADVENTURE) {
+				if(m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.Adventure) {
 					nexttext = GetText("MainMenu_Next");
 					nextscreen = "Adventure";
 				}
@@ -953,7 +953,7 @@ public class MainGame : MonoBehaviour {
 			{
 				
 				// Bouton Back : rejouer
-				if(m_PauseObject.m_InputManagerPC.hasBeenPress((uint)PauseNavigation.Back) != 0.0f && m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.MODE_FREEPLAY) {
+				if(m_PauseObject.m_InputManagerPC.hasBeenPress((uint)PauseNavigation.Back) != 0.0f && m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.Scoring) {
 					MonoSingleton<FacebookPost>.instance.Show(false);
 					m_PauseObject.m_SoundValid.Play();
 					m_Game.BroadcastMessage("Reset");
@@ -974,7 +974,7 @@ public class MainGame : MonoBehaviour {
 						break;
 	
 						case KeyboardNavigation.EXIT:
-							if(m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.MODE_ADVENTURE) {
+							if(m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.Adventure) {
 								Screen.sleepTimeout = SleepTimeout.SystemSetting;
 								m_PauseObject.m_SoundValid.Play();
 								SceneToLoad = "Adventure";
@@ -998,7 +998,7 @@ public class MainGame : MonoBehaviour {
 				
 				if(m_PauseObject.m_InputManagerPC.hasBeenPress((uint)PauseNavigation.Up) != 0.0f) {
 					
-					if(m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.MODE_FREEPLAY &&
+					if(m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.Scoring &&
 							m_CurrentNavigationState != KeyboardNavigation.RETRY) {
 						m_PauseObject.m_SoundSelect.Play();
 						m_CurrentNavigationState = MainGame.KeyboardNavigation.RETRY;
@@ -1007,7 +1007,7 @@ public class MainGame : MonoBehaviour {
 					
 				} else if(m_PauseObject.m_InputManagerPC.hasBeenPress((uint)PauseNavigation.Down) != 0.0f) {
 					
-					if(m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.MODE_FREEPLAY &&
+					if(m_GlobalData != null && m_GlobalData.GetGameMode() == GameMode.Scoring &&
 							m_CurrentNavigationState != KeyboardNavigation.EXIT) {
 						m_PauseObject.m_SoundSelect.Play();
 						m_CurrentNavigationState = MainGame.KeyboardNavigation.EXIT;

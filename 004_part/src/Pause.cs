@@ -229,8 +229,8 @@ public class Pause : MonoBehaviour
 
 			if(m_AllText != null)
 			{
-                GameScorePauseTextStyle = m_AllText.GetStyleForSize(TextManager.FontType.Voligny, TextAnchor.MiddleCenter, 16, refSide.x*0.8f);
-                GameScorePauseButtonTextStyle = m_AllText.GetStyleForSize(TextManager.FontType.Voligny, TextAnchor.MiddleCenter, 19, refSide.x*0.7f);
+                GameScorePauseTextStyle = m_AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 16, refSide.x*0.8f);
+                GameScorePauseButtonTextStyle = m_AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 19, refSide.x*0.7f);
 			}
         }
 
@@ -307,7 +307,7 @@ public class Pause : MonoBehaviour
 					GUI.Label(RectTextPause, GameOnPause, GameScorePauseTextStyle);
 					
 					// Item slots are spaced 1.2 item heights apart starting at 10% of panel
-					// height. In Adventure mode Resume takes the top slot. Otherwise it uses the
+					// height. In free play (Scoring) Resume takes the top slot. Otherwise it uses the
 					// Retry slot and no Retry entry is shown.
 					Rect RectButtonResume = new Rect(refSide.x*0.15f, refSide.y*0.1f + m_PauseItemSize.y * 0.7f, m_PauseItemSize.x, m_PauseItemSize.y);
 					Rect RectButtonRetry = new Rect(refSide.x*0.15f, refSide.y*0.1f + m_PauseItemSize.y * 1.9f, m_PauseItemSize.x, m_PauseItemSize.y);
@@ -326,7 +326,7 @@ public class Pause : MonoBehaviour
 					Rect RectButtonRetryOrResume = RectButtonRetry;
 					Rect RectButtonRetryOrResumeShadow = RectButtonRetryShadow;
 
-					if(m_GameData && m_GameData.GetGameMode() == GameMode.Adventure)
+					if(m_GameData && m_GameData.GetGameMode() == GameMode.Scoring)
 					{
 						RectButtonRetryOrResume = RectButtonResume;
 						RectButtonRetryOrResumeShadow = RectButtonResumeShadow;
@@ -356,7 +356,7 @@ public class Pause : MonoBehaviour
 						GUI.DrawTexture(new Rect(RectButtonRetryOrResume.x + torchDim.x, RectButtonRetryOrResume.y - torchDim.y*0.1f, -1*torchDim.x, torchDim.y), m_TorchTexture);
 					}
 
-					if(m_GameData && m_GameData.GetGameMode() == GameMode.Adventure)
+					if(m_GameData && m_GameData.GetGameMode() == GameMode.Scoring)
 					{
 						if (GUI.Button(RectButtonRetry, m_PlancheTexture))
                     	{
@@ -389,9 +389,9 @@ public class Pause : MonoBehaviour
 						GUI.DrawTexture(new Rect(RectButtonHelp.x + torchDim.x, RectButtonHelp.y - torchDim.y*0.1f, -1*torchDim.x, torchDim.y), m_TorchTexture);
 					}
 
-					// Exit is offered only in Adventure mode or when the pending scene is "Throw".
+					// Exit is offered only in free play (Scoring) or when the pending scene is "Throw".
 					// This matches the Quit entry in UpdateNavigationInfo.
-					if(m_GameData != null  && (m_GameData.GetGameMode() == GameMode.Adventure || m_GameData.GetSceneToLoad() == "Throw"))
+					if(m_GameData != null  && (m_GameData.GetGameMode() == GameMode.Scoring || m_GameData.GetSceneToLoad() == "Throw"))
 					{
 						if (GUI.Button(RectButtonExit, m_PlancheTexture))
 						{
@@ -495,7 +495,7 @@ public class Pause : MonoBehaviour
 	{
 		m_SoundValid.Play();
 
-		if (m_GameData && m_GameData.GetGameMode() == GameMode.Throw && m_GameData.GetSceneToLoad() == "Throw")
+		if (m_GameData && m_GameData.GetGameMode() == GameMode.Adventure && m_GameData.GetSceneToLoad() == "Throw")
 		{
 			// Assumes a MainGame on this object whenever the throw branch is taken.
 			MainGame mainGame = this.gameObject.GetComponent<MainGame>();
@@ -600,7 +600,7 @@ public class Pause : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sets the Up and Down targets for the current entry. In Throw mode Retry is skipped, and Quit
+	/// Sets the Up and Down targets for the current entry. In Adventure mode Retry is skipped, and Quit
 	/// is reachable only when the pending scene is "Throw". The bottom and top entries point to
 	/// themselves.
 	/// </summary>
@@ -612,7 +612,7 @@ public class Pause : MonoBehaviour
 				m_NextOnUp = MenuNavigState.Resume;
 				m_NextOnDown = MenuNavigState.Retry;
 
-				if(m_GameData != null  && m_GameData.GetGameMode() == GameMode.Throw)
+				if(m_GameData != null  && m_GameData.GetGameMode() == GameMode.Adventure)
 				{
 					m_NextOnDown = MenuNavigState.Tuto;
 				}
@@ -628,7 +628,7 @@ public class Pause : MonoBehaviour
 				m_NextOnUp = MenuNavigState.Retry;
 				m_NextOnDown = MenuNavigState.Quit;
 
-				if(m_GameData != null && m_GameData.GetGameMode() == GameMode.Throw)
+				if(m_GameData != null && m_GameData.GetGameMode() == GameMode.Adventure)
 				{
 					m_NextOnUp = MenuNavigState.Resume;
 					m_NextOnDown = MenuNavigState.Tuto;
@@ -652,7 +652,7 @@ public class Pause : MonoBehaviour
 	
 	/// <summary>
 	/// Places the marker next to the selected entry using the same layout as OnGUI but 1.2 item
-	/// heights higher. In Throw mode Resume sits in the Retry slot, so it shares Retry's height.
+	/// heights higher. In Adventure mode Resume sits in the Retry slot, so it shares Retry's height.
 	/// </summary>
 	void ComputeFlammePos ()
 	{
@@ -663,7 +663,7 @@ public class Pause : MonoBehaviour
 		{
 			case MenuNavigState.Resume :
 				m_SpriteDrawer.m_RectDraw.x = refSide.x*0.165f;
-				if(m_GameData != null && m_GameData.GetGameMode() == GameMode.Throw)
+				if(m_GameData != null && m_GameData.GetGameMode() == GameMode.Adventure)
 				{
 					m_SpriteDrawer.m_RectDraw.y = refSide.y*0.1f + refButton.y * 1.3f;
 				}

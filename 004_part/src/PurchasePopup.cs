@@ -233,10 +233,10 @@ public class PurchasePopup : MonoBehaviour
 			
 			if (m_GlobalData != null)
 			{
-				m_TextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.BERLIN_SANS,TextAnchor.MiddleLeft,  32, Screen.width * 0.7f);
-				m_TitleStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.BERLIN_SANS,TextAnchor.MiddleCenter,  20, Screen.width * 0.7f);
-				m_WarningMessageStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.BERLIN_SANS,TextAnchor.MiddleCenter,  10, Screen.width * 0.3f);
-				CharSelectionTextStyle2 = m_GlobalText.GetStyleForSize(TextManager.FontType.BERLIN_SANS,TextAnchor.MiddleCenter,  6, BackNextButtonSize.x*0.65f);
+				m_TextStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.MiddleLeft,  32, Screen.width * 0.7f);
+				m_TitleStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.MiddleCenter,  20, Screen.width * 0.7f);
+				m_WarningMessageStyle = m_GlobalText.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.MiddleCenter,  10, Screen.width * 0.3f);
+				CharSelectionTextStyle2 = m_GlobalText.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.MiddleCenter,  6, BackNextButtonSize.x*0.65f);
 				
 				
 				

@@ -209,7 +209,7 @@ public class RiverCharacter : MainGame
 
         // Entering GAME may start the super jump at once when GlobalData allows a bonus.
         ChangeMainState(MAIN_STATE.GAME);
-		m_Musics[(int)SOUND_TYPE.GAME].Play();
+		m_Musics[(int)MUSICS_NAME.MAIN].Play();
 
         m_Animation.Play("Game04_idle");
     }
@@ -280,7 +280,7 @@ public class RiverCharacter : MainGame
 				m_Camera.UseBonus(m_BonusSuperJump, m_Transform.position.z);
 
                 m_Sounds[(int)SOUNDS_NAME.SUPER_JUMP_MUSIC].Stop();
-				m_Musics[(int)SOUND_TYPE.GAME].Play();
+				m_Musics[(int)MUSICS_NAME.MAIN].Play();
                 return;
             }
 
@@ -424,7 +424,7 @@ public class RiverCharacter : MainGame
                             m_FirstCroco = false;
                             if (m_GlobalData != null)
                             {
-                                m_GlobalData.UnlockAchievement(GameData.TROPHY_NAME.JO4_3);
+                                m_GlobalData.UnlockAchievement(11);
                             }
                         }
 
@@ -469,7 +469,7 @@ public class RiverCharacter : MainGame
 		}
 		
 		// On test si on a open l'objectif
-		if (m_ObjNotDone && m_GlobalData != null  && m_GlobalData.GetGameMode() == GameMode.CAMPAIGN)
+		if (m_ObjNotDone && m_GlobalData != null  && m_GlobalData.GetGameMode() == GameMode.Adventure)
 		{
 			if (m_GlobalData.IsObjectiveComplete(Mathf.FloorToInt(m_ValueOnPlank)))
 			{
@@ -770,7 +770,7 @@ public class RiverCharacter : MainGame
             {
                 if (m_GlobalData != null)
                 {
-                    m_GlobalData.UnlockAchievement(GameData.TROPHY_NAME.JO4_3);
+                    m_GlobalData.UnlockAchievement(10);
                 }
             }
             break;
@@ -794,7 +794,7 @@ public class RiverCharacter : MainGame
 
 		m_Sounds[(int)SOUNDS_NAME.SUPER_JUMP].Play();
         m_Sounds[(int)SOUNDS_NAME.SUPER_JUMP_MUSIC].Play();
-		m_Musics[(int)SOUND_TYPE.GAME].Pause();
+		m_Musics[(int)MUSICS_NAME.MAIN].Pause();
 		
         // On active le scroll de caméra
         m_Camera.UseBonus(m_BonusSuperJump, m_Transform.position.z);

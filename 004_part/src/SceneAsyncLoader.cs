@@ -151,7 +151,7 @@ public class SceneAsyncLoader : MonoBehaviour {
 		else
         {
 			GameObject.Find("GameData").SendMessage("StopTestConnection");
-			GameObject.Find("GameData").SendMessage("StartTJSync");
+			GameObject.Find("GameData").SendMessage("StopTJSync");
 		}
     }
 }

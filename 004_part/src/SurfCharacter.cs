@@ -471,7 +471,7 @@ public class SurfCharacter : MainGame
 		
 		if(m_ObjNotDone && m_GlobalData != null)
 		{
-			if(m_GlobalData.GetGameMode() == GameMode.CHALLENGE && m_GlobalData.IsObjectiveComplete(Mathf.FloorToInt(m_ValueOnPlank)))
+			if(m_GlobalData.GetGameMode() == GameMode.Adventure && m_GlobalData.IsObjectiveComplete(Mathf.FloorToInt(m_ValueOnPlank)))
 				m_ObjNotDone = false;
 		}
 	}

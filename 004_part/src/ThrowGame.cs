@@ -656,7 +656,7 @@ public class ThrowGame : MainGame
 				m_Won = true;
 				m_TimerShowWon = 2.0f;
 				m_State = THROW_STATE.SHOW_WON;
-				m_Musics[(int)MUSIC_NAME.EXTRA_WON].Play();
+				m_Musics[(int)MUSICS_NAME.BEST_SCORE].Play();
 			}
 			// test lost
 			else
@@ -668,7 +668,7 @@ public class ThrowGame : MainGame
 				if ( m_NbRetry < NB_MAX_RETRY )
 				{
 					m_State = THROW_STATE.GAME_OVER;
-					m_Musics[(int)MUSIC_NAME.EXTRA_LOST].Play();
+					m_Musics[(int)MUSICS_NAME.GAME_OVER].Play();
 				}
 				// else show final selon
 				else
@@ -705,10 +705,10 @@ public class ThrowGame : MainGame
 			else
 			{
 				m_State = THROW_STATE.FINAL_RESULT;
-				m_Musics[(int)MUSIC_NAME.EXTRA_WON].Play();
+				m_Musics[(int)MUSICS_NAME.BEST_SCORE].Play();
 				if( m_GlobalData != null )
 				{
-					m_GlobalData.UnlockAchievement((uint) GameManager.ACHIEVEMENT_ID.MET_GAME_3_1);
+					m_GlobalData.UnlockAchievement(14);
 				}
 			}
 		}
@@ -758,7 +758,7 @@ public class ThrowGame : MainGame
 			m_Won = true;
 			m_TimerShowWon = 2.0f;
 			m_State = THROW_STATE.SHOW_WON;
-			m_Musics[(int)MUSIC_NAME.EXTRA_WON].Play();
+			m_Musics[(int)MUSICS_NAME.BEST_SCORE].Play();
 		}
 		else
 		{
@@ -867,13 +867,13 @@ public class ThrowGame : MainGame
 			// set with the size chosen
 			if ( m_GlobalText != null )
 			{
-				GUIStyleScoreTitleText = m_GlobalText.GetStyleForSize( TextManager.FontType.ADVENTURE_STORY, TextAnchor.MiddleCenter, 15, m_RectTitleScore.width * 0.8f );
-				GUIStyleScoreText = m_GlobalText.GetStyleForSize( TextManager.FontType.ADVENTURE_STORY, TextAnchor.MiddleLeft, 15, m_RectWonPearl.width);
-				GUIStyleScoreTextRight = m_GlobalText.GetStyleForSize( TextManager.FontType.ADVENTURE_STORY, TextAnchor.MiddleRight, 15, m_RectWonPearl.width);
-				GUIStyleGameOver = m_GlobalText.GetStyleForSize( TextManager.FontType.ADVENTURE_STORY, TextAnchor.MiddleCenter, 20, m_RectTitleScore.width );
-				GUIStyleOK = m_GlobalText.GetStyleForSize( TextManager.FontType.ADVENTURE_STORY, TextAnchor.MiddleCenter, 6, m_RectButtonOk.width * 0.9f );
+				GUIStyleScoreTitleText = m_GlobalText.GetStyleForSize( TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 15, m_RectTitleScore.width * 0.8f );
+				GUIStyleScoreText = m_GlobalText.GetStyleForSize( TextManager.FontType.Survivant, TextAnchor.MiddleLeft, 15, m_RectWonPearl.width);
+				GUIStyleScoreTextRight = m_GlobalText.GetStyleForSize( TextManager.FontType.Survivant, TextAnchor.MiddleRight, 15, m_RectWonPearl.width);
+				GUIStyleGameOver = m_GlobalText.GetStyleForSize( TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 20, m_RectTitleScore.width );
+				GUIStyleOK = m_GlobalText.GetStyleForSize( TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 6, m_RectButtonOk.width * 0.9f );
 
-				ScoreRightBigTextStyle = m_GlobalText.GetStyleForSize( TextManager.FontType.ADVENTURE_STORY, TextAnchor.MiddleRight, 10, m_RectTXPlank.width * 0.7f );
+				ScoreRightBigTextStyle = m_GlobalText.GetStyleForSize( TextManager.FontType.Survivant, TextAnchor.MiddleRight, 10, m_RectTXPlank.width * 0.7f );
 			}
 		}
 
@@ -1099,7 +1099,7 @@ public class ThrowGame : MainGame
 				// send result for leaderboard
 				if ( GameObject.Find("NativeUnityManager") != null && OpenFeint.hasUserApprovedFeint)
 				{
-					OpenFeint.SubmitHighScore( Mathf.FloorToInt(m_NbPearls), MainGame.m_OpenFeintHighScoreId[(int) ID_DIFFICULTY.MEDIUM] );
+					OpenFeint.SubmitHighScore( Mathf.FloorToInt(m_NbPearls), MainGame.m_OpenFeintHighScoreId[4] );
 				}
 			}
 		}
@@ -1156,7 +1156,7 @@ public class ThrowGame : MainGame
 			// send result for leaderboard
 			if ( GameObject.Find("NativeUnityManager") != null && OpenFeint.hasUserApprovedFeint)
 			{
-				OpenFeint.SubmitHighScore(Mathf.FloorToInt((float) m_NbPearls), MainGame.m_OpenFeintHighScoreId[(int) ID_DIFFICULTY.MEDIUM]);
+				OpenFeint.SubmitHighScore(Mathf.FloorToInt((float) m_NbPearls), MainGame.m_OpenFeintHighScoreId[4]);
 			}
 		}
 	}

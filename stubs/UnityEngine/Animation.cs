@@ -182,7 +182,8 @@ namespace UnityEngine
 		public bool IsPlaying(string name)
 		{
 			AnimationState s = this[name];
-			return s != null && s.enabled;
+			AnimationState queued = this[name + QueuedClone];
+			return (s != null && s.enabled) || (queued != null && queued.enabled);
 		}
 
 		public bool Play()
@@ -250,17 +251,30 @@ namespace UnityEngine
 			return PlayQueued(name, QueueMode.CompleteOthers);
 		}
 
+		/// The engine plays a queued clip as a copy of its state named "<clip> - Queued Clone".
+		const string QueuedClone = " - Queued Clone";
+
 		public AnimationState PlayQueued(string name, QueueMode queue)
 		{
+			AnimationState s = this[name];
+			if (s == null)
+			{
+				return null;
+			}
+			string cloneName = name + QueuedClone;
+			if (this[cloneName] == null)
+			{
+				States[cloneName] = new AnimationState { m_Owner = this, clip = s.clip, name = cloneName, wrapMode = s.wrapMode, layer = s.layer, speed = s.speed, blendMode = s.blendMode };
+			}
 			if (queue == QueueMode.PlayNow || !isPlaying)
 			{
-				Play(name);
+				Play(cloneName);
 			}
 			else
 			{
-				m_Queue.Add(name);
+				m_Queue.Add(cloneName);
 			}
-			return this[name];
+			return this[cloneName];
 		}
 
 		public AnimationState CrossFadeQueued(string name)

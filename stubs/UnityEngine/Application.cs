@@ -158,9 +158,13 @@ namespace UnityEngine
 		static float s_Realtime;
 		static int s_Frame;
 
+		/// Set by the frame loop while FixedUpdate and the physics step run.
+		internal static bool inFixedStep;
+
+		/// Inside FixedUpdate the engine answers the fixed step.
 		public static float deltaTime
 		{
-			get { return frameStep * timeScale; }
+			get { return (inFixedStep ? fixedDeltaTime : frameStep) * timeScale; }
 		}
 
 		public static float time

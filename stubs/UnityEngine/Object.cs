@@ -152,7 +152,10 @@ namespace UnityEngine
 					}
 				}
 			}
-			return found.ToArray();
+			// The engine's array is of the type asked for, so a script may cast it (as MovingObject[]).
+			var typed = (Object[])Array.CreateInstance(type, found.Count);
+			found.CopyTo(typed);
+			return typed;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object

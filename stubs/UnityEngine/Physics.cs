@@ -1,6 +1,8 @@
 // Stand-in for the engine's physics (engine API, not the engine): rigidbodies integrated at the
 // fixed step (gravity, velocity, forces, kinematic), box and sphere collider bounds tested for
-// overlap, raising the trigger and collision messages. No collision response: the scripts do their own.
+// overlap, raising the trigger and collision messages, then a plain response: overlapping solid
+// bounds are pushed apart along their shallowest axis, with a little bounce and friction, so bodies
+// come to rest on the ground and push one another. No rotation from contacts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -306,6 +308,79 @@ namespace UnityEngine
 			}
 			s_Touching.Clear();
 			s_Touching.UnionWith(now);
+			// The scripts have had their say (a collider switched off lets the body through).
+			foreach ((Collider a, Collider b) pair in now)
+			{
+				Resolve(pair.a, pair.b);
+			}
+		}
+
+		const float Bounce = 0.1f;
+		const float Friction = 0.5f;
+
+		static void Resolve(Collider a, Collider b)
+		{
+			if (!a || !b || !a.enabled || !b.enabled || a.isTrigger || b.isTrigger || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy)
+			{
+				return;
+			}
+			Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+			// A static collider or a kinematic body does not give way.
+			float wa = ra != null && !ra.isKinematic ? 1f / ra.mass : 0f;
+			float wb = rb != null && !rb.isKinematic ? 1f / rb.mass : 0f;
+			if (wa + wb == 0f)
+			{
+				return;
+			}
+			Bounds ba = a.bounds, bb = b.bounds;
+			Vector3 overlap = Vector3.Min(ba.max, bb.max) - Vector3.Max(ba.min, bb.min);
+			int axis = 0;
+			for (int i = 1; i < 3; i++)
+			{
+				if (overlap[i] < overlap[axis])
+				{
+					axis = i;
+				}
+			}
+			if (overlap[axis] <= 0f)
+			{
+				return;
+			}
+			// The normal points from a to b.
+			Vector3 normal = Vector3.zero;
+			normal[axis] = bb.center[axis] >= ba.center[axis] ? 1f : -1f;
+			float depth = overlap[axis] / (wa + wb);
+			if (wa > 0f)
+			{
+				ra.transform.position -= normal * depth * wa;
+			}
+			if (wb > 0f)
+			{
+				rb.transform.position += normal * depth * wb;
+			}
+			Vector3 va = ra != null ? ra.velocity : Vector3.zero;
+			Vector3 vb = rb != null ? rb.velocity : Vector3.zero;
+			float closing = Vector3.Dot(vb - va, normal);
+			if (closing >= 0f)
+			{
+				return;
+			}
+			float j = -(1f + Bounce) * closing / (wa + wb);
+			Vector3 tangent = (vb - va) - Vector3.Dot(vb - va, normal) * normal;
+			Vector3 impulse = normal * j;
+			if (tangent.sqrMagnitude > 0f)
+			{
+				float slide = Mathf.Min(tangent.magnitude / (wa + wb), Friction * j);
+				impulse += tangent.normalized * -slide;
+			}
+			if (wa > 0f)
+			{
+				ra.velocity -= impulse * wa;
+			}
+			if (wb > 0f)
+			{
+				rb.velocity += impulse * wb;
+			}
 		}
 
 		static void Raise(Collider a, Collider b, string phase)

@@ -434,12 +434,14 @@ namespace UnityEngine
 			Input.BeginFrame();
 			RunStarts();
 			s_FixedTime += Time.deltaTime;
+			Time.inFixedStep = true;
 			while (s_FixedTime >= Time.fixedDeltaTime - 1e-6f)
 			{
 				s_FixedTime -= Time.fixedDeltaTime;
 				ForEachBehaviour("FixedUpdate");
 				Physics.Step();
 			}
+			Time.inFixedStep = false;
 			ForEachBehaviour("Update");
 			RunInvokes();
 			RunRoutines(false);
@@ -534,11 +536,12 @@ namespace UnityEngine
 			foreach (Event e in events)
 			{
 				Event.current = e;
-				// Input events go to the front-most scripts first, as the last repaint ordered them.
+				// Input events go to the front-most scripts first, as the last repaint ordered them:
+				// among scripts of the same depth, the one that painted last is on top.
 				IEnumerable<MonoBehaviour> order = Behaviours().Where(b => b.m_Started && b.isActiveAndEnabled && Messages.Has(b.GetType(), "OnGUI"));
 				if (e.type != EventType.Layout && e.type != EventType.Repaint)
 				{
-					order = order.OrderBy(b => GUI.DepthOf(b)).ToArray();
+					order = order.Reverse().OrderBy(b => GUI.DepthOf(b)).ToArray();
 				}
 				foreach (MonoBehaviour b in order)
 				{

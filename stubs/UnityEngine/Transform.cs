@@ -29,6 +29,7 @@ namespace UnityEngine
 		{
 			Vector3 pos = position;
 			Quaternion rot = rotation;
+			Vector3 scale = lossyScale;
 			if (m_Parent != null)
 			{
 				m_Parent.m_Children.Remove(this);
@@ -42,6 +43,11 @@ namespace UnityEngine
 			{
 				position = pos;
 				rotation = rot;
+				// The engine keeps the world scale too, as far as the new parent's scale allows.
+				Vector3 parentScale = newParent != null ? newParent.lossyScale : Vector3.one;
+				m_LocalScale = new Vector3(parentScale.x != 0f ? scale.x / parentScale.x : scale.x,
+					parentScale.y != 0f ? scale.y / parentScale.y : scale.y,
+					parentScale.z != 0f ? scale.z / parentScale.z : scale.z);
 			}
 		}
 

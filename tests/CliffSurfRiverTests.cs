@@ -1,0 +1,332 @@
+// Issue 6: cliff jumping, surf and river crossing, as the host's "CliffJumping", "Surf" and
+// "RiverCrossing" scenes join them.
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class CliffSurfRiverTests
+	{
+		/// The game started from GameData as the menu or the adventure leaves it, straight in the scene.
+		static HostRun Start(string scene, bool adventure = false, int objective = 0, RuntimePlatform platform = RuntimePlatform.WindowsPlayer)
+		{
+			// The phone's menu shrinks the screen at each start (PreMainMenuCam).
+			Screen.width = 1024;
+			Screen.height = 768;
+			var run = new HostRun(platform);
+			PlayerLoop.LoadNow("GameData", true);
+			run.Run("frames 1");
+			GameData data = Data;
+			if (adventure)
+			{
+				data.SetAdventureMode();
+				data.SetAdventureChallengeInfo(objective, false, 0);
+			}
+			data.SetPlayerCharacteristics(1f, 0);
+			data.SetSceneToLoad(scene);
+			run.Goto(scene);
+			run.Run("frames 2");
+			return run;
+		}
+
+		static GameData Data
+		{
+			get { return HostRun.Find<GameData>("GameData"); }
+		}
+
+		static T Get<T>(object target, string field)
+		{
+			for (System.Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+				if (f != null)
+				{
+					return (T)f.GetValue(target);
+				}
+			}
+			throw new MissingFieldException(field);
+		}
+
+		class MissingFieldException : System.Exception
+		{
+			public MissingFieldException(string field) : base(field)
+			{
+			}
+		}
+
+		// ---- Cliff jumping ----
+
+		static CliffCharacter Diver
+		{
+			get { return Object.FindObjectOfType<CliffCharacter>(); }
+		}
+
+		/// The camera scrolls up to the diver (skipped with Space once the half second that follows
+		/// the menu is over), the diver jumps with a roll (front: RightArrow, back: LeftArrow),
+		/// holds a roll front for a front flip (or does nothing) and the dive ends on the score
+		/// screen.
+		static void Jump(HostRun run, string roll, bool flip, bool skipScroll = true)
+		{
+			run.Run(skipScroll ? "frames 20" : "frames 60");
+			if (skipScroll)
+			{
+				run.Run("key Space", "frames 3");
+			}
+			Assert.Equal("STAND", Get<object>(Diver, "m_State").ToString());
+			Assert.True(Mathf.Abs(Camera.main.transform.position.y - (Diver.transform.position.y - 5f)) < 0.6f);
+			run.Run("key " + roll, "frames 37");
+			if (flip)
+			{
+				// Held until the turn counts as a flip, so the body comes out near upright.
+				run.Run("hold RightArrow");
+				for (int i = 0; i < 150 && Get<int>(Diver, "m_NbFrontFlip") == 0; i++)
+				{
+					run.Run("frames 1");
+				}
+				run.Run("release RightArrow");
+			}
+			run.Run("frames 200");
+		}
+
+		[Fact]
+		public void CliffJumpScoresAFlipAndItsPearlsThenFailedJumpsSpendTheTorches()
+		{
+			using (HostRun run = Start("CliffJumping"))
+			{
+				run.Run("key Return");
+				Jump(run, "RightArrow", true, false);
+				CliffCharacter diver = Diver;
+				// One front flip asked and done, a feet-first entry: the jump is won.
+				Assert.Equal(1, Get<int>(diver, "m_NbFrontFlip"));
+				Assert.True(Get<bool>(diver, "m_JumpSucceed"));
+				Assert.True(Mathf.Abs(Get<float>(diver, "m_AngleDiving")) < 60f);
+				// Three pearls and a big one, all taken, are banked with the +20 for taking them all.
+				Assert.Equal(8, diver.m_NbPearls);
+				int score = Get<int>(diver, "m_Score");
+				Assert.Equal(Mathf.FloorToInt(Get<float>(diver, "m_TempScore")) + 8 + 1000 + 150 + 20, score);
+
+				// The next jumps leave out the flips they ask for: each falls short and costs a torch.
+				for (int tries = 2; tries <= 4; tries++)
+				{
+					run.Run("key Return");
+					Jump(run, "LeftArrow", false);
+					Assert.False(Get<float>(diver, "m_TempScore") >= Get<float>(diver, "m_ScoreTotal"));
+					Assert.Equal(tries, Get<int>(diver, "m_NbTries"));
+					Assert.Equal(MainGame.MAIN_STATE.GAME, diver.m_MainState);
+				}
+				run.Run("key Return", "frames 5");
+				Assert.Equal(MainGame.MAIN_STATE.END, diver.m_MainState);
+				Assert.Equal(score, Data.GetBestScoreMG01());
+
+				// Retry (selected on the game-over box): the torches are back and the diver jumps again.
+				run.Run("frames 40", "key Return", "frames 5");
+				Assert.Equal(MainGame.MAIN_STATE.GAME, diver.m_MainState);
+				Assert.Equal(1, Get<int>(diver, "m_NbTries"));
+				Jump(run, "RightArrow", false);
+				Assert.Equal("END", Get<object>(diver, "m_State").ToString());
+			}
+		}
+
+		// ---- Surf ----
+
+		[Fact]
+		public void SurfDiveThrowsTheBoardUpForBonusesFlagsRefillTheChronoAndItsEndEndsTheRide()
+		{
+			using (HostRun run = Start("Surf"))
+			{
+				run.Run("key Return", "frames 2");
+				SurfCharacter surfer = Object.FindObjectOfType<SurfCharacter>();
+				Assert.Equal(MainGame.MAIN_STATE.GAME, surfer.m_MainState);
+				// Pressing drives the board down far faster than it falls.
+				run.Run("hold Space", "frames 6");
+				Assert.True(surfer.rigidbody.velocity.y < -50f);
+				// Let go before the water: the board bounces off it and flies.
+				run.Run("release Space");
+				float top = 0f;
+				bool combo = false;
+				float chronoHigh = -1f;
+				for (int i = 0; i < 240; i++)
+				{
+					run.Run("frames 1");
+					top = Mathf.Max(top, surfer.transform.position.y);
+					if (!combo && surfer.transform.position.y > 18f)
+					{
+						combo = run.Screen().Contains("<chrono_bonus>");
+					}
+					if (surfer.transform.position.y > 22f && chronoHigh < 0f)
+					{
+						chronoHigh = Get<float>(surfer, "m_Chrono");
+					}
+				}
+				Assert.True(top > 18f);
+				Assert.True(combo);
+				// High above the waves the chrono stands still; the flag gate on the way refilled it to 48.
+				Assert.Equal(48f, Get<float>(surfer, "m_CurrentTimeDist"));
+				Assert.True(chronoHigh > 47f);
+				Assert.True(surfer.m_NbPearls > 0);
+
+				for (int i = 0; i < 60 && surfer.m_MainState == MainGame.MAIN_STATE.GAME; i++)
+				{
+					run.Run("frames 30");
+				}
+				Assert.Equal(MainGame.MAIN_STATE.END, surfer.m_MainState);
+				float distance = Get<float>(surfer, "m_ValueOnPlank");
+				Assert.True(distance > 100f);
+				Assert.Equal(distance, Data.GetBestScoreMG03());
+			}
+		}
+
+		// ---- River crossing ----
+
+		/// On a phone (the river reads touches only), past the tutorial.
+		static RiverCharacter River(HostRun run)
+		{
+			run.Run("click 512 384", "frames 5");
+			RiverCharacter hopper = Object.FindObjectOfType<RiverCharacter>();
+			Assert.Equal(MainGame.MAIN_STATE.GAME, hopper.m_MainState);
+			return hopper;
+		}
+
+		const string Forward = "swipe 512 500 512 350", Left = "swipe 512 500 420 420", Right = "swipe 512 500 604 420";
+
+		static void Hop(HostRun run, string swipe)
+		{
+			run.Run(swipe, "frames 20");
+		}
+
+		static void At(float x, float z, RiverCharacter hopper)
+		{
+			Vector3 p = hopper.transform.position;
+			Assert.True(Mathf.Abs(p.x - x) < 0.05f && Mathf.Abs(p.z - z) < 0.05f, "at " + p);
+		}
+
+		[Fact]
+		public void RiverSwipesHopAcrossTheRocksUntilTheCameraCatchesUp()
+		{
+			using (HostRun run = Start("RiverCrossing", platform: RuntimePlatform.Android))
+			{
+				RiverCharacter hopper = River(run);
+				Hop(run, Forward);
+				At(6f, 8f, hopper);
+				// The pearl cell holds two pearls.
+				Hop(run, Forward);
+				Assert.Equal(2, hopper.m_NbPearls);
+				Hop(run, Right);
+				At(8f, 16f, hopper);
+				Hop(run, Left);
+				At(6f, 20f, hopper);
+				Assert.Equal(MainGame.MAIN_STATE.GAME, hopper.m_MainState);
+				// Waiting on a rock: the scrolling camera passes the hopper and the run ends.
+				for (int i = 0; i < 40 && hopper.m_MainState == MainGame.MAIN_STATE.GAME; i++)
+				{
+					run.Run("frames 10");
+				}
+				Assert.Equal(MainGame.MAIN_STATE.END, hopper.m_MainState);
+				Assert.Equal(20f, Data.GetBestScoreMG04());
+			}
+		}
+
+		[Fact]
+		public void RiverLandingsEndTheRunInWaterOnACrocodileOrOnACrackedRockLeftTooLate()
+		{
+			// A crocodile: the run ends, and the first one gives its own trophy (11), not the
+			// 1000 m one (10).
+			using (HostRun run = Start("RiverCrossing", platform: RuntimePlatform.Android))
+			{
+				RiverCharacter hopper = River(run);
+				Hop(run, Left);
+				Assert.Equal(MainGame.MAIN_STATE.BEFORE_END, hopper.m_MainState);
+				Assert.True(Data.GetAchievementStatus(11));
+				Assert.False(Data.GetAchievementStatus(10));
+				run.Run("frames 100");
+				Assert.Equal(MainGame.MAIN_STATE.END, hopper.m_MainState);
+			}
+			// Water.
+			using (HostRun run = Start("RiverCrossing", platform: RuntimePlatform.Android))
+			{
+				RiverCharacter hopper = River(run);
+				Hop(run, Forward);
+				Hop(run, Left);
+				Assert.Equal(MainGame.MAIN_STATE.BEFORE_END, hopper.m_MainState);
+			}
+			// A cracked rock holds for a second: hopping off in time goes on, waiting breaks it.
+			using (HostRun run = Start("RiverCrossing", platform: RuntimePlatform.Android))
+			{
+				RiverCharacter hopper = River(run);
+				Hop(run, Right);
+				Hop(run, Forward);
+				Assert.Equal(MainGame.MAIN_STATE.GAME, hopper.m_MainState);
+			}
+			using (HostRun run = Start("RiverCrossing", platform: RuntimePlatform.Android))
+			{
+				RiverCharacter hopper = River(run);
+				Hop(run, Right);
+				Assert.Equal(MainGame.MAIN_STATE.GAME, hopper.m_MainState);
+				run.Run("frames 30");
+				Assert.Equal(MainGame.MAIN_STATE.BEFORE_END, hopper.m_MainState);
+			}
+		}
+
+		[Fact]
+		public void RiverSpeedBonusJumpsTenRows()
+		{
+			using (HostRun run = Start("RiverCrossing", platform: RuntimePlatform.Android))
+			{
+				Data.ActivateSpeedBonus();
+				RiverCharacter hopper = River(run);
+				run.Run("frames 120");
+				At(6f, 44f, hopper);
+				Assert.Equal(MainGame.MAIN_STATE.GAME, hopper.m_MainState);
+				// Back on the rocks the swipes work again.
+				Hop(run, Forward);
+				At(6f, 48f, hopper);
+			}
+		}
+
+		// ---- From the adventure ----
+
+		[Fact]
+		public void AdventureObjectivesAreMetByTheJumpTheRideAndTheCrossing()
+		{
+			using (HostRun run = Start("CliffJumping", true, 1000))
+			{
+				run.Run("key Return");
+				Jump(run, "RightArrow", true);
+				Assert.True(Data.IsObjectiveDone());
+			}
+			using (HostRun run = Start("Surf", true, 30))
+			{
+				run.Run("key Return", "frames 150");
+				Assert.False(Data.IsObjectiveDone());
+				run.Run("frames 300");
+				Assert.True(Data.IsObjectiveDone());
+			}
+			using (HostRun run = Start("RiverCrossing", true, 12, RuntimePlatform.Android))
+			{
+				RiverCharacter hopper = River(run);
+				Hop(run, Forward);
+				Assert.False(Data.IsObjectiveDone());
+				Hop(run, Forward);
+				run.Run("frames 10");
+				Assert.True(Data.IsObjectiveDone());
+				for (int i = 0; i < 40 && hopper.m_MainState == MainGame.MAIN_STATE.GAME; i++)
+				{
+					run.Run("frames 10");
+				}
+				Assert.Equal(MainGame.MAIN_STATE.END, hopper.m_MainState);
+				string screen = run.Screen();
+				Assert.Contains("\"Well done!", screen);
+				// The adventure goes on with the next day.
+				Match next = Regex.Match(screen, @"button  ""<planche>""\s+at \((\d+),(\d+)\) (\d+)x(\d+)");
+				Assert.True(next.Success);
+				Assert.Contains("\"Next\"", screen);
+				int x = int.Parse(next.Groups[1].Value) + int.Parse(next.Groups[3].Value) / 2;
+				int y = int.Parse(next.Groups[2].Value) + int.Parse(next.Groups[4].Value) / 2;
+				run.Run("click " + x + " " + y, "frames 5");
+				Assert.Equal("Adventure", Data.GetSceneToLoad());
+			}
+		}
+	}
+}
