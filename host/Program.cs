@@ -57,6 +57,12 @@ namespace Host
 					case "--prefs":
 						Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.GetFullPath(args[++i]));
 						break;
+					case "--online":
+						// The stand-in has no network: this answers as a connected phone would, so the
+						// pearl shop reaches the stand-in store.
+						Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+						UnityEngine.Network.testResult = ConnectionTesterStatus.PublicIPIsConnectable;
+						break;
 					case "--seed":
 						UnityEngine.Random.seed = int.Parse(args[++i], CultureInfo.InvariantCulture);
 						break;

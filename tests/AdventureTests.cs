@@ -21,7 +21,7 @@ namespace Game.Tests
 			get { return HostRun.Find<GameData>("GameData"); }
 		}
 
-		/// The menu's start of an adventure (StartAdventure, then the "Adventure" scene).
+		/// The menu's start of an adventure (adventure mode, StartAdventure, then the "Adventure" scene).
 		static HostRun Begin(RuntimePlatform platform = RuntimePlatform.WindowsPlayer)
 		{
 			var run = new HostRun(platform);
@@ -29,6 +29,7 @@ namespace Game.Tests
 			// The screen the host starts with (the menu's start scales it down at every start).
 			Screen.width = 1024;
 			Screen.height = 768;
+			Game.SetAdventureMode();
 			Adv.StartAdventure("Sonia", 0, AdventureData.AdvTeam.Red);
 			run.Goto("Adventure");
 			run.Run("frames 2");
@@ -58,6 +59,7 @@ namespace Game.Tests
 			run.Run("frames 2");
 			Screen.width = 1024;
 			Screen.height = 768;
+			Game.SetAdventureMode();
 			run.Goto("Adventure");
 			// The board takes no taps while it fades in.
 			run.Run("frames 30");
@@ -439,8 +441,9 @@ namespace Game.Tests
 		{
 			using (HostRun run = Resume(day - 1, AdventureData.DayState.WaitForDay, ("LastDay", Yesterday), ("FireLevel", 2)))
 			{
-				int health = Adv.GetHealthValue();
-				uint pearls = Game.GetDiamondCount();
+				// Sonia starts with 60 health; the first start credits 6000 pearls.
+				int health = 60;
+				uint pearls = 6000;
 				run.Run("frames 60");
 				Assert.Equal(day, Adv.GetPresentDay());
 				string[] events = day == 3

@@ -250,10 +250,10 @@ namespace Game.Tests
 		{
 			using (HostRun run = Start("Balance", platform: RuntimePlatform.Android, health: 2f))
 			{
-				run.Run("click 400 300", "frames 2");
+				run.Run("click 400 300", "frames 5");
 				Vector2 centre = Marble(run);
 				// The first reading is the rest position; tilting from it moves the marble.
-				run.Run("tilt 0 -0.2 -1", "frames 20", "tilt 0 0 -1", "frames 10");
+				run.Run("tilt 0 -0.2 -1", "frames 20");
 				Vector2 moved = Marble(run);
 				Assert.True(moved.x > centre.x + 10f, centre + " -> " + moved);
 			}
@@ -315,9 +315,8 @@ namespace Game.Tests
 				run.Run("frames 40");
 				Assert.Equal(3, game.m_NbPearls);
 				Assert.False(plank.enabled);
-				// A soft throw leaves the next level's plank standing.
-				run.Run("frames 60");
-				Assert.True(GameObject.Find("Coconut1").activeSelf);
+				// It lands on the sand, and the next coconut waits in the slingshot.
+				Assert.Equal(ThrowScene.Sling, GameObject.Find("Coconut1").transform.position);
 			}
 		}
 
@@ -347,7 +346,7 @@ namespace Game.Tests
 			{
 				ClickOn(run, "button", "");
 				ThrowGame game = HostRun.Find<ThrowGame>("ThrowGame");
-				// One pearl, then two throws short of everything.
+				// Three pearls, then two short throws: enough, once everything has stopped.
 				Throw(run, 30f);
 				run.Run("frames 40");
 				Throw(run, 20f, 0.5f);
@@ -355,11 +354,10 @@ namespace Game.Tests
 				Throw(run, 20f, 0.5f);
 				run.Run("frames 200");
 				Assert.Equal(3, game.m_NbPearls);
-				Assert.Null(Drawn(run, "label", "Continue for 2 pearls ?"));
-				// Three pearls are enough for the first level: a win at the end.
 				Assert.NotNull(Drawn(run, "label", "Coconut Throw 1"));
 				ClickOn(run, "button", "OK");
 
+				// Three short throws on the next level lose it; going on costs 40% of the pearls.
 				for (int i = 0; i < 3; i++)
 				{
 					Throw(run, 20f, 0.5f);
@@ -401,13 +399,18 @@ namespace Game.Tests
 						run.Run("frames 40");
 					}
 					run.Run("frames 120");
-					ClickOn(run, "button", "OK");
+					if (level[0] != 60f)
+					{
+						ClickOn(run, "button", "OK");
+					}
 				}
-				// That last OK was the final result's.
-				uint before = Data.GetDiamondCount();
-				Assert.Equal("Adventure", Data.GetSceneToLoad());
-				Assert.True(game.m_NbPearls > 500);
+				Assert.NotNull(Drawn(run, "label", "Completion bonus"));
 				Assert.True(Data.GetAchievementStatus(14));
+				uint before = Data.GetDiamondCount();
+				int pearls = game.m_NbPearls;
+				ClickOn(run, "button", "OK");
+				Assert.Equal(before + (uint)pearls + 500, Data.GetDiamondCount());
+				Assert.Equal("Adventure", Data.GetSceneToLoad());
 			}
 		}
 

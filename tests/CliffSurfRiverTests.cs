@@ -12,11 +12,7 @@ namespace Game.Tests
 		/// The game started from GameData as the menu or the adventure leaves it, straight in the scene.
 		static HostRun Start(string scene, bool adventure = false, int objective = 0, RuntimePlatform platform = RuntimePlatform.WindowsPlayer)
 		{
-			// The phone's menu shrinks the screen at each start (PreMainMenuCam).
-			Screen.width = 1024;
-			Screen.height = 768;
-			var run = new HostRun(platform);
-			PlayerLoop.LoadNow("GameData", true);
+			var run = new HostRun(platform, "GameData");
 			run.Run("frames 1");
 			GameData data = Data;
 			if (adventure)
@@ -46,14 +42,7 @@ namespace Game.Tests
 					return (T)f.GetValue(target);
 				}
 			}
-			throw new MissingFieldException(field);
-		}
-
-		class MissingFieldException : System.Exception
-		{
-			public MissingFieldException(string field) : base(field)
-			{
-			}
+			throw new System.MissingFieldException(field);
 		}
 
 		// ---- Cliff jumping ----
@@ -69,10 +58,14 @@ namespace Game.Tests
 		/// screen.
 		static void Jump(HostRun run, string roll, bool flip, bool skipScroll = true)
 		{
-			run.Run(skipScroll ? "frames 20" : "frames 60");
+			run.Run("frames 20");
 			if (skipScroll)
 			{
 				run.Run("key Space", "frames 3");
+			}
+			for (int i = 0; !skipScroll && i < 300 && Get<object>(Diver, "m_State").ToString() == "SCROLL_CAM"; i++)
+			{
+				run.Run("frames 1");
 			}
 			Assert.Equal("STAND", Get<object>(Diver, "m_State").ToString());
 			Assert.True(Mathf.Abs(Camera.main.transform.position.y - (Diver.transform.position.y - 5f)) < 0.6f);

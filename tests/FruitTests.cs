@@ -15,8 +15,7 @@ namespace Game.Tests
 		/// loading scene, which loads it; the tutorial is closed where it shows.
 		static HostRun Play(RuntimePlatform platform = RuntimePlatform.WindowsPlayer, Action<GameData> before = null)
 		{
-			UnityEngine.Random.seed = 7;
-			var run = new HostRun(platform);
+			HostRun run = Start(platform);
 			PlayerLoop.LoadNow("GameData", true);
 			GameData data = HostRun.Find<GameData>("GameData");
 			before?.Invoke(data);
@@ -28,6 +27,14 @@ namespace Game.Tests
 				run.Run(FormattableString.Invariant($"click {UnityEngine.Screen.width / 2} {UnityEngine.Screen.height / 2}"), "frames 2");
 			}
 			return run;
+		}
+
+		static HostRun Start(RuntimePlatform platform)
+		{
+			UnityEngine.Screen.width = 1024;
+			UnityEngine.Screen.height = 768;
+			UnityEngine.Random.seed = 7;
+			return new HostRun(platform);
 		}
 
 		static FruitBlade Blade
@@ -65,6 +72,42 @@ namespace Game.Tests
 			throw new Exception("no " + string.Join("/", types) + " launched");
 		}
 
+		/// Frame by frame until a fruit of one of those types flies with no other fruit near its
+		/// column, so that a stroke down the column meets it only.
+		static Fruit WaitAlone(HostRun run, params Fruit.FRUIT_TYPE[] types)
+		{
+			while (true)
+			{
+				Fruit fruit = WaitFlying(run, types);
+				if (Alone(fruit))
+				{
+					return fruit;
+				}
+				run.Run("frames 1");
+			}
+		}
+
+		static bool Alone(Fruit fruit)
+		{
+			return !Pool.Any(f => f != fruit && f.CanBeCut() && Math.Abs(GuiX(f) - GuiX(fruit)) < 90f);
+		}
+
+		/// Frame by frame until a fruit of that type and another splittable one that suits it fly
+		/// uncut together.
+		static (Fruit, Fruit) WaitFlyingWith(HostRun run, Fruit.FRUIT_TYPE type, Func<Fruit, Fruit, bool> suits)
+		{
+			while (true)
+			{
+				Fruit first = WaitFlying(run, type);
+				Fruit other = Pool.FirstOrDefault(f => f != first && f.CanBeCut() && Splittable.Contains(f.GetFruitType()) && suits(first, f));
+				if (other != null)
+				{
+					return (first, other);
+				}
+				run.Run("frames 1");
+			}
+		}
+
 		static float GuiX(Fruit fruit)
 		{
 			return Camera.main.WorldToScreenPoint(fruit.transform.position).x;
@@ -89,7 +132,7 @@ namespace Game.Tests
 		public void ASwipeAcrossAFruitCutsItAndScores(RuntimePlatform platform)
 		{
 			using HostRun run = Play(platform);
-			Fruit fruit = WaitFlying(run, Fruit.FRUIT_TYPE.ORANGE, Fruit.FRUIT_TYPE.PINEAPPLE);
+			Fruit fruit = WaitAlone(run, Fruit.FRUIT_TYPE.ORANGE, Fruit.FRUIT_TYPE.PINEAPPLE);
 			SwipeDown(run, GuiX(fruit));
 
 			Assert.False(fruit.CanBeCut());
@@ -120,7 +163,7 @@ namespace Game.Tests
 		public void ASwipedPearlAddsPearlsAndLeaves()
 		{
 			using HostRun run = Play();
-			Fruit pearl = WaitFlying(run, Fruit.FRUIT_TYPE.LITTLE_PEARL, Fruit.FRUIT_TYPE.BIG_PEARL);
+			Fruit pearl = WaitAlone(run, Fruit.FRUIT_TYPE.LITTLE_PEARL, Fruit.FRUIT_TYPE.BIG_PEARL);
 			SwipeDown(run, GuiX(pearl));
 
 			Assert.Equal(pearl.GetFruitType() == Fruit.FRUIT_TYPE.BIG_PEARL ? 5 : 1, Blade.m_NbPearls);
@@ -139,7 +182,7 @@ namespace Game.Tests
 			}
 			Assert.Equal(0, Score);
 
-			SwipeDown(run, GuiX(WaitFlying(run, Splittable)));
+			SwipeDown(run, GuiX(WaitAlone(run, Splittable)));
 			int scored = Score;
 			Assert.True(scored >= 1);
 			Fruit missed = WaitFlying(run, Splittable);
@@ -154,19 +197,8 @@ namespace Game.Tests
 		public void CuttingABananaCutsEveryOtherFruitInFlight()
 		{
 			using HostRun run = Play();
-			Fruit banana = null, other = null;
-			while (other == null)
-			{
-				banana = WaitFlying(run, Fruit.FRUIT_TYPE.BANANAS);
-				// Another fruit away from the banana's column, so the stroke does not reach it.
-				other = Pool.FirstOrDefault(f => f.CanBeCut() && f != banana && f.GetFruitType() != Fruit.FRUIT_TYPE.COCONUT
-					&& f.GetFruitType() != Fruit.FRUIT_TYPE.LITTLE_PEARL && f.GetFruitType() != Fruit.FRUIT_TYPE.BIG_PEARL
-					&& Math.Abs(GuiX(f) - GuiX(banana)) > 150f);
-				if (other == null)
-				{
-					run.Run("frames 1");
-				}
-			}
+			// Another fruit away from the banana's column, so the stroke does not reach it.
+			(Fruit banana, Fruit other) = WaitFlyingWith(run, Fruit.FRUIT_TYPE.BANANAS, (b, f) => Math.Abs(GuiX(f) - GuiX(b)) > 150f);
 			SwipeDown(run, GuiX(banana));
 
 			Assert.False(banana.CanBeCut());
@@ -176,22 +208,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheCoconutBumpsAwayFromAFruitAndCostsPointsWhenHit()
+		public void TheCoconutBumpsAwayFromAFruitNearIt()
 		{
 			using HostRun run = Play();
-			Fruit coconut = WaitFlying(run, Fruit.FRUIT_TYPE.COCONUT);
-			Fruit fruit = WaitFlying(run, Splittable);
-			// The fruit brought onto the coconut, whose x speed only the bump changes.
+			(Fruit coconut, Fruit fruit) = WaitFlyingWith(run, Fruit.FRUIT_TYPE.COCONUT, (c, f) => true);
+			// The fruit brought alongside the coconut, whose x speed only the bump changes.
 			fruit.transform.position = coconut.transform.position + new Vector3(-0.3f, 0f, 5f);
+			fruit.rigidbody.velocity = coconut.rigidbody.velocity;
 			float before = coconut.rigidbody.velocity.x;
 			run.Run("frames 2");
 			Assert.True(coconut.rigidbody.velocity.x > before + 0.05f);
+			Assert.True(fruit.CanBeCut());
+		}
 
-			while (Score < 8)
-			{
-				SwipeDown(run, GuiX(WaitFlying(run, Splittable)));
-			}
-			coconut = WaitFlying(run, Fruit.FRUIT_TYPE.COCONUT);
+		[Fact]
+		public void HittingTheCoconutCostsFivePoints()
+		{
+			using HostRun run = Play();
+			Fruit coconut = null;
+			CutUntil(run, () => Score >= 6 && (coconut = Pool.FirstOrDefault(f => f.CanBeCut() && f.GetFruitType() == Fruit.FRUIT_TYPE.COCONUT && f.transform.position.y > -5f && Alone(f))) != null);
 			int scored = Score;
 			SwipeDown(run, GuiX(coconut));
 			Assert.False(coconut.CanBeCut());
@@ -200,12 +235,15 @@ namespace Game.Tests
 			Assert.Equal(scored - 5, Score);
 		}
 
-		/// Cuts every fruit it can until the chrono runs out, then waits for the game over.
-		static void PlayToTheEnd(HostRun run)
+		/// Strokes down the column of the fruit nearest to falling out, pearls included, away from
+		/// the coconut, until done or the round is over.
+		static void CutUntil(HostRun run, Func<bool> done)
 		{
-			while (Blade.m_MainState == MainGame.MAIN_STATE.GAME)
+			while (!done() && Blade.m_MainState == MainGame.MAIN_STATE.GAME)
 			{
-				Fruit fruit = Pool.FirstOrDefault(f => f.CanBeCut() && f.GetFruitType() != Fruit.FRUIT_TYPE.COCONUT);
+				Fruit[] coconuts = Pool.Where(f => f.CanBeCut() && f.GetFruitType() == Fruit.FRUIT_TYPE.COCONUT).ToArray();
+				Fruit fruit = Pool.Where(f => f.CanBeCut() && !coconuts.Any(c => Math.Abs(GuiX(c) - GuiX(f)) < 90f))
+					.OrderBy(f => f.transform.position.y + (f.rigidbody.velocity.y < 0f ? 0f : 100f)).FirstOrDefault();
 				if (fruit != null)
 				{
 					SwipeDown(run, GuiX(fruit));
@@ -215,6 +253,12 @@ namespace Game.Tests
 					run.Run("frames 1");
 				}
 			}
+		}
+
+		/// Cuts what it can until the chrono runs out, then waits for the game over.
+		static void PlayToTheEnd(HostRun run)
+		{
+			CutUntil(run, () => false);
 			// BEFORE_END, then the second the game over waits before reading the keys.
 			run.Run("frames 150");
 		}
@@ -278,7 +322,7 @@ namespace Game.Tests
 		[Fact]
 		public void OnAPhoneTheMenuLeadsToTheGame()
 		{
-			using var run = new HostRun(RuntimePlatform.Android);
+			using HostRun run = Start(RuntimePlatform.Android);
 			run.Run("frames 120");
 			Click(run, "Mini-games");
 			run.Run("frames 60");

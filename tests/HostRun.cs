@@ -22,6 +22,8 @@ namespace Game.Tests
 			m_FirstScene = firstScene;
 			Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", PrefsFile);
 			Application.platform = platform;
+			Application.internetReachability = NetworkReachability.NotReachable;
+			UnityEngine.Network.testResult = ConnectionTesterStatus.Error;
 			Debug.Errors.Clear();
 			Debug.Sink = (type, text) => Log.WriteLine(text);
 			Restart();
@@ -31,6 +33,8 @@ namespace Game.Tests
 		public void Restart()
 		{
 			PlayerLoop.Reset();
+			UnityEngine.Screen.width = 1024;
+			UnityEngine.Screen.height = 768;
 			Host.Program.Start(m_FirstScene);
 		}
 

@@ -155,37 +155,37 @@ public class AdvBoardUI : MonoBehaviour {
 		// that time. They are not rebuilt if the resolution changes later.
 		if (GUITextStyle == null)
 		{
-			GUITextRightStyle = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,
+			GUITextRightStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,
 				                                            TextAnchor.MiddleCenter,
 				                                            24,
 				                                            LateralBgSize.x * 0.75f);
 
-			GUITextStyleGetMore = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,
+			GUITextStyleGetMore = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,
 				                                               TextAnchor.MiddleCenter,
 				                                               16,
 				                                               LateralBgSize.x * 0.75f);
 
-			GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,
+			GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,
 				                                        TextAnchor.MiddleCenter,
 				                                        20,
 				                                        LateralBgSize.x * 0.75f);
 
-			GUITextStyleAlign = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,
+			GUITextStyleAlign = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,
 				                                             TextAnchor.MiddleCenter,
 				                                             10,
 				                                             LateralBgSize.x * 0.75f);
 
-			GUITextStyleBig = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,
+			GUITextStyleBig = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,
 				                                          TextAnchor.MiddleCenter,
 				                                          1,
 				                                          LeftColorSize.x * 0.5f);
 
-			GUITextStyleHut = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,
+			GUITextStyleHut = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,
 				                                           TextAnchor.LowerRight,
 				                                           1,
 				                                           LeftColorSize.x * 0.3f);
 
-			GUITextStyleVerySmallButton = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,
+			GUITextStyleVerySmallButton = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,
 				                                                       TextAnchor.MiddleCenter,
 				                                                       10,
 				                                                       a_oGroupSize.x * 1.0f / 6.0f);

@@ -87,12 +87,12 @@ public class AdvSelectNightActionUI : MonoBehaviour
 		// size does not resize the fonts until the styles are reset to null.
 		if(GUITextStyle == null)
 		{
-			GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,TextAnchor.MiddleCenter,16,v2ButtonSize.x * 0.8f);
-			PearlStyleTop = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,TextAnchor.UpperLeft,7,(a_oGroupSize.x * 0.2f));
-			PearlStyleBottom = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,TextAnchor.LowerLeft,5,(a_oGroupSize.x * 0.1f));
-			m_ModifierStyle = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,TextAnchor.LowerRight,3,(a_oGroupSize.x * 0.1f));
-			PopupButtonStyle = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,TextAnchor.MiddleCenter,19,v2ButtonSize.x * 0.7f);
-			PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.EightyBrown,TextAnchor.UpperLeft,25,v2ButtonSize.x * 0.8f);
+			GUITextStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.MiddleCenter,16,v2ButtonSize.x * 0.8f);
+			PearlStyleTop = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.UpperLeft,7,(a_oGroupSize.x * 0.2f));
+			PearlStyleBottom = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.LowerLeft,5,(a_oGroupSize.x * 0.1f));
+			m_ModifierStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.LowerRight,3,(a_oGroupSize.x * 0.1f));
+			PopupButtonStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.MiddleCenter,19,v2ButtonSize.x * 0.7f);
+			PopupDescStyle = m_oTexts.GetStyleForSize(TextManager.FontType.Survivant,TextAnchor.UpperLeft,25,v2ButtonSize.x * 0.8f);
 		}
 
 		// The fade is tinted to half alpha and GUI.color is restored right after, so later draws

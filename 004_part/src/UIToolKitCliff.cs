@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Lives display: each try has a torch, an animated flame and a goblet; flames are shown for used
-/// tries and goblets for the rest.
+/// Lives display: each try has a torch, an animated flame and a goblet; goblets are shown for used
+/// tries and flames for the rest.
 /// </summary>
 public class UIToolKitCliff : UIToolkitTop {
 	private UISprite m_rotLeft, m_rotRight;

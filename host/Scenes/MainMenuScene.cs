@@ -14,18 +14,6 @@ namespace Host
 			KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.Return, KeyCode.Escape,
 		};
 
-		/// The stand-in has no network. With UNITY_STUB_NETWORK=online the reachability and the
-		/// connection test answer as on a connected phone, so the pearl shop reaches the stand-in store.
-		[Setup]
-		public static void Network()
-		{
-			if (System.Environment.GetEnvironmentVariable("UNITY_STUB_NETWORK") == "online")
-			{
-				Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-				UnityEngine.Network.testResult = ConnectionTesterStatus.PublicIPIsConnectable;
-			}
-		}
-
 		[Scene("MainMenu")]
 		public static void Build()
 		{

@@ -117,7 +117,10 @@ namespace UnityEngine
 		{
 			if (isKinematic)
 			{
+				// Moved by its scripts only: from the next step on it reports no velocity (a script
+				// that reads it at once, when pausing, still gets the last one).
 				m_Force = m_Torque = Vector3.zero;
+				velocity = angularVelocity = Vector3.zero;
 				return;
 			}
 			Vector3 acceleration = m_Force + (useGravity ? Physics.gravity : Vector3.zero);
@@ -308,10 +311,14 @@ namespace UnityEngine
 			}
 			s_Touching.Clear();
 			s_Touching.UnionWith(now);
-			// The scripts have had their say (a collider switched off lets the body through).
-			foreach ((Collider a, Collider b) pair in now)
+			// The scripts have had their say (a collider switched off lets the body through). A few
+			// passes, so that a body resting on another resting body settles too.
+			for (int pass = 0; pass < 6; pass++)
 			{
-				Resolve(pair.a, pair.b);
+				foreach ((Collider a, Collider b) pair in now)
+				{
+					Resolve(pair.a, pair.b);
+				}
 			}
 		}
 

@@ -613,6 +613,7 @@ namespace UnityEngine
 			s_SceneOrder.Clear();
 			s_FixedTime = 0f;
 			Physics.Reset();
+			Random.InitState(Random.InitialSeed());
 			FrameEnded = null;
 			Time.Reset();
 			Input.Reset();

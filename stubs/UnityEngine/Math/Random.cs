@@ -8,7 +8,7 @@ namespace UnityEngine
 		private static int s_Seed = InitialSeed();
 		private static System.Random s_Rng = new System.Random(s_Seed);
 
-		private static int InitialSeed()
+		internal static int InitialSeed()
 		{
 			string env = Environment.GetEnvironmentVariable("UNITY_STUB_SEED");
 			int value;
