@@ -92,7 +92,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// SendMessage and BroadcastMessage: every component of each object, active objects only.
+		/// SendMessage and BroadcastMessage: every script of each object, active objects only.
 		internal static void Send(GameObject[] targets, string name, object value, SendMessageOptions options)
 		{
 			bool received = false;
@@ -102,7 +102,8 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				foreach (Component c in go.m_Components.ToArray())
+				// Scripts only: the engine's own components (AudioSource.Pause...) take no messages.
+				foreach (MonoBehaviour c in go.m_Components.OfType<MonoBehaviour>().ToArray())
 				{
 					if (c.m_Destroyed)
 					{
