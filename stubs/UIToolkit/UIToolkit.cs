@@ -73,7 +73,7 @@ public abstract class UIElement
 	}
 
 	/// The rectangle on the screen, origin top left.
-	public Rect Rect
+	public virtual Rect Rect
 	{
 		get { return new Rect(position.x, -position.y, width, height); }
 	}
@@ -82,7 +82,8 @@ public abstract class UIElement
 
 	public override string ToString()
 	{
-		return string.Format("{0,-40} at ({1:0},{2:0}) {3:0}x{4:0}  [{5}]", Describe(), position.x, -position.y, width, height, manager == null ? "" : manager.name);
+		Rect r = Rect;
+		return string.Format("{0,-40} at ({1:0},{2:0}) {3:0}x{4:0}  [{5}]", Describe(), r.x, r.y, r.width, r.height, manager == null ? "" : manager.name);
 	}
 }
 
@@ -198,7 +199,7 @@ public partial class UIText
 public partial class UITextInstance : UIElement
 {
 	string m_Text;
-	public float textScale = 1f;
+	float m_TextScale = 1f;
 	public UITextAlignMode alignMode = UITextAlignMode.Left;
 
 	public UITextInstance(UIToolkit manager, string text, float xPos, float yPos) : base(manager)
@@ -213,9 +214,34 @@ public partial class UITextInstance : UIElement
 		set
 		{
 			m_Text = value;
-			// The library's font: 32 pixels high, about half as wide a character.
-			height = 32f * textScale;
-			width = (value ?? string.Empty).Length * 16f * textScale;
+			Measure();
+		}
+	}
+
+	public float textScale
+	{
+		get { return m_TextScale; }
+		set
+		{
+			m_TextScale = value;
+			Measure();
+		}
+	}
+
+	void Measure()
+	{
+		// The library's font: 32 pixels high, about half as wide a character.
+		height = 32f * m_TextScale;
+		width = (m_Text ?? string.Empty).Length * 16f * m_TextScale;
+	}
+
+	/// A text aligned right or centred ends at, or is centred on, its position.
+	public override Rect Rect
+	{
+		get
+		{
+			float shift = alignMode == UITextAlignMode.Right ? width : alignMode == UITextAlignMode.Center ? width / 2f : 0f;
+			return new Rect(position.x - shift, -position.y, width, height);
 		}
 	}
 
