@@ -353,7 +353,7 @@ namespace Game.Tests
 			PlayToTheEnd(run);
 			Assert.True(Score >= 3);
 			string screen = run.Screen();
-			Assert.Contains("Well done!!", screen);
+			Assert.Contains("\"Well done!\"", screen);
 			Assert.DoesNotContain("Try again", screen);
 
 			Click(run, "Next");
