@@ -7,27 +7,18 @@ namespace Host
 {
 	public static class AdventureScene
 	{
-		static readonly string[] s_Characters = { "Robert", "Benjamin", "Sonia", "Thomas", "Stephanie" };
-
 		[Setup]
 		public static void Prefabs()
 		{
-			foreach (string name in s_Characters)
+			Host.Build.CharacterPrefabs("_Adv", id =>
 			{
-				for (int level = 0; level < 4; level++)
-				{
-					string prefab = name + level + "_Adv";
-					Resources.Register("Characters/" + prefab, () =>
-					{
-						GameObject go = Host.Build.Object(prefab);
-						Host.Build.Animation(go, new AnimationClip("Board_Idle", 2f), new AnimationClip("Board_IdleBad", 2f),
-							new AnimationClip("Board_IdleGood", 2f), new AnimationClip("Board_Sleep", 2f),
-							new AnimationClip("Board_GoToSleep", 1f), new AnimationClip("Board_Raise", 1f),
-							new AnimationClip("Board_GameOver", 2f), new AnimationClip("Board_Victory", 2f));
-						return go;
-					});
-				}
-			}
+				GameObject go = Host.Build.Object(id + "_Adv");
+				Host.Build.Animation(go, new AnimationClip("Board_Idle", 2f), new AnimationClip("Board_IdleBad", 2f),
+					new AnimationClip("Board_IdleGood", 2f), new AnimationClip("Board_Sleep", 2f),
+					new AnimationClip("Board_GoToSleep", 1f), new AnimationClip("Board_Raise", 1f),
+					new AnimationClip("Board_GameOver", 2f), new AnimationClip("Board_Victory", 2f));
+				return go;
+			});
 		}
 
 		[Scene("Adventure")]

@@ -7,8 +7,6 @@ namespace Host
 {
 	public static class BalanceScene
 	{
-		public static readonly string[] Players = { "Robert", "Benjamin", "Sonia", "Thomas", "Stephanie" };
-
 		/// The twelve blend clips, in BalanceAnimation's order: tilts, ends, looping ends.
 		public static readonly string[] TiltClips =
 		{
@@ -20,14 +18,7 @@ namespace Host
 		[Setup]
 		public static void Prefabs()
 		{
-			foreach (string name in Players)
-			{
-				for (int level = 0; level < 4; level++)
-				{
-					string id = name + level;
-					Resources.Register("Characters/" + id + "_MG08", () => Player(id));
-				}
-			}
+			Host.Build.CharacterPrefabs("_MG08", Player);
 		}
 
 		/// The balancing character: BalanceCharacter on the root, the animated model with its

@@ -6,6 +6,23 @@ namespace Host
 {
 	public static class Build
 	{
+		/// The five survivors, as the prefab names spell them.
+		public static readonly string[] Characters = { "Robert", "Benjamin", "Sonia", "Thomas", "Stephanie" };
+
+		/// Registers the prefab "Characters/<Name><Level><suffix>" of each survivor at each level 0 to 3,
+		/// built from its id ("Robert0").
+		public static void CharacterPrefabs(string suffix, Func<string, GameObject> build)
+		{
+			foreach (string name in Characters)
+			{
+				for (int level = 0; level < 4; level++)
+				{
+					string id = name + level;
+					Resources.Register("Characters/" + id + suffix, () => build(id));
+				}
+			}
+		}
+
 		public static GameObject Object(string name, Transform parent = null, string tag = null)
 		{
 			var go = new GameObject(name);

@@ -8,8 +8,6 @@ namespace Host
 {
 	public static class CliffScene
 	{
-		public static readonly string[] Players = { "Robert", "Benjamin", "Sonia", "Thomas", "Stephanie" };
-
 		/// The desktop keys of the actions, in CliffCharacter.JumperAction order: roll back, roll
 		/// front, skip the camera scroll.
 		public static readonly KeyCode[] Keys = { KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.Space };
@@ -21,14 +19,7 @@ namespace Host
 		public static void Prefabs()
 		{
 			Tags.Define("LittleBonus", "BigBonus");
-			foreach (string name in Players)
-			{
-				for (int level = 0; level < 4; level++)
-				{
-					string id = name + level;
-					Resources.Register("Characters/" + id + "_MG01", () => Player(id));
-				}
-			}
+			Host.Build.CharacterPrefabs("_MG01", Player);
 		}
 
 		/// The diver: CliffCharacter with its clips, and a kinematic body so the triggers reach it.

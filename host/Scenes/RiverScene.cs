@@ -20,14 +20,7 @@ namespace Host
 		public static void Prefabs()
 		{
 			Tags.Define("LittleBonus", "BigBonus", "SpeedBonus", "RiverRock", "RiverBrokenRock", "RiverCrocodile");
-			foreach (string name in CliffScene.Players)
-			{
-				for (int level = 0; level < 4; level++)
-				{
-					string id = name + level;
-					Resources.Register("Characters/" + id + "_MG04", () => Player(id));
-				}
-			}
+			Host.Build.CharacterPrefabs("_MG04", Player);
 		}
 
 		/// The hopper: RiverCharacter with its clips, and a kinematic body so the pickups reach it.

@@ -9,21 +9,13 @@ namespace Host
 {
 	public static class RunScene
 	{
-		public static readonly string[] PlayerNames = { "Robert", "Benjamin", "Sonia", "Thomas", "Stephanie" };
-
 		/// World speed of the rows and of the sand at speed factor 1, in units a second.
 		const float Speed = 8f;
 
 		[Setup]
 		public static void Register()
 		{
-			foreach (string name in PlayerNames)
-			{
-				for (int level = 0; level < 4; level++)
-				{
-					Resources.Register("Characters/" + name + level + "_MG06", MakeRunner);
-				}
-			}
+			Host.Build.CharacterPrefabs("_MG06", id => MakeRunner());
 			Resources.Register("Run/Sequence", MakeSequence);
 		}
 

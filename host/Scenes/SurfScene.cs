@@ -22,14 +22,7 @@ namespace Host
 		public static void Prefabs()
 		{
 			Tags.Define("LittleBonus", "BigBonus");
-			foreach (string name in CliffScene.Players)
-			{
-				for (int level = 0; level < 4; level++)
-				{
-					string id = name + level;
-					Resources.Register("Characters/" + id + "_MG03", () => Player(id));
-				}
-			}
+			Host.Build.CharacterPrefabs("_MG03", Player);
 		}
 
 		static readonly string[] Clips =

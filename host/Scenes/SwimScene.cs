@@ -17,13 +17,7 @@ namespace Host
 		[Setup]
 		public static void Register()
 		{
-			foreach (string name in RunScene.PlayerNames)
-			{
-				for (int level = 0; level < 4; level++)
-				{
-					Resources.Register("Characters/" + name + level + "_MG07", MakeSwimmer);
-				}
-			}
+			Host.Build.CharacterPrefabs("_MG07", id => MakeSwimmer());
 		}
 
 		[Scene("Swim")]
