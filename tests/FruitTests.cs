@@ -19,9 +19,8 @@ namespace Game.Tests
 			PlayerLoop.LoadNow("GameData", true);
 			GameData data = HostRun.Find<GameData>("GameData");
 			before?.Invoke(data);
-			data.SetSceneToLoad("FruitJuice");
-			run.Goto("Empty");
-			run.Run("frames 5");
+			run.Goto("FruitJuice");
+			run.Run("frames 3");
 			if (Blade.m_MainState == MainGame.MAIN_STATE.TUTO)
 			{
 				run.Run(FormattableString.Invariant($"click {UnityEngine.Screen.width / 2} {UnityEngine.Screen.height / 2}"), "frames 2");

@@ -46,14 +46,17 @@ namespace Game.Tests
 			}
 		}
 
-		/// Straight into a scene, with the GameData object that the menu would have made.
+		/// Into a scene as the program enters one: GameData (made as the menu makes it) told the
+		/// scene, then the loading scene, which sets the scene's physics step, loads it and goes.
 		public void Goto(string scene)
 		{
 			if (GameObject.Find("GameData") == null)
 			{
 				PlayerLoop.LoadNow("GameData", true);
 			}
-			PlayerLoop.LoadNow(scene);
+			Find<GameData>("GameData").SetSceneToLoad(scene);
+			PlayerLoop.LoadNow("Empty");
+			Run("frames 2");
 		}
 
 		public static T Find<T>(string name) where T : Component
