@@ -274,7 +274,7 @@ namespace Game.Tests
 				SkipTutorial(run);
 				run.Run("hold RightArrow", "frames 140");
 				Assert.Equal(MainGame.MAIN_STATE.BEFORE_END, Balancer.m_MainState);
-				run.Run("release RightArrow", "frames 50");
+				run.Run("release RightArrow", "frames 30");
 				Assert.True(GameObject.Find("Splash").GetComponent<ParticleSystem>().isPlaying);
 				Assert.True(GameObject.Find("splash_cone").animation.IsPlaying("balance_splash"));
 				run.Run("frames 60");

@@ -588,6 +588,7 @@ public class AdventureData : MonoBehaviour
 			GoToActionPhase ();
 		
 		AnimateValue ();
+		SaveAdventure();
 	}
 
 	// Get social value

@@ -577,14 +577,16 @@ public class RiverCharacter : MainGame
     private void UpdateInput()
     {
         bool isJump = false;
-		if (Input.touchCount > 0)
+		// Off the phones the pointer is read as a touch: pressed where the swipe starts, dragged or released where it ends.
+		bool isPhone = Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
+		if (isPhone ? Input.touchCount > 0 : Input.GetMouseButton(0) || Input.GetMouseButtonUp(0))
 		{
-            Touch touch = Input.GetTouch(0); 
-            if(touch.phase == TouchPhase.Began)
+            Vector2 pointer = isPhone ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
+            if(isPhone ? Input.GetTouch(0).phase == TouchPhase.Began : Input.GetMouseButtonDown(0))
 			{
 				if (m_MoveFinished)
 				{
-					m_StartTouch = Input.GetTouch(0).position;
+					m_StartTouch = pointer;
 				}
 				else
 				{
@@ -596,7 +598,7 @@ public class RiverCharacter : MainGame
 			else
 			{
 				m_TimeInput += Time.deltaTime;
-				Vector2 currentPos = Input.GetTouch(0).position;
+				Vector2 currentPos = pointer;
 				float distanceScreen = Vector2.Distance(m_StartTouch, currentPos);
 				// A swipe must cover at least 5% of the screen height; on a 1080-pixel screen that
 				// is 54 pixels.
