@@ -277,6 +277,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void NextOnALockedBenjaminOpensThePopupInsteadOfTheGame()
+		{
+			using (HostRun run = Start(RuntimePlatform.WindowsPlayer, ("PearlsCount", 24999), ("FirstLaunch", 0)))
+			{
+				run.Run(ToMainMenu, "key Return", Slide, "key RightArrow", Slide);
+				Tap(run, "Next", Slide);
+				Assert.True(Shows("You need 25,000 pearls to unlock Benjamin."));
+				Assert.False(Shows("Choose a game"));
+				// Return closes the popup on Back; the survivor screen stays and no game loads.
+				run.Run("key Return", Slide);
+				Assert.False(Shows("Unlock Benjamin"));
+				Assert.True(Shows("Choose your survivor"));
+				Assert.DoesNotContain("[scene] Empty", run.Log.ToString());
+				Assert.False(Data.BenjaminIsUnlock());
+				Assert.Equal(24999u, Data.GetDiamondCount());
+			}
+		}
+
+		[Fact]
 		public void BenjaminRefusedOnThePhoneOpensThePearlShop()
 		{
 			using (HostRun run = Start(RuntimePlatform.Android))

@@ -684,7 +684,13 @@ public class CharacterSelection : MonoBehaviour
 		
 		if(DisplayNextButton && GUI.Button(new Rect(NextButtonPos.x, NextButtonPos.y, BackNextButtonSize.x, BackNextButtonSize.y), NextTexture))
 		{
-			if(!OnBgAnimation && !IsBenjaminPopupOpen)
+			// A locked Benjamin opens the unlock popup, as Valid and a click on him do.
+			if(!OnBgAnimation && !IsBenjaminPopupOpen && CurrentCharacter == CharacterMenuState.Benjamin && !AllGameData.BenjaminIsUnlock())
+			{
+				IsBenjaminPopupOpen = true;
+				CurrentBuyState = CharacterMenuState.Top;
+			}
+			else if(!OnBgAnimation && !IsBenjaminPopupOpen)
 			{
 				ValidSound.audio.Play();
 				// Game data is updated before leaving, so the next screen sees the current
