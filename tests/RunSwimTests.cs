@@ -137,6 +137,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Run_NewRecordIsSubmittedToTheLeaderboardWhenSignedIn()
+		{
+			OpenFeint.ResetForTest();
+			OpenFeint.hasUserApprovedFeint = true;
+			try
+			{
+				using HostRun run = StartRun("1");
+				run.Run("frames 2", "key Return", "frames 140");
+				Assert.Contains("\"New record!\"", run.Screen());
+				Assert.Equal(new[] { new OpenFeint.SubmittedScore(2, 1145917) }, OpenFeint.SubmittedScores);
+			}
+			finally
+			{
+				OpenFeint.ResetForTest();
+			}
+		}
+
+		[Fact]
 		public void Run_JumpClearsTheCrateAndTakesTheHighPearl()
 		{
 			using HostRun run = StartRun("14");
