@@ -37,6 +37,8 @@ namespace Host
 
 		public static int Main(string[] args)
 		{
+			// The engine's scripting runtime formats numbers under the invariant culture, whatever the machine's locale.
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 			TextReader script = Console.In;
 			for (int i = 0; i < args.Length; i++)
 			{
