@@ -75,7 +75,7 @@ namespace Game.Tests
 		/// column, so that a stroke down the column meets it only.
 		static Fruit WaitAlone(HostRun run, params Fruit.FRUIT_TYPE[] types)
 		{
-			while (true)
+			for (int i = 0; i < 3000; i++)
 			{
 				Fruit fruit = WaitFlying(run, types);
 				if (Alone(fruit))
@@ -84,6 +84,7 @@ namespace Game.Tests
 				}
 				run.Run("frames 1");
 			}
+			throw new Exception("no " + string.Join("/", types) + " flying alone");
 		}
 
 		static bool Alone(Fruit fruit)
@@ -95,7 +96,7 @@ namespace Game.Tests
 		/// uncut together.
 		static (Fruit, Fruit) WaitFlyingWith(HostRun run, Fruit.FRUIT_TYPE type, Func<Fruit, Fruit, bool> suits)
 		{
-			while (true)
+			for (int i = 0; i < 3000; i++)
 			{
 				Fruit first = WaitFlying(run, type);
 				Fruit other = Pool.FirstOrDefault(f => f != first && f.CanBeCut() && Splittable.Contains(f.GetFruitType()) && suits(first, f));
@@ -105,6 +106,7 @@ namespace Game.Tests
 				}
 				run.Run("frames 1");
 			}
+			throw new Exception("no " + type + " flying with another");
 		}
 
 		static float GuiX(Fruit fruit)

@@ -22,12 +22,12 @@ public class QualityManagement : MonoBehaviour {
 		string[] words;
 
 		words = SystemInfo.operatingSystem.Split(' ');
-		// Takes the digits and dots of the first space-separated word holding any, so "Android OS
-		// 2.3.4" yields "2.3.4" and "(6.1.7601)" yields "6.1.7601".
+		// Takes the first space-separated word containing a digit or dot, so "Android OS 2.3.4"
+		// yields "2.3.4".
 		Regex regexObj = new Regex(@"[\d\.]+");
 		foreach (string i in words) {
 			if (regexObj.IsMatch(i)) {
-				return regexObj.Match(i).Value;
+				return i;
 			}
 		}
 		return "null";
@@ -38,9 +38,6 @@ public class QualityManagement : MonoBehaviour {
 		string[] versionComponent;
 
 		str = getVersion();
-		// No version number: the device check decides.
-		if (str == "null")
-			return -1;
 		versionComponent = str.Split(new char[] {'.'});
 		int major = int.Parse(versionComponent[0]);
 		// A lone number, such as the "7" of "Windows 7", has minor 0.

@@ -12,7 +12,6 @@ public partial class ActionManager : MonoBehaviour
 		TextAsset xmlRaw = (TextAsset)Resources.Load(a_Path);
 		
 		XmlDocument doc = new XmlDocument();
-		doc.XmlResolver = null;
 		doc.LoadXml(xmlRaw.ToString());
 		
 		XmlNodeList actionNodes = doc.DocumentElement.SelectNodes("*");
