@@ -54,7 +54,7 @@ namespace Game.Tests
 
 		/// The camera scrolls up to the diver (skipped with Space once the half second that follows
 		/// the menu is over), the diver jumps with a roll (front: RightArrow, back: LeftArrow),
-		/// holds a roll front for a front flip (or does nothing) and the dive ends on the score
+		/// holds that roll for a flip its way (or does nothing) and the dive ends on the score
 		/// screen.
 		static void Jump(HostRun run, string roll, bool flip, bool skipScroll = true)
 		{
@@ -72,13 +72,14 @@ namespace Game.Tests
 			run.Run("key " + roll, "frames 37");
 			if (flip)
 			{
-				// Held until the turn counts as a flip, so the body comes out near upright.
-				run.Run("hold RightArrow");
-				for (int i = 0; i < 150 && Get<int>(Diver, "m_NbFrontFlip") == 0; i++)
+				// Held until the turn nearly counts as a flip: the spin carries on after the release,
+				// completes the flip and brings the body out near upright.
+				run.Run("hold " + roll);
+				for (int i = 0; i < 150 && Mathf.Abs(Get<float>(Diver, "m_AngleSaved")) < 310f; i++)
 				{
 					run.Run("frames 1");
 				}
-				run.Run("release RightArrow");
+				run.Run("release " + roll);
 			}
 			run.Run("frames 200");
 		}
@@ -119,6 +120,80 @@ namespace Game.Tests
 				Assert.Equal(1, Get<int>(diver, "m_NbTries"));
 				Jump(run, "RightArrow", false);
 				Assert.Equal("END", Get<object>(diver, "m_State").ToString());
+			}
+		}
+
+		[Fact]
+		public void CliffRollEntryCountsOnlyWhenTheDiverRollsIntoTheSea()
+		{
+			using (HostRun run = Start("CliffJumping"))
+			{
+				run.Run("key Return");
+				Jump(run, "RightArrow", true, false);
+				run.Run("key Return");
+				Jump(run, "LeftArrow", true);
+				CliffCharacter diver = Diver;
+				int score = Get<int>(diver, "m_Score");
+				// The third jump asks for a roll entry: straight into the sea it is missed.
+				run.Run("key Return");
+				Jump(run, "RightArrow", false);
+				Assert.Equal(2, Get<int>(diver, "m_JumpNumber"));
+				Assert.False(Get<bool>(diver, "m_JumpSucceed"));
+				Assert.Equal(2, Get<int>(diver, "m_NbTries"));
+				// The roll held into the sea: the entry is judged and scored.
+				run.Run("key Return", "frames 20", "key Space", "frames 3", "key RightArrow", "frames 37", "hold RightArrow");
+				for (int i = 0; i < 300 && Get<object>(diver, "m_State").ToString() != "DIVING"; i++)
+				{
+					run.Run("frames 1");
+				}
+				run.Run("release RightArrow", "frames 80");
+				Assert.True(Get<bool>(diver, "m_DivingRoll"));
+				Assert.True(Get<bool>(diver, "m_JumpSucceed"));
+				Assert.True(Get<int>(diver, "m_Score") >= score + 100);
+				string screen = run.Screen();
+				Assert.Contains("<ObjectiveDiving_roll>", screen);
+				Assert.Contains("\"OK\"", screen);
+				// The round goes on to the fourth jump.
+				run.Run("key Return", "frames 5");
+				Assert.Equal(3, Get<int>(diver, "m_JumpNumber"));
+				Assert.Equal(MainGame.MAIN_STATE.GAME, diver.m_MainState);
+			}
+		}
+
+		[Fact]
+		public void CliffTapsOnThePhonesDrawnRollButtonJumpAndFlipTheDiver()
+		{
+			using (HostRun run = Start("CliffJumping", platform: RuntimePlatform.Android))
+			{
+				run.Run("click 512 384", "frames 20");
+				CliffCharacter diver = Diver;
+				for (int i = 0; i < 300 && Get<object>(diver, "m_State").ToString() == "SCROLL_CAM"; i++)
+				{
+					run.Run("frames 1");
+				}
+				// A tap at the top of the screen, away from the buttons, leaves the diver standing.
+				run.Run("click 512 100", "frames 5");
+				Assert.Equal("STAND", Get<object>(diver, "m_State").ToString());
+				string front = null;
+				foreach (GuiItem item in GUI.LastFrame)
+				{
+					if (item.Text == "<action_roll_front>")
+					{
+						front = "click " + (int)item.Rect.center.x + " " + (int)item.Rect.center.y;
+					}
+				}
+				Assert.NotNull(front);
+				// A tap on the drawn button jumps; taps on it in the air turn a front flip.
+				run.Run(front, "frames 37");
+				Assert.Equal("JUMP", Get<object>(diver, "m_State").ToString());
+				for (int i = 0; i < 17; i++)
+				{
+					run.Run(front, "frames 2");
+				}
+				run.Run("frames 200");
+				Assert.Equal(1, Get<int>(diver, "m_NbFrontFlip"));
+				Assert.True(Get<bool>(diver, "m_JumpSucceed"));
+				Assert.Contains("\"OK\"", run.Screen());
 			}
 		}
 
@@ -302,7 +377,8 @@ namespace Game.Tests
 				Hop(run, Forward);
 				Assert.False(Data.IsObjectiveDone());
 				Hop(run, Forward);
-				run.Run("frames 10");
+				// The hopper comes to rest on the 12th row a full second after the swipe.
+				run.Run("frames 15");
 				Assert.True(Data.IsObjectiveDone());
 				for (int i = 0; i < 40 && hopper.m_MainState == MainGame.MAIN_STATE.GAME; i++)
 				{

@@ -149,7 +149,7 @@ namespace Host
 				Host.Build.Object(actions[i], input.transform).Add<inputAction>(a =>
 				{
 					a.ActionKeyCode = key;
-					a.Zone = new Rect(i * 0.34f, 0.5f, 0.32f, 0.5f);
+					a.Zone = new Rect(i * 0.34f, 0f, 0.32f, 0.5f);
 					a.ZoneTexture = new Rect(i * 0.34f, 0.8f, 0.15f, 0.15f);
 				});
 			}

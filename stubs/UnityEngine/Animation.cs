@@ -85,6 +85,8 @@ namespace UnityEngine
 		public int layer;
 		public WrapMode wrapMode;
 		public AnimationBlendMode blendMode;
+		/// The weight lost each second while a cross-fade fades this state out.
+		internal float m_FadeOut;
 
 		public float length
 		{
@@ -218,22 +220,34 @@ namespace UnityEngine
 			}
 			s.enabled = true;
 			s.weight = 1f;
+			s.m_FadeOut = 0f;
 			return true;
 		}
 
 		public void CrossFade(string name)
 		{
-			Play(name);
+			CrossFade(name, 0.3f);
 		}
 
 		public void CrossFade(string name, float fadeLength)
 		{
-			Play(name);
+			CrossFade(name, fadeLength, PlayMode.StopSameLayer);
 		}
 
+		/// The others of the layer (or all) keep playing while their weight fades to 0 over the fade
+		/// length; they stop when it ends.
 		public void CrossFade(string name, float fadeLength, PlayMode mode)
 		{
-			Play(name, mode);
+			var fading = States.Values.Where(o => o.enabled && o.weight > 0f).Select(o => (state: o, weight: o.weight)).ToArray();
+			if (Play(name, mode) && fadeLength > 0f)
+			{
+				foreach ((AnimationState o, float weight) in fading.Where(f => !f.state.enabled))
+				{
+					o.enabled = true;
+					o.weight = weight;
+					o.m_FadeOut = weight / fadeLength;
+				}
+			}
 		}
 
 		public void Blend(string name, float targetWeight = 1f, float fadeLength = 0.3f)
@@ -363,6 +377,11 @@ namespace UnityEngine
 					{
 						s.enabled = false;
 					}
+				}
+				if (s.m_FadeOut > 0f)
+				{
+					s.weight = Math.Max(0f, s.weight - s.m_FadeOut * dt);
+					s.enabled &= s.weight > 0f;
 				}
 			}
 			if (m_Queue.Count > 0 && !isPlaying)
