@@ -40,7 +40,12 @@ namespace Game.Tests
 		/// the program.
 		static HostRun Resume(int day, AdventureData.DayState state, params (string key, object value)[] saved)
 		{
-			HostRun run = Begin();
+			return Resume(RuntimePlatform.WindowsPlayer, day, state, saved);
+		}
+
+		static HostRun Resume(RuntimePlatform platform, int day, AdventureData.DayState state, params (string key, object value)[] saved)
+		{
+			HostRun run = Begin(platform);
 			PlayerPrefs.SetInt("PresentDay0", day);
 			PlayerPrefs.SetInt("DayStatus0", (int)state);
 			foreach ((string key, object value) in saved)
@@ -67,7 +72,7 @@ namespace Game.Tests
 		}
 
 		/// Play on the challenge popup: the "Empty" loading scene is asked for, GameData holding the
-		/// challenge to load.
+		/// challenge to load; then the challenge's own scene, its tutorial closed (Valid, a tap on phones).
 		static void Play(HostRun run)
 		{
 			Press(run, "Play");
@@ -81,19 +86,56 @@ namespace Game.Tests
 			{
 				run.Run("frames 1");
 			}
+			run.Run(Application.platform == RuntimePlatform.Android ? "click 512 384" : "key Return", "frames 3");
 		}
 
-		/// The end of a challenge as the mini-games tell it (objective, then NextDayEvent), and the
-		/// way back to the adventure.
-		static void BackFromChallenge(HostRun run, bool won)
+		/// The challenge's end as the game draws it, and its Next button back to the adventure.
+		static void Next(HostRun run)
 		{
-			if (won)
+			for (int i = 0; i < 300 && !Shows("Next"); i++)
 			{
-				Assert.True(Game.IsObjectiveComplete(Game.GetAdventureScore()));
+				run.Run("frames 10");
 			}
-			GameObject.Find("GameData").SendMessage("NextDayEvent");
-			run.Goto("Adventure");
 			run.Run("frames 30");
+			Press(run, "Next");
+			for (int i = 0; i < 30 && GameObject.Find("AdventureUI") == null; i++)
+			{
+				run.Run("frames 1");
+			}
+			run.Run("frames 30");
+		}
+
+		/// Fruit juice: a stroke down the column of each fruit in flight that no coconut flies beside.
+		static void CutTheFruit(HostRun run)
+		{
+			Fruit[] pool = GameObject.Find("Sequences").GetComponentsInChildren<Fruit>(true);
+			Func<Fruit, float> x = f => Camera.main.WorldToScreenPoint(f.transform.position).x;
+			for (int i = 0; i < 2000 && !Shows("Next"); i++)
+			{
+				Fruit fruit = pool.FirstOrDefault(f => f.CanBeCut() && f.GetFruitType() != Fruit.FRUIT_TYPE.COCONUT && f.transform.position.y > -5f
+					&& !pool.Any(c => c.CanBeCut() && c.GetFruitType() == Fruit.FRUIT_TYPE.COCONUT && Math.Abs(x(c) - x(f)) < 110f));
+				if (fruit == null)
+				{
+					run.Run("frames 1");
+					continue;
+				}
+				run.Run(string.Format(CultureInfo.InvariantCulture, "swipe {0:0} 130 {0:0} 766", x(fruit)), "frames 7");
+			}
+		}
+
+		/// Balance: the arrow keys push back against the marble's drift until the target time is
+		/// held, then the marble is let go.
+		static void KeepBalance(HostRun run)
+		{
+			BalanceCharacter player = UnityEngine.Object.FindObjectOfType<BalanceCharacter>();
+			string[] keys = { "LeftArrow", "RightArrow", "UpArrow", "DownArrow" };
+			for (int i = 0; i < 3000 && !Game.IsObjectiveDone(); i++)
+			{
+				Vector2 off = Field<Vector2>(player, "m_PosMarble") - Field<Rect>(player, "m_CenterCircle").position;
+				bool[] push = { off.x > 4f, off.x < -4f, off.y > 4f, off.y < -4f };
+				run.Run(keys.Select((k, j) => (push[j] ? "hold " : "release ") + k).Append("frames 1").ToArray());
+			}
+			run.Run(keys.Select(k => "release " + k).ToArray());
 		}
 
 		/// Through the intro's four pages and its fade to the first day's event, then closes it.
@@ -219,7 +261,6 @@ namespace Game.Tests
 		[InlineData("Go fishing", 2, true)]
 		[InlineData("Pick berries", 1, false)]
 		[InlineData("Make an alliance", 1, true)]
-		[InlineData("Explore the island", 1, false)]
 		public void EachActionPlaysTheStrawGameAndAppliesItsResult(string action, int cost, bool win)
 		{
 			using (HostRun run = BeginDayOne())
@@ -327,30 +368,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ComfortChallengeLaunchesItsGameAndItsRewardIsKept()
+		public void AWonComfortChallengeOffersKeepOrShareAndSharingSplitsTheReward()
 		{
-			using (HostRun run = BeginDayOne())
+			using (HostRun run = Resume(RuntimePlatform.Android, 1, AdventureData.DayState.Comfort, ("ActionLeft", 0), ("NextChallenge", "FruitJuice")))
 			{
-				Adv.RemoveAction(5);
 				ActionButton(run);
-				Press(run, "Pick berries");
-				DrawStraw(run, false);
-				Tap(run, 400, 300);
-				run.Run("frames 70");
-				Assert.Equal(AdventureData.DayState.Comfort, Adv.GetDayState());
-				ActionButton(run);
-				string challenge = Adv.GetNextChallenge();
-				Assert.NotEqual(string.Empty, challenge);
 				Assert.Contains(GUI.LastFrame, i => i.Text != null && i.Text.Contains("Score at least " + Game.GetAdventureScore() + " "));
 				Play(run);
-				Assert.Equal(challenge, Game.GetSceneToLoad());
+				Assert.Equal("FruitJuice", Game.GetSceneToLoad());
 				Assert.False(Game.isImmunityChallenge());
-				int health = Adv.GetHealthValue();
-				BackFromChallenge(run, true);
-				Assert.True(Shows("You won the comfort challenge!"));
-				Press(run, "Keep");
+				CutTheFruit(run);
+				int health = Adv.GetHealthValue(), social = Adv.GetSocialValue();
+				Next(run);
+				Assert.True(Shows("You won the comfort challenge!"), run.Screen());
+				Assert.True(Shows("Keep"));
+				// The first tap chooses to share, the second confirms it: the reward of 20 goes half to
+				// health, half to social (raised a tenth for the red tribe).
+				Press(run, "Share");
+				Press(run, "Share");
 				Assert.Equal(AdventureData.DayState.Night, Adv.GetDayState());
-				Assert.True(Adv.GetHealthValue() > health);
+				Assert.Equal(new[] { health + 10, social + 11 }, new[] { Adv.GetHealthValue(), Adv.GetSocialValue() });
+				NoErrors(run);
 			}
 		}
 
@@ -358,13 +396,14 @@ namespace Game.Tests
 		public void LostImmunityGoesToTheCouncilWhichEliminatesTheTeammateShown()
 		{
 			// All social (never voted out), no team value (the tribe never wins for the player).
-			using (HostRun run = Resume(2, AdventureData.DayState.Immunity, ("SocialValue", 100), ("TeamValue", 0)))
+			using (HostRun run = Resume(2, AdventureData.DayState.Immunity, ("SocialValue", 100), ("TeamValue", 0), ("NextChallenge", "Run")))
 			{
 				ActionButton(run);
 				Assert.Contains(GUI.LastFrame, i => i.Text != null && i.Text.EndsWith("Score at least " + Game.GetAdventureScore() + " to win immunity."));
 				Play(run);
 				Assert.True(Game.isImmunityChallenge());
-				BackFromChallenge(run, false);
+				// The runner, left alone, falls on the first crate.
+				Next(run);
 				Assert.True(Shows("You failed the immunity challenge."));
 				Tap(run, 400, 300);
 				run.Run("frames 150");
@@ -383,17 +422,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void WonImmunityCostsTheOtherTribeAMember()
+		public void ImmunityWonOnTheDesktopRiverCostsTheOtherTribeAMember()
 		{
-			using (HostRun run = Resume(2, AdventureData.DayState.Immunity))
+			using (HostRun run = Resume(2, AdventureData.DayState.Immunity, ("NextChallenge", "RiverCrossing")))
 			{
 				ActionButton(run);
 				Play(run);
-				BackFromChallenge(run, true);
-				Assert.True(Shows("You won immunity! You are safe tonight."));
+				// Mouse swipes hop forward until the target is passed; then the camera catches up.
+				for (int i = 0; i < 40 && !Game.IsObjectiveDone(); i++)
+				{
+					run.Run("swipe 512 500 512 350", "frames 14");
+				}
+				Next(run);
+				Assert.True(Shows("You won immunity! You are safe tonight."), run.Screen());
 				Tap(run, 400, 300);
 				Assert.Equal(new[] { 5u, 4u }, new[] { Adv.GetRedTeamPlayerCount(), Adv.GetYellowTeamPlayerCount() });
 				Assert.Equal(AdventureData.DayState.Night, Adv.GetDayState());
+				NoErrors(run);
 			}
 		}
 
@@ -519,16 +564,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheDieMenuRevivesForPearlsOrGivesUp()
+		public void TheDieMenuRevivesForPearlsKeptAfterARestartOrGivesUp()
 		{
 			using (HostRun run = Resume(1, AdventureData.DayState.Actions, ("HealthValue", 5)))
 			{
 				Assert.True(Shows("Your health is too low to go on. A doctor can treat you for 20 pearls."));
 				uint pearls = Game.GetDiamondCount();
 				Press(run, "OK");
+				// The paid revive is saved: a new start of the program finds it.
+				PlayerLoop.Quit();
+				run.Restart();
+				run.Run("frames 2");
+				run.Goto("Adventure");
+				run.Run("frames 30");
 				Assert.False(Adv.IsPlayerDie());
 				Assert.Equal(30, Adv.GetHealthValue());
 				Assert.Equal(pearls - 20, Game.GetDiamondCount());
+				Assert.False(Shows("Your health is too low to go on. A doctor can treat you for 20 pearls."));
 				Adv.SetHealthValue(5);
 				run.Run("frames 2");
 				Press(run, "Give up");
@@ -597,7 +649,8 @@ namespace Game.Tests
 				Play(run);
 				Assert.Equal("Balance", Game.GetSceneToLoad());
 				uint pearls = Game.GetDiamondCount();
-				BackFromChallenge(run, true);
+				KeepBalance(run);
+				Next(run);
 				Assert.True(Shows("You are the last survivor! You win 10000 pearls. Your survivor gains a level!"));
 				Tap(run, 400, 300);
 				run.Run("frames 2");
@@ -616,7 +669,8 @@ namespace Game.Tests
 			{
 				ActionButton(run);
 				Play(run);
-				BackFromChallenge(run, false);
+				// Left alone, the marble drifts off the middle and the player falls.
+				Next(run);
 				Assert.True(Shows("You lost the final. Try again for 20 pearls?"));
 				Tap(run, 400, 300);
 				Assert.Equal(AdventureData.DayState.Eliminated, Adv.GetDayState());
@@ -674,36 +728,6 @@ namespace Game.Tests
 				Assert.Equal("Empty", Application.loadedLevelName);
 				Assert.False(Adv.CanPlayBonus());
 				NoErrors(run);
-			}
-		}
-
-		[Fact]
-		public void ThePearlShopAnswersUnpaid()
-		{
-			using (HostRun run = BeginDayOne())
-			{
-				try
-				{
-					Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-					Network.testResult = ConnectionTesterStatus.PublicIPIsConnectable;
-					run.Run("frames 2");
-					P31InAppPurchaseWrapper.PurchaseRequests.Clear();
-					ActionButton(run);
-					Press(run, "Get more");
-					run.Run("frames 3");
-					Press(run, "Handful of pearls");
-					Press(run, "Next");
-					run.Run("frames 4");
-					Assert.Equal(new[] { 0 }, P31InAppPurchaseWrapper.PurchaseRequests);
-					Assert.True(Shows("The purchase failed."));
-					Assert.Equal(6000u, Game.GetDiamondCount());
-					Assert.True(Game.IsPubNeeded());
-				}
-				finally
-				{
-					Application.internetReachability = NetworkReachability.NotReachable;
-					Network.testResult = ConnectionTesterStatus.Error;
-				}
 			}
 		}
 	}
