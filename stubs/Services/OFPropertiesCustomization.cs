@@ -5,20 +5,11 @@ namespace Gree.Unity
 {
 	public static class OFPropertiesCustomization
 	{
-		public static bool Initialized;
-
 		// Property name -> value, as sent to the website by UnityToNativeProperties.
 		public static readonly Dictionary<string, string> Properties = new Dictionary<string, string>();
 
 		public static void InitializePropertiesSystem()
 		{
-			Initialized = true;
-		}
-
-		public static void ResetForTest()
-		{
-			Initialized = false;
-			Properties.Clear();
 		}
 	}
 }

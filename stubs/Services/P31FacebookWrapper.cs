@@ -7,12 +7,6 @@ public class P31FacebookWrapper : MonoBehaviour
 {
 	public class Post
 	{
-		public string message;
-		public string link;
-		public string linkTitle;
-		public string imageUrl;
-		public string caption;
-		public bool succeeded;
 	}
 
 	// The share button's icon (FacebookPost draws it with GUI.Button); set in the scene, may stay null.
@@ -26,14 +20,7 @@ public class P31FacebookWrapper : MonoBehaviour
 
 	public static void PostMessageWithLinkAndLinkToImage(string message, string link, string linkTitle, string imageUrl, string caption, Action onSuccess)
 	{
-		Post post = new Post();
-		post.message = message;
-		post.link = link;
-		post.linkTitle = linkTitle;
-		post.imageUrl = imageUrl;
-		post.caption = caption;
-		post.succeeded = PostSucceeds;
-		Posts.Add(post);
+		Posts.Add(new Post());
 		Debug.Log("[Facebook stand-in] post " + (PostSucceeds ? "accepted (test)" : "not sent: not signed in") + ": " + message);
 
 		if (PostSucceeds && onSuccess != null)

@@ -1,4 +1,4 @@
-// Stand-in for the Prime31 in-app billing wrapper (not a store): takes no payment; every purchase answers PurchaseFailed (or PurchaseCancelled) unless a test calls SucceedNextPurchaseForTest().
+// Stand-in for the Prime31 in-app billing wrapper (not a store): takes no payment; every purchase answers PurchaseFailed.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,41 +7,20 @@ public class P31InAppPurchaseWrapper : MonoBehaviour
 	// Placeholder price labels sent with PriceReceived (no more than the popup's NB_PRODUCTS).
 	public static string[] Prices = new string[] { "0.99", "1.99", "3.99", "7.99", "49.99" };
 
-	// false makes InitWrapper answer PriceRequestFailed (store unreachable).
-	public static bool StoreAvailable = true;
-
-	// The unpaid answer: PurchaseFailed by default, PurchaseCancelled if a test sets this.
-	public static bool AnswerCancelled = false;
-
 	// Product index of every PurchaseProduct call, in order.
 	public static readonly List<int> PurchaseRequests = new List<int>();
-
-	private static bool s_SucceedNextPurchase;
 
 	private GameObject m_Target;
 	private readonly List<string> m_PendingNames = new List<string>();
 	private readonly List<object> m_PendingArgs = new List<object>();
-
-	// Only a test calls this: the next PurchaseProduct answers PurchaseSucceeded once.
-	public static void SucceedNextPurchaseForTest()
-	{
-		s_SucceedNextPurchase = true;
-	}
 
 	// The answers go by SendMessage to callbackTarget (PurchasePopup's object).
 	public void InitWrapper(GameObject callbackTarget)
 	{
 		m_Target = callbackTarget;
 		ClearPending();
-		if (StoreAvailable)
-		{
-			Answer("BillingSupported", true);
-			Answer("PriceReceived", (string[])Prices.Clone());
-		}
-		else
-		{
-			Answer("PriceRequestFailed", null);
-		}
+		Answer("BillingSupported", true);
+		Answer("PriceReceived", (string[])Prices.Clone());
 	}
 
 	public void StopCallbacks()
@@ -53,19 +32,7 @@ public class P31InAppPurchaseWrapper : MonoBehaviour
 	public void PurchaseProduct(int productIndex, int quantity)
 	{
 		PurchaseRequests.Add(productIndex);
-		if (s_SucceedNextPurchase)
-		{
-			s_SucceedNextPurchase = false;
-			Answer("PurchaseSucceeded", null);
-		}
-		else if (AnswerCancelled)
-		{
-			Answer("PurchaseCancelled", null);
-		}
-		else
-		{
-			Answer("PurchaseFailed", "Stand-in store: no payment can be made");
-		}
+		Answer("PurchaseFailed", "Stand-in store: no payment can be made");
 	}
 
 	// Answers are sent on the next frame, as a store's arrive later: the popup sets its waiting
@@ -110,10 +77,6 @@ public class P31InAppPurchaseWrapper : MonoBehaviour
 
 	public static void ResetForTest()
 	{
-		s_SucceedNextPurchase = false;
-		StoreAvailable = true;
-		AnswerCancelled = false;
-		Prices = new string[] { "0.99", "1.99", "3.99", "7.99", "49.99" };
 		PurchaseRequests.Clear();
 	}
 }

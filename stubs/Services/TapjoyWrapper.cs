@@ -7,8 +7,6 @@ public class TapjoyWrapper : MonoBehaviour
 	// The balance the offer network would keep for the player; it outlives scenes, as a server's would.
 	public static int TapPoints;
 	public static int OfferWallShowCount;
-	public static int FeaturedAppShowCount;
-	public static string LastCurrencyEarned;
 
 	private bool m_OfferWallOpen;
 	private bool m_FeatAppOpen;
@@ -60,19 +58,12 @@ public class TapjoyWrapper : MonoBehaviour
 		m_WaitingForSplash = false;
 	}
 
-	// What the player closing the featured app would do (called by a test or the host).
-	public void CloseFeaturedApp()
-	{
-		m_FeatAppOpen = false;
-	}
-
 	void Update()
 	{
 		if (m_FeatAppRequested && !m_WaitingForSplash)
 		{
 			m_FeatAppRequested = false;
 			m_FeatAppOpen = true;
-			FeaturedAppShowCount++;
 			Debug.Log("[Tapjoy stand-in] featured app open");
 		}
 	}
@@ -107,7 +98,6 @@ public class TapjoyWrapper : MonoBehaviour
 	// Called by PurchasePopup.Close with an empty string: adds nothing, reports the balance.
 	public void CurrencyEarned(string amount)
 	{
-		LastCurrencyEarned = amount;
 		ReportBalance();
 	}
 
@@ -124,7 +114,5 @@ public class TapjoyWrapper : MonoBehaviour
 	{
 		TapPoints = 0;
 		OfferWallShowCount = 0;
-		FeaturedAppShowCount = 0;
-		LastCurrencyEarned = null;
 	}
 }

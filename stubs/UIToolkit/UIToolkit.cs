@@ -90,14 +90,12 @@ public abstract class UIElement
 public partial class UISprite : UIElement
 {
 	public readonly string filename;
-	public int depth;
 	readonly Dictionary<string, (float frameTime, string[] images)> m_Animations = new Dictionary<string, (float, string[])>();
 	public string playingAnimation;
 
 	public UISprite(UIToolkit manager, string filename, int xPos, int yPos, int depth) : base(manager)
 	{
 		this.filename = filename;
-		this.depth = depth;
 		// A picture is 64 pixels square until the script sizes it.
 		width = 64f;
 		height = 64f;
@@ -136,19 +134,11 @@ public partial class UISprite : UIElement
 
 public partial class UIButton : UISprite
 {
-	public readonly string highlightedFilename;
-
 	public event Action<UIButton> onTouchUpInside;
 
 	public UIButton(UIToolkit manager, string filename, string highlightedFilename, int xPos, int yPos, int depth)
 		: base(manager, filename, xPos, yPos, depth)
 	{
-		this.highlightedFilename = highlightedFilename;
-	}
-
-	public static UIButton create(UIToolkit manager, string filename, string highlightedFilename, int xPos, int yPos)
-	{
-		return create(manager, filename, highlightedFilename, xPos, yPos, 1);
 	}
 
 	public static UIButton create(UIToolkit manager, string filename, string highlightedFilename, int xPos, int yPos, int depth)
@@ -180,12 +170,10 @@ public enum UITextAlignMode
 public partial class UIText
 {
 	readonly UIToolkit m_Manager;
-	public readonly string fontName;
 
 	public UIText(UIToolkit manager, string fontFilename, string textureFilename)
 	{
 		m_Manager = manager;
-		fontName = fontFilename;
 	}
 
 	public UITextInstance addTextInstance(string text, float xPos, float yPos)

@@ -41,8 +41,6 @@ namespace UnityEngine
 		public float time;
 		public string functionName;
 		public string stringParameter;
-		public float floatParameter;
-		public int intParameter;
 		public Object objectReferenceParameter;
 	}
 
@@ -66,16 +64,10 @@ namespace UnityEngine
 				this.events.Add(new AnimationEvent { time = e.time, functionName = e.function });
 			}
 		}
-
-		public void AddEvent(AnimationEvent e)
-		{
-			events.Add(e);
-		}
 	}
 
 	public sealed partial class AnimationState
 	{
-		internal Animation m_Owner;
 		public AnimationClip clip;
 		public string name;
 		public float time;
@@ -91,26 +83,6 @@ namespace UnityEngine
 		public float length
 		{
 			get { return clip.length; }
-		}
-
-		public float normalizedTime
-		{
-			get { return clip.length > 0f ? time / clip.length : 1f; }
-			set { time = value * clip.length; }
-		}
-
-		public float normalizedSpeed
-		{
-			get { return clip.length > 0f ? speed / clip.length : speed; }
-			set { speed = value * clip.length; }
-		}
-
-		public void AddMixingTransform(Transform mix)
-		{
-		}
-
-		public void AddMixingTransform(Transform mix, bool recursive)
-		{
 		}
 	}
 
@@ -152,7 +124,7 @@ namespace UnityEngine
 			if (m_States != null || newName != null)
 			{
 				var states = m_States ?? (m_States = new Dictionary<string, AnimationState>());
-				states[newName] = new AnimationState { m_Owner = this, clip = c, name = newName, wrapMode = c.wrapMode };
+				states[newName] = new AnimationState { clip = c, name = newName, wrapMode = c.wrapMode };
 			}
 		}
 
@@ -166,16 +138,6 @@ namespace UnityEngine
 			return States.Values.ToList().GetEnumerator();
 		}
 
-		public int GetClipCount()
-		{
-			return States.Count;
-		}
-
-		public AnimationClip GetClip(string name)
-		{
-			return this[name]?.clip;
-		}
-
 		public bool isPlaying
 		{
 			get { return States.Values.Any(s => s.enabled); }
@@ -186,11 +148,6 @@ namespace UnityEngine
 			AnimationState s = this[name];
 			AnimationState queued = this[name + QueuedClone];
 			return (s != null && s.enabled) || (queued != null && queued.enabled);
-		}
-
-		public bool Play()
-		{
-			return clip != null && Play(clip.name);
 		}
 
 		public bool Play(string name)
@@ -250,16 +207,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void Blend(string name, float targetWeight = 1f, float fadeLength = 0.3f)
-		{
-			AnimationState s = this[name];
-			if (s != null)
-			{
-				s.enabled = true;
-				s.weight = targetWeight;
-			}
-		}
-
 		public AnimationState PlayQueued(string name)
 		{
 			return PlayQueued(name, QueueMode.CompleteOthers);
@@ -278,7 +225,7 @@ namespace UnityEngine
 			string cloneName = name + QueuedClone;
 			if (this[cloneName] == null)
 			{
-				States[cloneName] = new AnimationState { m_Owner = this, clip = s.clip, name = cloneName, wrapMode = s.wrapMode, layer = s.layer, speed = s.speed, blendMode = s.blendMode };
+				States[cloneName] = new AnimationState { clip = s.clip, name = cloneName, wrapMode = s.wrapMode, layer = s.layer, speed = s.speed, blendMode = s.blendMode };
 			}
 			if (queue == QueueMode.PlayNow || !isPlaying)
 			{
@@ -291,11 +238,6 @@ namespace UnityEngine
 			return this[cloneName];
 		}
 
-		public AnimationState CrossFadeQueued(string name)
-		{
-			return PlayQueued(name);
-		}
-
 		public void Stop()
 		{
 			m_Queue.Clear();
@@ -304,29 +246,6 @@ namespace UnityEngine
 				s.enabled = false;
 				s.time = 0f;
 			}
-		}
-
-		public void Stop(string name)
-		{
-			AnimationState s = this[name];
-			if (s != null)
-			{
-				s.enabled = false;
-				s.time = 0f;
-			}
-		}
-
-		public void Rewind(string name)
-		{
-			AnimationState s = this[name];
-			if (s != null)
-			{
-				s.time = 0f;
-			}
-		}
-
-		public void Sample()
-		{
 		}
 
 		internal static void StepAll()

@@ -61,21 +61,6 @@ namespace UnityEngine
 		public static string loadedLevelName = string.Empty;
 		public static int loadedLevel = -1;
 
-		public static bool isEditor
-		{
-			get { return false; }
-		}
-
-		public static string dataPath
-		{
-			get { return AppContext.BaseDirectory; }
-		}
-
-		public static string persistentDataPath
-		{
-			get { return AppContext.BaseDirectory; }
-		}
-
 		/// The language of the environment's locale (LANGUAGE, LC_ALL, LC_MESSAGES, LANG), as a device reports its own.
 		public static SystemLanguage LanguageFromLocale()
 		{
@@ -106,19 +91,9 @@ namespace UnityEngine
 			PlayerLoop.RequestLoad(name, false);
 		}
 
-		public static void LoadLevel(int index)
-		{
-			LoadLevel(PlayerLoop.SceneName(index));
-		}
-
 		public static void LoadLevelAdditive(string name)
 		{
 			PlayerLoop.RequestLoad(name, true);
-		}
-
-		public static AsyncOperation LoadLevelAsync(string name)
-		{
-			return Async(PlayerLoop.RequestLoad(name, false));
 		}
 
 		public static AsyncOperation LoadLevelAdditiveAsync(string name)
@@ -136,16 +111,6 @@ namespace UnityEngine
 		}
 
 		public static bool quitRequested { get; private set; }
-
-		public static void Quit()
-		{
-			quitRequested = true;
-		}
-
-		public static void OpenURL(string url)
-		{
-			Debug.Log("[OpenURL] " + url);
-		}
 	}
 
 	public static partial class Time
@@ -177,19 +142,9 @@ namespace UnityEngine
 			get { return s_Realtime; }
 		}
 
-		public static float timeSinceLevelLoad
-		{
-			get { return s_Time; }
-		}
-
 		public static int frameCount
 		{
 			get { return s_Frame; }
-		}
-
-		public static float smoothDeltaTime
-		{
-			get { return deltaTime; }
 		}
 
 		internal static void BeginFrame()
@@ -223,11 +178,6 @@ namespace UnityEngine
 			Sink(LogType.Log, Convert.ToString(message, CultureInfo.InvariantCulture));
 		}
 
-		public static void Log(object message, Object context)
-		{
-			Log(message);
-		}
-
 		public static void LogWarning(object message)
 		{
 			Sink(LogType.Warning, Convert.ToString(message, CultureInfo.InvariantCulture));
@@ -245,14 +195,6 @@ namespace UnityEngine
 			string text = exception.GetType().Name + ": " + exception.Message + "\n" + exception.StackTrace;
 			Errors.Add(text);
 			Sink(LogType.Exception, text);
-		}
-
-		public static void DrawLine(Vector3 start, Vector3 end, Color color)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color)
-		{
 		}
 	}
 
@@ -286,7 +228,6 @@ namespace UnityEngine
 		public static string operatingSystem = "Android OS 4.0.4 / API-15";
 		public static int graphicsMemorySize = 256;
 		public static int systemMemorySize = 1024;
-		public static string deviceUniqueIdentifier = "0000";
 	}
 
 	public enum ConnectionTesterStatus

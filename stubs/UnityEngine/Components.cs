@@ -15,7 +15,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool mute;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
 		public bool playOnAwake = true;
 		[NonSerialized] bool m_Playing;
@@ -40,19 +39,6 @@ namespace UnityEngine
 			m_StartedAt = Time.time;
 		}
 
-		public void Play(ulong delay)
-		{
-			Play();
-		}
-
-		public void PlayOneShot(AudioClip clip)
-		{
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-		}
-
 		public void Stop()
 		{
 			m_Playing = false;
@@ -64,18 +50,8 @@ namespace UnityEngine
 		}
 	}
 
-	public partial class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
-		public static bool pause;
-	}
-
 	public partial class Shader : Object
 	{
-		public static Shader Find(string name)
-		{
-			return new Shader { name = name };
-		}
 	}
 
 	public partial class Material : Object
@@ -110,49 +86,6 @@ namespace UnityEngine
 			{
 				mainTexture = texture;
 			}
-		}
-
-		public Texture GetTexture(string propertyName)
-		{
-			return propertyName == "_MainTex" ? mainTexture : m_Properties.TryGetValue(propertyName, out object t) ? t as Texture : null;
-		}
-
-		public void SetTextureOffset(string propertyName, Vector2 offset)
-		{
-			if (propertyName == "_MainTex")
-			{
-				mainTextureOffset = offset;
-			}
-			m_Properties[propertyName + "_ST"] = offset;
-		}
-
-		public Vector2 GetTextureOffset(string propertyName)
-		{
-			return propertyName == "_MainTex" ? mainTextureOffset : m_Properties.TryGetValue(propertyName + "_ST", out object o) ? (Vector2)o : Vector2.zero;
-		}
-
-		public void SetColor(string propertyName, Color value)
-		{
-			if (propertyName == "_Color")
-			{
-				color = value;
-			}
-			m_Properties[propertyName] = value;
-		}
-
-		public Color GetColor(string propertyName)
-		{
-			return propertyName == "_Color" ? color : m_Properties.TryGetValue(propertyName, out object c) ? (Color)c : Color.black;
-		}
-
-		public void SetFloat(string propertyName, float value)
-		{
-			m_Properties[propertyName] = value;
-		}
-
-		public float GetFloat(string propertyName)
-		{
-			return m_Properties.TryGetValue(propertyName, out object f) ? (float)f : 0f;
 		}
 	}
 
@@ -194,68 +127,23 @@ namespace UnityEngine
 				m_Instanced = true;
 			}
 		}
-
-		public Material sharedMaterial
-		{
-			get { return sharedMaterials.Length > 0 ? sharedMaterials[0] : null; }
-			set { sharedMaterials = new[] { value }; }
-		}
-
-		public bool isVisible
-		{
-			get { return enabled && gameObject.activeInHierarchy; }
-		}
 	}
 
 	public partial class MeshRenderer : Renderer
 	{
 	}
 
-	public partial class SkinnedMeshRenderer : Renderer
-	{
-	}
-
-	public enum LightType
-	{
-		Spot,
-		Directional,
-		Point,
-	}
-
-	public partial class Light : Behaviour
-	{
-		public Color color = Color.white;
-		public float intensity = 1f;
-		public LightType type = LightType.Point;
-	}
-
 	public static partial class RenderSettings
 	{
 		public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
-		public static bool fog;
-		public static Color fogColor = Color.gray;
-	}
-
-	public enum CameraClearFlags
-	{
-		Skybox = 1,
-		SolidColor = 2,
-		Depth = 3,
-		Nothing = 4,
 	}
 
 	/// A camera: its field of view, clipping and the real projection maths between world, viewport and screen.
 	public partial class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float depth;
-		public Color backgroundColor = Color.black;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public int cullingMask = -1;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
 		public static Camera main
@@ -344,68 +232,25 @@ namespace UnityEngine
 		{
 			return new Vector3((position.x - rect.x * Screen.width) / pixelWidth, (position.y - rect.y * Screen.height) / pixelHeight, position.z);
 		}
-
-		public Vector3 ViewportToScreenPoint(Vector3 position)
-		{
-			return new Vector3(position.x * pixelWidth + rect.x * Screen.width, position.y * pixelHeight + rect.y * Screen.height, position.z);
-		}
-
-		public Ray ScreenPointToRay(Vector3 position)
-		{
-			Vector3 near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-			Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane + 1f));
-			return new Ray(near, far - near);
-		}
 	}
 
 	public partial class ParticleEmitter : Component
 	{
 		public bool emit = true;
 		public bool enabled = true;
-		public float minEmission = 10f;
-		public float maxEmission = 10f;
-		[NonSerialized] public int emittedCount;
-
-		public int particleCount
-		{
-			get { return emittedCount; }
-		}
 
 		public void Emit()
 		{
-			emittedCount += Mathf.RoundToInt((minEmission + maxEmission) * 0.5f);
 		}
-
-		public void Emit(int count)
-		{
-			emittedCount += count;
-		}
-
-		public void ClearParticles()
-		{
-			emittedCount = 0;
-		}
-	}
-
-	public partial class ParticleAnimator : Component
-	{
-		public bool autodestruct;
 	}
 
 	public partial class ParticleSystem : Component
 	{
 		public bool playOnAwake = true;
-		public bool loop = true;
 		public float duration = 1f;
-		public bool enableEmission = true;
-		public float emissionRate = 10f;
-		public Color startColor = Color.white;
-		public float startSpeed = 1f;
 		public float startSize = 1f;
-		public float startLifetime = 1f;
 		[NonSerialized] bool m_Playing;
 		[NonSerialized] bool m_Woken;
-		[NonSerialized] public int emittedCount;
 
 		public bool isPlaying
 		{
@@ -418,16 +263,6 @@ namespace UnityEngine
 				}
 				return m_Playing;
 			}
-		}
-
-		public bool isStopped
-		{
-			get { return !isPlaying; }
-		}
-
-		public int particleCount
-		{
-			get { return emittedCount; }
 		}
 
 		public void Play()
@@ -464,16 +299,6 @@ namespace UnityEngine
 		{
 			m_Woken = true;
 			m_Playing = false;
-		}
-
-		public void Clear()
-		{
-			emittedCount = 0;
-		}
-
-		public void Emit(int count)
-		{
-			emittedCount += count;
 		}
 	}
 }

@@ -8,18 +8,9 @@ namespace UnityEngine
 	public sealed partial class WaitForSeconds : YieldInstruction
 	{
 		internal readonly float m_Seconds;
-
-		public WaitForSeconds(float seconds)
-		{
-			m_Seconds = seconds;
-		}
 	}
 
 	public sealed partial class WaitForEndOfFrame : YieldInstruction
-	{
-	}
-
-	public sealed partial class WaitForFixedUpdate : YieldInstruction
 	{
 	}
 
@@ -35,7 +26,5 @@ namespace UnityEngine
 
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 }

@@ -26,8 +26,6 @@ namespace UnityEngine
 		public static Event current;
 		public EventType type;
 		public Vector2 mousePosition;
-		public KeyCode keyCode;
-		public int button;
 
 		public Event(EventType type)
 		{
@@ -53,13 +51,6 @@ namespace UnityEngine
 		BoldAndItalic,
 	}
 
-	public enum ScaleMode
-	{
-		StretchToFill,
-		ScaleAndCrop,
-		ScaleToFit,
-	}
-
 	public enum ImagePosition
 	{
 		ImageLeft,
@@ -78,44 +69,11 @@ namespace UnityEngine
 	{
 	}
 
-	public partial class GUIContent
-	{
-		public string text = string.Empty;
-		public Texture image;
-		public string tooltip = string.Empty;
-
-		public GUIContent()
-		{
-		}
-
-		public GUIContent(string text)
-		{
-			this.text = text;
-		}
-
-		public GUIContent(Texture image)
-		{
-			this.image = image;
-		}
-
-		public GUIContent(string text, Texture image)
-		{
-			this.text = text;
-			this.image = image;
-		}
-	}
-
 	[Serializable]
 	public partial class GUIStyleState
 	{
 		public Texture2D background;
 		public Color textColor = Color.black;
-	}
-
-	[Serializable]
-	public partial class RectOffset
-	{
-		public int left, right, top, bottom;
 	}
 
 	[Serializable]
@@ -138,9 +96,6 @@ namespace UnityEngine
 		public GUIStyleState hover = new GUIStyleState();
 		public GUIStyleState active = new GUIStyleState();
 		public GUIStyleState focused = new GUIStyleState();
-		public RectOffset margin = new RectOffset();
-		public RectOffset padding = new RectOffset();
-		public RectOffset border = new RectOffset();
 
 		public GUIStyle()
 		{
@@ -171,27 +126,6 @@ namespace UnityEngine
 			focused = new GUIStyleState { background = other.focused.background, textColor = other.focused.textColor };
 		}
 
-		public static GUIStyle none
-		{
-			get { return new GUIStyle { name = "none" }; }
-		}
-
-		public float lineHeight
-		{
-			get { return fontSize > 0 ? fontSize : 16; }
-		}
-
-		/// A plain estimate: half the font size per character.
-		public Vector2 CalcSize(GUIContent content)
-		{
-			return new Vector2((content.text ?? string.Empty).Length * lineHeight * 0.5f, lineHeight);
-		}
-
-		public float CalcHeight(GUIContent content, float width)
-		{
-			return lineHeight;
-		}
-
 		object ICloneableAsset.CloneAsset()
 		{
 			return new GUIStyle(this);
@@ -205,23 +139,7 @@ namespace UnityEngine
 
 	public partial class GUISkin : Object
 	{
-		public Font font;
-		public GUIStyle box = new GUIStyle { name = "box" };
-		public GUIStyle button = new GUIStyle { name = "button" };
-		public GUIStyle label = new GUIStyle { name = "label" };
-		public GUIStyle textField = new GUIStyle { name = "textfield" };
-		public GUIStyle window = new GUIStyle { name = "window" };
 		public GUIStyle[] customStyles = new GUIStyle[0];
-
-		public GUIStyle GetStyle(string styleName)
-		{
-			return FindStyle(styleName) ?? throw new ArgumentException("Unable to find style '" + styleName + "' in skin '" + name + "'");
-		}
-
-		public GUIStyle FindStyle(string styleName)
-		{
-			return new[] { box, button, label, textField, window }.Concat(customStyles).FirstOrDefault(s => s != null && s.name == styleName);
-		}
 	}
 
 	/// One call of a repaint, as the host's screen command prints it.
@@ -257,11 +175,8 @@ namespace UnityEngine
 
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		public static Color color = Color.white;
-		public static Color backgroundColor = Color.white;
-		public static Color contentColor = Color.white;
 		public static bool enabled = true;
 		public static int depth;
-		public static bool changed;
 
 		/// What the last repaint drew, front-most script first.
 		public static IReadOnlyList<GuiItem> LastFrame { get; private set; } = new List<GuiItem>();
@@ -288,8 +203,6 @@ namespace UnityEngine
 			s_Skin = s_DefaultSkin;
 			matrix = Matrix4x4.identity;
 			color = Color.white;
-			backgroundColor = Color.white;
-			contentColor = Color.white;
 			enabled = true;
 			depth = 0;
 			s_Groups.Clear();
@@ -359,46 +272,25 @@ namespace UnityEngine
 			if (position.Contains(new Vector2(local.x - o.x, local.y - o.y)))
 			{
 				e.Use();
-				changed = true;
 				return true;
 			}
 			return false;
 		}
-
-		public static void Label(Rect position, string text) { Record("label", position, text); }
 		public static void Label(Rect position, string text, GUIStyle style) { Record("label", position, text); }
-		public static void Label(Rect position, Texture image) { Record("label", position, Describe(image)); }
-		public static void Label(Rect position, Texture image, GUIStyle style) { Record("label", position, Describe(image)); }
-		public static void Label(Rect position, GUIContent content) { Record("label", position, content.text); }
-		public static void Label(Rect position, GUIContent content, GUIStyle style) { Record("label", position, content.text); }
-
-		public static void Box(Rect position, string text) { Record("box", position, text); }
-		public static void Box(Rect position, string text, GUIStyle style) { Record("box", position, text); }
-		public static void Box(Rect position, Texture image) { Record("box", position, Describe(image)); }
-		public static void Box(Rect position, Texture image, GUIStyle style) { Record("box", position, Describe(image)); }
 
 		public static bool Button(Rect position, string text) { Record("button", position, text); return Hit(position); }
 		public static bool Button(Rect position, string text, GUIStyle style) { Record("button", position, text); return Hit(position); }
 		public static bool Button(Rect position, Texture image) { Record("button", position, Describe(image)); return Hit(position); }
 		public static bool Button(Rect position, Texture image, GUIStyle style) { Record("button", position, Describe(image)); return Hit(position); }
-		public static bool Button(Rect position, GUIContent content) { Record("button", position, content.text); return Hit(position); }
-		public static bool Button(Rect position, GUIContent content, GUIStyle style) { Record("button", position, content.text); return Hit(position); }
 
 		public static void DrawTexture(Rect position, Texture image) { Record("texture", position, Describe(image)); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { Record("texture", position, Describe(image)); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { Record("texture", position, Describe(image)); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { Record("texture", position, Describe(image)); }
 		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords) { Record("texture", position, Describe(image)); }
-		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords, bool alphaBlend) { Record("texture", position, Describe(image)); }
 
 		public static void BeginGroup(Rect position)
 		{
 			Vector2 o = GroupOffset;
 			s_Groups.Push(new Vector2(o.x + position.x, o.y + position.y));
 		}
-
-		public static void BeginGroup(Rect position, GUIStyle style) { BeginGroup(position); }
-		public static void BeginGroup(Rect position, Texture image) { BeginGroup(position); }
 		public static void BeginGroup(Rect position, string text) { BeginGroup(position); }
 
 		public static void EndGroup()
@@ -412,7 +304,6 @@ namespace UnityEngine
 
 	public static partial class GUIUtility
 	{
-		public static int hotControl;
 
 		public static void RotateAroundPivot(float angle, Vector2 pivotPoint)
 		{

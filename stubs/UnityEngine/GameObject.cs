@@ -35,14 +35,6 @@ namespace UnityEngine
 			m_Live = PlayerLoop.Register(this);
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type type in components)
-			{
-				AddComponent(type);
-			}
-		}
-
 		public Transform transform
 		{
 			get { return m_Transform; }
@@ -101,11 +93,6 @@ namespace UnityEngine
 			PlayerLoop.ActivationChanged(this, before);
 		}
 
-		public bool CompareTag(string value)
-		{
-			return tag == value;
-		}
-
 		internal void Attach(Component component)
 		{
 			component.m_GameObject = this;
@@ -124,11 +111,6 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component
 		{
 			return (T)AddComponent(typeof(T));
-		}
-
-		public Component AddComponent(string className)
-		{
-			return AddComponent(PlayerLoop.FindType(className));
 		}
 
 		public Component GetComponent(Type type)
@@ -197,8 +179,6 @@ namespace UnityEngine
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 
 		public void SendMessage(string methodName)
 		{
@@ -240,16 +220,6 @@ namespace UnityEngine
 			Messages.Send(m_Transform.SelfAndDescendants().Select(t => t.gameObject).ToArray(), methodName, parameter, options);
 		}
 
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			var chain = new List<GameObject>();
-			for (Transform t = m_Transform; t != null; t = t.parent)
-			{
-				chain.Add(t.gameObject);
-			}
-			Messages.Send(chain.ToArray(), methodName, value, options);
-		}
-
 		public static GameObject Find(string name)
 		{
 			if (name.Contains("/"))
@@ -270,11 +240,6 @@ namespace UnityEngine
 				return null;
 			}
 			return PlayerLoop.LiveObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag)

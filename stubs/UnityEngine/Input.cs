@@ -17,7 +17,6 @@ namespace UnityEngine
 
 	public partial struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public float deltaTime;
@@ -41,7 +40,6 @@ namespace UnityEngine
 		static Touch[] s_Touches = new Touch[0];
 
 		public static Vector3 acceleration = new Vector3(0f, 0f, -1f);
-		public static bool multiTouchEnabled = true;
 
 		/// Virtual buttons and axes as the project's input settings name them.
 		static readonly Dictionary<string, KeyCode[]> s_Buttons = new Dictionary<string, KeyCode[]>
@@ -93,17 +91,6 @@ namespace UnityEngine
 				s_PointerSteps.Enqueue((Vector2.Lerp(new Vector2(x1, y1), new Vector2(x2, y2), (float)i / steps), true));
 			}
 			s_PointerSteps.Enqueue((new Vector2(x2, y2), false));
-		}
-
-		/// Presses and keeps the pointer down at a point until PointerUp.
-		public static void PointerDown(float x, float y)
-		{
-			s_PointerSteps.Enqueue((new Vector2(x, y), true));
-		}
-
-		public static void PointerUp()
-		{
-			s_PointerSteps.Enqueue((s_PointerGui, false));
 		}
 
 		static bool IsPhone
@@ -183,23 +170,23 @@ namespace UnityEngine
 			var events = new List<Event>();
 			if (s_PointerDownThisFrame)
 			{
-				events.Add(new Event(EventType.MouseDown) { mousePosition = s_PointerGui, button = 0 });
+				events.Add(new Event(EventType.MouseDown) { mousePosition = s_PointerGui });
 			}
 			else if (s_PointerHeld && s_PointerGui != s_PreviousPointerGui)
 			{
-				events.Add(new Event(EventType.MouseDrag) { mousePosition = s_PointerGui, button = 0 });
+				events.Add(new Event(EventType.MouseDrag) { mousePosition = s_PointerGui });
 			}
 			if (s_PointerUpThisFrame)
 			{
-				events.Add(new Event(EventType.MouseUp) { mousePosition = s_PointerGui, button = 0 });
+				events.Add(new Event(EventType.MouseUp) { mousePosition = s_PointerGui });
 			}
 			foreach (KeyCode key in s_Down.Where(k => k != KeyCode.Mouse0))
 			{
-				events.Add(new Event(EventType.KeyDown) { keyCode = key, mousePosition = s_PointerGui });
+				events.Add(new Event(EventType.KeyDown) { mousePosition = s_PointerGui });
 			}
 			foreach (KeyCode key in s_Up.Where(k => k != KeyCode.Mouse0))
 			{
-				events.Add(new Event(EventType.KeyUp) { keyCode = key, mousePosition = s_PointerGui });
+				events.Add(new Event(EventType.KeyUp) { mousePosition = s_PointerGui });
 			}
 			return events;
 		}
@@ -229,26 +216,6 @@ namespace UnityEngine
 			return s_Down.Contains(key);
 		}
 
-		public static bool GetKeyUp(KeyCode key)
-		{
-			return s_Up.Contains(key);
-		}
-
-		public static bool GetKey(string name)
-		{
-			return GetKey(KeyByName(name));
-		}
-
-		public static bool GetKeyDown(string name)
-		{
-			return GetKeyDown(KeyByName(name));
-		}
-
-		static KeyCode KeyByName(string name)
-		{
-			return (KeyCode)Enum.Parse(typeof(KeyCode), name.Replace(" ", ""), true);
-		}
-
 		static KeyCode[] Button(string name)
 		{
 			if (!s_Buttons.TryGetValue(name, out KeyCode[] keys))
@@ -263,16 +230,6 @@ namespace UnityEngine
 			return Button(name).Any(GetKey);
 		}
 
-		public static bool GetButtonDown(string name)
-		{
-			return Button(name).Any(GetKeyDown);
-		}
-
-		public static bool GetButtonUp(string name)
-		{
-			return Button(name).Any(GetKeyUp);
-		}
-
 		public static float GetAxis(string name)
 		{
 			if (!s_Axes.TryGetValue(name, out (KeyCode[] neg, KeyCode[] pos) axis))
@@ -280,11 +237,6 @@ namespace UnityEngine
 				throw new ArgumentException("Input Axis " + name + " is not setup.\n To change the input settings use: Edit -> Project Settings -> Input");
 			}
 			return (axis.pos.Any(GetKey) ? 1f : 0f) - (axis.neg.Any(GetKey) ? 1f : 0f);
-		}
-
-		public static float GetAxisRaw(string name)
-		{
-			return GetAxis(name);
 		}
 
 		public static bool GetMouseButton(int button)
@@ -305,16 +257,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition
 		{
 			get { return ToScreen(s_PointerGui); }
-		}
-
-		public static bool anyKey
-		{
-			get { return s_Held.Count > 0; }
-		}
-
-		public static bool anyKeyDown
-		{
-			get { return s_Down.Count > 0; }
 		}
 
 		public static Touch[] touches

@@ -35,18 +35,6 @@ namespace UnityEngine
 			return Find(type, name).Length > 0;
 		}
 
-		/// Calls the method on one component; returns its result. Throws where no method fits.
-		internal static object Call(Component target, string name, object value)
-		{
-			MethodInfo[] methods = Find(target.GetType(), name);
-			MethodInfo method = Pick(methods, value, out object[] args);
-			if (method == null)
-			{
-				throw new MissingMethodException(target.GetType().Name, name);
-			}
-			return Invoke(target, method, args);
-		}
-
 		static MethodInfo Pick(MethodInfo[] methods, object value, out object[] args)
 		{
 			args = null;

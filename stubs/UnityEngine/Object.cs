@@ -12,27 +12,6 @@ namespace UnityEngine
 	{
 	}
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public partial class HideInInspector : Attribute
-	{
-	}
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public partial class RequireComponent : Attribute
-	{
-		public RequireComponent(Type type)
-		{
-		}
-	}
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public partial class AddComponentMenu : Attribute
-	{
-		public AddComponentMenu(string menuName)
-		{
-		}
-	}
-
 	public partial class Object
 	{
 		static int s_NextId = 1;
@@ -44,11 +23,6 @@ namespace UnityEngine
 		{
 			get { return m_Name; }
 			set { m_Name = value; }
-		}
-
-		public int GetInstanceID()
-		{
-			return m_InstanceId;
 		}
 
 		public override string ToString()
@@ -104,14 +78,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			if (!IsNull(obj))
-			{
-				PlayerLoop.DestroyNow(obj);
-			}
-		}
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -158,19 +124,9 @@ namespace UnityEngine
 			return typed;
 		}
 
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			return FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-		}
-
 		public static Object Instantiate(Object original)
 		{
 			return Instantiate(original, null, null);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Instantiate(original, (Vector3?)position, (Quaternion?)rotation);
 		}
 
 		public static T Instantiate<T>(T original) where T : Object

@@ -58,12 +58,6 @@ namespace UnityEngine
 			return s_Objects.Where(g => !g.m_Destroyed).ToArray();
 		}
 
-		internal static Type FindType(string name)
-		{
-			return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(t => t != null)
-				?? throw new ArgumentException("No component class " + name);
-		}
-
 		/// Objects made inside a build get their Awake once the build is over, as a scene's do.
 		public static IDisposable BeginBuild()
 		{
@@ -256,23 +250,6 @@ namespace UnityEngine
 			s_Routines.RemoveAll(r => r.Owner == c);
 		}
 
-		// ---- Invoke and coroutines ----
-
-		internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
-		{
-			s_Invokes.Add(new Invocation { Target = target, Method = method, Time = Time.time + time, Repeat = repeat });
-		}
-
-		internal static void CancelInvoke(MonoBehaviour target, string method)
-		{
-			s_Invokes.RemoveAll(i => i.Target == target && (method == null || i.Method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string method)
-		{
-			return s_Invokes.Any(i => i.Target == target && i.Method == method);
-		}
-
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
 		{
 			var r = new Routine { Owner = owner, Name = name, Handle = new Coroutine() };
@@ -370,11 +347,6 @@ namespace UnityEngine
 		internal static int SceneIndex(string name)
 		{
 			return s_SceneOrder.IndexOf(name);
-		}
-
-		internal static string SceneName(int index)
-		{
-			return index >= 0 && index < s_SceneOrder.Count ? s_SceneOrder[index] : null;
 		}
 
 		internal static AsyncOperation RequestLoad(string name, bool additive)

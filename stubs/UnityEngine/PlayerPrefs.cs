@@ -92,11 +92,6 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 		}
 
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-		}
-
 		public static string GetString(string key, string defaultValue = "")
 		{
 			return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
@@ -107,29 +102,9 @@ namespace UnityEngine
 			Values[key] = value;
 		}
 
-		public static void SetFloat(string key, float value)
-		{
-			Values[key] = value;
-		}
-
 		public static void SetString(string key, string value)
 		{
 			Values[key] = value ?? string.Empty;
-		}
-
-		public static bool HasKey(string key)
-		{
-			return Values.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			Values.Remove(key);
-		}
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
 		}
 	}
 }

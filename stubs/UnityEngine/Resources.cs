@@ -15,11 +15,6 @@ namespace UnityEngine
 			this.text = text;
 		}
 
-		public byte[] bytes
-		{
-			get { return System.Text.Encoding.UTF8.GetBytes(text); }
-		}
-
 		public override string ToString()
 		{
 			return text;
@@ -30,21 +25,6 @@ namespace UnityEngine
 	{
 		public int width = 64;
 		public int height = 64;
-		public FilterMode filterMode;
-		public TextureWrapMode wrapMode;
-	}
-
-	public enum FilterMode
-	{
-		Point,
-		Bilinear,
-		Trilinear,
-	}
-
-	public enum TextureWrapMode
-	{
-		Repeat,
-		Clamp,
 	}
 
 	/// A texture with real pixels where the host gives them (colour maps the scripts read), blank otherwise.
@@ -72,16 +52,6 @@ namespace UnityEngine
 			{
 				m_Pixels[y * width + x] = color;
 			}
-		}
-
-		public Color[] GetPixels()
-		{
-			return (Color[])m_Pixels.Clone();
-		}
-
-		public void SetPixels(Color[] colors)
-		{
-			m_Pixels = (Color[])colors.Clone();
 		}
 
 		public void Apply()
@@ -148,11 +118,6 @@ namespace UnityEngine
 				s_Loaded[path] = result;
 			}
 			return result;
-		}
-
-		public static T Load<T>(string path) where T : Object
-		{
-			return (T)Load(path, typeof(T));
 		}
 
 		public static AsyncOperation UnloadUnusedAssets()

@@ -29,36 +29,6 @@ namespace UnityScript.Lang
 			set { m_Items[index] = value; }
 		}
 
-		public int length
-		{
-			get { return m_Items.Count; }
-		}
-
-		public int Count
-		{
-			get { return m_Items.Count; }
-		}
-
-		public void Add(object item)
-		{
-			m_Items.Add(item);
-		}
-
-		public void Push(object item)
-		{
-			m_Items.Add(item);
-		}
-
-		public void RemoveAt(int index)
-		{
-			m_Items.RemoveAt(index);
-		}
-
-		public void Clear()
-		{
-			m_Items.Clear();
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return m_Items.GetEnumerator();
@@ -94,16 +64,6 @@ namespace Boo.Lang.Runtime
 	{
 		/// The dynamic "+" of compiled scripts on strings.
 		public static string op_Addition(string lhs, string rhs)
-		{
-			return string.Concat(lhs, rhs);
-		}
-
-		public static string op_Addition(string lhs, object rhs)
-		{
-			return string.Concat(lhs, rhs);
-		}
-
-		public static string op_Addition(object lhs, string rhs)
 		{
 			return string.Concat(lhs, rhs);
 		}

@@ -48,59 +48,5 @@ namespace UnityEngine
 				return (int)(min - (long)(s_Rng.NextDouble() * ((long)min - max)));
 			return min;
 		}
-
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1f)
-						return v;
-				}
-			}
-		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				while (true)
-				{
-					Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1f)
-						return v;
-				}
-			}
-		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					float sq = v.sqrMagnitude;
-					if (sq <= 1f && sq > 1e-6f)
-						return v / (float)Math.Sqrt(sq);
-				}
-			}
-		}
-
-		// Uniformly distributed unit quaternion (Shoemake's method).
-		public static Quaternion rotation
-		{
-			get
-			{
-				double u1 = s_Rng.NextDouble();
-				double u2 = s_Rng.NextDouble() * 2.0 * Math.PI;
-				double u3 = s_Rng.NextDouble() * 2.0 * Math.PI;
-				double a = Math.Sqrt(1.0 - u1);
-				double b = Math.Sqrt(u1);
-				return new Quaternion((float)(a * Math.Sin(u2)), (float)(a * Math.Cos(u2)), (float)(b * Math.Sin(u3)), (float)(b * Math.Cos(u3)));
-			}
-		}
 	}
 }
