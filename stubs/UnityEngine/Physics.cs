@@ -2,7 +2,9 @@
 // fixed step (gravity, velocity, forces, kinematic), box and sphere collider bounds tested for
 // overlap, raising the trigger and collision messages, then a plain response: overlapping solid
 // bounds are pushed apart along their shallowest axis, with a little bounce and friction, so bodies
-// come to rest on the ground and push one another. No rotation from contacts.
+// come to rest on the ground and push one another. A box of the scenery (no rigidbody) that is
+// turned, a slope, is met in its own axes: its face gives the push and the contact normal. No
+// rotation from contacts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -283,15 +285,16 @@ namespace UnityEngine
 				}
 			}
 			Collider[] all = Colliders().ToArray();
+			Rigidbody[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Length; i++)
 			{
 				for (int j = i + 1; j < all.Length; j++)
 				{
 					Collider a = all[i], b = all[j];
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					Rigidbody ra = bodies[i], rb = bodies[j];
 					// The engine reports contacts only where at least one side has a rigidbody.
-					if ((ra == null && rb == null) || ra == rb || !a.bounds.Intersects(b.bounds))
+					if ((ra == null && rb == null) || ra == rb || Overlap(a, b, out _) < 0f)
 					{
 						continue;
 					}
@@ -339,24 +342,13 @@ namespace UnityEngine
 			{
 				return;
 			}
-			Bounds ba = a.bounds, bb = b.bounds;
-			Vector3 overlap = Vector3.Min(ba.max, bb.max) - Vector3.Max(ba.min, bb.min);
-			int axis = 0;
-			for (int i = 1; i < 3; i++)
-			{
-				if (overlap[i] < overlap[axis])
-				{
-					axis = i;
-				}
-			}
-			if (overlap[axis] <= 0f)
+			float overlap = Overlap(a, b, out Vector3 normal);
+			if (overlap <= 0f)
 			{
 				return;
 			}
 			// The normal points from a to b.
-			Vector3 normal = Vector3.zero;
-			normal[axis] = bb.center[axis] >= ba.center[axis] ? 1f : -1f;
-			float depth = overlap[axis] / (wa + wb);
+			float depth = overlap / (wa + wb);
 			if (wa > 0f)
 			{
 				ra.transform.position -= normal * depth * wa;
@@ -390,6 +382,64 @@ namespace UnityEngine
 			}
 		}
 
+		/// The overlap of a and b along their shallowest axis, and that axis from a to b: the world's
+		/// axes, or those of a turned box of the scenery, which keeps its own size there (the other
+		/// collider is measured by its bounds).
+		static float Overlap(Collider a, Collider b, out Vector3 normal)
+		{
+			BoxCollider turned = Turned(b) ?? Turned(a);
+			Quaternion frame = turned != null ? turned.transform.rotation : Quaternion.identity;
+			Span(a, turned, out Vector3 minA, out Vector3 maxA);
+			Span(b, turned, out Vector3 minB, out Vector3 maxB);
+			Vector3 overlap = Vector3.Min(maxA, maxB) - Vector3.Max(minA, minB);
+			int axis = 0;
+			for (int i = 1; i < 3; i++)
+			{
+				if (overlap[i] < overlap[axis])
+				{
+					axis = i;
+				}
+			}
+			Vector3 local = Vector3.zero;
+			local[axis] = minB[axis] + maxB[axis] >= minA[axis] + maxA[axis] ? 1f : -1f;
+			normal = frame * local;
+			return overlap[axis];
+		}
+
+		static BoxCollider Turned(Collider c)
+		{
+			BoxCollider box = c as BoxCollider;
+			return box != null && box.attachedRigidbody == null && box.transform.rotation != Quaternion.identity ? box : null;
+		}
+
+		/// The collider's extent along the axes of the turned box, if any, else along the world's.
+		static void Span(Collider c, BoxCollider turned, out Vector3 min, out Vector3 max)
+		{
+			Bounds bounds = c.bounds;
+			if (turned == null)
+			{
+				min = bounds.min;
+				max = bounds.max;
+				return;
+			}
+			Quaternion frame = turned.transform.rotation;
+			Vector3 centre = Quaternion.Inverse(frame) * bounds.center, half = bounds.extents;
+			if (c != turned)
+			{
+				Vector3 along = Vector3.zero;
+				for (int i = 0; i < 3; i++)
+				{
+					Vector3 axis = Vector3.zero;
+					axis[i] = 1f;
+					axis = frame * axis;
+					along[i] = Mathf.Abs(axis.x) * half.x + Mathf.Abs(axis.y) * half.y + Mathf.Abs(axis.z) * half.z;
+				}
+				half = along;
+			}
+			min = centre - half;
+			max = centre + half;
+		}
+
 		static void Raise(Collider a, Collider b, string phase)
 		{
 			if (a.isTrigger || b.isTrigger)
@@ -401,13 +451,14 @@ namespace UnityEngine
 			Vector3 va = a.attachedRigidbody != null ? a.attachedRigidbody.velocity : Vector3.zero;
 			Vector3 vb = b.attachedRigidbody != null ? b.attachedRigidbody.velocity : Vector3.zero;
 			Vector3 point = Vector3.Lerp(a.bounds.center, b.bounds.center, 0.5f);
-			Send(a.gameObject, "OnCollision" + phase, Contact(b, a, point, va - vb));
-			Send(b.gameObject, "OnCollision" + phase, Contact(a, b, point, vb - va));
+			Overlap(a, b, out Vector3 normal);
+			Send(a.gameObject, "OnCollision" + phase, Contact(b, a, point, va - vb, -normal));
+			Send(b.gameObject, "OnCollision" + phase, Contact(a, b, point, vb - va, normal));
 		}
 
-		static Collision Contact(Collider other, Collider self, Vector3 point, Vector3 relative)
+		/// The normal points from the other collider to this one.
+		static Collision Contact(Collider other, Collider self, Vector3 point, Vector3 relative, Vector3 normal)
 		{
-			Vector3 normal = (self.bounds.center - other.bounds.center).normalized;
 			return new Collision
 			{
 				collider = other,
