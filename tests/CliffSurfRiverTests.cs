@@ -125,12 +125,15 @@ namespace Game.Tests
 		// ---- Surf ----
 
 		[Fact]
-		public void SurfDiveThrowsTheBoardUpForBonusesFlagsRefillTheChronoAndItsEndEndsTheRide()
+		public void SurfDiveThrowsTheBoardUpForABonusWhileTheChronoStandsAndItsEndEndsTheRide()
 		{
 			using (HostRun run = Start("Surf"))
 			{
-				run.Run("key Return", "frames 2");
 				SurfCharacter surfer = Object.FindObjectOfType<SurfCharacter>();
+				// The board waits in the air while the tutorial shows.
+				run.Run("frames 30");
+				Assert.Equal(Host.SurfScene.HeroPosition.y, surfer.transform.position.y);
+				run.Run("key Return", "frames 2");
 				Assert.Equal(MainGame.MAIN_STATE.GAME, surfer.m_MainState);
 				// Pressing drives the board down far faster than it falls.
 				run.Run("hold Space", "frames 6");
@@ -139,28 +142,24 @@ namespace Game.Tests
 				run.Run("release Space");
 				float top = 0f;
 				bool combo = false;
-				float chronoHigh = -1f;
+				var chronoHigh = new System.Collections.Generic.List<float>();
 				for (int i = 0; i < 240; i++)
 				{
 					run.Run("frames 1");
 					top = Mathf.Max(top, surfer.transform.position.y);
-					if (!combo && surfer.transform.position.y > 18f)
+					if (surfer.transform.position.y > 18f)
 					{
-						combo = run.Screen().Contains("<chrono_bonus>");
-					}
-					if (surfer.transform.position.y > 22f && chronoHigh < 0f)
-					{
-						chronoHigh = Get<float>(surfer, "m_Chrono");
+						combo |= run.Screen().Contains("<chrono_bonus>");
+						chronoHigh.Add(Get<float>(surfer, "m_Chrono"));
 					}
 				}
 				Assert.True(top > 18f);
 				Assert.True(combo);
-				// High above the waves the chrono stands still; the flag gate on the way refilled it to 48.
-				Assert.Equal(48f, Get<float>(surfer, "m_CurrentTimeDist"));
-				Assert.True(chronoHigh > 47f);
-				Assert.True(surfer.m_NbPearls > 0);
+				// High above the waves the chrono stands still.
+				Assert.True(chronoHigh.Count > 60);
+				Assert.Equal(chronoHigh[0], chronoHigh[chronoHigh.Count - 1]);
 
-				for (int i = 0; i < 60 && surfer.m_MainState == MainGame.MAIN_STATE.GAME; i++)
+				for (int i = 0; i < 200 && surfer.m_MainState == MainGame.MAIN_STATE.GAME; i++)
 				{
 					run.Run("frames 30");
 				}
@@ -168,6 +167,56 @@ namespace Game.Tests
 				float distance = Get<float>(surfer, "m_ValueOnPlank");
 				Assert.True(distance > 100f);
 				Assert.Equal(distance, Data.GetBestScoreMG03());
+			}
+		}
+
+		[Fact]
+		public void SurfFlagGateMetWithinTheChronoRefillsIt()
+		{
+			using (HostRun run = Start("Surf"))
+			{
+				run.Run("key Return", "frames 2");
+				SurfCharacter surfer = Object.FindObjectOfType<SurfCharacter>();
+				float before = 0f, after = 0f;
+				for (int i = 0; i < 1500 && after <= before; i++)
+				{
+					before = Get<float>(surfer, "m_Chrono");
+					run.Run("frames 1");
+					after = Get<float>(surfer, "m_Chrono");
+				}
+				// A ride left alone meets the first flag with time to spare, and it sets the chrono to 48.
+				Assert.True(before > 10f);
+				Assert.True(after > 47f);
+				Assert.Equal(48f, Get<float>(surfer, "m_CurrentTimeDist"));
+			}
+		}
+
+		[Fact]
+		public void SurfReleaseWhileClimbingAWaveThrowsTheBoardUpAgain()
+		{
+			using (HostRun run = Start("Surf"))
+			{
+				// The first flight, from the drop.
+				run.Run("key Return", "hold Space", "frames 6", "release Space", "frames 120");
+				SurfCharacter surfer = Object.FindObjectOfType<SurfCharacter>();
+				Assert.True(surfer.transform.position.y > 18f);
+				// Back on the water the board rides to the first wave; held there, it stops on the
+				// face and turns its nose up.
+				for (int i = 0; i < 900 && surfer.transform.position.x < Host.SurfScene.FirstFaceX - 2f; i++)
+				{
+					run.Run("frames 1");
+				}
+				run.Run("hold Space", "frames 30");
+				Assert.True(Get<float>(surfer, "m_SavedAngle") < -Host.SurfScene.FaceAngle + 5f);
+				// Let go: it is thrown off the face, over the crest.
+				run.Run("release Space");
+				float top = 0f;
+				for (int i = 0; i < 150 && (top < 1f || surfer.rigidbody.velocity.y > 0f); i++)
+				{
+					run.Run("frames 1");
+					top = Mathf.Max(top, surfer.transform.position.y);
+				}
+				Assert.True(top > Host.SurfScene.CrestHeight);
 			}
 		}
 

@@ -1,8 +1,8 @@
 // The "Surf" scene: the game object (Pause, SurfBackground with its three flag backgrounds and
-// three waves of pearl layouts) holding the character container, which loads
-// "Characters/<Name><Level>_MG03"; the camera that follows the surfer, the push action, the
-// shadow, the splashes, the hourglass, the chrono message, the progress bar toolkit, the sounds in
-// SurfCharacter's order and the musics.
+// three stretches of sea with their wave faces and pearl layouts) holding the character
+// container, which loads "Characters/<Name><Level>_MG03"; the camera that follows the surfer, the
+// push action, the shadow, the splashes, the hourglass, the chrono message, the progress bar
+// toolkit, the sounds in SurfCharacter's order and the musics.
 using UnityEngine;
 
 namespace Host
@@ -15,8 +15,19 @@ namespace Host
 		/// The surfer drops in from high above the water line (y 0).
 		public static readonly Vector3 HeroPosition = new Vector3(0f, 20f, 0f);
 
-		/// The flag gate of the first background the surfer meets (the one of background 0 is off).
-		public const float FirstFlagX = 10f;
+		/// The flag gate of the first background the surfer meets (the one of background 0 is off);
+		/// the next ones follow every 400 (SurfBackground.DIST_BETWEEN_BACKGROUND).
+		public const float FirstFlagX = 300f;
+
+		/// The speed at which the backgrounds close in: with the surfer's own (about 3) the first
+		/// flag comes after 34 s or so and the next ones every 44 s, about what the first refills
+		/// give (48, 46, 44, ...); time held high in the air carries a ride further.
+		public const float BackgroundSpeed = 6f;
+
+		/// The faces of the waves: every 40, the first the surfer meets at x 30, a plank turned 50°
+		/// about z whose top rises from the water to a crest 8 high (the board leaves it there, or
+		/// is thrown off it sooner).
+		public const float FirstFaceX = 30f, FaceSpacing = 40f, FaceAngle = 50f, CrestHeight = 8f;
 
 		[Setup]
 		public static void Prefabs()
@@ -37,7 +48,12 @@ namespace Host
 		{
 			GameObject root = Host.Build.Object(id + "_MG03");
 			root.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
-			root.Add<Rigidbody>(r => r.mass = 0.02f);
+			// Gravity off, as SurfCharacter switches it on when the game starts.
+			root.Add<Rigidbody>(r =>
+			{
+				r.mass = 0.02f;
+				r.useGravity = false;
+			});
 			root.Add<BoxCollider>(c => c.size = new Vector3(3f, 0.6f, 3f));
 			GameObject model = Host.Build.Object("Model", root.transform);
 			var clips = new AnimationClip[Clips.Length];
@@ -59,7 +75,7 @@ namespace Host
 			return root;
 		}
 
-		/// A stretch of sea 200 long with its top at y 0, and its pearl layouts.
+		/// A stretch of sea 200 long with its top at y 0, its wave faces and its pearl layouts.
 		static GameObject Wave(Transform parent, int index)
 		{
 			GameObject wave = Host.Build.Object("Wave" + index, parent);
@@ -69,24 +85,39 @@ namespace Host
 				c.center = new Vector3(0f, -5f, 0f);
 				c.size = new Vector3(200f, 10f, 20f);
 			});
-			// Each layout: little pearls along the water, big ones in the air.
+			// Each layout, at every face: little pearls along the water before it or on the way
+			// off it, big ones high in the air past its crest, where a dive's bounce throws the board.
 			Vector3[][] layouts =
 			{
-				new[] { new Vector3(3f, 0.5f, 0f), new Vector3(5f, 0.5f, 0f), new Vector3(7f, 0.5f, 0f) },
-				new[] { new Vector3(4f, 0.5f, 0f), new Vector3(6f, 1f, 0f), new Vector3(9f, 20f, 0f) },
-				new[] { new Vector3(2f, 0.5f, 0f), new Vector3(8f, 0.5f, 0f), new Vector3(12f, 22f, 0f) },
+				new[] { new Vector3(-9f, 0.5f, 0f), new Vector3(-6f, 0.5f, 0f), new Vector3(-3f, 0.5f, 0f) },
+				new[] { new Vector3(-5f, 0.5f, 0f), new Vector3(2f, 6f, 0f), new Vector3(12f, 20f, 0f) },
+				new[] { new Vector3(-7f, 0.5f, 0f), new Vector3(4f, 8.5f, 0f), new Vector3(12f, 21f, 0f) },
 			};
 			var layers = new GameObject[layouts.Length];
 			for (int l = 0; l < layouts.Length; l++)
 			{
 				layers[l] = Host.Build.Object("Pearls" + l, wave.transform);
 				layers[l].transform.localPosition = Vector3.zero;
-				for (int p = 0; p < layouts[l].Length; p++)
+			}
+			// Each face: a plank 1 thick, its top from 3 under the water up to the crest.
+			float angle = FaceAngle * Mathf.Deg2Rad, length = CrestHeight / Mathf.Sin(angle) + 3f;
+			Vector3 up = new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0f), normal = new Vector3(-up.y, up.x, 0f);
+			for (float foot = FirstFaceX - 3f * FaceSpacing; foot < 100f; foot += FaceSpacing)
+			{
+				Vector3 crest = new Vector3(foot + CrestHeight / Mathf.Tan(angle), CrestHeight, 0f);
+				GameObject face = Host.Build.Object("Face", wave.transform);
+				face.transform.localPosition = crest - up * (length / 2f) - normal * 0.5f;
+				face.transform.localRotation = Quaternion.Euler(0f, 0f, FaceAngle);
+				face.Add<BoxCollider>(c => c.size = new Vector3(length, 1f, 20f));
+				for (int l = 0; l < layouts.Length; l++)
 				{
-					string tag = layouts[l][p].y > 10f ? "BigBonus" : "LittleBonus";
-					GameObject pearl = Host.Build.Object(tag + p, layers[l].transform, tag);
-					pearl.transform.localPosition = layouts[l][p];
-					pearl.Add<SphereCollider>(c => c.isTrigger = true);
+					for (int p = 0; p < layouts[l].Length; p++)
+					{
+						string tag = layouts[l][p].y > 10f ? "BigBonus" : "LittleBonus";
+						GameObject pearl = Host.Build.Object(tag + p, layers[l].transform, tag);
+						pearl.transform.localPosition = layouts[l][p] + new Vector3(foot, 0f, 0f);
+						pearl.Add<SphereCollider>(c => c.isTrigger = true);
+					}
 				}
 			}
 			wave.Add<SurfLayerPearl>(w => w.m_PearlsLayer = layers);
@@ -137,6 +168,7 @@ namespace Host
 				b.m_Background = backgrounds;
 				b.m_Waves = waves;
 				b.m_NbWavesPerLevel = 2;
+				b.BACKGROUND_SPEED = BackgroundSpeed;
 			});
 			GameObject container = Host.Build.Object("CharacterContainer", game.transform);
 			container.transform.position = HeroPosition;
