@@ -62,7 +62,7 @@ namespace Host
 				c.m_CliffScore = Scores(6000, 1000);
 				c.m_UnderwaterScore = Scores(60, 3);
 				c.m_BalanceScore = Scores(27, 3);
-				c.m_SurfScore = Scores(500, 150);
+				c.m_SurfScore = Scores(1300, 30);
 				c.m_RiverScore = Scores(60, 10);
 				c.m_FruitJuiceScore = Scores(10, 1);
 			});
