@@ -25,6 +25,5 @@ namespace UnityEngine
 		internal bool m_Started;
 
 		public bool isDone { get; internal set; }
-		public float progress { get; internal set; }
 	}
 }

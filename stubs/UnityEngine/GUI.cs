@@ -304,7 +304,6 @@ namespace UnityEngine
 
 	public static partial class GUIUtility
 	{
-
 		public static void RotateAroundPivot(float angle, Vector2 pivotPoint)
 		{
 			GUI.matrix = Matrix4x4.TRS(new Vector3(pivotPoint.x, pivotPoint.y, 0f), Quaternion.Euler(0f, 0f, angle), Vector3.one)

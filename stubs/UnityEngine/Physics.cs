@@ -38,12 +38,6 @@ namespace UnityEngine
 			set { transform.position = value; }
 		}
 
-		public Quaternion rotation
-		{
-			get { return transform.rotation; }
-			set { transform.rotation = value; }
-		}
-
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
 			switch (mode)
@@ -53,16 +47,6 @@ namespace UnityEngine
 				case ForceMode.Impulse: velocity += force / mass; break;
 				case ForceMode.VelocityChange: velocity += force; break;
 			}
-		}
-
-		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force)
-		{
-			AddForce(new Vector3(x, y, z), mode);
-		}
-
-		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force)
-		{
-			AddForce(transform.TransformDirection(force), mode);
 		}
 
 		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
@@ -93,26 +77,6 @@ namespace UnityEngine
 			float falloff = explosionRadius > 0f ? 1f - distance / explosionRadius : 1f;
 			Vector3 push = (distance > 0f ? dir / distance : Vector3.up) + Vector3.up * upwardsModifier;
 			AddForce(push.normalized * explosionForce * falloff, mode);
-		}
-
-		public void MovePosition(Vector3 target)
-		{
-			position = target;
-		}
-
-		public void MoveRotation(Quaternion target)
-		{
-			rotation = target;
-		}
-
-		public void Sleep()
-		{
-			velocity = Vector3.zero;
-			angularVelocity = Vector3.zero;
-		}
-
-		public void WakeUp()
-		{
 		}
 
 		internal void Integrate(float dt)
@@ -197,26 +161,6 @@ namespace UnityEngine
 		}
 	}
 
-	public partial class CapsuleCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		public float height = 2f;
-
-		public override Bounds bounds
-		{
-			get
-			{
-				Vector3 s = transform.lossyScale;
-				return new Bounds(transform.TransformPoint(center), new Vector3(radius * 2f * Mathf.Abs(s.x), height * Mathf.Abs(s.y), radius * 2f * Mathf.Abs(s.z)));
-			}
-		}
-	}
-
-	public partial class MeshCollider : BoxCollider
-	{
-	}
-
 	public partial struct ContactPoint
 	{
 		public Vector3 point;
@@ -235,16 +179,6 @@ namespace UnityEngine
 		{
 			get { return collider.gameObject; }
 		}
-
-		public Transform transform
-		{
-			get { return collider.transform; }
-		}
-
-		public Rigidbody rigidbody
-		{
-			get { return collider.attachedRigidbody; }
-		}
 	}
 
 	public partial struct RaycastHit
@@ -253,16 +187,6 @@ namespace UnityEngine
 		public Vector3 normal;
 		public float distance;
 		public Collider collider;
-
-		public Transform transform
-		{
-			get { return collider == null ? null : collider.transform; }
-		}
-
-		public Rigidbody rigidbody
-		{
-			get { return collider == null ? null : collider.attachedRigidbody; }
-		}
 	}
 
 	public static partial class Physics
@@ -483,11 +407,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity)
-		{
-			return Raycast(origin, direction, out RaycastHit hit, distance);
-		}
-
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity)
 		{
 			return Raycast(new Ray(origin, direction), out hitInfo, distance);
@@ -506,11 +425,6 @@ namespace UnityEngine
 				}
 			}
 			return found;
-		}
-
-		public static bool Raycast(Ray ray, float distance = Mathf.Infinity)
-		{
-			return Raycast(ray, out RaycastHit hit, distance);
 		}
 
 		internal static void Reset()

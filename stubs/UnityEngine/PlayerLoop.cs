@@ -555,7 +555,6 @@ namespace UnityEngine
 				s_PendingLoads.Remove(load);
 				LoadNow(load.name, load.additive);
 				load.op.isDone = true;
-				load.op.progress = 1f;
 			}
 		}
 

@@ -122,7 +122,7 @@ namespace UnityEngine
 
 		public static AsyncOperation UnloadUnusedAssets()
 		{
-			return new AsyncOperation { isDone = true, progress = 1f };
+			return new AsyncOperation { isDone = true };
 		}
 
 		internal static void Reset()
