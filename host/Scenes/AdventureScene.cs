@@ -56,13 +56,14 @@ namespace Host
 				c.m_DifficultyLevel2 = new[] { 2, 2, 3, 3, 4, 4, 5, 5, 6, 6, 7, 7, 8, 8, 9, 10 };
 				c.m_DifficultyLevel3 = new[] { 3, 3, 4, 4, 5, 5, 6, 6, 7, 7, 8, 8, 9, 9, 10, 11 };
 				// Targets at the scale of these scenes: at difficulty 0 a good round wins and a poor or idle
-				// one loses (idle: run under 10, swim 50, balance 20 s, fruit 0; a cliff jump without its
-				// flips scores 0, a clean one about 2600); the last ones stay within a very good round's reach.
+				// one loses (idle: run under 10, swim 50, balance 20 s, fruit 0, surf 1160 or 1470 with a flag met by
+				// chance; a cliff jump without its flips scores 0, a clean one about 2600); the last ones stay
+				// within a very good round's reach.
 				c.m_ParkourScore = Scores(35, 4);
 				c.m_CliffScore = Scores(6000, 1000);
 				c.m_UnderwaterScore = Scores(60, 3);
 				c.m_BalanceScore = Scores(27, 3);
-				c.m_SurfScore = Scores(1300, 30);
+				c.m_SurfScore = Scores(1500, 20);
 				c.m_RiverScore = Scores(60, 10);
 				c.m_FruitJuiceScore = Scores(10, 1);
 			});
