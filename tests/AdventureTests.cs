@@ -109,17 +109,16 @@ namespace Game.Tests
 		static void CutTheFruit(HostRun run)
 		{
 			Fruit[] pool = GameObject.Find("Sequences").GetComponentsInChildren<Fruit>(true);
-			Func<Fruit, float> x = f => Camera.main.WorldToScreenPoint(f.transform.position).x;
 			for (int i = 0; i < 2000 && !Shows("Next"); i++)
 			{
 				Fruit fruit = pool.FirstOrDefault(f => f.CanBeCut() && f.GetFruitType() != Fruit.FRUIT_TYPE.COCONUT && f.transform.position.y > -5f
-					&& !pool.Any(c => c.CanBeCut() && c.GetFruitType() == Fruit.FRUIT_TYPE.COCONUT && Math.Abs(x(c) - x(f)) < 110f));
+					&& !pool.Any(c => c.CanBeCut() && c.GetFruitType() == Fruit.FRUIT_TYPE.COCONUT && Math.Abs(FruitTests.GuiX(c) - FruitTests.GuiX(f)) < 110f));
 				if (fruit == null)
 				{
 					run.Run("frames 1");
 					continue;
 				}
-				run.Run(string.Format(CultureInfo.InvariantCulture, "swipe {0:0} 130 {0:0} 766", x(fruit)), "frames 7");
+				FruitTests.SwipeDown(run, FruitTests.GuiX(fruit));
 			}
 		}
 
@@ -131,7 +130,7 @@ namespace Game.Tests
 			string[] keys = { "LeftArrow", "RightArrow", "UpArrow", "DownArrow" };
 			for (int i = 0; i < 3000 && !Game.IsObjectiveDone(); i++)
 			{
-				Vector2 off = Field<Vector2>(player, "m_PosMarble") - Field<Rect>(player, "m_CenterCircle").position;
+				Vector2 off = HostRun.Field<Vector2>(player, "m_PosMarble") - HostRun.Field<Rect>(player, "m_CenterCircle").position;
 				bool[] push = { off.x > 4f, off.x < -4f, off.y > 4f, off.y < -4f };
 				run.Run(keys.Select((k, j) => (push[j] ? "hold " : "release ") + k).Append("frames 1").ToArray());
 			}
@@ -187,11 +186,6 @@ namespace Game.Tests
 			Assert.True(Debug.Errors.Count == 0, string.Join("\n", Debug.Errors) + run.Log);
 		}
 
-		static T Field<T>(object o, string name)
-		{
-			return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-		}
-
 		/// The straw game after an action was launched: closes the description, draws a winning or
 		/// losing straw and opens the result.
 		static void DrawStraw(HostRun run, bool win)
@@ -199,8 +193,8 @@ namespace Game.Tests
 			run.Run("frames 40");
 			Tap(run, 400, 300);
 			AdvActionUI game = HostRun.Find<AdvActionUI>("AdventureUI");
-			int[] straws = Field<int[]>(game, "m_StrawValue");
-			int target = Field<int>(game, "m_TargetScore");
+			int[] straws = HostRun.Field<int[]>(game, "m_StrawValue");
+			int target = HostRun.Field<int>(game, "m_TargetScore");
 			int column = Array.FindIndex(straws, v => (v >= target) == win);
 			Tap(run, (column + 0.5f) * Screen.width / 8f, 300);
 			run.Run("frames 40");
@@ -272,7 +266,7 @@ namespace Game.Tests
 				DrawStraw(run, win);
 				AdvActionUI game = HostRun.Find<AdvActionUI>("AdventureUI");
 				string result = win ? "OnWin" : "OnLoose";
-				int h = Field<int>(game, "m_Health" + result), s = Field<int>(game, "m_Social" + result), t = Field<int>(game, "m_Team" + result);
+				int h = HostRun.Field<int>(game, "m_Health" + result), s = HostRun.Field<int>(game, "m_Social" + result), t = HostRun.Field<int>(game, "m_Team" + result);
 				if (action == "Go fishing")
 				{
 					// Won food is shared: the second tap on the chosen side confirms it.
@@ -310,7 +304,7 @@ namespace Game.Tests
 				ActionButton(run);
 				Press(run, "Go fishing");
 				DrawStraw(run, true);
-				int h = Field<int>(HostRun.Find<AdvActionUI>("AdventureUI"), "m_HealthOnWin");
+				int h = HostRun.Field<int>(HostRun.Find<AdvActionUI>("AdventureUI"), "m_HealthOnWin");
 				// One tap on the side already chosen (keep) takes the food.
 				Press(run, "Keep");
 				run.Run("frames 70");
@@ -329,7 +323,7 @@ namespace Game.Tests
 				Assert.True(Shows("Gather wood to feed the fire? (1 action)"));
 				Press(run, "OK");
 				DrawStraw(run, true);
-				int shown = Field<int>(HostRun.Find<AdvActionUI>("AdventureUI"), "m_SocialOnWin");
+				int shown = HostRun.Field<int>(HostRun.Find<AdvActionUI>("AdventureUI"), "m_SocialOnWin");
 				Tap(run, 400, 300);
 				run.Run("frames 70");
 				Assert.Equal(2u, Adv.GetFireLevel());
@@ -410,9 +404,9 @@ namespace Game.Tests
 				Tap(run, 400, 300);
 				Assert.True(Shows("The tribe has spoken: you stay on the island!"), run.Screen());
 				// Gauge 3 is the player's own; gauge 4 shows the third teammate.
-				int gauge = Field<int>(HostRun.Find<AdvImmunityResultUI>("AdventureUI"), "JaugeEliminated");
+				int gauge = HostRun.Field<int>(HostRun.Find<AdvImmunityResultUI>("AdventureUI"), "JaugeEliminated");
 				int shown = Adv.GetRemovablePlayerId(gauge == 4 ? 3 : gauge);
-				int[] red = Field<int[]>(Adv, "m_aTeamRed");
+				int[] red = HostRun.Field<int[]>(Adv, "m_aTeamRed");
 				Assert.Contains(shown, red);
 				Press(run, "Next");
 				Assert.DoesNotContain(shown, red);
@@ -697,7 +691,7 @@ namespace Game.Tests
 				Tap(run, 400, 300);
 				run.Run("frames 70");
 				int[] values = { Adv.GetHealthValue(), Adv.GetSocialValue(), Adv.GetTeamValue() };
-				int[] red = (int[])Field<int[]>(Adv, "m_aTeamRed").Clone();
+				int[] red = (int[])HostRun.Field<int[]>(Adv, "m_aTeamRed").Clone();
 				PlayerLoop.Quit();
 				run.Restart();
 				run.Run("frames 2");
@@ -706,7 +700,7 @@ namespace Game.Tests
 				Assert.Equal(1, Adv.GetPresentDay());
 				Assert.Equal(AdventureData.DayState.Actions, Adv.GetDayState());
 				Assert.Equal(values, new[] { Adv.GetHealthValue(), Adv.GetSocialValue(), Adv.GetTeamValue() });
-				Assert.Equal(red, Field<int[]>(Adv, "m_aTeamRed"));
+				Assert.Equal(red, HostRun.Field<int[]>(Adv, "m_aTeamRed"));
 				Assert.True(Shows("Actions left: 5"));
 				Assert.False(Shows("Event of the day"));
 				NoErrors(run);

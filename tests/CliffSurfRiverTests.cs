@@ -1,6 +1,5 @@
 // Issue 6: cliff jumping, surf and river crossing, as the host's "CliffJumping", "Surf" and
 // "RiverCrossing" scenes join them.
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -32,19 +31,6 @@ namespace Game.Tests
 			get { return HostRun.Find<GameData>("GameData"); }
 		}
 
-		static T Get<T>(object target, string field)
-		{
-			for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-				if (f != null)
-				{
-					return (T)f.GetValue(target);
-				}
-			}
-			throw new System.MissingFieldException(field);
-		}
-
 		// ---- Cliff jumping ----
 
 		static CliffCharacter Diver
@@ -63,11 +49,11 @@ namespace Game.Tests
 			{
 				run.Run("key Space", "frames 3");
 			}
-			for (int i = 0; !skipScroll && i < 300 && Get<object>(Diver, "m_State").ToString() == "SCROLL_CAM"; i++)
+			for (int i = 0; !skipScroll && i < 300 && HostRun.Field<object>(Diver, "m_State").ToString() == "SCROLL_CAM"; i++)
 			{
 				run.Run("frames 1");
 			}
-			Assert.Equal("STAND", Get<object>(Diver, "m_State").ToString());
+			Assert.Equal("STAND", HostRun.Field<object>(Diver, "m_State").ToString());
 			Assert.True(Mathf.Abs(Camera.main.transform.position.y - (Diver.transform.position.y - 5f)) < 0.6f);
 			run.Run("key " + roll, "frames 37");
 			if (flip)
@@ -75,7 +61,7 @@ namespace Game.Tests
 				// Held until the turn nearly counts as a flip: the spin carries on after the release,
 				// completes the flip and brings the body out near upright.
 				run.Run("hold " + roll);
-				for (int i = 0; i < 150 && Mathf.Abs(Get<float>(Diver, "m_AngleSaved")) < 310f; i++)
+				for (int i = 0; i < 150 && Mathf.Abs(HostRun.Field<float>(Diver, "m_AngleSaved")) < 310f; i++)
 				{
 					run.Run("frames 1");
 				}
@@ -93,21 +79,21 @@ namespace Game.Tests
 				Jump(run, "RightArrow", true, false);
 				CliffCharacter diver = Diver;
 				// One front flip asked and done, a feet-first entry: the jump is won.
-				Assert.Equal(1, Get<int>(diver, "m_NbFrontFlip"));
-				Assert.True(Get<bool>(diver, "m_JumpSucceed"));
-				Assert.True(Mathf.Abs(Get<float>(diver, "m_AngleDiving")) < 60f);
+				Assert.Equal(1, HostRun.Field<int>(diver, "m_NbFrontFlip"));
+				Assert.True(HostRun.Field<bool>(diver, "m_JumpSucceed"));
+				Assert.True(Mathf.Abs(HostRun.Field<float>(diver, "m_AngleDiving")) < 60f);
 				// Three pearls and a big one, all taken, are banked with the +20 for taking them all.
 				Assert.Equal(8, diver.m_NbPearls);
-				int score = Get<int>(diver, "m_Score");
-				Assert.Equal(Mathf.FloorToInt(Get<float>(diver, "m_TempScore")) + 8 + 1000 + 150 + 20, score);
+				int score = HostRun.Field<int>(diver, "m_Score");
+				Assert.Equal(Mathf.FloorToInt(HostRun.Field<float>(diver, "m_TempScore")) + 8 + 1000 + 150 + 20, score);
 
 				// The next jumps leave out the flips they ask for: each falls short and costs a torch.
 				for (int tries = 2; tries <= 4; tries++)
 				{
 					run.Run("key Return");
 					Jump(run, "LeftArrow", false);
-					Assert.False(Get<float>(diver, "m_TempScore") >= Get<float>(diver, "m_ScoreTotal"));
-					Assert.Equal(tries, Get<int>(diver, "m_NbTries"));
+					Assert.False(HostRun.Field<float>(diver, "m_TempScore") >= HostRun.Field<float>(diver, "m_ScoreTotal"));
+					Assert.Equal(tries, HostRun.Field<int>(diver, "m_NbTries"));
 					Assert.Equal(MainGame.MAIN_STATE.GAME, diver.m_MainState);
 				}
 				run.Run("key Return", "frames 5");
@@ -117,9 +103,9 @@ namespace Game.Tests
 				// Retry (selected on the game-over box): the torches are back and the diver jumps again.
 				run.Run("frames 40", "key Return", "frames 5");
 				Assert.Equal(MainGame.MAIN_STATE.GAME, diver.m_MainState);
-				Assert.Equal(1, Get<int>(diver, "m_NbTries"));
+				Assert.Equal(1, HostRun.Field<int>(diver, "m_NbTries"));
 				Jump(run, "RightArrow", false);
-				Assert.Equal("END", Get<object>(diver, "m_State").ToString());
+				Assert.Equal("END", HostRun.Field<object>(diver, "m_State").ToString());
 			}
 		}
 
@@ -133,29 +119,29 @@ namespace Game.Tests
 				run.Run("key Return");
 				Jump(run, "LeftArrow", true);
 				CliffCharacter diver = Diver;
-				int score = Get<int>(diver, "m_Score");
+				int score = HostRun.Field<int>(diver, "m_Score");
 				// The third jump asks for a roll entry: straight into the sea it is missed.
 				run.Run("key Return");
 				Jump(run, "RightArrow", false);
-				Assert.Equal(2, Get<int>(diver, "m_JumpNumber"));
-				Assert.False(Get<bool>(diver, "m_JumpSucceed"));
-				Assert.Equal(2, Get<int>(diver, "m_NbTries"));
+				Assert.Equal(2, HostRun.Field<int>(diver, "m_JumpNumber"));
+				Assert.False(HostRun.Field<bool>(diver, "m_JumpSucceed"));
+				Assert.Equal(2, HostRun.Field<int>(diver, "m_NbTries"));
 				// The roll held into the sea: the entry is judged and scored.
 				run.Run("key Return", "frames 20", "key Space", "frames 3", "key RightArrow", "frames 37", "hold RightArrow");
-				for (int i = 0; i < 300 && Get<object>(diver, "m_State").ToString() != "DIVING"; i++)
+				for (int i = 0; i < 300 && HostRun.Field<object>(diver, "m_State").ToString() != "DIVING"; i++)
 				{
 					run.Run("frames 1");
 				}
 				run.Run("release RightArrow", "frames 80");
-				Assert.True(Get<bool>(diver, "m_DivingRoll"));
-				Assert.True(Get<bool>(diver, "m_JumpSucceed"));
-				Assert.True(Get<int>(diver, "m_Score") >= score + 100);
+				Assert.True(HostRun.Field<bool>(diver, "m_DivingRoll"));
+				Assert.True(HostRun.Field<bool>(diver, "m_JumpSucceed"));
+				Assert.True(HostRun.Field<int>(diver, "m_Score") >= score + 100);
 				string screen = run.Screen();
 				Assert.Contains("<ObjectiveDiving_roll>", screen);
 				Assert.Contains("\"OK\"", screen);
 				// The round goes on to the fourth jump.
 				run.Run("key Return", "frames 5");
-				Assert.Equal(3, Get<int>(diver, "m_JumpNumber"));
+				Assert.Equal(3, HostRun.Field<int>(diver, "m_JumpNumber"));
 				Assert.Equal(MainGame.MAIN_STATE.GAME, diver.m_MainState);
 			}
 		}
@@ -167,13 +153,13 @@ namespace Game.Tests
 			{
 				run.Run("click 512 384", "frames 20");
 				CliffCharacter diver = Diver;
-				for (int i = 0; i < 300 && Get<object>(diver, "m_State").ToString() == "SCROLL_CAM"; i++)
+				for (int i = 0; i < 300 && HostRun.Field<object>(diver, "m_State").ToString() == "SCROLL_CAM"; i++)
 				{
 					run.Run("frames 1");
 				}
 				// A tap at the top of the screen, away from the buttons, leaves the diver standing.
 				run.Run("click 512 100", "frames 5");
-				Assert.Equal("STAND", Get<object>(diver, "m_State").ToString());
+				Assert.Equal("STAND", HostRun.Field<object>(diver, "m_State").ToString());
 				string front = null;
 				foreach (GuiItem item in GUI.LastFrame)
 				{
@@ -185,14 +171,14 @@ namespace Game.Tests
 				Assert.NotNull(front);
 				// A tap on the drawn button jumps; taps on it in the air turn a front flip.
 				run.Run(front, "frames 37");
-				Assert.Equal("JUMP", Get<object>(diver, "m_State").ToString());
+				Assert.Equal("JUMP", HostRun.Field<object>(diver, "m_State").ToString());
 				for (int i = 0; i < 17; i++)
 				{
 					run.Run(front, "frames 2");
 				}
 				run.Run("frames 200");
-				Assert.Equal(1, Get<int>(diver, "m_NbFrontFlip"));
-				Assert.True(Get<bool>(diver, "m_JumpSucceed"));
+				Assert.Equal(1, HostRun.Field<int>(diver, "m_NbFrontFlip"));
+				Assert.True(HostRun.Field<bool>(diver, "m_JumpSucceed"));
 				Assert.Contains("\"OK\"", run.Screen());
 			}
 		}
@@ -225,7 +211,7 @@ namespace Game.Tests
 					if (surfer.transform.position.y > 18f)
 					{
 						combo |= run.Screen().Contains("<chrono_bonus>");
-						chronoHigh.Add(Get<float>(surfer, "m_Chrono"));
+						chronoHigh.Add(HostRun.Field<float>(surfer, "m_Chrono"));
 					}
 				}
 				Assert.True(top > 18f);
@@ -239,7 +225,7 @@ namespace Game.Tests
 					run.Run("frames 30");
 				}
 				Assert.Equal(MainGame.MAIN_STATE.END, surfer.m_MainState);
-				float distance = Get<float>(surfer, "m_ValueOnPlank");
+				float distance = HostRun.Field<float>(surfer, "m_ValueOnPlank");
 				Assert.True(distance > 100f);
 				Assert.Equal(distance, Data.GetBestScoreMG03());
 			}
@@ -255,14 +241,14 @@ namespace Game.Tests
 				float before = 0f, after = 0f;
 				for (int i = 0; i < 1500 && after <= before; i++)
 				{
-					before = Get<float>(surfer, "m_Chrono");
+					before = HostRun.Field<float>(surfer, "m_Chrono");
 					run.Run("frames 1");
-					after = Get<float>(surfer, "m_Chrono");
+					after = HostRun.Field<float>(surfer, "m_Chrono");
 				}
 				// A ride left alone meets the first flag with time to spare, and it sets the chrono to 48.
 				Assert.True(before > 10f);
 				Assert.True(after > 47f);
-				Assert.Equal(48f, Get<float>(surfer, "m_CurrentTimeDist"));
+				Assert.Equal(48f, HostRun.Field<float>(surfer, "m_CurrentTimeDist"));
 			}
 		}
 
@@ -282,7 +268,7 @@ namespace Game.Tests
 					run.Run("frames 1");
 				}
 				run.Run("hold Space", "frames 30");
-				Assert.True(Get<float>(surfer, "m_SavedAngle") < -Host.SurfScene.FaceAngle + 5f);
+				Assert.True(HostRun.Field<float>(surfer, "m_SavedAngle") < -Host.SurfScene.FaceAngle + 5f);
 				// Let go: it is thrown off the face, over the crest.
 				run.Run("release Space");
 				float top = 0f;

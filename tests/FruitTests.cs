@@ -109,13 +109,13 @@ namespace Game.Tests
 			throw new Exception("no " + type + " flying with another");
 		}
 
-		static float GuiX(Fruit fruit)
+		internal static float GuiX(Fruit fruit)
 		{
 			return Camera.main.WorldToScreenPoint(fruit.transform.position).x;
 		}
 
 		/// A stroke down the fruit's column, from under the HUD to the bottom of the screen.
-		static void SwipeDown(HostRun run, float x)
+		internal static void SwipeDown(HostRun run, float x)
 		{
 			run.Run(FormattableString.Invariant($"swipe {x:F0} {UnityEngine.Screen.height * 0.17f:F0} {x:F0} {UnityEngine.Screen.height - 2:F0}"), "frames 7");
 		}

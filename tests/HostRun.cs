@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -57,6 +58,20 @@ namespace Game.Tests
 			Find<GameData>("GameData").SetSceneToLoad(scene);
 			PlayerLoop.LoadNow("Empty");
 			Run("frames 2");
+		}
+
+		/// A field of the object or of a class it derives from, public or not.
+		public static T Field<T>(object target, string field)
+		{
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+				if (f != null)
+				{
+					return (T)f.GetValue(target);
+				}
+			}
+			throw new MissingFieldException(field);
 		}
 
 		public static T Find<T>(string name) where T : Component

@@ -3,7 +3,6 @@
 // needs a given course it sets the rows' descriptors or the swim's colour maps, as the inspector
 // would.
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -91,11 +90,6 @@ namespace Game.Tests
 			get { return GameObject.Find("RunnerContainer").GetComponentInChildren<SwimRunner>(); }
 		}
 
-		static T Private<T>(object o, string field)
-		{
-			return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-		}
-
 		/// The left edge of the oxygen bubbles, which slide left as the oxygen goes down.
 		static int O2BarX(string screen)
 		{
@@ -110,7 +104,7 @@ namespace Game.Tests
 			using HostRun run = StartRun("3");
 			run.Run("frames 10");
 			Assert.Contains("<TutoMG06TV>", run.Screen());
-			Assert.Equal(0f, Private<float>(RunScore, "DistanceScore"));
+			Assert.Equal(0f, HostRun.Field<float>(RunScore, "DistanceScore"));
 
 			run.Run("key Return", "frames 60");
 			string screen = run.Screen();
@@ -206,13 +200,13 @@ namespace Game.Tests
 			SetRows("1111");
 			run.Run("frames 95");
 			Assert.True(Camera.main.animation.IsPlaying("CameraShakeRun"));
-			Assert.Equal(2f, Private<float>(RunScore, "FantomSpeedFactor"));
+			Assert.Equal(2f, HostRun.Field<float>(RunScore, "FantomSpeedFactor"));
 			run.Run("frames 150");
 			Assert.DoesNotContain("Game over", run.Screen());
 			Assert.True(Camera.main.animation.IsPlaying("CameraShakeRun"));
 			run.Run("frames 40");
 			Assert.False(Camera.main.animation.IsPlaying("CameraShakeRun"));
-			Assert.False(Private<bool>(RunScore, "FantomMode"));
+			Assert.False(HostRun.Field<bool>(RunScore, "FantomMode"));
 			run.Run("frames 200");
 			Assert.Contains("Game over", run.Screen());
 		}
@@ -244,9 +238,9 @@ namespace Game.Tests
 			using HostRun run = StartRun("3");
 			run.Run("frames 2", "key Return", "frames 30", "click 950 80", "frames 2");
 			Assert.Contains("\"Pause\"", run.Screen());
-			float distance = Private<float>(RunScore, "DistanceScore");
+			float distance = HostRun.Field<float>(RunScore, "DistanceScore");
 			run.Run("frames 30");
-			Assert.Equal(distance, Private<float>(RunScore, "DistanceScore"));
+			Assert.Equal(distance, HostRun.Field<float>(RunScore, "DistanceScore"));
 
 			run.Run("click 512 470", "frames 2");
 			Assert.Contains("<TutoMG06TV>", run.Screen());
@@ -254,7 +248,7 @@ namespace Game.Tests
 			Assert.Contains("\"Help\"", run.Screen());
 			run.Run("click 512 200", "frames 30");
 			Assert.DoesNotContain("\"Pause\"", run.Screen());
-			Assert.True(Private<float>(RunScore, "DistanceScore") > distance);
+			Assert.True(HostRun.Field<float>(RunScore, "DistanceScore") > distance);
 
 			// The keyboard's back pauses; a tap beside the menu, right of it too, resumes.
 			run.Run("key Backspace", "frames 20");
@@ -448,15 +442,15 @@ namespace Game.Tests
 			}
 			using HostRun run = StartSwim(map);
 			run.Run("frames 2", "key Return", "frames 120");
-			Assert.True(Private<bool>(SwimScore, "FantomMode"));
+			Assert.True(HostRun.Field<bool>(SwimScore, "FantomMode"));
 			HostRun.Find<SequenceCreator>("ObstaclesContainer").SequenceDescription = Enumerable.Repeat(Map(Color.red, 6, 7), 20).ToArray();
 			Assert.True(Camera.main.animation.IsPlaying("CameraShakeSwim"));
-			float o2 = Private<float>(SwimScore, "OxygenCounter");
+			float o2 = HostRun.Field<float>(SwimScore, "OxygenCounter");
 			run.Run("frames 150");
-			Assert.Equal(o2, Private<float>(SwimScore, "OxygenCounter"));
+			Assert.Equal(o2, HostRun.Field<float>(SwimScore, "OxygenCounter"));
 			Assert.DoesNotContain("Game over", run.Screen());
 			run.Run("frames 300");
-			Assert.False(Private<bool>(SwimScore, "FantomMode"));
+			Assert.False(HostRun.Field<bool>(SwimScore, "FantomMode"));
 			Assert.Contains("Game over", run.Screen());
 		}
 
@@ -472,7 +466,7 @@ namespace Game.Tests
 				string screen = run.Screen();
 				Assert.Contains("\"Game over!\"", screen);
 				Assert.Contains("\"New record!\"", screen);
-				Assert.Equal(Mathf.FloorToInt(Private<float>(SwimScore, "DistanceScore")), PlayerPrefs.GetInt("MG07Score"));
+				Assert.Equal(Mathf.FloorToInt(HostRun.Field<float>(SwimScore, "DistanceScore")), PlayerPrefs.GetInt("MG07Score"));
 			}
 			using (HostRun run = StartSwim(Map(Color.red, 6, 7)))
 			{
@@ -487,13 +481,13 @@ namespace Game.Tests
 			using HostRun run = StartSwim(Map(Color.white, 6));
 			run.Run("frames 2", "key Return", "frames 30", "click 950 80", "frames 2");
 			Assert.Contains("\"Pause\"", run.Screen());
-			float distance = Private<float>(SwimScore, "DistanceScore");
+			float distance = HostRun.Field<float>(SwimScore, "DistanceScore");
 			run.Run("frames 30", "click 512 470", "frames 2");
-			Assert.Equal(distance, Private<float>(SwimScore, "DistanceScore"));
+			Assert.Equal(distance, HostRun.Field<float>(SwimScore, "DistanceScore"));
 			Assert.Contains("<TutoMG07TV>", run.Screen());
 			run.Run("click 512 300", "frames 2", "click 512 200", "frames 30");
 			Assert.DoesNotContain("\"Pause\"", run.Screen());
-			Assert.True(Private<float>(SwimScore, "DistanceScore") > distance);
+			Assert.True(HostRun.Field<float>(SwimScore, "DistanceScore") > distance);
 
 			// The keyboard: up is no pause in play; back pauses, up keeps the cursor in the menu,
 			// down and valid retry.
