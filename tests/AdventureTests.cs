@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.HostRun;
 
 namespace Game.Tests
 {
@@ -159,11 +160,6 @@ namespace Game.Tests
 		static string Yesterday
 		{
 			get { return DateTime.Now.AddDays(-1).ToString("d"); }
-		}
-
-		static bool Shows(string text)
-		{
-			return GUI.LastFrame.Any(i => i.Text == text);
 		}
 
 		/// Taps the middle of the (last drawn) label with that text, which sits on its button.

@@ -60,6 +60,12 @@ namespace Game.Tests
 			Run("frames 2");
 		}
 
+		/// Whether the last frame drew something with exactly that text.
+		public static bool Shows(string text)
+		{
+			return GUI.LastFrame.Any(i => i.Text == text);
+		}
+
 		/// A field of the object or of a class it derives from, public or not.
 		public static T Field<T>(object target, string field)
 		{

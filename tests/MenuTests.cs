@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.HostRun;
 
 namespace Game.Tests
 {
@@ -62,11 +63,6 @@ namespace Game.Tests
 		static GameData Data
 		{
 			get { return HostRun.Find<GameData>("GameData"); }
-		}
-
-		static bool Shows(string text)
-		{
-			return GUI.LastFrame.Any(i => i.Text == text);
 		}
 
 		/// Clicks (or taps) the middle of what the last frame drew with that text, then lets it act.
