@@ -57,15 +57,7 @@ namespace Host
 			game.Add<ManageSequences>();
 			Host.Build.Object("CharacterContainer", game.transform).Add<BalanceCharacterContainer>();
 
-			Host.Build.Object("SpriteHourglass").Add<Sprite>(s =>
-			{
-				s.m_Texture = Host.Build.Texture("hourglass", 256, 64);
-				s.m_NbFrames = 4;
-				s.m_FPS = 4f;
-				s.m_Type = Sprite.PLAY_TYPE.LOOP;
-				s.m_PlayOnAwake = true;
-				s.m_RectDraw = new Rect(0.1f, 0.06f, 0.04f, 0.1f);
-			});
+			Host.Build.Hourglass(0.1f);
 			Host.Build.Object("Splash").Add<ParticleSystem>();
 			Host.Build.Animation(Host.Build.Object("splash_cone"), new AnimationClip("balance_splash", 1f));
 			Host.Build.Animation(Host.Build.Object("splash_cone2"), new AnimationClip("balance_splash2", 1f));

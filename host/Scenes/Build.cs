@@ -82,6 +82,21 @@ namespace Host
 			});
 		}
 
+		/// The "SpriteHourglass" the chrono games show: four looping frames, at x (a fraction of the
+		/// screen's width) near the top.
+		public static void Hourglass(float x)
+		{
+			Object("SpriteHourglass").Add<Sprite>(s =>
+			{
+				s.m_Texture = Texture("hourglass", 256, 64);
+				s.m_NbFrames = 4;
+				s.m_FPS = 4f;
+				s.m_Type = Sprite.PLAY_TYPE.LOOP;
+				s.m_PlayOnAwake = true;
+				s.m_RectDraw = new Rect(x, 0.06f, 0.04f, 0.1f);
+			});
+		}
+
 		public static AudioSource Sound(GameObject go, string clip, float length = 1f)
 		{
 			return go.Add<AudioSource>(a =>

@@ -187,15 +187,7 @@ namespace Host
 			Host.Build.Object("SplashEffect").Add<ParticleSystem>();
 			Host.Build.Animation(Host.Build.Object("splash_cone"), new AnimationClip("surf_splash", 1f));
 			Host.Build.Animation(Host.Build.Object("splash_cone2"), new AnimationClip("surf_splash2", 1f));
-			Host.Build.Object("SpriteHourglass").Add<Sprite>(s =>
-			{
-				s.m_Texture = Host.Build.Texture("hourglass", 256, 64);
-				s.m_NbFrames = 4;
-				s.m_FPS = 4f;
-				s.m_Type = Sprite.PLAY_TYPE.LOOP;
-				s.m_PlayOnAwake = true;
-				s.m_RectDraw = new Rect(0.45f, 0.06f, 0.04f, 0.1f);
-			});
+			Host.Build.Hourglass(0.45f);
 			Sprite score = Host.Build.Object("ChronoScore").Add<Sprite>(s =>
 			{
 				s.m_ManageDraw = false;
