@@ -578,11 +578,10 @@ public class RiverCharacter : MainGame
     {
         bool isJump = false;
 		// Off the phones the pointer is read as a touch: pressed where the swipe starts, dragged or released where it ends.
-		bool isPhone = Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
-		if (isPhone ? Input.touchCount > 0 : Input.GetMouseButton(0) || Input.GetMouseButtonUp(0))
+		if (OnMobile ? Input.touchCount > 0 : Input.GetMouseButton(0) || Input.GetMouseButtonUp(0))
 		{
-            Vector2 pointer = isPhone ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
-            if(isPhone ? Input.GetTouch(0).phase == TouchPhase.Began : Input.GetMouseButtonDown(0))
+            Vector2 pointer = OnMobile ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
+            if(OnMobile ? Input.GetTouch(0).phase == TouchPhase.Began : Input.GetMouseButtonDown(0))
 			{
 				if (m_MoveFinished)
 				{
