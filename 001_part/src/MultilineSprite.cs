@@ -82,7 +82,7 @@ public class MultilineSprite : MonoBehaviour
 	{
 		if (!m_Show)
 			return ;
-		if (!m_Pause && m_IsPlaying)
+		if (!m_Pause && m_IsPlaying && Event.current.type == EventType.Repaint)
 		{
 			m_Timer += Time.deltaTime;
 			// At most one frame advances per draw, however much time has passed.

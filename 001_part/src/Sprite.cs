@@ -85,7 +85,7 @@ public class Sprite : MonoBehaviour
 		{
 			return;
 		}
-		if (!m_Pause && m_IsPlaying)
+		if (!m_Pause && m_IsPlaying && Event.current.type == EventType.Repaint)
 		{
 			m_Timer += Time.deltaTime;
 			// At most one frame advances per draw, and the timer reset drops any overshoot.
