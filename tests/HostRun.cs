@@ -41,7 +41,7 @@ namespace Game.Tests
 
 		public void Run(params string[] commands)
 		{
-			foreach (string command in commands)
+			foreach (string command in commands.SelectMany(c => c.Split('\n')))
 			{
 				Host.Program.Execute(command, Log);
 			}

@@ -11,8 +11,8 @@ namespace Game.Tests
 {
 	public class MenuTests : System.IDisposable
 	{
-		// The splash (two pictures) and the entry slide of the menu.
-		const string ToMainMenu = "frames 110";
+		// The splash (two pictures), the entry slide of the menu, and a click that closes the featured app.
+		const string ToMainMenu = "frames 110\nclick 1 1\nframes 3";
 		// A slide of the menu's animators and the 0.5 s input cooldown.
 		const string Slide = "frames 40";
 
@@ -91,7 +91,11 @@ namespace Game.Tests
 					pictures.AddRange(GUI.LastFrame.Select(i => i.Text).Where(t => t != null && t.StartsWith("<splash") && !pictures.Contains(t)));
 				}
 				Assert.Equal(new[] { "<splash0>", "<splash1>" }, pictures);
-				run.Run(ToMainMenu);
+				run.Run("frames 110");
+				// The featured app is open over the menu: the counter is hidden and a click only closes it.
+				Assert.False(Shows("006,000"));
+				Tap(run, "Achievements", Slide);
+				Assert.True(Shows("Mini-games"));
 				// MainMenuAnimSpeed plays the menu's slides at twice their speed.
 				Assert.All(GameObject.Find("BGAnimator").GetComponent<Animation>().Cast<AnimationState>(), state => Assert.Equal(2f, state.speed));
 				Assert.False(Data.ShowSplash());

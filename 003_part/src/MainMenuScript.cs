@@ -58,7 +58,7 @@ public class MainMenuScript : UnityEngine.MonoBehaviour {
 		bool pubNeeded = AllGameData.IsPubNeeded();
 		if (pubNeeded && AllGameData.ShowSplash()) {
 			UnityEngine.GameObject.Find("TapjoyManager").SendMessage("DisplayFeatureApp", UnityEngine.SendMessageOptions.DontRequireReceiver);
-			bFeatAppOpen = false;
+			bFeatAppOpen = true;
 		} else {
 			UnityEngine.GameObject.Find("TapjoyManager").SendMessage("DontDisplayFeatureApp", UnityEngine.SendMessageOptions.DontRequireReceiver);
 		}

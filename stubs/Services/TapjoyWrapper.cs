@@ -1,4 +1,4 @@
-// Stand-in for the Tapjoy offer-wall SDK wrapper (not the service): keeps a tap-points balance that only the game's own award/spend calls change; the offer wall and featured app are flags that stay open until closed; no offer is ever completed.
+// Stand-in for the Tapjoy offer-wall SDK wrapper (not the service): keeps a tap-points balance that only the game's own award/spend calls change; the offer wall and featured app are flags that stay open until closed (the featured app by a click); no offer is ever completed.
 using UnityEngine;
 
 // The component of the "TapjoyManager" GameObject.
@@ -37,7 +37,7 @@ public class TapjoyWrapper : MonoBehaviour
 		m_OfferWallOpen = false;
 	}
 
-	// Messages from MainMenuScript.Start: the featured app opens on a later frame, after the splash.
+	// Messages from MainMenuScript.Start: the featured app opens on a later frame, after the splash, and a click closes it.
 	public void DisplayFeatureApp()
 	{
 		m_FeatAppRequested = true;
@@ -65,6 +65,17 @@ public class TapjoyWrapper : MonoBehaviour
 			m_FeatAppRequested = false;
 			m_FeatAppOpen = true;
 			Debug.Log("[Tapjoy stand-in] featured app open");
+		}
+	}
+
+	// The featured app covers the screen: the player's next click or touch closes it as it is
+	// released, after the frame's scripts have seen it open.
+	void LateUpdate()
+	{
+		if (m_FeatAppOpen && Input.GetMouseButtonUp(0))
+		{
+			m_FeatAppOpen = false;
+			Debug.Log("[Tapjoy stand-in] featured app closed");
 		}
 	}
 
