@@ -892,9 +892,8 @@ public class SwimRunScore : MonoBehaviour
         //reset O2
         OxygenCounter = 100.0f;
 
-		// Everything is told to run at 1.0 here, not at the SpeedFactor just computed; the
-		// computed factor is only sent on the next speed step or phantom change.
-		BoadcastSpeedChange(1.0f);
+		// Everything is told to run at the SpeedFactor just computed.
+		BoadcastSpeedChange(SpeedFactor);
 	}
 	
 	/// <summary>
