@@ -11,6 +11,7 @@ public class AdvBuyBonusMenu : MonoBehaviour
 		AdventureData m_oAdvData;
 		TextManager m_oTexts;
 		bool m_Confirm = false;
+		int m_iConfirmLeftFrame = -1;
 
 		public enum NavigationBuyMenu
 		{
@@ -205,7 +206,7 @@ public class AdvBuyBonusMenu : MonoBehaviour
 					// Escape is read straight from Input instead of the GUI event, and OnGUI may
 					// run more than once a frame, so the close can be triggered by any of those
 					// passes.
-					if (GUI.Button (v4ItemTextPos, m_oTitleBG) || Input.GetKeyDown (KeyCode.Escape)) {
+					if (GUI.Button (v4ItemTextPos, m_oTitleBG) || (Input.GetKeyDown (KeyCode.Escape) && Time.frameCount != m_iConfirmLeftFrame)) {
 							m_oManager.PlayQuitSound ();
 							m_oManager.ClosePopupMenu (true);
 					}
@@ -263,6 +264,7 @@ public class AdvBuyBonusMenu : MonoBehaviour
 						if (GUI.Button (v4ItemTextPos, m_oTitleBG) || Input.GetKeyDown (KeyCode.Escape)) {
 								m_oManager.PlayBackSound ();
 								m_Confirm = false;
+								m_iConfirmLeftFrame = Time.frameCount;
 						}
 
 						GUI.color = Color.black;
