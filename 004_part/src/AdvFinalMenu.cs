@@ -214,7 +214,7 @@ public class AdvFinalMenu : MonoBehaviour
 					GUIUtility.ScaleAroundPivot(new Vector2(ScaleStar,ScaleStar),PosStar.center);
 					GUI.DrawTexture (PosStar,m_BoardStar);
 					// Undoes the pivot transform so later GUI drawing is not affected.
-					GUIUtility.ScaleAroundPivot(new Vector2(-1.0f*ScaleStar,-1.0f*ScaleStar),PosStar.center);
+					GUIUtility.ScaleAroundPivot(new Vector2(1.0f/ScaleStar,1.0f/ScaleStar),PosStar.center);
 					GUIUtility.RotateAroundPivot(ScaleStar*-360.0f, PosStar.center);
 				}
 			}
@@ -224,7 +224,7 @@ public class AdvFinalMenu : MonoBehaviour
 				GUIUtility.RotateAroundPivot(ScaleStar*360.0f, PosStar.center);
 				GUIUtility.ScaleAroundPivot(new Vector2(ScaleStar,ScaleStar),PosStar.center);
 				GUI.DrawTexture (PosStar,m_BoardStar);
-				GUIUtility.ScaleAroundPivot(new Vector2(-1.0f*ScaleStar,-1.0f*ScaleStar),PosStar.center);
+				GUIUtility.ScaleAroundPivot(new Vector2(1.0f/ScaleStar,1.0f/ScaleStar),PosStar.center);
 				GUIUtility.RotateAroundPivot(ScaleStar*-360.0f, PosStar.center);
 			}
 		}
@@ -234,7 +234,7 @@ public class AdvFinalMenu : MonoBehaviour
 			GUIUtility.RotateAroundPivot(ScaleStar*360.0f, PosStar.center);
 			GUIUtility.ScaleAroundPivot(new Vector2(ScaleStar,ScaleStar),PosStar.center);
 			GUI.DrawTexture (PosStar,m_BoardStar);
-			GUIUtility.ScaleAroundPivot(new Vector2(-1.0f*ScaleStar,-1.0f*ScaleStar),PosStar.center);
+			GUIUtility.ScaleAroundPivot(new Vector2(1.0f/ScaleStar,1.0f/ScaleStar),PosStar.center);
 			GUIUtility.RotateAroundPivot(ScaleStar*-360.0f, PosStar.center);
 		}
 		
