@@ -528,7 +528,7 @@ public class AdvImmunityResultUI : MonoBehaviour {
 		                                a_oGroupSize.y * 0.3f,
 		                                a_oGroupSize.y * 0.3f);
 
-		float X = Mathf.Max(0, a_oGroupPos.x - a_oGroupSize.y * 0.05f);
+		float X = 0;
 
 		Rect ReturnButtonRect = new Rect(X,
 										 a_oGroupSize.y * 0.65f,
