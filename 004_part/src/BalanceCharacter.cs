@@ -347,14 +347,14 @@ public class BalanceCharacter : MainGame
 		}
 
 		// Invert the move vector if the target is too close from the middle (only on axis that's needed).
-		if(Vector3.Distance(m_CurrentPos, m_StartPos) > 0.1f)
+		if(Vector3.Distance(m_CurrentPos, Vector3.zero) > 0.1f)
 		{
-			if(m_CurrentPos.x - m_StartPos.x > 0.0f)
+			if(m_CurrentPos.x > 0.0f)
 			{ move.x = Mathf.Abs(move.x); }
 			else
 			{ move.x = -1.0f * Mathf.Abs(move.x); }
 
-			if(m_CurrentPos.z - m_StartPos.z > 0.0f)
+			if(m_CurrentPos.z > 0.0f)
 			{ move.z = Mathf.Abs(move.z); }
 			else
 			{ move.z = -1.0f * Mathf.Abs(move.z); }
