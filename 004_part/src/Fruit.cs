@@ -111,7 +111,7 @@ public class Fruit : MonoBehaviour
 					m_FruitParts [i] = m_Transform.GetChild (i).gameObject;
 					m_FruitParts [i].rigidbody.isKinematic = true;
 					m_FruitParts [i].rigidbody.useGravity = false;
-					m_StartPosParts[i] = m_FruitParts[i].transform.localPosition - m_Transform.localPosition;
+					m_StartPosParts[i] = m_FruitParts[i].transform.localPosition;
 				}
 			}
 			m_Effect.gameObject.active = false;
