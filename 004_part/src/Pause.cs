@@ -195,6 +195,7 @@ public class Pause : MonoBehaviour
 			if(m_WaitInputClear == 0f && m_InputManagerPC.hasBeenPress((uint)PauseNavigation.Back) != 0)
 			{
 				m_WaitInputClear = 0.5f;
+				m_WaitInputReturn = 0.5f;
 				m_SoundPause.Play();
                 
 				m_OnPause = true;
