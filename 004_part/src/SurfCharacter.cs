@@ -271,6 +271,7 @@ public class SurfCharacter : MainGame
 		m_BonusStarfish = false;
 		m_TimerBonusStarfish = 0;
 		m_ShowCharacter = true;
+		m_Renderer.enabled = m_ShowCharacter;
 		m_TimeBlink = 0;
 		
 		m_TimerCollide = 0;
