@@ -27,6 +27,7 @@ public class TJFeaturedAppTester : MonoBehaviour
 				if(!m_TJWrapper.isFeatAppOpen())
 				{
 					m_bNeedClose = false;
+					timer = 0;
 					gameObject.SendMessage("FeatAppIsClose");
 				}
 			}
