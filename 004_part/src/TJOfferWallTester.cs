@@ -4,6 +4,7 @@ public class TJOfferWallTester : MonoBehaviour {
 	
 	private TapjoyWrapper m_TJWrapper;
 	private bool m_bNeedClose = false;
+	private bool m_bSeenOpen = false;
 	
 	// Use this for initialization
 	void Awake () 
@@ -26,9 +27,14 @@ public class TJOfferWallTester : MonoBehaviour {
 		{
 			// The close message is sent once, on the frame the wall is first seen closed after
 			// being open.
-			if(!m_TJWrapper.isOfferWallOpen())
+			if(m_TJWrapper.isOfferWallOpen())
+			{
+				m_bSeenOpen = true;
+			}
+			else if(m_bSeenOpen)
 			{
 				m_bNeedClose = false;
+				m_bSeenOpen = false;
 				this.gameObject.SendMessage("OfferWallIsClose");
 			}
 		}
@@ -37,6 +43,7 @@ public class TJOfferWallTester : MonoBehaviour {
 			if(m_TJWrapper.isOfferWallOpen())
 			{
 				m_bNeedClose = true;
+				m_bSeenOpen = true;
 			}
 		}
 	}
@@ -45,5 +52,6 @@ public class TJOfferWallTester : MonoBehaviour {
 	{
 		// Lets a caller arm the close check before the wrapper reports the wall as open.
 		m_bNeedClose = true;
+		m_bSeenOpen = false;
 	}
 }
