@@ -384,13 +384,26 @@ namespace Game.Tests
 			}
 		}
 
-		[Fact]
-		public void TheLastLevelPaysThePearlsAndTheBonus()
+		[Theory]
+		[InlineData(0)]
+		[InlineData(3)]
+		public void TheLastLevelPaysThePearlsAndTheBonus(int retries)
 		{
 			using (HostRun run = Start("Throw", adventure: true, platform: RuntimePlatform.Android))
 			{
 				ClickOn(run, "button", "");
 				ThrowGame game = HostRun.Find<ThrowGame>("ThrowGame");
+				// A win after every retry is used still ends on the completion bonus.
+				for (int retry = 0; retry < retries; retry++)
+				{
+					for (int i = 0; i < 3; i++)
+					{
+						Throw(run, 20f, 0.5f);
+						run.Run("frames 40");
+					}
+					run.Run("frames 200");
+					ClickOn(run, "button", "Yes");
+				}
 				foreach (float[] level in new[] { new[] { 30f, 45f }, new[] { 20f, 45f }, new[] { 60f, 30f } })
 				{
 					foreach (float angle in level)

@@ -270,10 +270,10 @@ public class ThrowGame : MainGame
 		{
 			m_Coconuts[i].gameObject.active = true;
 		}
-		InitCoconut();
-
 		// current init
 		m_IdCurrentThrow		= 0;
+		InitCoconut();
+
 		m_IdThrown				= 0;
 		m_NbPearlCurrentLevel	= 0;
 		m_CurrentNbPearls		= 0;
@@ -923,8 +923,8 @@ public class ThrowGame : MainGame
 			case THROW_STATE.FINAL_RESULT:
 			{
 				// FINAL_RESULT means either all levels are finished or a loss with no retries
-				// left. The retry count decides which screen appears.
-				if ( m_NbRetry < NB_MAX_RETRY )
+				// left. A win or the retry count decides which screen appears.
+				if ( m_Won || m_NbRetry < NB_MAX_RETRY )
 				{
 					DrawFinalResult();
 				}
@@ -1081,15 +1081,18 @@ public class ThrowGame : MainGame
 			}
 			else
 			{
-				// The completion bonus is given only when the run ends without running out of
-				// retries.
-				if ( m_NbRetry < NB_MAX_RETRY )
+				// The completion bonus is given when the run ends in a win or without running
+				// out of retries.
+				if ( m_Won || m_NbRetry < NB_MAX_RETRY )
 				{
 					m_NbPearls += BONUS_END;
 				}
 
-				// save diamond
-				m_GlobalData.AddDiamond((uint) m_NbPearls);
+				if ( m_GlobalData )
+				{
+					// save diamond
+					m_GlobalData.AddDiamond((uint) m_NbPearls);
+				}
 
 				// disable sleepMode
 				Screen.sleepTimeout = SleepTimeout.SystemSetting;
