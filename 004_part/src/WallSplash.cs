@@ -42,6 +42,8 @@ public class WallSplash : MonoBehaviour
 	//cast the splash with all the variables needed
 	public void StartSplash(Vector2 direction, Vector3 position)
     {
+        if (m_StartSplash && m_CurrentPlane == 1)
+            m_Transform.Rotate(0, -m_Angle, 0);
         m_StartSplash = true;
         m_TimerFadeSplash = 0;
         m_Angle = 0;
