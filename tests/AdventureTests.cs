@@ -1,4 +1,4 @@
-// Issue 8: the adventure mode, started as the menu starts it and played through the "Adventure"
+// The adventure mode, started as the menu starts it and played through the "Adventure"
 // scene the host builds.
 using System;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// Issue 4: the loading scene, the shared mini-game layer (MainGame, Pause), Balance and Throw, as
+// The loading scene, the shared mini-game layer (MainGame, Pause), Balance and Throw, as
 // the host's "Empty", "Balance" and "Throw" scenes join them.
 using System.Linq;
 using System.Text.RegularExpressions;

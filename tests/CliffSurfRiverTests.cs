@@ -1,4 +1,4 @@
-// Issue 6: cliff jumping, surf and river crossing, as the host's "CliffJumping", "Surf" and
+// Cliff jumping, surf and river crossing, as the host's "CliffJumping", "Surf" and
 // "RiverCrossing" scenes join them.
 using System.Text.RegularExpressions;
 using UnityEngine;

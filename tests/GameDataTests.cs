@@ -1,4 +1,4 @@
-// Issue 2: GameData, TextManager and CharacterCarac as the host's "GameData" scene joins them.
+// GameData, TextManager and CharacterCarac as the host's "GameData" scene joins them.
 using System.IO;
 using UnityEngine;
 using Xunit;

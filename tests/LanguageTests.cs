@@ -1,4 +1,4 @@
-// Issue 9: the texts in the five languages, as the GameData object's TextManager loads them.
+// The texts in the five languages, as the GameData object's TextManager loads them.
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml;

@@ -1,4 +1,4 @@
-// Issue 3: the main menu and its screens, driven through the host's "Boot" and "MainMenu" scenes
+// The main menu and its screens, driven through the host's "Boot" and "MainMenu" scenes
 // by keys on the desktop and by taps on the phone.
 using System.Globalization;
 using System.IO;
