@@ -365,13 +365,13 @@ public class GameData : MonoBehaviour
 					achievementTmpTexture = AchievementScreens[CurrentShowAchievement];
 					achievementTmpText = AchievementText;
 				}
-				var newRect = new UnityEngine.Vector2((UnityEngine.Screen.width - AcheivementScreenSize.x) / 2f, UnityEngine.Screen.height - AcheivementScreenSize.y);
+				var bannerPos = new UnityEngine.Vector2((UnityEngine.Screen.width - AcheivementScreenSize.x) / 2f, UnityEngine.Screen.height - AcheivementScreenSize.y);
 				var UpValue = UnityEngine.Screen.height * AchievementAnimator.transform.localPosition.x;
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(newRect.x, newRect.y - UpValue, AcheivementScreenSize.x, AcheivementScreenSize.y), AchievementBg);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(bannerPos.x, bannerPos.y - UpValue, AcheivementScreenSize.x, AcheivementScreenSize.y), AchievementBg);
 				// The icon width is the banner width divided by 4.16 again, which equals the
 				// banner height, so the icon is square. The label fills the remaining width.
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(newRect.x, newRect.y - UpValue, AcheivementScreenSize.x / 4.16f, AcheivementScreenSize.y), achievementTmpTexture);
-				UnityEngine.GUI.Label(new UnityEngine.Rect((newRect.x + AcheivementScreenSize.x / 4.16f), (newRect.y - UpValue), (AcheivementScreenSize.x - (AcheivementScreenSize.x / 4.16f)), AcheivementScreenSize.y), achievementTmpText, AchievementTextStyle);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(bannerPos.x, bannerPos.y - UpValue, AcheivementScreenSize.x / 4.16f, AcheivementScreenSize.y), achievementTmpTexture);
+				UnityEngine.GUI.Label(new UnityEngine.Rect((bannerPos.x + AcheivementScreenSize.x / 4.16f), (bannerPos.y - UpValue), (AcheivementScreenSize.x - (AcheivementScreenSize.x / 4.16f)), AcheivementScreenSize.y), achievementTmpText, AchievementTextStyle);
 			}
 			else
 			{
