@@ -570,25 +570,25 @@ public class GameData : MonoBehaviour
 		{
 			return false;
 		}
-		var Stry = default(HScoreStruct);
+		var entry = default(HScoreStruct);
 		var i = default(uint);
-		Stry = (HScoreStruct)MG01_AllScores[0];
+		entry = (HScoreStruct)MG01_AllScores[0];
 		// Index 0 is the lowest entry, so a new score replaces it and is then sorted into place.
 		// Equal scores replace the lowest entry too, so the newest run wins ties. The float score
 		// is truncated to an int.
-		if (newScore >= Stry.Score)
+		if (newScore >= entry.Score)
 		{
-			Stry.Score = (int)newScore;
-			Stry.Name = PlayerName;
-			MG01_AllScores[0] = Stry;
+			entry.Score = (int)newScore;
+			entry.Name = PlayerName;
+			MG01_AllScores[0] = entry;
 			SortHScoreArray(MG01_AllScores);
 			// The whole table is rewritten, because sorting may have moved every slot. There is no
 			// explicit Save here, but SetBestScore saves when the best score is also beaten.
 			for (i = 0u; i < 5; i += 1)
 			{
-				Stry = (HScoreStruct)MG01_AllScores[(int)i];
-				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("MG01AllScore", i.ToString()), Stry.Score);
-				UnityEngine.PlayerPrefs.SetString(RuntimeServices.op_Addition("MG01AllScoreName", i.ToString()), Stry.Name);
+				entry = (HScoreStruct)MG01_AllScores[(int)i];
+				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("MG01AllScore", i.ToString()), entry.Score);
+				UnityEngine.PlayerPrefs.SetString(RuntimeServices.op_Addition("MG01AllScoreName", i.ToString()), entry.Name);
 			}
 		}
 		// The best score is tracked separately from the table and also accepts ties, so the method
@@ -634,20 +634,20 @@ public class GameData : MonoBehaviour
 		{
 			return false;
 		}
-		var Stry = default(HScoreStruct);
+		var entry = default(HScoreStruct);
 		var i = default(uint);
-		Stry = (HScoreStruct)MG02_AllScores[0];
-		if (newScore >= Stry.Score)
+		entry = (HScoreStruct)MG02_AllScores[0];
+		if (newScore >= entry.Score)
 		{
-			Stry.Score = (int)newScore;
-			Stry.Name = PlayerName;
-			MG02_AllScores[0] = Stry;
+			entry.Score = (int)newScore;
+			entry.Name = PlayerName;
+			MG02_AllScores[0] = entry;
 			SortHScoreArray(MG02_AllScores);
 			for (i = 0u; i < 5; i += 1)
 			{
-				Stry = (HScoreStruct)MG02_AllScores[(int)i];
-				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("MG02AllScore", i.ToString()), Stry.Score);
-				UnityEngine.PlayerPrefs.SetString(RuntimeServices.op_Addition("MG02AllScoreName", i.ToString()), Stry.Name);
+				entry = (HScoreStruct)MG02_AllScores[(int)i];
+				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("MG02AllScore", i.ToString()), entry.Score);
+				UnityEngine.PlayerPrefs.SetString(RuntimeServices.op_Addition("MG02AllScoreName", i.ToString()), entry.Name);
 			}
 		}
 		if (newScore >= MG02_BestScore)
@@ -691,20 +691,20 @@ public class GameData : MonoBehaviour
 		{
 			return false;
 		}
-		var Stry = default(HScoreStruct);
+		var entry = default(HScoreStruct);
 		var i = default(uint);
-		Stry = (HScoreStruct)MG03_AllScores[0];
-		if (newScore >= Stry.Score)
+		entry = (HScoreStruct)MG03_AllScores[0];
+		if (newScore >= entry.Score)
 		{
-			Stry.Score = (int)newScore;
-			Stry.Name = PlayerName;
-			MG03_AllScores[0] = Stry;
+			entry.Score = (int)newScore;
+			entry.Name = PlayerName;
+			MG03_AllScores[0] = entry;
 			SortHScoreArray(MG03_AllScores);
 			for (i = 0u; i < 5; i += 1)
 			{
-				Stry = (HScoreStruct)MG03_AllScores[(int)i];
-				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("MG03AllScore", i.ToString()), Stry.Score);
-				UnityEngine.PlayerPrefs.SetString(RuntimeServices.op_Addition("MG03AllScoreName", i.ToString()), Stry.Name);
+				entry = (HScoreStruct)MG03_AllScores[(int)i];
+				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("MG03AllScore", i.ToString()), entry.Score);
+				UnityEngine.PlayerPrefs.SetString(RuntimeServices.op_Addition("MG03AllScoreName", i.ToString()), entry.Name);
 			}
 		}
 		if (newScore >= MG03_BestScore)
@@ -748,20 +748,20 @@ public class GameData : MonoBehaviour
 		{
 			return false;
 		}
-		var Stry = default(HScoreStruct);
+		var entry = default(HScoreStruct);
 		var i = default(uint);
-		Stry = (HScoreStruct)MG04_AllScores[0];
-		if (newScore >= Stry.Score)
+		entry = (HScoreStruct)MG04_AllScores[0];
+		if (newScore >= entry.Score)
 		{
-			Stry.Score = (int)newScore;
-			Stry.Name = PlayerName;
-			MG04_AllScores[0] = Stry;
+			entry.Score = (int)newScore;
+			entry.Name = PlayerName;
+			MG04_AllScores[0] = entry;
 			SortHScoreArray(MG04_AllScores);
 			for (i = 0u; i < 5; i += 1)
 			{
-				Stry = (HScoreStruct)MG04_AllScores[(int)i];
-				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("MG04AllScore", i.ToString()), Stry.Score);
-				UnityEngine.PlayerPrefs.SetString(RuntimeServices.op_Addition("MG04AllScoreName", i.ToString()), Stry.Name);
+				entry = (HScoreStruct)MG04_AllScores[(int)i];
+				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("MG04AllScore", i.ToString()), entry.Score);
+				UnityEngine.PlayerPrefs.SetString(RuntimeServices.op_Addition("MG04AllScoreName", i.ToString()), entry.Name);
 			}
 		}
 		if (newScore >= MG04_BestScore)
@@ -805,20 +805,20 @@ public class GameData : MonoBehaviour
 		{
 			return false;
 		}
-		var Stry = default(HScoreStruct);
+		var entry = default(HScoreStruct);
 		var i = default(uint);
-		Stry = (HScoreStruct)MG05_AllScores[0];
-		if (newScore >= Stry.Score)
+		entry = (HScoreStruct)MG05_AllScores[0];
+		if (newScore >= entry.Score)
 		{
-			Stry.Score = (int)newScore;
-			Stry.Name = PlayerName;
-			MG05_AllScores[0] = Stry;
+			entry.Score = (int)newScore;
+			entry.Name = PlayerName;
+			MG05_AllScores[0] = entry;
 			SortHScoreArray(MG05_AllScores);
 			for (i = 0u; i < 5; i += 1)
 			{
-				Stry = (HScoreStruct)MG05_AllScores[(int)i];
-				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("MG05AllScore", i.ToString()), Stry.Score);
-				UnityEngine.PlayerPrefs.SetString(RuntimeServices.op_Addition("MG05AllScoreName", i.ToString()), Stry.Name);
+				entry = (HScoreStruct)MG05_AllScores[(int)i];
+				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("MG05AllScore", i.ToString()), entry.Score);
+				UnityEngine.PlayerPrefs.SetString(RuntimeServices.op_Addition("MG05AllScoreName", i.ToString()), entry.Name);
 			}
 		}
 		if (newScore >= MG05_BestScore)
@@ -862,20 +862,20 @@ public class GameData : MonoBehaviour
 		{
 			return false;
 		}
-		var Stry = default(HScoreStruct);
+		var entry = default(HScoreStruct);
 		var i = default(uint);
-		Stry = (HScoreStruct)MG06_AllScores[0];
-		if (newScore >= Stry.Score)
+		entry = (HScoreStruct)MG06_AllScores[0];
+		if (newScore >= entry.Score)
 		{
-			Stry.Score = (int)newScore;
-			Stry.Name = PlayerName;
-			MG06_AllScores[0] = Stry;
+			entry.Score = (int)newScore;
+			entry.Name = PlayerName;
+			MG06_AllScores[0] = entry;
 			SortHScoreArray(MG06_AllScores);
 			for (i = 0u; i < 5; i += 1)
 			{
-				Stry = (HScoreStruct)MG06_AllScores[(int)i];
-				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("MG06AllScore", i.ToString()), Stry.Score);
-				UnityEngine.PlayerPrefs.SetString(RuntimeServices.op_Addition("MG06AllScoreName", i.ToString()), Stry.Name);
+				entry = (HScoreStruct)MG06_AllScores[(int)i];
+				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("MG06AllScore", i.ToString()), entry.Score);
+				UnityEngine.PlayerPrefs.SetString(RuntimeServices.op_Addition("MG06AllScoreName", i.ToString()), entry.Name);
 			}
 		}
 		if (newScore >= MG06_BestScore)
@@ -919,20 +919,20 @@ public class GameData : MonoBehaviour
 		{
 			return false;
 		}
-		var Stry = default(HScoreStruct);
+		var entry = default(HScoreStruct);
 		var i = default(uint);
-		Stry = (HScoreStruct)MG07_AllScores[0];
-		if (newScore >= Stry.Score)
+		entry = (HScoreStruct)MG07_AllScores[0];
+		if (newScore >= entry.Score)
 		{
-			Stry.Score = (int)newScore;
-			Stry.Name = PlayerName;
-			MG07_AllScores[0] = Stry;
+			entry.Score = (int)newScore;
+			entry.Name = PlayerName;
+			MG07_AllScores[0] = entry;
 			SortHScoreArray(MG07_AllScores);
 			for (i = 0u; i < 5; i += 1)
 			{
-				Stry = (HScoreStruct)MG07_AllScores[(int)i];
-				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("MG07AllScore", i.ToString()), Stry.Score);
-				UnityEngine.PlayerPrefs.SetString(RuntimeServices.op_Addition("MG07AllScoreName", i.ToString()), Stry.Name);
+				entry = (HScoreStruct)MG07_AllScores[(int)i];
+				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("MG07AllScore", i.ToString()), entry.Score);
+				UnityEngine.PlayerPrefs.SetString(RuntimeServices.op_Addition("MG07AllScoreName", i.ToString()), entry.Name);
 			}
 		}
 		if (newScore >= MG07_BestScore)
@@ -976,20 +976,20 @@ public class GameData : MonoBehaviour
 		{
 			return false;
 		}
-		var Stry = default(HScoreStruct);
+		var entry = default(HScoreStruct);
 		var i = default(uint);
-		Stry = (HScoreStruct)MG08_AllScores[0];
-		if (newScore >= Stry.Score)
+		entry = (HScoreStruct)MG08_AllScores[0];
+		if (newScore >= entry.Score)
 		{
-			Stry.Score = (int)newScore;
-			Stry.Name = PlayerName;
-			MG08_AllScores[0] = Stry;
+			entry.Score = (int)newScore;
+			entry.Name = PlayerName;
+			MG08_AllScores[0] = entry;
 			SortHScoreArray(MG08_AllScores);
 			for (i = 0u; i < 5; i += 1)
 			{
-				Stry = (HScoreStruct)MG08_AllScores[(int)i];
-				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("MG08AllScore", i.ToString()), Stry.Score);
-				UnityEngine.PlayerPrefs.SetString(RuntimeServices.op_Addition("MG08AllScoreName", i.ToString()), Stry.Name);
+				entry = (HScoreStruct)MG08_AllScores[(int)i];
+				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("MG08AllScore", i.ToString()), entry.Score);
+				UnityEngine.PlayerPrefs.SetString(RuntimeServices.op_Addition("MG08AllScoreName", i.ToString()), entry.Name);
 			}
 		}
 		if (newScore >= MG08_BestScore)
