@@ -114,22 +114,22 @@ public class GameData : MonoBehaviour
 	/// five entries and that indices 1 to 4 are already sorted. It stops at the first neighbour the
 	/// entry does not beat.
 	/// </summary>
-	public virtual void SortHScoreArray(UnityScript.Lang.Array someArray)
+	public virtual void SortHScoreArray(UnityScript.Lang.Array scoreTable)
 	{
 		var isDone = false;
 		var i = 1;
-		var someObject1 = default(HScoreStruct);
-		var someObject2 = default(HScoreStruct);
+		var entry = default(HScoreStruct);
+		var nextEntry = default(HScoreStruct);
 		// For example, with scores 10, 20, 30, 40, 50 and a new 35 written at index 0, the entry
 		// swaps past 20 and 30 and stops before 40, giving 20, 30, 35, 40, 50.
 		while (!isDone && i < 5)
 		{
-			someObject1 = (HScoreStruct)someArray[i - 1];
-			someObject2 = (HScoreStruct)someArray[i];
-			if (someObject1.BestThan(someObject2))
+			entry = (HScoreStruct)scoreTable[i - 1];
+			nextEntry = (HScoreStruct)scoreTable[i];
+			if (entry.BestThan(nextEntry))
 			{
-				someArray[i] = someObject1;
-				someArray[i - 1] = someObject2;
+				scoreTable[i] = entry;
+				scoreTable[i - 1] = nextEntry;
 				i++;
 			}
 			else
