@@ -1046,7 +1046,7 @@ public class GameData : MonoBehaviour
 	/// </summary>
 	public virtual void RelockAchievement()
 	{
-		for (var i = 0; i < ((System.Array)(AllAchievement)).Length; i++)
+		for (var i = 0; i < AllAchievement.Length; i++)
 		{
 			AllAchievement[i] = false;
 			UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition("ACH", i.ToString()), 0);
