@@ -1230,12 +1230,9 @@ public class GameData : MonoBehaviour
 			{
 				message = "StopMute";
 			}
-			var i = 0;
-			var goArrayLocal = go;
-			for (var goArrayLocalLength = ((System.Array)(goArrayLocal)).Length; i < goArrayLocalLength; i++)
+			for (var i = 0; i < go.Length; i++)
 			{
-				var go_1 = goArrayLocal[i];
-				go_1.SendMessage(message);
+				go[i].SendMessage(message);
 			}
 		}
 	}
