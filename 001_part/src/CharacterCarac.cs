@@ -39,9 +39,9 @@ public class CharacterCarac : MonoBehaviour
 		XmlNodeList BaseNodeList = xmlDoc.ChildNodes;
 		foreach (XmlNode Node in BaseNodeList)
 		{
-			foreach (XmlNode ChildNodeList in Node)
+			foreach (XmlNode ChildNode in Node)
 			{
-				XmlAttributeCollection Attrib = ChildNodeList.Attributes;
+				XmlAttributeCollection Attrib = ChildNode.Attributes;
 				string HealthCarac = string.Empty;
 				string SocialCarac = string.Empty;
 				string Id = string.Empty;
