@@ -67,11 +67,11 @@ public class CharacterCarac : MonoBehaviour
 				AddEntry(Id, Convert.ToInt32(HealthCarac), Convert.ToInt32(SocialCarac));
 			}
 		}
-		PlayerLevel[0] = PlayerPrefs.GetInt("RobertLevel", 0);
-		PlayerLevel[1] = PlayerPrefs.GetInt("BenjaminLevel", 0);
-		PlayerLevel[2] = PlayerPrefs.GetInt("SoniaLevel", 0);
-		PlayerLevel[3] = PlayerPrefs.GetInt("ThomasLevel", 0);
-		PlayerLevel[4] = PlayerPrefs.GetInt("StephanieLevel", 0);
+		PlayerLevel[(int)Character.Robert] = PlayerPrefs.GetInt("RobertLevel", 0);
+		PlayerLevel[(int)Character.Benjamin] = PlayerPrefs.GetInt("BenjaminLevel", 0);
+		PlayerLevel[(int)Character.Sonia] = PlayerPrefs.GetInt("SoniaLevel", 0);
+		PlayerLevel[(int)Character.Thomas] = PlayerPrefs.GetInt("ThomasLevel", 0);
+		PlayerLevel[(int)Character.Stephanie] = PlayerPrefs.GetInt("StephanieLevel", 0);
 	}
 	
 	/// <summary>
@@ -82,23 +82,23 @@ public class CharacterCarac : MonoBehaviour
 		int ReturnValue = 0;
 		if (Id.Contains("Robert"))
 		{
-			ReturnValue = 0;
+			ReturnValue = (int)Character.Robert;
 		}
 		else if (Id.Contains("Benjamin"))
 		{
-			ReturnValue = 1;
+			ReturnValue = (int)Character.Benjamin;
 		}
 		else if (Id.Contains("Sonia"))
 		{
-			ReturnValue = 2;
+			ReturnValue = (int)Character.Sonia;
 		}
 		else if (Id.Contains("Thomas"))
 		{
-			ReturnValue = 3;
+			ReturnValue = (int)Character.Thomas;
 		}
 		else if (Id.Contains("Stephanie"))
 		{
-			ReturnValue = 4;
+			ReturnValue = (int)Character.Stephanie;
 		}
 		return ReturnValue;
 	}
@@ -201,11 +201,11 @@ public class CharacterCarac : MonoBehaviour
 		int CharacterIndex = IdToIndex(perso);
 		PlayerLevel[CharacterIndex] = Level;
 		// All five levels are rewritten under the same keys that Awake reads.
-		PlayerPrefs.SetInt("RobertLevel", PlayerLevel[0]);
-		PlayerPrefs.SetInt("BenjaminLevel", PlayerLevel[1]);
-		PlayerPrefs.SetInt("SoniaLevel", PlayerLevel[2]);
-		PlayerPrefs.SetInt("ThomasLevel", PlayerLevel[3]);
-		PlayerPrefs.SetInt("StephanieLevel", PlayerLevel[4]);
+		PlayerPrefs.SetInt("RobertLevel", PlayerLevel[(int)Character.Robert]);
+		PlayerPrefs.SetInt("BenjaminLevel", PlayerLevel[(int)Character.Benjamin]);
+		PlayerPrefs.SetInt("SoniaLevel", PlayerLevel[(int)Character.Sonia]);
+		PlayerPrefs.SetInt("ThomasLevel", PlayerLevel[(int)Character.Thomas]);
+		PlayerPrefs.SetInt("StephanieLevel", PlayerLevel[(int)Character.Stephanie]);
 		PlayerPrefs.Save();
 	}
 	
@@ -219,11 +219,11 @@ public class CharacterCarac : MonoBehaviour
 		}
 		// Checked on every call, so once all five are at 3 the achievement message is sent again
 		// each time.
-		if (PlayerLevel[0] == 3 && 
-			PlayerLevel[1] == 3 && 
-			PlayerLevel[2] == 3 && 
-			PlayerLevel[3] == 3 && 
-			PlayerLevel[4] == 3)
+		if (PlayerLevel[(int)Character.Robert] == 3 && 
+			PlayerLevel[(int)Character.Benjamin] == 3 && 
+			PlayerLevel[(int)Character.Sonia] == 3 && 
+			PlayerLevel[(int)Character.Thomas] == 3 && 
+			PlayerLevel[(int)Character.Stephanie] == 3)
 		{
 			uint Achievement = 12u;
 			// SendMessage requires a receiver by default and logs an error if no UnlockAchievement
