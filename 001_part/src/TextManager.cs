@@ -98,19 +98,19 @@ public class TextManager : MonoBehaviour
 		doc.XmlResolver = null;
 		doc.LoadXml(LocText.ToString());
 		
-		XmlNodeList LevelNodeList = doc.ChildNodes;
-		foreach( XmlNode parentNode in LevelNodeList)
+		XmlNodeList RootNodeList = doc.ChildNodes;
+		foreach( XmlNode parentNode in RootNodeList)
 		{
 			foreach( XmlNode childNode in parentNode)
 			{
-				XmlAttributeCollection node_val = childNode.Attributes;
+				XmlAttributeCollection attributes = childNode.Attributes;
 				
 				string id = string.Empty;
 				string text = string.Empty;
 				
 				// The "id" attribute is the key; any other attribute becomes the text, and the
 				// last one wins.
-				foreach(XmlAttribute attribut_val in node_val)
+				foreach(XmlAttribute attribut_val in attributes)
 				{
 					if ( attribut_val.LocalName == "id")
 					{
@@ -185,10 +185,10 @@ public class TextManager : MonoBehaviour
 		
 		// The computed size doubles as an index into the skin's custom styles; EightyOut falls
 		// through to index 0.
-		GUIStyle text = new GUIStyle( GUI.skin.customStyles[computedFont]);
-		text.alignment = a_eAlign;
+		GUIStyle style = new GUIStyle( GUI.skin.customStyles[computedFont]);
+		style.alignment = a_eAlign;
 		
-		return text;
+		return style;
 	}
 	
 	int ComputeSurvivantFontSize(int a_fStringLength, float a_fMaxSize)
@@ -242,7 +242,7 @@ public class TextManager : MonoBehaviour
 	public void GameDataRequireStyle()
 	{
 		// Room for 16 characters in 37.5% of the screen width, e.g. 480 px at 1280.
-		GUIStyle notifGameDataText = GetStyleForSize(FontType.Survivant, TextAnchor.MiddleCenter, 16, Screen.width*0.5f * 0.75f);
+		GUIStyle notifGameDataStyle = GetStyleForSize(FontType.Survivant, TextAnchor.MiddleCenter, 16, Screen.width*0.5f * 0.75f);
 		string notifUnlockText = GetLocText("Ach_Unlock");
 		string notifObjText = GetLocText("Ach_ObjComplete");
 	
@@ -255,6 +255,6 @@ public class TextManager : MonoBehaviour
 							notifObjText);
 		
 		gameObject.SendMessage("RecieveStyleFromTextManager",
-							notifGameDataText);
+							notifGameDataStyle);
 	}
 }
