@@ -25,9 +25,9 @@ public class QualityManagement : MonoBehaviour {
 		// Takes the first space-separated word containing a digit or dot, so "Android OS 2.3.4"
 		// yields "2.3.4".
 		Regex regexObj = new Regex(@"[\d\.]+");
-		foreach (string i in words) {
-			if (regexObj.IsMatch(i)) {
-				return i;
+		foreach (string word in words) {
+			if (regexObj.IsMatch(word)) {
+				return word;
 			}
 		}
 		return "null";
