@@ -118,7 +118,8 @@ namespace UnityEngine
 		{
 			get
 			{
-				Material first = material;
+				// Reading material first makes this renderer's own copies.
+				_ = material;
 				return sharedMaterials;
 			}
 			set
