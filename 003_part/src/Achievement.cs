@@ -512,61 +512,61 @@ public class Achievement : MonoBehaviour
 	}
 	public virtual string GetAchievementText ()
 	{
-		string AchievementName = string.Empty;
+		string AchievementText = string.Empty;
 		switch (CurrentAchievement) {
 		case AchievementMenuState.ACH0:
-			AchievementName = AllText.GetLocText("ACH00Text");
+			AchievementText = AllText.GetLocText("ACH00Text");
 			break;
 		case AchievementMenuState.ACH1:
-			AchievementName = AllText.GetLocText("ACH01Text");
+			AchievementText = AllText.GetLocText("ACH01Text");
 			break;
 		case AchievementMenuState.ACH2:
-			AchievementName = AllText.GetLocText("ACH02Text");
+			AchievementText = AllText.GetLocText("ACH02Text");
 			break;
 		case AchievementMenuState.ACH3:
-			AchievementName = AllText.GetLocText("ACH03Text");
+			AchievementText = AllText.GetLocText("ACH03Text");
 			break;
 		case AchievementMenuState.ACH4:
-			AchievementName = AllText.GetLocText("ACH04Text");
+			AchievementText = AllText.GetLocText("ACH04Text");
 			break;
 		case AchievementMenuState.ACH5:
-			AchievementName = AllText.GetLocText("ACH05Text");
+			AchievementText = AllText.GetLocText("ACH05Text");
 			break;
 		case AchievementMenuState.ACH6:
 			// The second argument is a value passed along with the localized text. Titles and
 			// texts are looked up by key, and a state with no case returns an empty string.
-			AchievementName = AllText.GetLocText("ACH06Text", "4");
+			AchievementText = AllText.GetLocText("ACH06Text", "4");
 			break;
 		case AchievementMenuState.ACH7:
-			AchievementName = AllText.GetLocText("ACH07Text", "2");
+			AchievementText = AllText.GetLocText("ACH07Text", "2");
 			break;
 		case AchievementMenuState.ACH8:
-			AchievementName = AllText.GetLocText("ACH08Text", "20");
+			AchievementText = AllText.GetLocText("ACH08Text", "20");
 			break;
 		case AchievementMenuState.ACH9:
-			AchievementName = AllText.GetLocText("ACH09Text", "6");
+			AchievementText = AllText.GetLocText("ACH09Text", "6");
 			break;
 		case AchievementMenuState.ACH10:
-			AchievementName = AllText.GetLocText("ACH10Text", "1000");
+			AchievementText = AllText.GetLocText("ACH10Text", "1000");
 			break;
 		case AchievementMenuState.ACH11:
-			AchievementName = AllText.GetLocText("ACH11Text", "1");
+			AchievementText = AllText.GetLocText("ACH11Text", "1");
 			break;
 		case AchievementMenuState.ACH12:
-			AchievementName = AllText.GetLocText("ACH16Text");
+			AchievementText = AllText.GetLocText("ACH16Text");
 			break;
 		case AchievementMenuState.ACH13:
-			AchievementName = AllText.GetLocText("ACH13Text");
+			AchievementText = AllText.GetLocText("ACH13Text");
 			break;
 		case AchievementMenuState.ACH14:
-			AchievementName = AllText.GetLocText("ACH14Text");
+			AchievementText = AllText.GetLocText("ACH14Text");
 			break;
 		case AchievementMenuState.ACH15:
-			AchievementName = AllText.GetLocText("ACH15Text");
+			AchievementText = AllText.GetLocText("ACH15Text");
 			break;
 		}
 
-		return AchievementName;
+		return AchievementText;
 	}
 
    public virtual void DrawBackNextButton ()
