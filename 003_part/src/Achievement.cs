@@ -623,31 +623,31 @@ public class Achievement : MonoBehaviour
             GameObject InputManager = GameObject.Find("InputManager");
             inputManager InputMgr = (inputManager)InputManager.GetComponent(typeof(inputManager));
             //Close 
-            if(InputMgr.hasBeenPress(5u) != 0) {
+            if(InputMgr.hasBeenPress((uint)MenuAchievementNavigation.Back) != 0) {
 				BackSound.audio.Play();
 				BeginAnimationLeave();
 				TargetMenuState = MainMenuState.Main;
             }else{
                //Go Up
-               if(InputMgr.hasBeenPress(0u) != 0) {
+               if(InputMgr.hasBeenPress((uint)MenuAchievementNavigation.Up) != 0) {
                   SelectSound.audio.Play();
                   CurrentAchievement = NextOnUp;
                   WaitInputClear = 0.5f;
                }
                //Go Down
-               else if(InputMgr.hasBeenPress(1u) != 0) {
+               else if(InputMgr.hasBeenPress((uint)MenuAchievementNavigation.Down) != 0) {
                   SelectSound.audio.Play();
                   CurrentAchievement = NextOnDown;
                   WaitInputClear = 0.5f;
                }
                //Go Right 
-               else if(InputMgr.hasBeenPress(3u) != 0) {
+               else if(InputMgr.hasBeenPress((uint)MenuAchievementNavigation.Right) != 0) {
                   SelectSound.audio.Play();
                   CurrentAchievement = NextOnRight;
                   WaitInputClear = 0.5f;
                }
                //Go Left
-               else if(InputMgr.hasBeenPress(2u) != 0) {
+               else if(InputMgr.hasBeenPress((uint)MenuAchievementNavigation.Left) != 0) {
                   SelectSound.audio.Play();
                   CurrentAchievement = NextOnLeft;
                   WaitInputClear = 0.5f;
