@@ -244,7 +244,7 @@ public class BeachRunScore : MonoBehaviour
             Vector2 PlanchePosOffset = new Vector2(Screen.width * 0.0225f, Screen.height * 0.06f);
 
             string GroupSep = AllText.GetLocText("Numeric_Separator");
-            string DistanceBaseNumber = "{0:0,000}";
+            string PearlCountFormat = "{0:0,000}";
             string DistanceNumber = "{0:00,000}";
             string NewRecordTxt = AllText.GetLocText("Score_NewRecord");
 
@@ -335,19 +335,19 @@ public class BeachRunScore : MonoBehaviour
                 // The comma is then replaced with the localized separator from Numeric_Separator.
                 string DistanceCount = string.Format(DistanceNumber, Mathf.FloorToInt(DistanceScore)).Replace(",", GroupSep);
 
-                string DistanceTxt = AllText.GetLocText("Score_Pearl") + ":";
-                string DiamondCountBase2 = string.Format(DistanceBaseNumber, DiamondCount).Replace(",", GroupSep);
+                string PearlText = AllText.GetLocText("Score_Pearl") + ":";
+                string DiamondCountBase2 = string.Format(PearlCountFormat, DiamondCount).Replace(",", GroupSep);
 
                 GUI.color = Color.black;
                 GUI.Label(new Rect(MaxSize.x * 0.15f + 1.0f, MaxSize.y * 0.185f + 1.0f, MaxSize.x * 0.7f, MaxSize.y / 10), DistanceText, GameScoreGOTextStyle2);
                 GUI.Label(new Rect(MaxSize.x * 0.15f + 1.0f, MaxSize.y * 0.185f + 1.0f, MaxSize.x * 0.7f, MaxSize.y / 10), DistanceCount, GameScoreGOTextStyle3);
 
-                GUI.Label(new Rect(MaxSize.x * 0.15f + 1.0f, MaxSize.y * 0.365f + 1.0f, MaxSize.x * 0.7f, MaxSize.y / 10), DistanceTxt, GameScoreGOTextStyle2);
+                GUI.Label(new Rect(MaxSize.x * 0.15f + 1.0f, MaxSize.y * 0.365f + 1.0f, MaxSize.x * 0.7f, MaxSize.y / 10), PearlText, GameScoreGOTextStyle2);
                 GUI.Label(new Rect(MaxSize.x * 0.15f + 1.0f, MaxSize.y * 0.365f + 1.0f, MaxSize.x * 0.7f, MaxSize.y / 10), DiamondCountBase2, GameScoreGOTextStyle3);
 
                 GUI.color = Color.white;
                 GUI.Label(new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.185f, MaxSize.x * 0.7f, MaxSize.y / 10), DistanceText, GameScoreGOTextStyle2);
-                GUI.Label(new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.365f, MaxSize.x * 0.7f, MaxSize.y / 10), DistanceTxt, GameScoreGOTextStyle2);
+                GUI.Label(new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.365f, MaxSize.x * 0.7f, MaxSize.y / 10), PearlText, GameScoreGOTextStyle2);
                 GUI.Label(new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.185f, MaxSize.x * 0.7f, MaxSize.y / 10), DistanceCount, GameScoreGOTextStyle3);
                 GUI.Label(new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.365f, MaxSize.x * 0.7f, MaxSize.y / 10), DiamondCountBase2, GameScoreGOTextStyle3);
 
@@ -449,7 +449,7 @@ public class BeachRunScore : MonoBehaviour
                     GUI.Label(new Rect(PlanchePosOffset.x + PlanchePos.x * 0.05f, PlanchePosOffset.y, PlanchePos.x, PlanchePos.y), AllText.GetLocText("Score_Distance"), GameScoreTextStyle);
                     GUI.Label(new Rect(PlanchePosOffset.x + PlanchePos.x * 0.09f, PlanchePosOffset.y, PlanchePos.x * 0.85f, PlanchePos.y), DistanceCount, GameScoreTextStyle2);
                     // DIAMOND
-                    string DiamondCountBase1 = string.Format(DistanceBaseNumber, DiamondCount).Replace(",", GroupSep);
+                    string DiamondCountBase1 = string.Format(PearlCountFormat, DiamondCount).Replace(",", GroupSep);
                     Vector2 DiamondTextSize = new Vector2(PlanchePos.y, PlanchePos.y);
                     Vector2 DiamondPanelPosOffset = new Vector2(Screen.width * 0.65f, Screen.height * 0.06f);
                     GUI.DrawTexture(new Rect(DiamondPanelPosOffset.x, DiamondPanelPosOffset.y, DiamondTextSize.x, DiamondTextSize.y), DiamondCounter);
