@@ -240,8 +240,8 @@ public class BeachRunScore : MonoBehaviour
             Vector2 MaxBackButtonPos = new Vector2((Screen.width - MaxBackButtonSize.x) / 2.0f, (Screen.height - MaxBackButtonSize.y) / 2.0f);
 
             Vector2 PlancheSize = new Vector2(MaxSize.x * 0.7f, MaxSize.x * 0.7f * 0.25f);
-            Vector2 PlanchePos = new Vector2(Screen.width * 0.38f, Screen.height * 0.1f);
-            Vector2 PlanchePosOffset = new Vector2(Screen.width * 0.0225f, Screen.height * 0.06f);
+            Vector2 ScorePlancheSize = new Vector2(Screen.width * 0.38f, Screen.height * 0.1f);
+            Vector2 ScorePlanchePos = new Vector2(Screen.width * 0.0225f, Screen.height * 0.06f);
 
             string GroupSep = AllText.GetLocText("Numeric_Separator");
             string PearlCountFormat = "{0:0,000}";
@@ -282,7 +282,7 @@ public class BeachRunScore : MonoBehaviour
                 GameScoreTextStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant,
                                                              TextAnchor.MiddleLeft,
                                                              15,
-                                                             PlanchePos.x);
+                                                             ScorePlancheSize.x);
 
                 GameScoreTextStyle2 = new GUIStyle(GameScoreTextStyle);
                 GameScoreTextStyle2.alignment = TextAnchor.MiddleRight;
@@ -440,17 +440,17 @@ public class BeachRunScore : MonoBehaviour
                     // game-over screen shows the full value.
                     string DistanceCount = string.Format(DistanceNumber, Mathf.FloorToInt(Mathf.Min(999999, DistanceScore))).Replace(",", GroupSep);
 
-                    GUI.DrawTexture(new Rect(PlanchePosOffset.x, PlanchePosOffset.y, PlanchePos.x, PlanchePos.y), Planche);
+                    GUI.DrawTexture(new Rect(ScorePlanchePos.x, ScorePlanchePos.y, ScorePlancheSize.x, ScorePlancheSize.y), Planche);
 
                     GUI.color = Color.black;
-                    GUI.Label(new Rect(PlanchePosOffset.x + PlanchePos.x * 0.05f + 1, PlanchePosOffset.y + 1, PlanchePos.x, PlanchePos.y), AllText.GetLocText("Score_Distance"), GameScoreTextStyle);
-                    GUI.Label(new Rect(PlanchePosOffset.x + PlanchePos.x * 0.09f + 1, PlanchePosOffset.y + 1, PlanchePos.x * 0.85f, PlanchePos.y), DistanceCount, GameScoreTextStyle2);
+                    GUI.Label(new Rect(ScorePlanchePos.x + ScorePlancheSize.x * 0.05f + 1, ScorePlanchePos.y + 1, ScorePlancheSize.x, ScorePlancheSize.y), AllText.GetLocText("Score_Distance"), GameScoreTextStyle);
+                    GUI.Label(new Rect(ScorePlanchePos.x + ScorePlancheSize.x * 0.09f + 1, ScorePlanchePos.y + 1, ScorePlancheSize.x * 0.85f, ScorePlancheSize.y), DistanceCount, GameScoreTextStyle2);
                     GUI.color = Color.white;
-                    GUI.Label(new Rect(PlanchePosOffset.x + PlanchePos.x * 0.05f, PlanchePosOffset.y, PlanchePos.x, PlanchePos.y), AllText.GetLocText("Score_Distance"), GameScoreTextStyle);
-                    GUI.Label(new Rect(PlanchePosOffset.x + PlanchePos.x * 0.09f, PlanchePosOffset.y, PlanchePos.x * 0.85f, PlanchePos.y), DistanceCount, GameScoreTextStyle2);
+                    GUI.Label(new Rect(ScorePlanchePos.x + ScorePlancheSize.x * 0.05f, ScorePlanchePos.y, ScorePlancheSize.x, ScorePlancheSize.y), AllText.GetLocText("Score_Distance"), GameScoreTextStyle);
+                    GUI.Label(new Rect(ScorePlanchePos.x + ScorePlancheSize.x * 0.09f, ScorePlanchePos.y, ScorePlancheSize.x * 0.85f, ScorePlancheSize.y), DistanceCount, GameScoreTextStyle2);
                     // DIAMOND
                     string DiamondCountBase1 = string.Format(PearlCountFormat, DiamondCount).Replace(",", GroupSep);
-                    Vector2 DiamondTextSize = new Vector2(PlanchePos.y, PlanchePos.y);
+                    Vector2 DiamondTextSize = new Vector2(ScorePlancheSize.y, ScorePlancheSize.y);
                     Vector2 DiamondPanelPosOffset = new Vector2(Screen.width * 0.65f, Screen.height * 0.06f);
                     GUI.DrawTexture(new Rect(DiamondPanelPosOffset.x, DiamondPanelPosOffset.y, DiamondTextSize.x, DiamondTextSize.y), DiamondCounter);
 
