@@ -463,7 +463,7 @@ public class BeachRunScore : MonoBehaviour
                         Vector2 ButtonSize = new Vector2(Screen.height * 0.2f, Screen.height * 0.2f);
                         Vector2 ButtonPosLeft = new Vector2(0.0f, Screen.height * 0.8f);
                         Vector2 ButtonPosRight = new Vector2(Screen.width - ButtonSize.x, Screen.height * 0.8f);
-                        Vector2 TextOrgTitle = new Vector2(ButtonPosRight.x + ButtonSize.x / 2.0f, ButtonPosRight.y + ButtonSize.y / 2.0f);
+                        Vector2 RightButtonCenter = new Vector2(ButtonPosRight.x + ButtonSize.x / 2.0f, ButtonPosRight.y + ButtonSize.y / 2.0f);
 
                         uint Right = 0;
                         uint Left = 0;
@@ -480,9 +480,9 @@ public class BeachRunScore : MonoBehaviour
 
                             // The right button is the same texture rotated 90 degrees around its
                             // centre. Rotating back by -90 restores the GUI matrix.
-                            GUIUtility.RotateAroundPivot(90, new Vector2(TextOrgTitle.x, TextOrgTitle.y));
+                            GUIUtility.RotateAroundPivot(90, new Vector2(RightButtonCenter.x, RightButtonCenter.y));
                             GUI.DrawTexture(new Rect(ButtonPosRight.x, ButtonPosRight.y, ButtonSize.y, ButtonSize.y), GameButton[(int)Left]);
-                            GUIUtility.RotateAroundPivot(-90, new Vector2(TextOrgTitle.x, TextOrgTitle.y));
+                            GUIUtility.RotateAroundPivot(-90, new Vector2(RightButtonCenter.x, RightButtonCenter.y));
                         }
                     }
                 }
