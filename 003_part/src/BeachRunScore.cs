@@ -465,23 +465,23 @@ public class BeachRunScore : MonoBehaviour
                         Vector2 ButtonPosRight = new Vector2(Screen.width - ButtonSize.x, Screen.height * 0.8f);
                         Vector2 RightButtonCenter = new Vector2(ButtonPosRight.x + ButtonSize.x / 2.0f, ButtonPosRight.y + ButtonSize.y / 2.0f);
 
-                        uint Right = 0;
-                        uint Left = 0;
+                        uint LeftButtonFrame = 0;
+                        uint RightButtonFrame = 0;
                         // A pressed direction picks the second texture, so GameButton needs two
                         // entries: released and pressed.
                         if (GameObject.Find("InputManager").GetComponent<inputManager>().isPress((int)NavigAction.UseByGame) != 0)
-                            Right = 1;
+                            LeftButtonFrame = 1;
                         if (GameObject.Find("InputManager").GetComponent<inputManager>().isPress((int)NavigAction.UseByGame2) != 0)
-                            Left = 1;
+                            RightButtonFrame = 1;
 
                         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
                         {
-                            GUI.DrawTexture(new Rect(ButtonPosLeft.x, ButtonPosLeft.y, ButtonSize.x, ButtonSize.y), GameButton[(int)Right]);
+                            GUI.DrawTexture(new Rect(ButtonPosLeft.x, ButtonPosLeft.y, ButtonSize.x, ButtonSize.y), GameButton[(int)LeftButtonFrame]);
 
                             // The right button is the same texture rotated 90 degrees around its
                             // centre. Rotating back by -90 restores the GUI matrix.
                             GUIUtility.RotateAroundPivot(90, new Vector2(RightButtonCenter.x, RightButtonCenter.y));
-                            GUI.DrawTexture(new Rect(ButtonPosRight.x, ButtonPosRight.y, ButtonSize.y, ButtonSize.y), GameButton[(int)Left]);
+                            GUI.DrawTexture(new Rect(ButtonPosRight.x, ButtonPosRight.y, ButtonSize.y, ButtonSize.y), GameButton[(int)RightButtonFrame]);
                             GUIUtility.RotateAroundPivot(-90, new Vector2(RightButtonCenter.x, RightButtonCenter.y));
                         }
                     }
