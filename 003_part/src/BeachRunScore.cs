@@ -351,16 +351,16 @@ public class BeachRunScore : MonoBehaviour
                 GUI.Label(new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.185f, MaxSize.x * 0.7f, MaxSize.y / 10), DistanceCount, GameScoreGOTextStyle3);
                 GUI.Label(new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.365f, MaxSize.x * 0.7f, MaxSize.y / 10), DiamondCountBase2, GameScoreGOTextStyle3);
 
-                Rect PauseButtonMenuRect = new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.1f + PlancheSize.y * 3.1f, PlancheSize.x, PlancheSize.y);
+                Rect RetryButtonRect = new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.1f + PlancheSize.y * 3.1f, PlancheSize.x, PlancheSize.y);
                 Rect PauseButtonQuitRect = new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.1f + PlancheSize.y * 4.3f, PlancheSize.x, PlancheSize.y);
 
-                Rect PauseButtonMenuRectText = new Rect(PauseButtonMenuRect.x + 1.0f, PauseButtonMenuRect.y + 1.0f, PauseButtonMenuRect.width, PauseButtonMenuRect.height);
+                Rect PauseButtonMenuRectText = new Rect(RetryButtonRect.x + 1.0f, RetryButtonRect.y + 1.0f, RetryButtonRect.width, RetryButtonRect.height);
                 Rect PauseButtonQuitRectText = new Rect(PauseButtonQuitRect.x + 1.0f, PauseButtonQuitRect.y + 1.0f, PauseButtonQuitRect.width, PauseButtonQuitRect.height);
 
-                Vector2 FlammeSize = new Vector2(PauseButtonMenuRect.height * 0.75f, PauseButtonMenuRect.height * 1.0f);
+                Vector2 FlammeSize = new Vector2(RetryButtonRect.height * 0.75f, RetryButtonRect.height * 1.0f);
                 if (GlobalData.GetGameMode() == GameMode.Scoring)
                 {
-                    if (GUI.Button(PauseButtonMenuRect, Planche))
+                    if (GUI.Button(RetryButtonRect, Planche))
                     {
                         RetryFunction();
                         // Setting the debounce here stops a pad press in the same frame from
@@ -371,12 +371,12 @@ public class BeachRunScore : MonoBehaviour
                     GUI.color = Color.black;
                     GUI.Label(PauseButtonMenuRectText, AllText.GetLocText("Game_TryAgain"), GameScorePauseButtonTextStyle);
                     GUI.color = Color.white;
-                    GUI.Label(PauseButtonMenuRect, AllText.GetLocText("Game_TryAgain"), GameScorePauseButtonTextStyle);
+                    GUI.Label(RetryButtonRect, AllText.GetLocText("Game_TryAgain"), GameScorePauseButtonTextStyle);
 
                     // The negative width mirrors the torch horizontally. The x offset of one torch
                     // width keeps it at the left edge of the button.
                     if (!OnMobile)
-                        GUI.DrawTexture(new Rect(PauseButtonMenuRect.x + FlammeSize.x, PauseButtonMenuRect.y - FlammeSize.y * 0.1f, -1.0f * FlammeSize.x, FlammeSize.y), TorchTexture);
+                        GUI.DrawTexture(new Rect(RetryButtonRect.x + FlammeSize.x, RetryButtonRect.y - FlammeSize.y * 0.1f, -1.0f * FlammeSize.x, FlammeSize.y), TorchTexture);
                 }
 
                 string QuitText = AllText.GetLocText("MainMenu_Back");
