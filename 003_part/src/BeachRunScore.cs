@@ -536,9 +536,9 @@ public class BeachRunScore : MonoBehaviour
                         {
                             GUI.DrawTexture(TutorialScreenRect, TutorialScreenTV);
 
-                            float bS = TutorialScreenRect.height / 5.0f;
-                            GUI.DrawTexture(new Rect(TutorialScreenRect.x + TutorialScreenRect.width * 0.185f, TutorialScreenRect.y + TutorialScreenRect.height * 0.7f, bS, bS), TutorialScreenTVButton1);
-                            GUI.DrawTexture(new Rect(TutorialScreenRect.x + TutorialScreenRect.width * 0.69f, TutorialScreenRect.y + TutorialScreenRect.height * 0.7f, bS, bS), TutorialScreenTVButton2);
+                            float buttonSize = TutorialScreenRect.height / 5.0f;
+                            GUI.DrawTexture(new Rect(TutorialScreenRect.x + TutorialScreenRect.width * 0.185f, TutorialScreenRect.y + TutorialScreenRect.height * 0.7f, buttonSize, buttonSize), TutorialScreenTVButton1);
+                            GUI.DrawTexture(new Rect(TutorialScreenRect.x + TutorialScreenRect.width * 0.69f, TutorialScreenRect.y + TutorialScreenRect.height * 0.7f, buttonSize, buttonSize), TutorialScreenTVButton2);
                         }
 
                         // The whole tutorial image acts as one invisible button, so any tap on it
