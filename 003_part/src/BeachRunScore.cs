@@ -848,13 +848,13 @@ public class BeachRunScore : MonoBehaviour
             SpriteDrawer.Show(true);
             SpriteDrawer.Resume();
             GameObject IM = GameObject.Find("InputManager");
-            inputManager Input = IM.GetComponent<inputManager>();
+            inputManager InputMgr = IM.GetComponent<inputManager>();
 
             if (ShowTutorialScreen == true)
             {
                 // On the help screen, A, Start or Escape closes it.
-                if (Input.hasBeenPress((int)NavigAction.Valid) != 0 ||
-                   Input.hasBeenPress((int)NavigAction.Back) != 0 ||
+                if (InputMgr.hasBeenPress((int)NavigAction.Valid) != 0 ||
+                   InputMgr.hasBeenPress((int)NavigAction.Back) != 0 ||
                    UnityEngine.Input.GetKeyDown(KeyCode.Escape))
                 {
                     ShowTutorialScreen = false;
@@ -863,7 +863,7 @@ public class BeachRunScore : MonoBehaviour
             }
             else
             {
-                if (Input.hasBeenPress((int)NavigAction.Valid) != 0)
+                if (InputMgr.hasBeenPress((int)NavigAction.Valid) != 0)
                 {
                     if (OnGameOver)
                     {
@@ -924,7 +924,7 @@ public class BeachRunScore : MonoBehaviour
 
                 // Start or Escape resumes from pause. On the game-over screen it retries in
                 // Classic and does nothing in Adventure.
-                if (Input.hasBeenPress((int)NavigAction.Back) != 0 || UnityEngine.Input.GetKeyDown(KeyCode.Escape))
+                if (InputMgr.hasBeenPress((int)NavigAction.Back) != 0 || UnityEngine.Input.GetKeyDown(KeyCode.Escape))
                 {
                     if (OnGameOver)
                     {
@@ -939,7 +939,7 @@ public class BeachRunScore : MonoBehaviour
 
                 // On the game-over screen, only Classic has two entries to move between. In
                 // Adventure the cursor stays on quit.
-                if (Input.hasBeenPress((int)NavigAction.Up) != 0)
+                if (InputMgr.hasBeenPress((int)NavigAction.Up) != 0)
                 {
                     if (OnGameOver)
                     {
@@ -959,7 +959,7 @@ public class BeachRunScore : MonoBehaviour
                     }
                     WaitInputClear = 0.5f;
                 }
-                else if (Input.hasBeenPress((int)NavigAction.Down) != 0)
+                else if (InputMgr.hasBeenPress((int)NavigAction.Down) != 0)
                 {
                     if (OnGameOver)
                     {
