@@ -209,26 +209,26 @@ public class CharacterSelection : MonoBehaviour
 		// Level feeds both max values below and the star count in DrawCharacterButton.
 		uint Level = (uint) AllCharacterCarac.GetPlayerLevel(CharacterName[(int) CurrentCharacter]);
 		
-		int SocialBarValue = AllCharacterCarac.GetPlayerMaxHealth(CharacterName[(int) CurrentCharacter], (int) Level);
-		int EnergyBarValue = AllCharacterCarac.GetPlayerMaxSocial(CharacterName[(int) CurrentCharacter], (int) Level);
+		int HealthBarValue = AllCharacterCarac.GetPlayerMaxHealth(CharacterName[(int) CurrentCharacter], (int) Level);
+		int SocialBarValue = AllCharacterCarac.GetPlayerMaxSocial(CharacterName[(int) CurrentCharacter], (int) Level);
 		
 		// Values are read as percentages. A value of 70 gives a ratio of 0.3, so the grey cover
 		// spans the right-hand 30% of the bar. A value above 100 gives a negative ratio.
+		float HealthRatio = 1.0f - (((float) HealthBarValue) / 100.0f);
 		float SocialRatio = 1.0f - (((float) SocialBarValue) / 100.0f);
-		float EnergyRatio = 1.0f - (((float) EnergyBarValue) / 100.0f);
 		
 		GUI.DrawTexture(new Rect(GroupSize.x*0.275f, GroupSize.y*0.76f, GroupSize.x*0.42f, GroupSize.y*0.11f), PowerBarColor);
 		
 		// The rect grows leftward from the bar's right end, so the coloured part stays on the
 		// left. The extra 1 pixel hides a seam at the edge.
-		Rect SocialEnergyBar = new Rect(SocialBarPos.x - EnergyRatio*BarSize.x, SocialBarCornerPos.y, EnergyRatio*BarSize.x + 1.0f, BarSize.y);
+		Rect SocialEnergyBar = new Rect(SocialBarPos.x - SocialRatio*BarSize.x, SocialBarCornerPos.y, SocialRatio*BarSize.x + 1.0f, BarSize.y);
 		GUI.DrawTexture(SocialEnergyBar, GreyTex);
 		// The frame is drawn after the grey cover so its outline stays on top.
 		GUI.DrawTexture(new Rect(GroupSize.x*0.275f, GroupSize.y*0.76f, GroupSize.x*0.42f, GroupSize.y*0.11f), PowerBar);
 		
 		GUI.DrawTexture(new Rect(GroupSize.x*0.275f, GroupSize.y*0.88f, GroupSize.x*0.42f, GroupSize.y*0.11f), PowerBarColor);
 		
-		Rect HealthEnergyBar = new Rect(HealthBarPos.x - SocialRatio*BarSize.x, HealthBarCornerPos.y, SocialRatio*BarSize.x + 1.0f, BarSize.y);
+		Rect HealthEnergyBar = new Rect(HealthBarPos.x - HealthRatio*BarSize.x, HealthBarCornerPos.y, HealthRatio*BarSize.x + 1.0f, BarSize.y);
 		GUI.DrawTexture(HealthEnergyBar, GreyTex);
 		GUI.DrawTexture(new Rect(GroupSize.x*0.275f, GroupSize.y*0.88f, GroupSize.x*0.42f, GroupSize.y*0.11f), PowerBar);
 		
