@@ -437,10 +437,10 @@ public class CharacterSelection : MonoBehaviour
 	public virtual void DrawBenjaminPopup(Vector2 a_oGroupPos, Vector2 a_oGroupSize)
 	{
 		// Popup
-		Vector2 PopupPos = new Vector2(a_oGroupSize.x*0.6f, a_oGroupSize.y);
-		Vector2 PopupLocalPos = new Vector2((Screen.width - PopupPos.x)*0.5f, (Screen.height - PopupPos.y)*0.5f);
+		Vector2 PopupSize = new Vector2(a_oGroupSize.x*0.6f, a_oGroupSize.y);
+		Vector2 PopupPos = new Vector2((Screen.width - PopupSize.x)*0.5f, (Screen.height - PopupSize.y)*0.5f);
 		
-		Vector2 ButtonSize = new Vector2(PopupPos.x*0.7f, PopupPos.x*0.7f*0.25f);
+		Vector2 ButtonSize = new Vector2(PopupSize.x*0.7f, PopupSize.x*0.7f*0.25f);
 		
 		string Sep  = AllText.GetLocText("Numeric_Separator");
 		// Pads the count to at least six digits, so 1234 becomes "001,234". The comma is then
@@ -449,9 +449,9 @@ public class CharacterSelection : MonoBehaviour
 		
 		if(GUITextStyle == null)
 		{
-			GUITextStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 10, PopupPos.x*0.8f);
-			BenjaminButtonStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 19, PopupPos.x*0.7f);
-			BenjaminDescStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 25, PopupPos.x*0.8f);
+			GUITextStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 10, PopupSize.x*0.8f);
+			BenjaminButtonStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleCenter, 19, PopupSize.x*0.7f);
+			BenjaminDescStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 25, PopupSize.x*0.8f);
 			
 			PearlStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 20, a_oGroupSize.x*0.5f);
 			PearlStyleGetMore = AllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 24, a_oGroupSize.x*0.5f);
@@ -466,16 +466,16 @@ public class CharacterSelection : MonoBehaviour
 		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), FadeTexture);
 		GUI.color = g_GUIColor;
 		
-		GUI.BeginGroup(new Rect(PopupLocalPos.x, PopupLocalPos.y, PopupPos.x, PopupPos.y), "");
+		GUI.BeginGroup(new Rect(PopupPos.x, PopupPos.y, PopupSize.x, PopupSize.y), "");
 		
-		GUI.DrawTexture(new Rect(0f, 0f, PopupPos.x, PopupPos.y), PopupBg);
+		GUI.DrawTexture(new Rect(0f, 0f, PopupSize.x, PopupSize.y), PopupBg);
 
-		GUI.DrawTexture(new Rect(PopupPos.x*0.1f, PopupPos.y *0.02f, PopupPos.x*0.8f, PopupPos.y *0.12f), PlancheTexture);
+		GUI.DrawTexture(new Rect(PopupSize.x*0.1f, PopupSize.y *0.02f, PopupSize.x*0.8f, PopupSize.y *0.12f), PlancheTexture);
 		
 		GUI.color = Color.black;
-		GUI.Label(new Rect(PopupPos.x*0.1f + 1, PopupPos.y *0.02f + 1, PopupPos.x*0.8f, PopupPos.y *0.12f), AllText.GetLocText("Benjamin_UnlockTitle"), GUITextStyle);
+		GUI.Label(new Rect(PopupSize.x*0.1f + 1, PopupSize.y *0.02f + 1, PopupSize.x*0.8f, PopupSize.y *0.12f), AllText.GetLocText("Benjamin_UnlockTitle"), GUITextStyle);
 		GUI.color = Color.white;
-		GUI.Label(new Rect(PopupPos.x*0.1f, PopupPos.y *0.02f, PopupPos.x*0.8f, PopupPos.y *0.12f), AllText.GetLocText("Benjamin_UnlockTitle"), GUITextStyle);
+		GUI.Label(new Rect(PopupSize.x*0.1f, PopupSize.y *0.02f, PopupSize.x*0.8f, PopupSize.y *0.12f), AllText.GetLocText("Benjamin_UnlockTitle"), GUITextStyle);
 		
 		// This price must match the 25000 checks in KeyboardAndPadNavigation.
 		int Price = 25000;
@@ -493,11 +493,11 @@ public class CharacterSelection : MonoBehaviour
 		bool CanUnlock = (AllGameData.GetDiamondCount() >= Price);
 
 		
-		Rect TextPos = new Rect(PopupPos.x*0.1f, PopupPos.y *0.18f, PopupPos.x*0.8f, PopupPos.y *0.3f);
+		Rect TextPos = new Rect(PopupSize.x*0.1f, PopupSize.y *0.18f, PopupSize.x*0.8f, PopupSize.y *0.3f);
 		Rect TextPosShadow = new Rect(TextPos.x + 1.0f, TextPos.y + 1.0f, TextPos.width, TextPos.height);	
 		
-		Rect Button1Pos = new Rect(PopupPos.x*0.15f, PopupPos.y*0.40f + ButtonSize.y*0.5f, ButtonSize.x, ButtonSize.y);
-		Rect Button2Pos = new Rect(PopupPos.x*0.15f, PopupPos.y*0.40f + ButtonSize.y*2.0f, ButtonSize.x, ButtonSize.y);
+		Rect Button1Pos = new Rect(PopupSize.x*0.15f, PopupSize.y*0.40f + ButtonSize.y*0.5f, ButtonSize.x, ButtonSize.y);
+		Rect Button2Pos = new Rect(PopupSize.x*0.15f, PopupSize.y*0.40f + ButtonSize.y*2.0f, ButtonSize.x, ButtonSize.y);
 		
 		Rect Button1PosShadow = new Rect(Button1Pos.x + 1, Button1Pos.y + 1, Button1Pos.width, Button1Pos.height);
 		Rect Button2PosShadow = new Rect(Button2Pos.x + 1, Button2Pos.y + 1, Button2Pos.width, Button2Pos.height);
@@ -745,7 +745,7 @@ public class CharacterSelection : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Pad and keyboard handling, skipped on iPhone and Android. PopupPos and ButtonSize repeat the
+	/// Pad and keyboard handling, skipped on iPhone and Android. PopupSize and ButtonSize repeat the
 	/// popup layout math so the cursor sprite lands on the popup's buttons.
 	/// </summary>
 	public virtual void KeyboardAndPadNavigation(Vector2 a_oGroupSize)
@@ -753,9 +753,9 @@ public class CharacterSelection : MonoBehaviour
 	  	GameObject m_InputManager = GameObject.Find("InputManager");
 		inputManager m_InputMan = (inputManager) m_InputManager.GetComponent(typeof(inputManager));
 
-		Vector2 PopupPos = new Vector2(a_oGroupSize.x*0.6f, a_oGroupSize.y);
+		Vector2 PopupSize = new Vector2(a_oGroupSize.x*0.6f, a_oGroupSize.y);
 		
-		Vector2 ButtonSize = new Vector2(PopupPos.x*0.7f, PopupPos.x*0.7f*0.25f);
+		Vector2 ButtonSize = new Vector2(PopupSize.x*0.7f, PopupSize.x*0.7f*0.25f);
 		
 		if(!OnBgAnimation && !IsBenjaminPopupOpen)
 		{
@@ -785,14 +785,14 @@ public class CharacterSelection : MonoBehaviour
 						if(Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer)
 						{
 							SpriteDrawer.Show(true);
-							SpriteDrawer.m_RectDraw.x = PopupPos.x*0.16f;
-							SpriteDrawer.m_RectDraw.y = PopupPos.y *0.31f + ButtonSize.y*0.5f;
+							SpriteDrawer.m_RectDraw.x = PopupSize.x*0.16f;
+							SpriteDrawer.m_RectDraw.y = PopupSize.y *0.31f + ButtonSize.y*0.5f;
 							
 							if(AllGameData.GetDiamondCount() < 25000)
 							{
 								CurrentBuyState = CharacterMenuState.Bottom;
-								SpriteDrawer.m_RectDraw.x = PopupPos.x*0.16f;
-								SpriteDrawer.m_RectDraw.y = PopupPos.y *0.31f + ButtonSize.y*2.0f;
+								SpriteDrawer.m_RectDraw.x = PopupSize.x*0.16f;
+								SpriteDrawer.m_RectDraw.y = PopupSize.y *0.31f + ButtonSize.y*2.0f;
 							}
 						}
 						
@@ -896,12 +896,12 @@ public class CharacterSelection : MonoBehaviour
 				switch(CurrentBuyState)
 				{
 					case CharacterMenuState.Top:
-						SpriteDrawer.m_RectDraw.x = PopupPos.x*0.16f;
-						SpriteDrawer.m_RectDraw.y = PopupPos.y *0.31f + ButtonSize.y*0.5f;
+						SpriteDrawer.m_RectDraw.x = PopupSize.x*0.16f;
+						SpriteDrawer.m_RectDraw.y = PopupSize.y *0.31f + ButtonSize.y*0.5f;
 						break;
 					case CharacterMenuState.Bottom:
-						SpriteDrawer.m_RectDraw.x = PopupPos.x*0.16f;
-						SpriteDrawer.m_RectDraw.y = PopupPos.y *0.31f + ButtonSize.y*2.0f;
+						SpriteDrawer.m_RectDraw.x = PopupSize.x*0.16f;
+						SpriteDrawer.m_RectDraw.y = PopupSize.y *0.31f + ButtonSize.y*2.0f;
 						break;
 				}
 				
