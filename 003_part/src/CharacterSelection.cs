@@ -445,7 +445,7 @@ public class CharacterSelection : MonoBehaviour
 		string Sep  = AllText.GetLocText("Numeric_Separator");
 		// Pads the count to at least six digits, so 1234 becomes "001,234". The comma is then
 		// replaced by the localised separator.
-		string FinalResult = "{0:000,000}";
+		string PearlFormat = "{0:000,000}";
 		
 		if(GUITextStyle == null)
 		{
@@ -611,7 +611,7 @@ public class CharacterSelection : MonoBehaviour
 			}
 		}
 	// PEARL STOCK !!!
-		string PearlStr = string.Format(FinalResult, AllGameData.GetDiamondCount()).Replace(",", Sep);
+		string PearlStr = string.Format(PearlFormat, AllGameData.GetDiamondCount()).Replace(",", Sep);
 		
 		Rect PearlCounterPos = new Rect(0, a_oGroupSize.y*0.88f, a_oGroupSize.y*0.08f, a_oGroupSize.y*0.08f);
 		Rect PearlCounterNumberPos = new Rect(PearlCounterPos.width, PearlCounterPos.y - PearlCounterPos.height*0.2f, a_oGroupSize.x*0.5f, a_oGroupSize.y*0.1f);
