@@ -171,11 +171,11 @@ public class ScoreBoard : MonoBehaviour
 				Rect HintShadow	= new Rect (HintRec.x + 1, HintRec.y + 1, HintRec.width, HintRec.height);
 				
 				string Separator= AllText.GetLocText("Numeric_Separator");
-				string ShowACAS	= "{0:000,000}";
+				string ScoreFormat	= "{0:000,000}";
 				// Pads to six digits with a group separator, which is then swapped for the
 				// localized one. For example, 1234 gives "001,234", and 1234.6 rounds to
 				// "001,235".
-				string ComputeValue = string.Format(ShowACAS,GetGameScore(5-i)).Replace(",",Separator);
+				string ScoreText = string.Format(ScoreFormat,GetGameScore(5-i)).Replace(",",Separator);
 				
 				GUI.color = Color.black;
 				GUI.Label(
@@ -184,7 +184,7 @@ public class ScoreBoard : MonoBehaviour
 					ScoreTextStyle3);
 				GUI.Label(
 					HintShadow,
-					ComputeValue,
+					ScoreText,
 					ScoreTextStyle2);			
 				GUI.Label(
 					HintShadow,
@@ -199,7 +199,7 @@ public class ScoreBoard : MonoBehaviour
 						ScoreTextStyle3);
 				GUI.Label(
 						HintRec,
-						ComputeValue,
+						ScoreText,
 						ScoreTextStyle2);			
 				GUI.Label(
 					HintRec,
