@@ -107,8 +107,6 @@ public class ScoreBoard : MonoBehaviour
 	public virtual void DrawScores(Vector2 GroupPos,Vector2 GroupSize) 
 	{
 		
-		bool AlwaysGameUnlocked = true;
-		
 		Vector2 PlanchSize		= new Vector2(GroupSize.x*0.7f, GroupSize.x * 0.0875f);
 		// The board is 3.3 icon heights tall and 70% of the plank width, so it tracks the icon
 		// size rather than the group height.
@@ -217,7 +215,7 @@ public class ScoreBoard : MonoBehaviour
 			float TrOffset1		= 0;
 			float TrOffset2		= 0;
 			// bottom left
-			if (OnButtonAnimation == AlwaysGameUnlocked)
+			if (OnButtonAnimation)
 			{
 				if (ButtonAnimator[1].animation.isPlaying)
 				{	
