@@ -648,8 +648,7 @@ public class ScoreBoard : MonoBehaviour
 						Application.platform != RuntimePlatform.IPhonePlayer)
 			{
 				// retrieve the inputManager
-				GameObject temp = GameObject.Find("InputManager");
-				inputManager inputManage = (inputManager)temp.GetComponent(typeof(inputManager));
+				inputManager inputManage = (inputManager)GameObject.Find("InputManager").GetComponent(typeof(inputManager));
 
 				// Input 5 returns to the main menu. The leave animation plays first, and the state
 				// change happens when it ends.
