@@ -650,9 +650,9 @@ public class ScoreBoard : MonoBehaviour
 				// retrieve the inputManager
 				inputManager inputManage = (inputManager)GameObject.Find("InputManager").GetComponent(typeof(inputManager));
 
-				// Input 5 returns to the main menu. The leave animation plays first, and the state
+				// Back returns to the main menu. The leave animation plays first, and the state
 				// change happens when it ends.
-				if (inputManage.hasBeenPress(5) != 0)
+				if (inputManage.hasBeenPress((uint)MenuScoreNavigation.Back) != 0)
 				{
 					BackSound.audio.Play();
 					BeginLeaveAnimation();
@@ -660,22 +660,22 @@ public class ScoreBoard : MonoBehaviour
 				}
 				else
 				{
-					if (inputManage.hasBeenPress(0) != 0) 		{	
+					if (inputManage.hasBeenPress((uint)MenuScoreNavigation.Up) != 0) 		{	
 						SelectSound.audio.Play();
 						CurrentGame		= NextOnUp;	
 						WaitInputClear 	= 0.5f;	
 					}
-					else if (inputManage.hasBeenPress(1) != 0) 	{	
+					else if (inputManage.hasBeenPress((uint)MenuScoreNavigation.Down) != 0) 	{	
 						SelectSound.audio.Play();
 						CurrentGame		= NextOnDown;
 						WaitInputClear 	= 0.5f;	
 					}
-					else if (inputManage.hasBeenPress(3) != 0) 	{	
+					else if (inputManage.hasBeenPress((uint)MenuScoreNavigation.Right) != 0) 	{	
 						SelectSound.audio.Play();
 						CurrentGame		= NextOnRight;
 						WaitInputClear 	= 0.5f;	
 					}
-					else if (inputManage.hasBeenPress(2) != 0) 	{	
+					else if (inputManage.hasBeenPress((uint)MenuScoreNavigation.Left) != 0) 	{	
 						SelectSound.audio.Play();
 						CurrentGame		= NextOnLeft;
 						WaitInputClear 	= 0.5f;	
