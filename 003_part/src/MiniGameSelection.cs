@@ -276,7 +276,7 @@ public class MiniGameSelection : MonoBehaviour
 	public virtual void  BeginGUIMiniGameSelection ( Vector2 GroupPos ,   Vector2 GroupSize  )
 	{
 		bool Needed = true;
-		float TempXPos = 0;
+		float AnimationOffset = 0;
 		MainMenuState NewMenuState;
 		float Alpha = 1.0f;
 		Color C = GUI.color;
@@ -287,7 +287,7 @@ public class MiniGameSelection : MonoBehaviour
 		{
 			if( BGAnimator.animation.isPlaying )
 			{
-				TempXPos = BGAnimator.transform.localPosition.x * Screen.width;
+				AnimationOffset = BGAnimator.transform.localPosition.x * Screen.width;
 			}
 			else
 			{
@@ -327,7 +327,7 @@ public class MiniGameSelection : MonoBehaviour
 		}
 		
 		//Draw background
-		GUI.BeginGroup( new Rect( GroupPos.x - TempXPos, GroupPos.y, GroupSize.x, GroupSize.y ) );
+		GUI.BeginGroup( new Rect( GroupPos.x - AnimationOffset, GroupPos.y, GroupSize.x, GroupSize.y ) );
 		GUI.DrawTexture( new Rect( 0, 0, GroupSize.x, GroupSize.y ), BGTexture );
 	}
 	
