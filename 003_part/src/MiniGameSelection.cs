@@ -277,10 +277,8 @@ public class MiniGameSelection : MonoBehaviour
 	{
 		bool Needed = true;
 		float AnimationOffset = 0;
-		MainMenuState NewMenuState;
-		float Alpha = 1.0f;
 		Color C = GUI.color;
-		C.a = Alpha;
+		C.a = 1.0f;
 		GUI.color = C;
 
 		if( OnBgAnimation == Needed )
@@ -298,9 +296,8 @@ public class MiniGameSelection : MonoBehaviour
 				if( TargetMenuState != MainMenuState.MiniGames )
 				{
 					TheMenu.SetState( TargetMenuState );
-					NewMenuState = TargetMenuState;
 					
-					switch( NewMenuState )
+					switch( TargetMenuState )
 					{
 					case MainMenuState.CharacterSelection:
 					
