@@ -50,10 +50,10 @@ public class MiniGameSelection : MonoBehaviour
 	
 	public virtual void  Init ( Vector2 GroupSize  )
 	{
-		TheMenu = (MainMenuScript)GetComponent( typeof( MainMenuScript ) as Type );
-		AllGameData = (GameData)GameObject.Find( "GameData" ).GetComponent( typeof( GameData ) as Type );
-		AllText = (TextManager)GameObject.Find( "GameData" ).GetComponent( typeof( TextManager ) as Type );
-		CharacterSelectionDrawer = (CharacterSelection)GetComponent( typeof( CharacterSelection ) as Type );
+		TheMenu = (MainMenuScript)GetComponent( typeof( MainMenuScript ) );
+		AllGameData = (GameData)GameObject.Find( "GameData" ).GetComponent( typeof( GameData ) );
+		AllText = (TextManager)GameObject.Find( "GameData" ).GetComponent( typeof( TextManager ) );
+		CharacterSelectionDrawer = (CharacterSelection)GetComponent( typeof( CharacterSelection ) );
 		// Layout is derived from the group size. For example, a group height of 500 gives
 		// 110-pixel Back and Next buttons, placed 143 pixels above the bottom of the screen.
 		BackNextButtonSize = new Vector2( GroupSize.y * 0.22f, GroupSize.y * 0.22f );
@@ -582,7 +582,7 @@ public class MiniGameSelection : MonoBehaviour
 			if( WaitInputClear == 0 && Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer )
 			{
 				InputManager = GameObject.Find( "InputManager" );
-				AllInputs = (inputManager)InputManager.GetComponent( typeof( inputManager ) as Type );
+				AllInputs = (inputManager)InputManager.GetComponent( typeof( inputManager ) );
 				// back
 				if( AllInputs.hasBeenPress( 5 ) != 0 )
 				{
