@@ -584,14 +584,14 @@ public class MiniGameSelection : MonoBehaviour
 				InputManager = GameObject.Find( "InputManager" );
 				AllInputs = (inputManager)InputManager.GetComponent( typeof( inputManager ) );
 				// back
-				if( AllInputs.hasBeenPress( 5 ) != 0 )
+				if( AllInputs.hasBeenPress( (uint)MenuMGNavigation.Back ) != 0 )
 				{
 					BackSound.audio.Play(  );
 					BeginLeaveAnimation(  );
 					TargetMenuState = MainMenuState.CharacterSelection;
 				}
 				// validate
-				else if( AllInputs.hasBeenPress( 4 ) != 0 )
+				else if( AllInputs.hasBeenPress( (uint)MenuMGNavigation.Valid ) != 0 )
 				{
 					ValidSound.audio.Play(  );
 					TheMenu.NextAfterGameSelection( CurrentGame );
@@ -599,28 +599,28 @@ public class MiniGameSelection : MonoBehaviour
 				else
 				{
 					// up
-					if( AllInputs.hasBeenPress( 0 ) != 0 )
+					if( AllInputs.hasBeenPress( (uint)MenuMGNavigation.Up ) != 0 )
 					{
 						SelectSound.audio.Play(  );
 						CurrentGame = NextOnUp;
 						WaitInputClear = 0.5f;
 					}
 					// down
-					else if( AllInputs.hasBeenPress( 1 ) != 0 )
+					else if( AllInputs.hasBeenPress( (uint)MenuMGNavigation.Down ) != 0 )
 					{
 						SelectSound.audio.Play(  );
 						CurrentGame = NextOnDown;
 						WaitInputClear = 0.5f;
 					}
 					// right
-					else if( AllInputs.hasBeenPress( 3 ) != 0 )
+					else if( AllInputs.hasBeenPress( (uint)MenuMGNavigation.Right ) != 0 )
 					{
 						SelectSound.audio.Play(  );
 						CurrentGame = NextOnRight;
 						WaitInputClear = 0.5f;
 					}
 					// left
-					else if( AllInputs.hasBeenPress( 2 ) != 0 )
+					else if( AllInputs.hasBeenPress( (uint)MenuMGNavigation.Left ) != 0 )
 					{
 						SelectSound.audio.Play(  );
 						CurrentGame = NextOnLeft;
