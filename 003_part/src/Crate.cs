@@ -29,7 +29,7 @@ public class Crate : MonoBehaviour
         //Fonction appelée au démarrage.	
         Transform ShatteredCratePositioner = transform.parent.Find("crate_broken_01");
         if (ShatteredCratePositioner)
-            ((GameObject)ShatteredCratePositioner.gameObject).SetActiveRecursively(false);
+            ShatteredCratePositioner.gameObject.SetActiveRecursively(false);
     }
 
     public virtual void Update()
@@ -46,8 +46,8 @@ public class Crate : MonoBehaviour
                 Transform ShatteredCratePositioner = transform.parent.Find("crate_broken_01");
                 if (ShatteredCratePositioner)
                 {
-                    ((GameObject)ShatteredCratePositioner.gameObject).SetActiveRecursively(true);
-                    ((GameObject)ShatteredCratePositioner.gameObject).audio.Play();
+                    ShatteredCratePositioner.gameObject.SetActiveRecursively(true);
+                    ShatteredCratePositioner.gameObject.audio.Play();
                 }
             }
         }
@@ -61,7 +61,7 @@ public class Crate : MonoBehaviour
         OnCollision = false;
         Transform ShatteredCratePositioner = transform.parent.Find("crate_broken_01");
         if (ShatteredCratePositioner)
-            ((GameObject)ShatteredCratePositioner.gameObject).SetActiveRecursively(false);
+            ShatteredCratePositioner.gameObject.SetActiveRecursively(false);
         // The counter is reset to 5 so a pooled crate breaks again on its next hit.
         gameObject.active = true;
         TimeBeforeDisable = 5;
