@@ -48,7 +48,7 @@ public class BubbleSpawner : MonoBehaviour
 	
 	public virtual void Reset(){
 		while(SpawnBubbleContainer.transform.childCount > 0){
-			Transform ch = (Transform)SpawnBubbleContainer.transform.GetChild(0);
+			Transform ch = SpawnBubbleContainer.transform.GetChild(0);
 			ch.parent = BubbleContainer.transform;
 		}
 		// One pop flag per pooled bubble; the array must be rebuilt here because the child count
