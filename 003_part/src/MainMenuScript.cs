@@ -55,8 +55,7 @@ public class MainMenuScript : UnityEngine.MonoBehaviour {
 		// This has to run after the drawers are fetched, because with FirstTime set it calls Init
 		// on each of them.
 		ComputeSizeAndPos(true);
-		bool pubNeeded = AllGameData.IsPubNeeded();
-		if (pubNeeded && AllGameData.ShowSplash()) {
+		if (AllGameData.IsPubNeeded() && AllGameData.ShowSplash()) {
 			UnityEngine.GameObject.Find("TapjoyManager").SendMessage("DisplayFeatureApp", UnityEngine.SendMessageOptions.DontRequireReceiver);
 			bFeatAppOpen = true;
 		} else {
