@@ -727,7 +727,7 @@ public class MainMenuScript : UnityEngine.MonoBehaviour {
 			inputManager input = (inputManager)inputObject.GetComponent(typeof(inputManager));
 			// Confirm runs before the move checks, so a confirm and a move in the same frame act
 			// on the button selected before the move.
-			if (input.hasBeenPress(4u) != 0) {
+			if (input.hasBeenPress((uint)MenuMainNavigation.Valid) != 0) {
 				ValidSound.audio.Play();
 				switch (CurrentButton) {
 					case MenuNavigState.Scoring:
@@ -744,11 +744,11 @@ public class MainMenuScript : UnityEngine.MonoBehaviour {
 						break;
 				}
 			}
-			if (input.hasBeenPress(0u) != 0) {
+			if (input.hasBeenPress((uint)MenuMainNavigation.Up) != 0) {
 				SelectSound.audio.Play();
 				CurrentButton = NextOnUp;
 				WaitInputClear = 0.5f;
-			} else if (input.hasBeenPress(1u) != 0) {
+			} else if (input.hasBeenPress((uint)MenuMainNavigation.Down) != 0) {
 				SelectSound.audio.Play();
 				CurrentButton = NextOnDown;
 				WaitInputClear = 0.5f;
