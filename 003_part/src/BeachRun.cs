@@ -110,7 +110,7 @@ public class BeachRun : MonoBehaviour {
 			
 			// An invisible button over the whole image, input button 2, or a later try all start
 			// the game.
-			if (GUI.Button (aScreenRect3, string.Empty) || (GameObject.Find ("InputManager").GetComponent ("inputManager") as inputManager).hasBeenPress (2u) != 0 || !FirstTry) {
+			if (GUI.Button (aScreenRect3, string.Empty) || (GameObject.Find ("InputManager").GetComponent ("inputManager") as inputManager).hasBeenPress ((uint)NavigAction.Valid) != 0 || !FirstTry) {
 				SoundValid.audio.Play ();
 				StartGame ();
 				FirstTry = false;
