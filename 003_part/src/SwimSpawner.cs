@@ -70,30 +70,30 @@ public class SwimSpawner : MonoBehaviour
             print("no more sequence");
             return;
         }
-        GameObject rightSequence;
-        GameObject leftSequence;
-        rightSequence = StaticSequenceList[staticSequence];
-        leftSequence = SharkSequenceList[sharkSequence];
+        GameObject staticSequenceObject;
+        GameObject sharkSequenceObject;
+        staticSequenceObject = StaticSequenceList[staticSequence];
+        sharkSequenceObject = SharkSequenceList[sharkSequence];
         // Nulling the slot marks it as taken; Reset puts it back with AddStaticSequence.
         StaticSequenceList[staticSequence] = null;
         SharkSequenceList[sharkSequence] = null;
-        rightSequence.SetActiveRecursively(true);
-        leftSequence.SetActiveRecursively(true);
-        ((StaticSequence) rightSequence.GetComponent(typeof(StaticSequence))).InitWithId(randomBlockIndex, SpeedFactor);
-        ((SharkSequence) leftSequence.GetComponent(typeof(SharkSequence))).InitWithId(randomBlockIndex, SpeedFactor);
-        rightSequence.transform.parent = SpawnParent.transform;
-        leftSequence.transform.parent = SpawnParent.transform;
-        rightSequence.transform.rotation = Quaternion.identity;
-        leftSequence.transform.rotation = Quaternion.identity;
-        rightSequence.transform.localPosition = this.transform.parent.localPosition;
-        leftSequence.transform.localPosition = this.transform.parent.localPosition;
+        staticSequenceObject.SetActiveRecursively(true);
+        sharkSequenceObject.SetActiveRecursively(true);
+        ((StaticSequence) staticSequenceObject.GetComponent(typeof(StaticSequence))).InitWithId(randomBlockIndex, SpeedFactor);
+        ((SharkSequence) sharkSequenceObject.GetComponent(typeof(SharkSequence))).InitWithId(randomBlockIndex, SpeedFactor);
+        staticSequenceObject.transform.parent = SpawnParent.transform;
+        sharkSequenceObject.transform.parent = SpawnParent.transform;
+        staticSequenceObject.transform.rotation = Quaternion.identity;
+        sharkSequenceObject.transform.rotation = Quaternion.identity;
+        staticSequenceObject.transform.localPosition = this.transform.parent.localPosition;
+        sharkSequenceObject.transform.localPosition = this.transform.parent.localPosition;
         float repo;
         // Shark row sits 12.8 units further along x than the static row.
-        repo = leftSequence.transform.localPosition.x + 12.8F;
+        repo = sharkSequenceObject.transform.localPosition.x + 12.8F;
         Vector3 position;
-        position = leftSequence.transform.localPosition;
+        position = sharkSequenceObject.transform.localPosition;
         position.x = repo;
-        leftSequence.transform.localPosition = position;
+        sharkSequenceObject.transform.localPosition = position;
         TimeAccumulator = ((float) 0);
     }
 
