@@ -87,12 +87,12 @@ public class SwimSpawner : MonoBehaviour
         sharkSequenceObject.transform.rotation = Quaternion.identity;
         staticSequenceObject.transform.localPosition = this.transform.parent.localPosition;
         sharkSequenceObject.transform.localPosition = this.transform.parent.localPosition;
-        float repo;
+        float sharkRowX;
         // Shark row sits 12.8 units further along x than the static row.
-        repo = sharkSequenceObject.transform.localPosition.x + 12.8F;
+        sharkRowX = sharkSequenceObject.transform.localPosition.x + 12.8F;
         Vector3 position;
         position = sharkSequenceObject.transform.localPosition;
-        position.x = repo;
+        position.x = sharkRowX;
         sharkSequenceObject.transform.localPosition = position;
         TimeAccumulator = ((float) 0);
     }
