@@ -167,11 +167,9 @@ public class SwimSpawner : MonoBehaviour
 
     public virtual void SetForceEmptyInit(bool status)
     {
-        bool normalSpawnResume;
-        normalSpawnResume = true;
         ForceEmptyInit = status;
         // Turning the flag on refills the timer so the spawn comes right when it's cleared.
-        if (status == normalSpawnResume)
+        if (status)
             TimeAccumulator = SpawnInterval;
     }
 
