@@ -104,12 +104,12 @@ public class SwimRunnerAnim : MonoBehaviour
         if (PlayerStrength == 0)
             PlayerStrength = 1f;
 
-        float a = 2f - PlayerStrength;
-        float b = 2f - animSpeed;
+        float PlayerStrengthFactor = 2f - PlayerStrength;
+        float FactorAnimSpeed = 2f - animSpeed;
 
         // Example: BlendDuration 0.10, strength 1, animSpeed 1.5 gives 0.10 * 1 * 0.5 = 0.05. At
         // animSpeed 2 or more the blend is zero or negative.
-        TweakBlendDuration = BlendDuration * a * b;
+        TweakBlendDuration = BlendDuration * PlayerStrengthFactor * FactorAnimSpeed;
     }
 
     public virtual void PauseAnimation()
