@@ -16,12 +16,12 @@ public class SwimRunContainer : MonoBehaviour
 	public virtual void Awake(){
 		GameObject USER_DATA = GameObject.Find("GameData");
 		string Playername = "Robert";
-		uint id_Character = 0;
+		uint PlayerLevel = 0;
 		if(USER_DATA){
 			Playername = ((GameData)USER_DATA.GetComponent(typeof(GameData))).GetPlayerName();
-			id_Character = (uint)((CharacterCarac)USER_DATA.GetComponent(typeof(CharacterCarac))).GetPlayerLevel(Playername);
+			PlayerLevel = (uint)((CharacterCarac)USER_DATA.GetComponent(typeof(CharacterCarac))).GetPlayerLevel(Playername);
 		}
-		GameObject Runner = (GameObject)Instantiate((GameObject)Resources.Load(("Characters/" + Playername) + id_Character.ToString() + "_MG07", typeof(GameObject)));
+		GameObject Runner = (GameObject)Instantiate((GameObject)Resources.Load(("Characters/" + Playername) + PlayerLevel.ToString() + "_MG07", typeof(GameObject)));
 		Runner.transform.parent = transform;
 		Runner.transform.localPosition = Vector3.zero;
 		((SwimRunner)Runner.GetComponent(typeof(SwimRunner))).Initialize(ObstaclesSpawner, gameObject);
