@@ -110,7 +110,7 @@ public class spawner : MonoBehaviour
 	/// </summary>
 	public virtual void Reset(){
 		if((bool)SpawnParent){
-			GameObject oldItem = null, oldSpawnItem = null;
+			GameObject spawnerContainer = null, oldSpawnItem = null;
 			while(SpawnParent.transform.childCount > 0){
 				GameObject tmpObj = SpawnParent.transform.GetChild(0).gameObject;
 				tmpObj.transform.parent = null;
@@ -128,12 +128,12 @@ public class spawner : MonoBehaviour
 				}else if(tmpObj.name == "OldSpawnItem")
 					oldSpawnItem = tmpObj;
 				else
-					oldItem = tmpObj;	
+					spawnerContainer = tmpObj;	
 			}
 			
-			if((bool)oldItem){
-				oldItem.transform.parent = SpawnParent.transform;
-				oldItem.SendMessage("Reset", gameObject.transform.gameObject, 
+			if((bool)spawnerContainer){
+				spawnerContainer.transform.parent = SpawnParent.transform;
+				spawnerContainer.SendMessage("Reset", gameObject.transform.gameObject, 
 									SendMessageOptions.DontRequireReceiver);
 			}
 			
