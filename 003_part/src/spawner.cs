@@ -74,8 +74,8 @@ public class spawner : MonoBehaviour
 			int kind = (Random.Range(0, 2)) + (int)CurrentLevel - 2;
 			kind = Mathf.Max(0, kind);
 			GameObject tmpObj = SpawnDescriptors[kind];
-			int label = Random.Range(0,((spawnItemDescriptor)tmpObj.GetComponent(typeof(spawnItemDescriptor))).Description.Length);
-			string descr = ((spawnItemDescriptor)tmpObj.GetComponent(typeof(spawnItemDescriptor))).Description[label];
+			int descriptionIndex = Random.Range(0,((spawnItemDescriptor)tmpObj.GetComponent(typeof(spawnItemDescriptor))).Description.Length);
+			string descr = ((spawnItemDescriptor)tmpObj.GetComponent(typeof(spawnItemDescriptor))).Description[descriptionIndex];
 			
 			// While forced empty, the item still spawns and moves but receives no content.
 			if(!ForceEmptyInit)
