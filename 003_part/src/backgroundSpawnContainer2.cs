@@ -9,14 +9,14 @@ public class backgroundSpawnContainer2 : MonoBehaviour {
 	public float SpawnSizeZ;
 
 	public void SpawnDone (Transform SpawnerTransform) {	
-		var sizeX = SpawnerTransform.localPosition.x + SpawnSizeX;
-		SpawnerTransform.localPosition = new Vector3(sizeX, SpawnerTransform.localPosition.y, SpawnerTransform.localPosition.z);
+		var newX = SpawnerTransform.localPosition.x + SpawnSizeX;
+		SpawnerTransform.localPosition = new Vector3(newX, SpawnerTransform.localPosition.y, SpawnerTransform.localPosition.z);
 		
-		var sizeY = SpawnerTransform.localPosition.y + SpawnSizeY;
-		SpawnerTransform.localPosition = new Vector3(SpawnerTransform.localPosition.x, sizeY, SpawnerTransform.localPosition.z);
+		var newY = SpawnerTransform.localPosition.y + SpawnSizeY;
+		SpawnerTransform.localPosition = new Vector3(SpawnerTransform.localPosition.x, newY, SpawnerTransform.localPosition.z);
 		
-		var sizeZ = SpawnerTransform.localPosition.z + SpawnSizeZ;
-		SpawnerTransform.localPosition = new Vector3(SpawnerTransform.localPosition.x, SpawnerTransform.localPosition.y, sizeZ);
+		var newZ = SpawnerTransform.localPosition.z + SpawnSizeZ;
+		SpawnerTransform.localPosition = new Vector3(SpawnerTransform.localPosition.x, SpawnerTransform.localPosition.y, newZ);
 
 	}
 
