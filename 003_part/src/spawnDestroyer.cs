@@ -17,13 +17,13 @@ public class spawnDestroyer : MonoBehaviour
         {
             // This loops over the siblings of the exiting object, its own transform included,
             // looking for one named OldSpawnItem.
-            foreach (Transform TopParent in CollideObject.transform.parent)
+            foreach (Transform Sibling in CollideObject.transform.parent)
             {
-                if (TopParent.gameObject.name == "OldSpawnItem")
+                if (Sibling.gameObject.name == "OldSpawnItem")
                 {
                     // The object moves under the OldSpawnItem sibling and is deactivated. It is
                     // never destroyed and skips the sequence handling below.
-                    CollideObject.transform.parent = TopParent;
+                    CollideObject.transform.parent = Sibling;
                     CollideObject.SetActiveRecursively(false);
                     return;
                 }
