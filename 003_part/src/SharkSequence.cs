@@ -11,8 +11,8 @@ public class SharkSequence : MonoBehaviour
 {
     public virtual void InitWithId(int description, float SpeedFactor)
     {
-        GameObject gameObject = GameObject.Find("ObstaclesContainer");
-        Texture2D sequenceDesc = ((SequenceCreator) gameObject.GetComponent(typeof(SequenceCreator))).GetSequenceDesc(description);
+        GameObject obstaclesContainer = GameObject.Find("ObstaclesContainer");
+        Texture2D sequenceDesc = ((SequenceCreator) obstaclesContainer.GetComponent(typeof(SequenceCreator))).GetSequenceDesc(description);
         name = "SharkSequence";
         // Grid origin; each pixel column steps x by 0.025 and each row steps y by 0.125, so an
         // 8-row map spans -0.4375 to 0.4375.
@@ -33,7 +33,7 @@ public class SharkSequence : MonoBehaviour
                     {
                         // FindChild returns the first free shark still in the pool; once the pool
                         // is empty, extra black pixels are skipped.
-                        Transform transformed = gameObject.transform.FindChild("Shark");
+                        Transform transformed = obstaclesContainer.transform.FindChild("Shark");
                         if (((UnityEngine.Object) transformed))
                         {
                             GameObject sharkObject = transformed.gameObject;
@@ -66,14 +66,14 @@ public class SharkSequence : MonoBehaviour
     /// </summary>
     public virtual void SendObstaclesToContainer()
     {
-        GameObject gameObject = GameObject.Find("ObstaclesContainer");
+        GameObject obstaclesContainer = GameObject.Find("ObstaclesContainer");
         while (((bool) (this.transform.GetChildCount() > 0)))
         {
             GameObject stuffObject;
             Transform stuffObj;
             stuffObj = this.transform.GetChild(0);
             stuffObject = stuffObj.gameObject;
-            stuffObject.transform.parent = gameObject.transform;
+            stuffObject.transform.parent = obstaclesContainer.transform;
             stuffObject.SetActiveRecursively(false);
         }
     }
