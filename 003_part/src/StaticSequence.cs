@@ -11,8 +11,8 @@ public class StaticSequence : MonoBehaviour
 {
     public virtual void InitWithId(int description, float SpeedFactor)
     {
-        GameObject gameObject = GameObject.Find("ObstaclesContainer");
-        Texture2D sequenceDesc = ((SequenceCreator) gameObject.GetComponent(typeof(SequenceCreator))).GetSequenceDesc(description);
+        GameObject obstaclesContainer = GameObject.Find("ObstaclesContainer");
+        Texture2D sequenceDesc = ((SequenceCreator) obstaclesContainer.GetComponent(typeof(SequenceCreator))).GetSequenceDesc(description);
         name = "StaticSequence";
         // Same grid as SharkSequence: 0.025 per column, 0.125 per row, starting at (-0.4875,
         // -0.4375).
@@ -38,7 +38,7 @@ public class StaticSequence : MonoBehaviour
                 {
                     // Takes the first pooled item of that name; if none is left, the cell stays
                     // empty.
-                    Transform pearl = gameObject.transform.FindChild("Pearl");
+                    Transform pearl = obstaclesContainer.transform.FindChild("Pearl");
                     if (((UnityEngine.Object) pearl))
                     {
                         GameObject pearlObject = pearl.gameObject;
@@ -53,7 +53,7 @@ public class StaticSequence : MonoBehaviour
                     green = Color.green;
                     if (pixel == green)
                     {
-                        Transform bigPearl = gameObject.transform.FindChild("BigPearl");
+                        Transform bigPearl = obstaclesContainer.transform.FindChild("BigPearl");
                         if (((UnityEngine.Object) bigPearl))
                         {
                             GameObject bigPearlObject = bigPearl.gameObject;
@@ -68,7 +68,7 @@ public class StaticSequence : MonoBehaviour
                         cyan = Color.cyan;
                         if (pixel == cyan)
                         {
-                            Transform fantomBonus = gameObject.transform.FindChild("Fantom");
+                            Transform fantomBonus = obstaclesContainer.transform.FindChild("Fantom");
                             if (((UnityEngine.Object) fantomBonus))
                             {
                                 // Spawns only about 30% of the time; the item stays in the pool
@@ -88,7 +88,7 @@ public class StaticSequence : MonoBehaviour
                             magenta = Color.magenta;
                             if (pixel == magenta)
                             {
-                                Transform o2Bonus = gameObject.transform.FindChild("O2Bonus");
+                                Transform o2Bonus = obstaclesContainer.transform.FindChild("O2Bonus");
                                 if (((UnityEngine.Object) o2Bonus))
                                 {
                                     // Same 30% chance as the Fantom bonus.
@@ -107,7 +107,7 @@ public class StaticSequence : MonoBehaviour
                                 red = Color.red;
                                 if (pixel == red)
                                 {
-                                    Transform transformed = gameObject.transform.FindChild("Jellyfish");
+                                    Transform transformed = obstaclesContainer.transform.FindChild("Jellyfish");
                                     if (((UnityEngine.Object) transformed))
                                     {
                                         GameObject jellyfishObject = transformed.gameObject;
@@ -131,7 +131,7 @@ public class StaticSequence : MonoBehaviour
                                     blue = Color.blue;
                                     if (pixel == blue)
                                     {
-                                        Transform transformed = gameObject.transform.FindChild("O2Spawner");
+                                        Transform transformed = obstaclesContainer.transform.FindChild("O2Spawner");
                                         if (((UnityEngine.Object) transformed))
                                         {
                                             GameObject o2CarrierObject = transformed.gameObject;
@@ -163,14 +163,14 @@ public class StaticSequence : MonoBehaviour
     /// </summary>
     public virtual void SendObstaclesToContainer()
     {
-        GameObject gameObject = GameObject.Find("ObstaclesContainer");
+        GameObject obstaclesContainer = GameObject.Find("ObstaclesContainer");
         while (((bool) (this.transform.GetChildCount() > 0)))
         {
             GameObject stuffObject;
             Transform stuffObj;
             stuffObj = this.transform.GetChild(0);
             stuffObject = stuffObj.gameObject;
-            stuffObject.transform.parent = gameObject.transform;
+            stuffObject.transform.parent = obstaclesContainer.transform;
             stuffObject.SetActiveRecursively(false);
         }
     }
