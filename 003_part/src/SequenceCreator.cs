@@ -43,16 +43,16 @@ public class SequenceCreator : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        Transform transform = null;
-        GameObject gameObject = null;
+        Transform child = null;
+        GameObject childObject = null;
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.transform);
         while (enumerator.MoveNext())
         {
             object item = enumerator.Current;
             UnityRuntimeServices.Update(enumerator, item);
-            transform = (item as Transform);
-            gameObject = transform.gameObject;
-            gameObject.SetActiveRecursively(false);
+            child = (item as Transform);
+            childObject = child.gameObject;
+            childObject.SetActiveRecursively(false);
         }
     }
 }
