@@ -31,11 +31,11 @@ public class SequenceCreator : MonoBehaviour
 
     public uint SequenceMaxCount = 2;
 
-    public virtual Texture2D GetSequenceDesc(int description)
+    public virtual Texture2D GetSequenceDesc(int sequenceIndex)
     {
         // Throws if the index is outside SequenceDescription; callers pass up to (level + 1) * 4 +
         // 3.
-        return SequenceDescription[description];
+        return SequenceDescription[sequenceIndex];
     }
 
     /// <summary>

@@ -9,10 +9,10 @@ using Random = UnityEngine.Random;
 [Serializable]
 public class SharkSequence : MonoBehaviour
 {
-    public virtual void InitWithId(int description, float SpeedFactor)
+    public virtual void InitWithId(int sequenceIndex, float SpeedFactor)
     {
         GameObject obstaclesContainer = GameObject.Find("ObstaclesContainer");
-        Texture2D sequenceDesc = ((SequenceCreator) obstaclesContainer.GetComponent(typeof(SequenceCreator))).GetSequenceDesc(description);
+        Texture2D sequenceDesc = ((SequenceCreator) obstaclesContainer.GetComponent(typeof(SequenceCreator))).GetSequenceDesc(sequenceIndex);
         name = "SharkSequence";
         // Grid origin; each pixel column steps x by 0.025 and each row steps y by 0.125, so an
         // 8-row map spans -0.4375 to 0.4375.

@@ -9,10 +9,10 @@ using Random = UnityEngine.Random;
 [Serializable]
 public class StaticSequence : MonoBehaviour
 {
-    public virtual void InitWithId(int description, float SpeedFactor)
+    public virtual void InitWithId(int sequenceIndex, float SpeedFactor)
     {
         GameObject obstaclesContainer = GameObject.Find("ObstaclesContainer");
-        Texture2D sequenceDesc = ((SequenceCreator) obstaclesContainer.GetComponent(typeof(SequenceCreator))).GetSequenceDesc(description);
+        Texture2D sequenceDesc = ((SequenceCreator) obstaclesContainer.GetComponent(typeof(SequenceCreator))).GetSequenceDesc(sequenceIndex);
         name = "StaticSequence";
         // Same grid as SharkSequence: 0.025 per column, 0.125 per row, starting at (-0.4875,
         // -0.4375).
