@@ -164,7 +164,7 @@ public class StaticSequence : MonoBehaviour
     public virtual void SendObstaclesToContainer()
     {
         GameObject obstaclesContainer = GameObject.Find("ObstaclesContainer");
-        while (((bool) (this.transform.GetChildCount() > 0)))
+        while (this.transform.GetChildCount() > 0)
         {
             GameObject stuffObject;
             Transform stuffObj;
