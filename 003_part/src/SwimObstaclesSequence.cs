@@ -18,7 +18,7 @@ public class SwimObstaclesSequence : MonoBehaviour
         // Empties this sequence into the pool; the loop ends because each pass reparents one child
         // away.
         Transform obstacleContainer = GameObject.Find("ObstaclesContainer").transform;
-        while (((bool) (transform.childCount > 0)))
+        while (transform.childCount > 0)
         {
             GameObject sequenceElement;
             sequenceElement = transform.GetChild(0).gameObject;
