@@ -25,11 +25,8 @@ public class SharkSequence : MonoBehaviour
             for (uint j = 0; (long) j < (long) height; ++j)
             {
                 Color pixel = sequenceDesc.GetPixel(((int) i), ((int) j));
-                Color black;
                 {
-                    Color temp = pixel;
-                    black = Color.black;
-                    if (temp == black)
+                    if (pixel == Color.black)
                     {
                         // FindChild returns the first free shark still in the pool; once the pool
                         // is empty, extra black pixels are skipped.
