@@ -25,16 +25,9 @@ public class StaticSequence : MonoBehaviour
             for (uint j = 0; (long) j < (long) height; ++j)
             {
                 Color pixel = sequenceDesc.GetPixel(((int) i), ((int) j));
-                Color magenta;
-                Color red;
-                Color blue;
-                Color cyan;
-                Color green;
-                Color white;
-                white = Color.white;
                 // Colours must match exactly; any other pixel, black included, leaves the cell
                 // empty here.
-                if (pixel == white)
+                if (pixel == Color.white)
                 {
                     // Takes the first pooled item of that name; if none is left, the cell stays
                     // empty.
@@ -50,8 +43,7 @@ public class StaticSequence : MonoBehaviour
                 }
                 else
                 {
-                    green = Color.green;
-                    if (pixel == green)
+                    if (pixel == Color.green)
                     {
                         Transform bigPearl = obstaclesContainer.transform.FindChild("BigPearl");
                         if (((UnityEngine.Object) bigPearl))
@@ -65,8 +57,7 @@ public class StaticSequence : MonoBehaviour
                     }
                     else
                     {
-                        cyan = Color.cyan;
-                        if (pixel == cyan)
+                        if (pixel == Color.cyan)
                         {
                             Transform fantomBonus = obstaclesContainer.transform.FindChild("Fantom");
                             if (((UnityEngine.Object) fantomBonus))
@@ -85,8 +76,7 @@ public class StaticSequence : MonoBehaviour
                         }
                         else
                         {
-                            magenta = Color.magenta;
-                            if (pixel == magenta)
+                            if (pixel == Color.magenta)
                             {
                                 Transform o2Bonus = obstaclesContainer.transform.FindChild("O2Bonus");
                                 if (((UnityEngine.Object) o2Bonus))
@@ -104,8 +94,7 @@ public class StaticSequence : MonoBehaviour
                             }
                             else
                             {
-                                red = Color.red;
-                                if (pixel == red)
+                                if (pixel == Color.red)
                                 {
                                     Transform transformed = obstaclesContainer.transform.FindChild("Jellyfish");
                                     if (((UnityEngine.Object) transformed))
@@ -128,8 +117,7 @@ public class StaticSequence : MonoBehaviour
                                 }
                                 else
                                 {
-                                    blue = Color.blue;
-                                    if (pixel == blue)
+                                    if (pixel == Color.blue)
                                     {
                                         Transform transformed = obstaclesContainer.transform.FindChild("O2Spawner");
                                         if (((UnityEngine.Object) transformed))
