@@ -155,9 +155,7 @@ public class StaticSequence : MonoBehaviour
         while (this.transform.GetChildCount() > 0)
         {
             GameObject stuffObject;
-            Transform stuffObj;
-            stuffObj = this.transform.GetChild(0);
-            stuffObject = stuffObj.gameObject;
+            stuffObject = this.transform.GetChild(0).gameObject;
             stuffObject.transform.parent = obstaclesContainer.transform;
             stuffObject.SetActiveRecursively(false);
         }
