@@ -105,7 +105,7 @@ public class SwimRunner : MonoBehaviour
 				break;
 				
             case SwimerState.OnSwimUp:
-					MyTransform.Translate(new Vector3(0.000000f, Time.deltaTime * (float)MoveSpeed, 0.000000f));
+					MyTransform.Translate(new Vector3(0.000000f, Time.deltaTime * MoveSpeed, 0.000000f));
 					CanGoDown = true;
 					// Vertical speed starts at 2 and accelerates by 2 per second, scaled by game
 					// speed.
@@ -113,8 +113,8 @@ public class SwimRunner : MonoBehaviour
 					
 					// Reaching a bound clamps the position and blocks further movement that way
 					// until the opposite direction is taken.
-					if(MyTransform.position.y >= (float)MaxY){
-						MyTransform.position = new Vector3(MyTransform.position.x, (float)MaxY, MyTransform.position.z);
+					if(MyTransform.position.y >= MaxY){
+						MyTransform.position = new Vector3(MyTransform.position.x, MaxY, MyTransform.position.z);
 						StopSwimUp();
 						CanGoUp = false;
 					}
@@ -130,7 +130,7 @@ public class SwimRunner : MonoBehaviour
 					
 					
 					if(MyTransform.position.y <= MinY){
-						MyTransform.position = new Vector3(MyTransform.position.x, (float)MinY, MyTransform.position.z);
+						MyTransform.position = new Vector3(MyTransform.position.x, MinY, MyTransform.position.z);
 						StopSwimDown();
 						CanGoDown = false;
 					}
