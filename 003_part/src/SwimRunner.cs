@@ -150,8 +150,7 @@ public class SwimRunner : MonoBehaviour
     }
     
 	public virtual void TryGoDown(){
-		bool bCanGoDown = true;
-		if(((inputManager)TheInputManager.GetComponent(typeof(inputManager))).isPress((uint)NavigActionSwim.UseByGame) != 0 && CanGoDown == bCanGoDown && !(TimeOnSwim > (float)0)) SwimDown();
+		if(((inputManager)TheInputManager.GetComponent(typeof(inputManager))).isPress((uint)NavigActionSwim.UseByGame) != 0 && CanGoDown && !(TimeOnSwim > (float)0)) SwimDown();
     }
 	
 	public virtual void TryStopSwimUp(){
@@ -159,10 +158,9 @@ public class SwimRunner : MonoBehaviour
     }
 	
 	public virtual void TryGoUp(){
-		bool bCanGoUp = true;
 		// Holding the down key dives; releasing it climbs, so the swimmer rises whenever the key
 		// is up.
-		if(((inputManager)TheInputManager.GetComponent(typeof(inputManager))).isRelease((uint)NavigActionSwim.UseByGame) != 0 && CanGoUp == bCanGoUp && !(TimeOnSwim > (float)0)) SwimUp();
+		if(((inputManager)TheInputManager.GetComponent(typeof(inputManager))).isRelease((uint)NavigActionSwim.UseByGame) != 0 && CanGoUp && !(TimeOnSwim > (float)0)) SwimUp();
     }
 	
 	public virtual void TryStopSwimDown(){
