@@ -341,14 +341,14 @@ public class SwimRunner : MonoBehaviour
 			return;
 			
         if (Thecollider.gameObject.name == "Pearl" || Thecollider.gameObject.name == "BigPearl") {
-            uint improve = (uint)1;
+            uint pearlValue = (uint)1;
             if(Thecollider.gameObject.name == "BigPearl")
-                improve = (uint)5;
+                pearlValue = (uint)5;
             
 			// Collectables are children two levels under their spawned root, which is the object
 			// disabled.
 			Thecollider.transform.parent.parent.gameObject.SetActiveRecursively(false);
-			if((bool)TheGame) TheGame.SendMessage("AddDiamond", improve);
+			if((bool)TheGame) TheGame.SendMessage("AddDiamond", pearlValue);
 		}
 		else if(Thecollider.gameObject.name == "Fantom"){
 			Thecollider.transform.parent.parent.gameObject.SetActiveRecursively(false);
