@@ -423,18 +423,18 @@ public class SwimRunScore : MonoBehaviour
 					
 					GameOverText+="!";
 					
-					Rect ButtonRect=new Rect(GroupSizeGOver.x*0.1f,GroupSizeGOver.y*0.02f,GroupSizeGOver.x*0.8f,GroupSizeGOver.y*0.12f);
+					Rect TitleRect=new Rect(GroupSizeGOver.x*0.1f,GroupSizeGOver.y*0.02f,GroupSizeGOver.x*0.8f,GroupSizeGOver.y*0.12f);
 					
-					Rect ButtonLabelRect=new Rect(ButtonRect.x+1, ButtonRect.y+1, ButtonRect.width, ButtonRect.height);
-					GUI.DrawTexture(ButtonRect,Planche);
+					Rect TitleLabelRect=new Rect(TitleRect.x+1, TitleRect.y+1, TitleRect.width, TitleRect.height);
+					GUI.DrawTexture(TitleRect,Planche);
 					
 					GUI.color=Color.black;
-					GUI.Label(ButtonLabelRect, GameOverText, GameScorePauseTextStyle);
+					GUI.Label(TitleLabelRect, GameOverText, GameScorePauseTextStyle);
 					
 					GUI.color=Color.white;
 					
 					
-					GUI.Label(ButtonRect, GameOverText, GameScorePauseTextStyle);
+					GUI.Label(TitleRect, GameOverText, GameScorePauseTextStyle);
 				
 					
 				
