@@ -1215,21 +1215,21 @@ public class SwimRunScore : MonoBehaviour
 	/// </summary>
 	public void ComputeFlammePos()
 	{
-		Vector2 GroupSize=new Vector2(Screen.height*0.82f,Screen.height);
+		Vector2 PanelSize=new Vector2(Screen.height*0.82f,Screen.height);
 		
-		Vector2 PauseItemSize=new Vector2(GroupSize.x*0.7f,GroupSize.x*0.7f*0.25f);
+		Vector2 PauseItemSize=new Vector2(PanelSize.x*0.7f,PanelSize.x*0.7f*0.25f);
 		
 		if(OnGameOver)
 		{
 			switch(CurrentGOState)
 			{
 				case NavigPauseStateSwim.GORetry:					
-							SpriteDrawer.m_RectDraw.x=GroupSize.x*0.165f;
-							SpriteDrawer.m_RectDraw.y=GroupSize.y*0.1f+PauseItemSize.y*2.5f;
+							SpriteDrawer.m_RectDraw.x=PanelSize.x*0.165f;
+							SpriteDrawer.m_RectDraw.y=PanelSize.y*0.1f+PauseItemSize.y*2.5f;
 				break;
 				case NavigPauseStateSwim.GOQuit:
-							SpriteDrawer.m_RectDraw.x=GroupSize.x*0.165f;
-							SpriteDrawer.m_RectDraw.y=GroupSize.y*0.1f+PauseItemSize.y*3.7f;
+							SpriteDrawer.m_RectDraw.x=PanelSize.x*0.165f;
+							SpriteDrawer.m_RectDraw.y=PanelSize.y*0.1f+PauseItemSize.y*3.7f;
 				break;
 			}
 		}
@@ -1238,25 +1238,25 @@ public class SwimRunScore : MonoBehaviour
 			switch(CurrentPauseState)
 			{
 				case NavigPauseStateSwim.Resume:
-						SpriteDrawer.m_RectDraw.x=GroupSize.x*0.165f;
+						SpriteDrawer.m_RectDraw.x=PanelSize.x*0.165f;
 						// In adventure mode Resume sits in the Retry slot, so the cursor uses that
 						// row.
 						if(GlobalData.GetGameMode()==GameMode.Adventure)
-							SpriteDrawer.m_RectDraw.y=GroupSize.y*0.1f+PauseItemSize.y*1.3f;
+							SpriteDrawer.m_RectDraw.y=PanelSize.y*0.1f+PauseItemSize.y*1.3f;
 						else
-							SpriteDrawer.m_RectDraw.y=GroupSize.y*0.1f+PauseItemSize.y*0.1f;
+							SpriteDrawer.m_RectDraw.y=PanelSize.y*0.1f+PauseItemSize.y*0.1f;
 				break;
 				case NavigPauseStateSwim.Retry:
-						SpriteDrawer.m_RectDraw.x=GroupSize.x*0.165f;
-						SpriteDrawer.m_RectDraw.y=GroupSize.y*0.1f+PauseItemSize.y*1.3f;
+						SpriteDrawer.m_RectDraw.x=PanelSize.x*0.165f;
+						SpriteDrawer.m_RectDraw.y=PanelSize.y*0.1f+PauseItemSize.y*1.3f;
 				break;
 				case NavigPauseStateSwim.Help:
-						SpriteDrawer.m_RectDraw.x=GroupSize.x*0.165f;
-						SpriteDrawer.m_RectDraw.y=GroupSize.y*0.1f+PauseItemSize.y*2.5f;
+						SpriteDrawer.m_RectDraw.x=PanelSize.x*0.165f;
+						SpriteDrawer.m_RectDraw.y=PanelSize.y*0.1f+PauseItemSize.y*2.5f;
 				break;
 				case NavigPauseStateSwim.Quit:
-						SpriteDrawer.m_RectDraw.x=GroupSize.x*0.165f;
-						SpriteDrawer.m_RectDraw.y=GroupSize.y*0.1f+PauseItemSize.y*3.7f;
+						SpriteDrawer.m_RectDraw.x=PanelSize.x*0.165f;
+						SpriteDrawer.m_RectDraw.y=PanelSize.y*0.1f+PauseItemSize.y*3.7f;
 				break;
 			}
 		}
