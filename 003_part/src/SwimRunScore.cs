@@ -612,7 +612,7 @@ public class SwimRunScore : MonoBehaviour
 						if(WaitInputClear==0 )
 						{
 							inputManager inputManagerInstance = GameObject.Find("InputManager").GetComponent(typeof(inputManager)) as inputManager;
-							if(inputManagerInstance.hasBeenPress(0)>0 || Input.GetKeyDown(KeyCode.Escape))
+							if(inputManagerInstance.hasBeenPress((uint)NavigActionSwim.Back)>0 || Input.GetKeyDown(KeyCode.Escape))
 							{
 								KeyboardUsed=true;
 								WaitInputClear=0.5f;
@@ -1050,7 +1050,7 @@ public class SwimRunScore : MonoBehaviour
 			}
 			else
 			{
-				if(InputManagerInstance.hasBeenPress(4)>0)
+				if(InputManagerInstance.hasBeenPress((uint)NavigActionSwim.Valid)>0)
 				{
 					if(OnGameOver)
 					{
@@ -1109,7 +1109,7 @@ public class SwimRunScore : MonoBehaviour
 				
 				// Back (button 0) or Escape is a shortcut: retry on game over in normal mode,
 				// otherwise resume.
-				if(InputManagerInstance.hasBeenPress(0)>0 || Input.GetKeyDown(KeyCode.Escape))
+				if(InputManagerInstance.hasBeenPress((uint)NavigActionSwim.Back)>0 || Input.GetKeyDown(KeyCode.Escape))
 				{
 					if(OnGameOver)
 					{
@@ -1123,7 +1123,7 @@ public class SwimRunScore : MonoBehaviour
 				}
 				
 				
-				if(InputManagerInstance.hasBeenPress(3)>0)
+				if(InputManagerInstance.hasBeenPress((uint)NavigActionSwim.Up)>0)
 				{
 					if(OnGameOver)
 					{
@@ -1143,7 +1143,7 @@ public class SwimRunScore : MonoBehaviour
 					
 					WaitInputClear=0.5f;
 				}
-				else if(InputManagerInstance.hasBeenPress(1)>0)
+				else if(InputManagerInstance.hasBeenPress((uint)NavigActionSwim.Down)>0)
 				{
 					if(OnGameOver)
 					{
