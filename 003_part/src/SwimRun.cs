@@ -76,7 +76,7 @@ public class SwimRun : MonoBehaviour
 		
 			Vector2 scaleCanvas = new Vector2(Screen.height, (Screen.height*3.0f)/4);
 			
-			Vector2 posCanvas = new Vector2((float)(Screen.width - scaleCanvas.x)/2.0f, (float)(Screen.height - scaleCanvas.y)/2.0f);
+			Vector2 posCanvas = new Vector2((Screen.width - scaleCanvas.x)/2.0f, (Screen.height - scaleCanvas.y)/2.0f);
 			
 			
 			//Tutorial Ta race!
