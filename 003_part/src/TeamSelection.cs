@@ -288,22 +288,22 @@ public class TeamSelection : MonoBehaviour
 					inputManager TheInputManager = (inputManager) IM.GetComponent( typeof( inputManager ) );
 								
 					/* ----------------- Controls Input------------------*/
-					if( TheInputManager.hasBeenPress(5) != 0 ){//Cancel
+					if( TheInputManager.hasBeenPress((uint)MenuTeamNavigation.Back) != 0 ){//Cancel
 						BackSound.audio.Play();
 						BeginLeaveAnimation();
 						TargetMenuState = MainMenuState.CharacterSelection;
 					}else{
-						if( TheInputManager.hasBeenPress(4) != 0 ){//Valid
+						if( TheInputManager.hasBeenPress((uint)MenuTeamNavigation.Valid) != 0 ){//Valid
 							ValidSound.audio.Play();
 							BeginAnimationNext();
 							TargetMenuState = MainMenuState.GoToAdventure;
 						}else{
-							if( TheInputManager.hasBeenPress(3) != 0 ){//Right
+							if( TheInputManager.hasBeenPress((uint)MenuTeamNavigation.Right) != 0 ){//Right
 								SelectSound.audio.Play();
 								CurrentTeam = NextOnRight;
 								WaitInputClear = 0.5f;
 							}else{
-								if( TheInputManager.hasBeenPress(2) != 0 ){//Left
+								if( TheInputManager.hasBeenPress((uint)MenuTeamNavigation.Left) != 0 ){//Left
 									SelectSound.audio.Play();
 									CurrentTeam = NextOnLeft;
 									WaitInputClear = 0.5f;
