@@ -161,7 +161,7 @@ public class BalanceCharacter : MainGame
 		base.Reset();
 
 		// Start Music
-		m_Musics[2].Play();
+		m_Musics[(int)MUSICS_NAME.MAIN].Play();
         // Entering GAME also starts the wind sequence and the wood sound, in ChangeMainState.
         ChangeMainState(MAIN_STATE.GAME);
     }
@@ -494,7 +494,7 @@ public class BalanceCharacter : MainGame
 			m_ValueOnPlank = 0.0f;
 		}
 
-        m_Musics[2].Stop();
+        m_Musics[(int)MUSICS_NAME.MAIN].Stop();
         m_Inputs.EndGame();
         m_Sequences.EndGame();
         m_Animations.AnimationEnd();
