@@ -456,7 +456,7 @@ public class CliffCharacter : MainGame {
 
 	public override void Reset ()
 	{
-		m_Musics[2].Play();
+		m_Musics[(int)MUSICS_NAME.MAIN].Play();
 		base.Reset ();
 		m_Score = 0;
 		m_NbPearls = 0;
@@ -807,9 +807,9 @@ public class CliffCharacter : MainGame {
 				m_DrawFail = false;
 				// play sounds
 				if(m_JumpSucceed && m_TempScore >= m_ScoreTotal)
-					m_Musics[0].Play();
+					m_Musics[(int)MUSICS_NAME.BEST_SCORE].Play();
 				else
-					m_Musics[1].Play();
+					m_Musics[(int)MUSICS_NAME.GAME_OVER].Play();
 			}
 			break;
 
