@@ -449,7 +449,7 @@ public class CliffCharacter : MainGame {
 		m_cliffGUI.HideAll();
 
 		// sounds
-		m_IdPearlSound = 6;
+		m_IdPearlSound = (int)SOUNDS_NAME.PEARL_1;
 		m_TimerPearl = 0.0f;
 	}
 
@@ -633,7 +633,7 @@ public class CliffCharacter : MainGame {
 		if(m_TimerPearl > 0.0f){
 			m_TimerPearl -= Time.deltaTime;
 			if(m_TimerPearl <= 0.0f){
-				m_IdPearlSound = 6;
+				m_IdPearlSound = (int)SOUNDS_NAME.PEARL_1;
 			}
 		}
 
@@ -1381,13 +1381,13 @@ TextAnchor.MiddleCenter, 6, m_BackNextButtonSize.x*0.65f);
 	private void AddPearl(int nbPearl)
 	{
 		if(nbPearl == 5){
-			m_Sounds[0].Play();
+			m_Sounds[(int)SOUNDS_NAME.BIG_PEARL].Play();
 		}
 		else{
 			// Little pearls climb through PEARL_1 to PEARL_8 (indices 6 to 13) and stop at the
 			// top. UpdateGame returns to index 6 once one second passes without a pickup.
 			m_Sounds[m_IdPearlSound].Play();
-			m_IdPearlSound = Mathf.Min(m_IdPearlSound+1, 13);
+			m_IdPearlSound = Mathf.Min(m_IdPearlSound+1, (int)SOUNDS_NAME.PEARL_8);
 		}
 		m_TimerPearl = 1.0f;
 
