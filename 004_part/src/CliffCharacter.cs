@@ -575,7 +575,7 @@ public class CliffCharacter : MainGame {
 					// Random.Range on ints excludes the upper bound, so this picks index 1 or 2
 					// (female jump sounds) or, with temp = 2, index 3 or 4 (male jump sounds),
 					// matching the order of SOUNDS_NAME.
-					int idSound = Random.Range(1+temp, 2+temp + 1);
+					int idSound = Random.Range((int)SOUNDS_NAME.JUMP_FEMALE_1 + temp, (int)SOUNDS_NAME.JUMP_FEMALE_2 + temp + 1);
 					m_Sounds[idSound].Play();
 				}
 				// Gravity and the move toward m_TargetMove only start once the jump animation has
@@ -1305,7 +1305,7 @@ TextAnchor.MiddleCenter, 6, m_BackNextButtonSize.x*0.65f);
 			// diving
 			if(other.gameObject.name == "TriggerGameOver"){
 				// son plouf
-				int idSound = Random.Range(14,17);
+				int idSound = Random.Range((int)SOUNDS_NAME.SPLASH_1, (int)SOUNDS_NAME.SPLASH_3 + 1);
 				m_Sounds[idSound].Play();
 
 				// animation game over
