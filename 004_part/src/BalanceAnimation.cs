@@ -187,7 +187,7 @@ public class BalanceAnimation : MonoBehaviour {
 			ResetTargets();
 			// Rewinds indices 8 and up, which are the loop animations, so they start from the
 			// beginning.
-			for(int i=8;i<m_AnimState.Length;++i)
+			for(int i=(int)TITRE_ANIM.TOP_END_LOOP;i<m_AnimState.Length;++i)
 				m_AnimState[i].time = 0.0f;
 			ChooseEnd(true);
 			return true;
@@ -210,44 +210,44 @@ public class BalanceAnimation : MonoBehaviour {
 
 		switch(m_CurrentAnim){
 			case (int)DIRECTION.TOP: //haut
-				m_AnimState[4+startAnim].weight = 1.0f;
-				m_Target[4+startAnim] = 1.0f;
+				m_AnimState[(int)TITRE_ANIM.TOP_END+startAnim].weight = 1.0f;
+				m_Target[(int)TITRE_ANIM.TOP_END+startAnim] = 1.0f;
 			break;
 			case (int)DIRECTION.DOWN: //bas
-				m_AnimState[5+startAnim].weight = 1.0f;
-				m_Target[5+startAnim] = 1.0f;
+				m_AnimState[(int)TITRE_ANIM.DOWN_END+startAnim].weight = 1.0f;
+				m_Target[(int)TITRE_ANIM.DOWN_END+startAnim] = 1.0f;
 			break;
 			case (int)DIRECTION.LEFT: //gauche
-				m_AnimState[6+startAnim].weight = 1.0f;
-				m_Target[6+startAnim] = 1.0f;
+				m_AnimState[(int)TITRE_ANIM.LEFT_END+startAnim].weight = 1.0f;
+				m_Target[(int)TITRE_ANIM.LEFT_END+startAnim] = 1.0f;
 			break;
 			case (int)DIRECTION.RIGHT: //droite
-				m_AnimState[7+startAnim].weight = 1.0f;
-				m_Target[7+startAnim] = 1.0f;
+				m_AnimState[(int)TITRE_ANIM.RIGHT_END+startAnim].weight = 1.0f;
+				m_Target[(int)TITRE_ANIM.RIGHT_END+startAnim] = 1.0f;
 			break;
 			case (int)DIRECTION.TOP_LEFT: //haut gauche
-				m_AnimState[4+startAnim].weight = 0.5f;
-				m_AnimState[6+startAnim].weight = 0.5f;
-				m_Target[4+startAnim] = 0.5f;
-				m_Target[6+startAnim] = 0.5f;
+				m_AnimState[(int)TITRE_ANIM.TOP_END+startAnim].weight = 0.5f;
+				m_AnimState[(int)TITRE_ANIM.LEFT_END+startAnim].weight = 0.5f;
+				m_Target[(int)TITRE_ANIM.TOP_END+startAnim] = 0.5f;
+				m_Target[(int)TITRE_ANIM.LEFT_END+startAnim] = 0.5f;
 			break;
 			case (int)DIRECTION.TOP_RIGHT: //haut droite
-				m_AnimState[4+startAnim].weight = 0.5f;
-				m_AnimState[7+startAnim].weight = 0.5f;
-				m_Target[4+startAnim] = 0.5f;
-				m_Target[7+startAnim] = 0.5f;
+				m_AnimState[(int)TITRE_ANIM.TOP_END+startAnim].weight = 0.5f;
+				m_AnimState[(int)TITRE_ANIM.RIGHT_END+startAnim].weight = 0.5f;
+				m_Target[(int)TITRE_ANIM.TOP_END+startAnim] = 0.5f;
+				m_Target[(int)TITRE_ANIM.RIGHT_END+startAnim] = 0.5f;
 			break;
 			case (int)DIRECTION.DOWN_LEFT: //bas gauche
-				m_AnimState[6+startAnim].weight = 0.5f;
-				m_AnimState[5+startAnim].weight = 0.5f;
-				m_Target[6+startAnim] = 0.5f;
-				m_Target[5+startAnim] = 0.5f;
+				m_AnimState[(int)TITRE_ANIM.LEFT_END+startAnim].weight = 0.5f;
+				m_AnimState[(int)TITRE_ANIM.DOWN_END+startAnim].weight = 0.5f;
+				m_Target[(int)TITRE_ANIM.LEFT_END+startAnim] = 0.5f;
+				m_Target[(int)TITRE_ANIM.DOWN_END+startAnim] = 0.5f;
 			break;
 			case (int)DIRECTION.DOWN_RIGHT: //bas droite
-				m_AnimState[5+startAnim].weight = 0.5f;
-				m_AnimState[7+startAnim].weight = 0.5f;
-				m_Target[5+startAnim] = 0.5f;
-				m_Target[7+startAnim] = 0.5f;
+				m_AnimState[(int)TITRE_ANIM.DOWN_END+startAnim].weight = 0.5f;
+				m_AnimState[(int)TITRE_ANIM.RIGHT_END+startAnim].weight = 0.5f;
+				m_Target[(int)TITRE_ANIM.DOWN_END+startAnim] = 0.5f;
+				m_Target[(int)TITRE_ANIM.RIGHT_END+startAnim] = 0.5f;
 			break;
 			default:
 			break;
