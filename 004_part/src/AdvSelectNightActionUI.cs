@@ -53,7 +53,7 @@ public class AdvSelectNightActionUI : MonoBehaviour
 	/// </summary>
 	void Awake()
 	{
-		m_oManager = GetComponent<AdvUIManager>() as AdvUIManager;
+		m_oManager = GetComponent<AdvUIManager>();
 		m_oAdvData = GameObject.Find("GameData").GetComponent<AdventureData>();
 		m_oInput = GameObject.Find("InputManager").GetComponent<inputManager>();
 		m_oTexts = GameObject.Find("GameData").GetComponent<TextManager>();
