@@ -72,8 +72,8 @@ public class AdvIntroUI : MonoBehaviour
     public bool DrawIntroUI(Vector2 a_oGroupPos, Vector2 a_oGroupSize)
     {
         if (GUITextStyle == null) {
-            GUITextStyle = m_oAllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 50, ((float)(a_oGroupSize.x * 0.80f)));
-            GUITextStyleBigTuto = m_oAllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleLeft, 30, ((float)(a_oGroupSize.x * 0.80f)));
+            GUITextStyle = m_oAllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.UpperLeft, 50, a_oGroupSize.x * 0.80f);
+            GUITextStyleBigTuto = m_oAllText.GetStyleForSize(TextManager.FontType.Survivant, TextAnchor.MiddleLeft, 30, a_oGroupSize.x * 0.80f);
         }
         
         // Skip all
