@@ -264,9 +264,7 @@ public partial class ActionManager : MonoBehaviour
 			}
 		}
 		
-		ActionDesc action = new ActionDesc(id, txt, param1, param2, param3, score, goodRes, badRes); 
-		
-		return action;
+		return new ActionDesc(id, txt, param1, param2, param3, score, goodRes, badRes);
 	}
 	
 	private void ReadNodeTextDesc(XmlNode xmlNode, ref string id, ref string txt, ref string param1, ref string param2, ref string param3)
