@@ -528,9 +528,7 @@ public class AdvImmunityResultUI : MonoBehaviour {
 		                                a_oGroupSize.y * 0.3f,
 		                                a_oGroupSize.y * 0.3f);
 
-		float X = 0;
-
-		Rect ReturnButtonRect = new Rect(X,
+		Rect ReturnButtonRect = new Rect(0,
 										 a_oGroupSize.y * 0.65f,
 		                                 a_oGroupSize.y * 0.3f,
 		                                 a_oGroupSize.y * 0.3f);
