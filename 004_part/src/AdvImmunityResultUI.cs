@@ -523,7 +523,7 @@ public class AdvImmunityResultUI : MonoBehaviour {
 		GUI.color = Color.white;
 		GUI.Label(new Rect(a_oGroupSize.x * 0.1f, a_oGroupSize.y * 0.25f, a_oGroupSize.x * 0.8f, a_oGroupSize.y * 0.2f), oNameDesc, PopupDescStyle);
 
-		Rect FightButtonRect = new Rect(a_oGroupSize.x - a_oGroupSize.y * 0.3f,
+		Rect NextButtonRect = new Rect(a_oGroupSize.x - a_oGroupSize.y * 0.3f,
 		                                a_oGroupSize.y * 0.65f,
 		                                a_oGroupSize.y * 0.3f,
 		                                a_oGroupSize.y * 0.3f);
@@ -552,16 +552,16 @@ public class AdvImmunityResultUI : MonoBehaviour {
 		}
 		else
 		{
-			if(GUI.Button(FightButtonRect, m_NextButton))
+			if(GUI.Button(NextButtonRect, m_NextButton))
 			{
 				m_oManager.PlayQuitSound();
 				ApplyElimintation();
 			}
 			
 			GUI.color = Color.black;
-			GUI.Label(FightButtonRect, m_oTexts.GetLocText("MainMenu_Next"), PopupButtonStyle);
+			GUI.Label(NextButtonRect, m_oTexts.GetLocText("MainMenu_Next"), PopupButtonStyle);
 			GUI.color = Color.white;
-			GUI.Label(FightButtonRect, m_oTexts.GetLocText("MainMenu_Next"), PopupButtonStyle);
+			GUI.Label(NextButtonRect, m_oTexts.GetLocText("MainMenu_Next"), PopupButtonStyle);
 		}
 
 		GUI.EndGroup();
