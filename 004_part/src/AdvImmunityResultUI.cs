@@ -387,9 +387,9 @@ public class AdvImmunityResultUI : MonoBehaviour {
 			if(JaugeEliminated != 4 || !m_Finish)
 				oTorch4.DrawSprite();
 			
-			Texture2D 	oPerso3 = m_oGenericMan;
-			Texture2D 	oPerso4 = m_oGenericMan;
-			Texture2D 	oPerso1 = m_oGenericMan;
+			Texture2D 	oHead1 = m_oGenericMan;
+			Texture2D 	oHead2 = m_oGenericMan;
+			Texture2D 	oHead3 = m_oGenericMan;
 			// Slots 1, 2 and 3 are drawn on gauges 1, 2 and 4, and the player's own head is on
 			// gauge 3.
 			int iRemovable1 	= m_oAdvData.GetRemovablePlayerId(1);
@@ -398,21 +398,21 @@ public class AdvImmunityResultUI : MonoBehaviour {
 			// Removable ids of 4 or below use the girl head, and any higher id uses the man head.
 			if(iRemovable1 <= 4)
 			{
-				oPerso3 = m_oGenericGirl;
+				oHead1 = m_oGenericGirl;
 			}
 			if(iRemovable2 <= 4)
 			{
-				oPerso4 = m_oGenericGirl;
+				oHead2 = m_oGenericGirl;
 			}
 			if(iRemovable3 <= 4)
 			{
-				oPerso1 = m_oGenericGirl;
+				oHead3 = m_oGenericGirl;
 			}
-			GUI.DrawTexture(new Rect(JaugeOffset, HeadYpos, TorchWidth, TorchWidth), oPerso3);
-			GUI.DrawTexture(new Rect(HeadPos5, HeadYpos, TorchWidth, TorchWidth), oPerso4);
+			GUI.DrawTexture(new Rect(JaugeOffset, HeadYpos, TorchWidth, TorchWidth), oHead1);
+			GUI.DrawTexture(new Rect(HeadPos5, HeadYpos, TorchWidth, TorchWidth), oHead2);
 			
 			GUI.DrawTexture(new Rect(HeadPos4, HeadYpos, TorchWidth, TorchWidth), m_oPlayerHead[m_oAdvData.GetPlayerIndex()]);
-			GUI.DrawTexture(new Rect(HeadPos6, HeadYpos, TorchWidth, TorchWidth), oPerso1);
+			GUI.DrawTexture(new Rect(HeadPos6, HeadYpos, TorchWidth, TorchWidth), oHead3);
 			
 		}
 		else
