@@ -654,7 +654,7 @@ public class AdvImmunityResultUI : MonoBehaviour {
 		Vector2 IconSize		= new Vector2(a_oGroupSize.y * 0.25f, a_oGroupSize.y * 0.25f);
 
         float   OffsetX     	= (a_oGroupSize.x / 2) - IconSize.x / 2;
-        float   SocialPosX  	= OffsetX + (    IconSize.x * 1);
+        float   TeamIconX  	= OffsetX + (    IconSize.x * 1);
         float   TeamPosX    	= OffsetX - (    IconSize.x * 1);
 		float 	SocialPosRealX	= OffsetX;
 		
@@ -677,16 +677,16 @@ public class AdvImmunityResultUI : MonoBehaviour {
 		GUI.color = Color.white;
         if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.Merge)
         {
-            GUI.DrawTexture(new Rect(SocialPosX, a_oGroupSize.y * 0.6f, IconSize.x, IconSize.y), m_oTeam);
+            GUI.DrawTexture(new Rect(TeamIconX, a_oGroupSize.y * 0.6f, IconSize.x, IconSize.y), m_oTeam);
 			GUI.color = Color.black;
-			GUI.Label(new Rect(SocialPosX + 1, a_oGroupSize.y * 0.6f + 1, IconSize.x, IconSize.y), Team.ToString(), m_ModifierStyle);
+			GUI.Label(new Rect(TeamIconX + 1, a_oGroupSize.y * 0.6f + 1, IconSize.x, IconSize.y), Team.ToString(), m_ModifierStyle);
 			
 			GUI.color = Color.green;
 			if(Team <= 0)
 			{
 				GUI.color = Color.red;
 			}
-			GUI.Label(new Rect(SocialPosX, a_oGroupSize.y * 0.6f, IconSize.x, IconSize.y), Team.ToString(), m_ModifierStyle);
+			GUI.Label(new Rect(TeamIconX, a_oGroupSize.y * 0.6f, IconSize.x, IconSize.y), Team.ToString(), m_ModifierStyle);
 			GUI.color = Color.white;
         }
 		
