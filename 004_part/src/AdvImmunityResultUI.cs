@@ -655,13 +655,13 @@ public class AdvImmunityResultUI : MonoBehaviour {
 
         float   OffsetX     	= (a_oGroupSize.x / 2) - IconSize.x / 2;
         float   TeamIconX  	= OffsetX + (    IconSize.x * 1);
-        float   TeamPosX    	= OffsetX - (    IconSize.x * 1);
+        float   SocialIconX    	= OffsetX - (    IconSize.x * 1);
 		float 	SocialPosRealX	= OffsetX;
 		
 		// Outside the merged team, the social icon moves left to make room for the team icon. When
 		// merged it stays centred alone.
 		if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.Merge)
-			SocialPosRealX = TeamPosX;
+			SocialPosRealX = SocialIconX;
 		
 		GUI.DrawTexture(new Rect(SocialPosRealX, a_oGroupSize.y * 0.6f, IconSize.x, IconSize.y), m_oSocial);
 		GUI.color = Color.black;
