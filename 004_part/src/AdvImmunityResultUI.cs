@@ -728,27 +728,27 @@ public class AdvImmunityResultUI : MonoBehaviour {
     /// </summary>
     private void ApplyElimintation()
     {
-        int JaugeEliminated2 = 0;
+        int iEliminatedSlot = 0;
         if (m_oAdvData.GetCurrentTeamCount() >= 4)
         {
-            JaugeEliminated2 = JaugeEliminated;
+            iEliminatedSlot = JaugeEliminated;
             if (JaugeEliminated == 4)
             {
-                JaugeEliminated2 = 3;
+                iEliminatedSlot = 3;
             }
         }
         else
         {
-            JaugeEliminated2 = JaugeEliminated;
+            iEliminatedSlot = JaugeEliminated;
             if (JaugeEliminated == 3)
             {
-                JaugeEliminated2 = 2;
+                iEliminatedSlot = 2;
             }
         }
 
         // Health, Social and Team are the values left over from the last DrawImmunityResult frame,
         // after the modifiers were applied.
-        m_oAdventure.ApplyElimination(Health, Social, Team, JaugeEliminated2);
+        m_oAdventure.ApplyElimination(Health, Social, Team, iEliminatedSlot);
 
         m_oManager.ClosePopupMenu(true);
     }
