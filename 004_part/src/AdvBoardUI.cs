@@ -886,9 +886,8 @@ public class AdvBoardUI : MonoBehaviour {
 		float fHutX = ButtonPos.x + (ButtonActionPos.x - fSize) * 0.5f;
 		float fHutY = ButtonPos.y + ButtonActionPos.y * 0.13f;
 
-		// Despite its name, this value is an x position: the pearl icon, which is half size, is
-		// centred horizontally in the button area.
-		float fCrateY = ButtonPos.x + (ButtonActionPos.x - fSize * 0.5f) * 0.5f;
+		// The pearl icon, which is half size, is centred horizontally in the button area.
+		float fPearlIconX = ButtonPos.x + (ButtonActionPos.x - fSize * 0.5f) * 0.5f;
 
 		string sSeparator = m_oTexts.GetLocText("Numeric_Separator");
 		// The pearl count is padded to six digits with a group comma, and the comma is then
@@ -936,7 +935,7 @@ public class AdvBoardUI : MonoBehaviour {
 
 		string sPearl = string.Format(sNumericFormat, m_oAdventureData.GetPearlCount()).Replace(",", sSeparator);
 
-		GUI.DrawTexture(new Rect(fCrateY, fHutY + fSize * 2.1f, fSize * 0.5f, fSize * 0.5f), m_oPearlCounter);
+		GUI.DrawTexture(new Rect(fPearlIconX, fHutY + fSize * 2.1f, fSize * 0.5f, fSize * 0.5f), m_oPearlCounter);
 
 		GUI.color = Color.black;
 		GUI.Label(new Rect(ButtonPos.x + 1, fHutY + fSize * 2.2f + 1, LateralBgSize.x * 0.7f, fSize), sPearl, GUITextStyleAlign);
