@@ -579,11 +579,11 @@ public class AdvBoardUI : MonoBehaviour {
 
 		Vector2 LifeBarSize = new Vector2(HudGroupSize.x / 3.1f, HudGroupSize.y / 2.2f);
 
-		// This is the empty fraction, not the filled one. For example, a health of 75 gives 0.25,
+		// The empty fraction of each bar. For example, a health of 75 gives 0.25,
 		// so the grey cover spans the right quarter of the inner bar.
-		float fHealthFill = 1.0f - 1.0f * m_oAdventureData.GetHealthToShow() / 100.0f;
-		float fSocialFill = 1.0f - 1.0f * m_oAdventureData.GetSocialToShow() / 100.0f;
-		float fTeamFill = 1.0f - 1.0f * m_oAdventureData.GetTeamToShow() / 100.0f;
+		float fHealthEmpty = 1.0f - 1.0f * m_oAdventureData.GetHealthToShow() / 100.0f;
+		float fSocialEmpty = 1.0f - 1.0f * m_oAdventureData.GetSocialToShow() / 100.0f;
+		float fTeamEmpty = 1.0f - 1.0f * m_oAdventureData.GetTeamToShow() / 100.0f;
 		
 		if (m_oAdventureData.GetCurrentTeam() != AdventureData.AdvTeam.Merge)
 		{
@@ -601,13 +601,13 @@ public class AdvBoardUI : MonoBehaviour {
 			
 			// The extra pixel of width hides a seam at the right edge. This is only done in the
 			// three-bar layout.
-			Rect HealthCrop = new Rect(HealthFill.x + (1.0f - fHealthFill) * HealthFill.z, HealthFill.y, fHealthFill * HealthFill.z + 1.0f, HealthFill.w);
+			Rect HealthCrop = new Rect(HealthFill.x + (1.0f - fHealthEmpty) * HealthFill.z, HealthFill.y, fHealthEmpty * HealthFill.z + 1.0f, HealthFill.w);
 			GUI.DrawTexture(HealthCrop, m_oGreyTex);
 			
-			Rect SocialCrop = new Rect(SocialFill.x + (1.0f - fSocialFill) * SocialFill.z, SocialFill.y, fSocialFill * SocialFill.z + 1.0f, SocialFill.w);
+			Rect SocialCrop = new Rect(SocialFill.x + (1.0f - fSocialEmpty) * SocialFill.z, SocialFill.y, fSocialEmpty * SocialFill.z + 1.0f, SocialFill.w);
 			GUI.DrawTexture(SocialCrop, m_oGreyTex);
 			
-			Rect TeamCrop = new Rect(TeamFill.x + (1.0f - fTeamFill) * TeamFill.z, HealthFill.y, fTeamFill * TeamFill.z + 1.0f, TeamFill.w);
+			Rect TeamCrop = new Rect(TeamFill.x + (1.0f - fTeamEmpty) * TeamFill.z, HealthFill.y, fTeamEmpty * TeamFill.z + 1.0f, TeamFill.w);
 			GUI.DrawTexture(TeamCrop, m_oGreyTex);
 			
 			GUI.DrawTexture(new Rect(HealthBarPos.x, HealthBarPos.y, LifeBarSize.x, LifeBarSize.y), m_oPowerBar);
@@ -629,10 +629,10 @@ public class AdvBoardUI : MonoBehaviour {
 			GUI.DrawTexture(new Rect(HealthBarPos.x, HealthBarPos.y, LifeBarSize.x, LifeBarSize.y), m_oPowerBarColor);
 			GUI.DrawTexture(new Rect(SocialBarPos.x, SocialBarPos.y, LifeBarSize.x, LifeBarSize.y), m_oPowerBarColor);
 
-			Rect HealthCrop = new Rect(HealthFill.x + (1.0f - fHealthFill) * HealthFill.z, HealthFill.y, fHealthFill * HealthFill.z, HealthFill.w);
+			Rect HealthCrop = new Rect(HealthFill.x + (1.0f - fHealthEmpty) * HealthFill.z, HealthFill.y, fHealthEmpty * HealthFill.z, HealthFill.w);
 			GUI.DrawTexture(HealthCrop, m_oGreyTex);
 			
-			Rect SocialCrop = new Rect(SocialFill.x + (1.0f - fSocialFill) * SocialFill.z, SocialFill.y, fSocialFill * SocialFill.z, SocialFill.w);
+			Rect SocialCrop = new Rect(SocialFill.x + (1.0f - fSocialEmpty) * SocialFill.z, SocialFill.y, fSocialEmpty * SocialFill.z, SocialFill.w);
 			GUI.DrawTexture(SocialCrop, m_oGreyTex);
 			
 			GUI.DrawTexture(new Rect(HealthBarPos.x, HealthBarPos.y, LifeBarSize.x, LifeBarSize.y), m_oPowerBar);
