@@ -194,13 +194,13 @@ public class AdvBoardUI : MonoBehaviour {
 		if (m_fEnterFade > 0.0f)
 		{
 			m_fEnterFade = Mathf.Max(0.0f, m_fEnterFade - Time.deltaTime);
-			Color oFader = GUI.color;
-			Color oFader1 = oFader;
+			Color oPreviousColor = GUI.color;
+			Color oFadeColor = oPreviousColor;
 
-			oFader1.a = m_fEnterFade;
-			GUI.color = oFader1;
+			oFadeColor.a = m_fEnterFade;
+			GUI.color = oFadeColor;
 			GUI.DrawTexture(new Rect(0.0f, 0.0f, Screen.width, Screen.height), m_oFadeTexture);
-			GUI.color = oFader;
+			GUI.color = oPreviousColor;
 
 			bResult = false;
 		}
@@ -783,12 +783,12 @@ public class AdvBoardUI : MonoBehaviour {
 			// The pulsing notification shows in every state except WaitForDay.
 			if (m_oAdventureData.GetDayState() != AdventureData.DayState.WaitForDay)
 			{
-				Color fader = GUI.color;
-				Color fader1 = fader;
-				fader1.a = m_fCurrentAlphaNotification;
-				GUI.color = fader1;
+				Color previousColor = GUI.color;
+				Color fadeColor = previousColor;
+				fadeColor.a = m_fCurrentAlphaNotification;
+				GUI.color = fadeColor;
 				GUI.DrawTexture(new Rect(LateralBgPos.x + ButtonActionPos.x * 0.3f - fButtonWidth * 0.2f, LateralBgY + ButtonActionPos.y * 0.4f + fButtonWidth * 0.07f, fButtonWidth * 0.3f, fButtonWidth * 0.3f), m_oNotification);
-				GUI.color = fader;
+				GUI.color = previousColor;
 			}		
 		}
 
