@@ -269,15 +269,15 @@ public class AdvIntroUI : MonoBehaviour
         // rate. OnGUI may run several times per frame, which would advance it more than once
         // within a frame.
         FadeValue += Time.deltaTime;
-        Color c = GUI.color;
-        Color c2 = c;
-        c2.a = FadeValue;
+        Color previousColor = GUI.color;
+        Color fadeColor = previousColor;
+        fadeColor.a = FadeValue;
         // Only alpha is changed, so the fade texture keeps whatever tint GUI.color already had;
         // the colour is restored afterwards so later drawing is unaffected.
-        GUI.color = c2;
+        GUI.color = fadeColor;
         
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), this.FadeTexture);
-        GUI.color = c;
+        GUI.color = previousColor;
         if (FadeValue >= 1.0F)
         {
             m_oStatus = AdvIntroUIStatus.IntroFinish;
