@@ -737,48 +737,48 @@ public class AdvActionUI : MonoBehaviour
 		
 		if (!OnMobile) KeyboardNavigationResult(l_Health, l_Social, l_Team);
 		
-		float l_ItemDirection=a_oGroupSize.x*0.20f;
+		float l_ItemPositionX=a_oGroupSize.x*0.20f;
 		float l_ItemSize=a_oGroupSize.x*0.15f;
 		
 		if (!m_BeforeMerge)
 		{
-			l_ItemDirection=a_oGroupSize.x*0.3125f;
+			l_ItemPositionX=a_oGroupSize.x*0.3125f;
 		}
 		
 		float l_ItemPositionY=a_oGroupSize.y*0.65f;
 		
-		GUI.DrawTexture(new Rect(l_ItemDirection,l_ItemPositionY,l_ItemSize,l_ItemSize),m_HealthIcon);
+		GUI.DrawTexture(new Rect(l_ItemPositionX,l_ItemPositionY,l_ItemSize,l_ItemSize),m_HealthIcon);
 		
 		GUI.color=Color.green;
 		if (l_Health<=0)
 		{
 			GUI.color=Color.red;
 		}
-		GUI.Label(new Rect(l_ItemDirection,l_ItemPositionY,l_ItemSize,l_ItemSize),l_Health.ToString(),ModifierStyle);
+		GUI.Label(new Rect(l_ItemPositionX,l_ItemPositionY,l_ItemSize,l_ItemSize),l_Health.ToString(),ModifierStyle);
 		GUI.color=Color.white;
 		
-		l_ItemDirection+=l_ItemSize*1.5f;
+		l_ItemPositionX+=l_ItemSize*1.5f;
 		
-		GUI.DrawTexture(new Rect(l_ItemDirection,l_ItemPositionY,l_ItemSize,l_ItemSize),m_SocialIcon);
+		GUI.DrawTexture(new Rect(l_ItemPositionX,l_ItemPositionY,l_ItemSize,l_ItemSize),m_SocialIcon);
 		
 		GUI.color=Color.green;
 		if (l_Social<=0)
 		{
 			GUI.color=Color.red;
 		}
-		GUI.Label(new Rect(l_ItemDirection,l_ItemPositionY,l_ItemSize,l_ItemSize),l_Social.ToString(),ModifierStyle);
+		GUI.Label(new Rect(l_ItemPositionX,l_ItemPositionY,l_ItemSize,l_ItemSize),l_Social.ToString(),ModifierStyle);
 		GUI.color=Color.white;
 		
 		if (m_BeforeMerge)
 		{
-			l_ItemDirection+=l_ItemSize*1.5f;
-			GUI.DrawTexture(new Rect(l_ItemDirection,l_ItemPositionY,l_ItemSize,l_ItemSize),m_TeamIcon);
+			l_ItemPositionX+=l_ItemSize*1.5f;
+			GUI.DrawTexture(new Rect(l_ItemPositionX,l_ItemPositionY,l_ItemSize,l_ItemSize),m_TeamIcon);
 			GUI.color=Color.green;
 			if (l_Team<=0)
 			{
 				GUI.color=Color.red;
 			}
-			GUI.Label(new Rect(l_ItemDirection,l_ItemPositionY,l_ItemSize,l_ItemSize),l_Team.ToString(),ModifierStyle);
+			GUI.Label(new Rect(l_ItemPositionX,l_ItemPositionY,l_ItemSize,l_ItemSize),l_Team.ToString(),ModifierStyle);
 			GUI.color=Color.white;
 		}
 		
