@@ -44,7 +44,7 @@ public class AdvChallengeUI : MonoBehaviour {
 	string m_DescString;
 	
 	
-	bool m_bImmunityWithBonus;
+	bool m_bOfferSpeedBonus;
 	bool m_bImmunity;
 	int m_Reward;
 	public Texture2D m_oFadeTexture;
@@ -87,7 +87,7 @@ public class AdvChallengeUI : MonoBehaviour {
 		// The bonus row only appears when the challenge allows it and the player holds at least
 		// m_uBonusOnGame pearls; buttons then pack tighter (spacing 1 instead of 1.5) and start
 		// higher to fit three rows.
-		if(m_bImmunityWithBonus && 
+		if(m_bOfferSpeedBonus && 
 			m_oAdvData.GetPearlCount() >= m_oAdvData.m_uBonusOnGame)
 		{
 			confirmMultiple = 1f;
@@ -476,7 +476,7 @@ public class AdvChallengeUI : MonoBehaviour {
 	void ComputeTorchPos(Vector2 a_oGroupPos, Vector2 a_oGroupSize, Vector2 PauseItemSize)
 	{
 		bool HasBonus = false;
-		if(m_bImmunityWithBonus && 
+		if(m_bOfferSpeedBonus && 
 			m_oAdvData.GetPearlCount() >= m_oAdvData.m_uBonusOnGame)
 		{
 			HasBonus = true;
@@ -529,7 +529,7 @@ public class AdvChallengeUI : MonoBehaviour {
 		
 		if(a_Immunity == true)
 		{
-			m_bImmunityWithBonus = false;
+			m_bOfferSpeedBonus = false;
 			m_bImmunity = true;
 			m_TitleString = m_oTexts.GetLocText("Adv_Immunity");
 			m_DescString = m_oTexts.GetLocText("Adv_ObjImmunity",a_ScoreToGo.ToString());
@@ -543,7 +543,7 @@ public class AdvChallengeUI : MonoBehaviour {
 		}
 		else 
 		{
-			m_bImmunityWithBonus = false;
+			m_bOfferSpeedBonus = false;
 			m_TitleString = m_oTexts.GetLocText("Adv_Comfort");
 			m_DescString = m_oTexts.GetLocText("Adv_ObjComfort",a_ScoreToGo.ToString(),a_Reward.ToString());
 			
@@ -557,7 +557,7 @@ public class AdvChallengeUI : MonoBehaviour {
 					 a_ChallengeNameTextId == "MiniGame_CliffJumping"
 					)
 					{
-						m_bImmunityWithBonus = true;
+						m_bOfferSpeedBonus = true;
 					}
 			}
 		}
