@@ -639,7 +639,7 @@ public class CliffCharacter : MainGame {
 
 	}
 
-	private float AddSpeed()
+	private float GetSpeedMultiplier()
 	{
 		return m_MultSpeed;
 	}
@@ -647,7 +647,7 @@ public class CliffCharacter : MainGame {
 	private void UpdateCharacterMove()
 	{
 		// vector position
-		m_Gravity = Mathf.Lerp(m_Gravity, MAX_GRAVITY*AddSpeed(), Time.deltaTime);
+		m_Gravity = Mathf.Lerp(m_Gravity, MAX_GRAVITY*GetSpeedMultiplier(), Time.deltaTime);
 		float distYByGravity = m_Gravity * Time.deltaTime;
 		if(m_GlobalData){
 			// With a health multiplier below 1 the fall gets faster; for example, 0.8 gives a
@@ -1281,7 +1281,7 @@ TextAnchor.MiddleCenter, 6, m_BackNextButtonSize.x*0.65f);
 			m_CurrentFrontFlip = front;
 		}
 		// appliquer la rotation demandée
-		m_TargetAngle += !front ? DELTA_ROTATION*AddSpeed()*Time.deltaTime : -DELTA_ROTATION*AddSpeed()*Time.deltaTime;
+		m_TargetAngle += !front ? DELTA_ROTATION*GetSpeedMultiplier()*Time.deltaTime : -DELTA_ROTATION*GetSpeedMultiplier()*Time.deltaTime;
 	}
 	private void DownBackFlipButton(bool useClic)
 	{
