@@ -268,13 +268,13 @@ public class AdvComfortResultUI : MonoBehaviour
 		Vector2 buttonSize = new Vector2(a_oGroupSize.y * 0.25f, a_oGroupSize.y * 0.25f);
 		float middlePos = a_oGroupSize.x/2.0f - buttonSize.x / 2.0f;
 		
-		float rightPearlX = middlePos + buttonSize.x * 1.0f;
-		float leftPearlX = middlePos - buttonSize.x * 1.0f;
+		float socialIconX = middlePos + buttonSize.x * 1.0f;
+		float healthIconX = middlePos - buttonSize.x * 1.0f;
 		
-		GUI.DrawTexture(new Rect(leftPearlX, a_oGroupSize.y * 0.6f, buttonSize.x, buttonSize.y), m_LifeChange);
+		GUI.DrawTexture(new Rect(healthIconX, a_oGroupSize.y * 0.6f, buttonSize.x, buttonSize.y), m_LifeChange);
 		
 		GUI.color = Color.black;
-		GUI.Label(new Rect(leftPearlX + 1, a_oGroupSize.y * 0.6f + 1, buttonSize.x, buttonSize.y), Health.ToString(), m_ModifierStyle);
+		GUI.Label(new Rect(healthIconX + 1, a_oGroupSize.y * 0.6f + 1, buttonSize.x, buttonSize.y), Health.ToString(), m_ModifierStyle);
 		
 		// Gains are shown in green; zero or negative values are shown in red.
 		GUI.color = Color.green;
@@ -282,19 +282,19 @@ public class AdvComfortResultUI : MonoBehaviour
 		{
 			GUI.color = Color.red;
 		}
-		GUI.Label(new Rect(leftPearlX, a_oGroupSize.y * 0.6f, buttonSize.x, buttonSize.y), Health.ToString(), m_ModifierStyle);
+		GUI.Label(new Rect(healthIconX, a_oGroupSize.y * 0.6f, buttonSize.x, buttonSize.y), Health.ToString(), m_ModifierStyle);
 		
 		GUI.color = Color.white;
-		GUI.DrawTexture(new Rect(rightPearlX, a_oGroupSize.y * 0.6f, buttonSize.x, buttonSize.y), m_SocialChange);
+		GUI.DrawTexture(new Rect(socialIconX, a_oGroupSize.y * 0.6f, buttonSize.x, buttonSize.y), m_SocialChange);
 		GUI.color = Color.black;
-		GUI.Label(new Rect(rightPearlX + 1, a_oGroupSize.y * 0.6f + 1, buttonSize.x, buttonSize.y), Social.ToString(), m_ModifierStyle);
+		GUI.Label(new Rect(socialIconX + 1, a_oGroupSize.y * 0.6f + 1, buttonSize.x, buttonSize.y), Social.ToString(), m_ModifierStyle);
 		
 		GUI.color = Color.green;
 		if(Social <= 0.0f)
 		{
 			GUI.color = Color.red;
 		}
-		GUI.Label(new Rect(rightPearlX, a_oGroupSize.y * 0.6f, buttonSize.x, buttonSize.y), Social.ToString(), m_ModifierStyle);
+		GUI.Label(new Rect(socialIconX, a_oGroupSize.y * 0.6f, buttonSize.x, buttonSize.y), Social.ToString(), m_ModifierStyle);
 		
 		GUI.color = Color.white;
 		
