@@ -217,12 +217,12 @@ public class AdvBuyDayMenu : MonoBehaviour
         ///////////////////////
 
         // SubTitle
-        Rect rect_TitleSpellPower = new Rect(MenuGroupSize.x * 0.1f, MenuGroupSize.y * 0.18f, MenuGroupSize.x * 0.8f, MenuGroupSize.y * 0.3f);
-        Rect rect_TitleSpellShadow = new Rect(rect_TitleSpellPower.x + 1, rect_TitleSpellPower.y + 1, rect_TitleSpellPower.width, rect_TitleSpellPower.height);
+        Rect rect_Desc = new Rect(MenuGroupSize.x * 0.1f, MenuGroupSize.y * 0.18f, MenuGroupSize.x * 0.8f, MenuGroupSize.y * 0.3f);
+        Rect rect_DescShadow = new Rect(rect_Desc.x + 1, rect_Desc.y + 1, rect_Desc.width, rect_Desc.height);
         GUI.color = Color.black;
-        GUI.Label(rect_TitleSpellShadow, str_Title, PopupDescStyle);
+        GUI.Label(rect_DescShadow, str_Title, PopupDescStyle);
         GUI.color = Color.white;
-        GUI.Label(rect_TitleSpellPower, str_Title, PopupDescStyle);
+        GUI.Label(rect_Desc, str_Title, PopupDescStyle);
 
         Rect rect_Submit = new Rect(MenuGroupSize.x * 0.15f, MenuGroupSize.y * 0.4f + PauseItemSize.y * 0.5f, PauseItemSize.x, PauseItemSize.y);
         Rect rect_SubmitShadow = new Rect(rect_Submit.x + 1, rect_Submit.y + 1, rect_Submit.width, rect_Submit.height);
@@ -316,12 +316,12 @@ public class AdvBuyDayMenu : MonoBehaviour
         string str_Title = m_oTexts.GetLocText("AdvPopup_PearlNeeded", m_oAdvData.m_uNewDayCost.ToString());
 
         // SubTitle
-        Rect rect_TitleSpellPower = new Rect(MenuGroupSize.x * 0.1f, MenuGroupSize.y * 0.18f, MenuGroupSize.x * 0.8f, MenuGroupSize.y * 0.3f);
-        Rect rect_TitleSpellShadow = new Rect(rect_TitleSpellPower.x + 1, rect_TitleSpellPower.y + 1, rect_TitleSpellPower.width, rect_TitleSpellPower.height);
+        Rect rect_Desc = new Rect(MenuGroupSize.x * 0.1f, MenuGroupSize.y * 0.18f, MenuGroupSize.x * 0.8f, MenuGroupSize.y * 0.3f);
+        Rect rect_DescShadow = new Rect(rect_Desc.x + 1, rect_Desc.y + 1, rect_Desc.width, rect_Desc.height);
         GUI.color = Color.black;
-        GUI.Label(rect_TitleSpellShadow, str_Title, PopupDescStyle);
+        GUI.Label(rect_DescShadow, str_Title, PopupDescStyle);
         GUI.color = Color.white;
-        GUI.Label(rect_TitleSpellPower, str_Title, PopupDescStyle);
+        GUI.Label(rect_Desc, str_Title, PopupDescStyle);
 
         Rect rect_Submit = new Rect(MenuGroupSize.x * 0.15f, MenuGroupSize.y * 0.4f + PauseItemSize.y * 0.5f, PauseItemSize.x, PauseItemSize.y);
         Rect rect_SubmitShadow = new Rect(rect_Submit.x + 1, rect_Submit.y + 1, rect_Submit.width, rect_Submit.height);
