@@ -149,7 +149,7 @@ public class AdvDieMenu : MonoBehaviour
         // up at once.
         string TruePearlPrice = m_oAdvData.m_uDocUrgencePrice.ToString();
 
-        string SecondButtonText = m_oTexts.GetLocText("Game_MainMenu");
+        string BuyButtonText = m_oTexts.GetLocText("Game_MainMenu");
 
         string PopupText = m_oTexts.GetLocText("Adv_HealthLowDesc");
 
@@ -160,7 +160,7 @@ public class AdvDieMenu : MonoBehaviour
         if (m_oAdvData.GetPearlCount() >= m_oAdvData.m_uDocUrgencePrice)
         {
             PopupText += " " + m_oTexts.GetLocText("Adv_HealthLowDescBuy", TruePearlPrice);
-            SecondButtonText = m_oTexts.GetLocText("MainMenu_Ok");
+            BuyButtonText = m_oTexts.GetLocText("MainMenu_Ok");
             CanResurect = true;
         }
         else
@@ -202,9 +202,9 @@ public class AdvDieMenu : MonoBehaviour
         }
 
         GUI.color = Color.black;
-        GUI.Label(BuyButtonBack, SecondButtonText, PopupButtonStyle);
+        GUI.Label(BuyButtonBack, BuyButtonText, PopupButtonStyle);
         GUI.color = Color.white;
-        GUI.Label(BuyButton, SecondButtonText, PopupButtonStyle);
+        GUI.Label(BuyButton, BuyButtonText, PopupButtonStyle);
 
         Rect TorchPos;
 
