@@ -299,24 +299,24 @@ public class AdvExitMenu : MonoBehaviour {
 			GUI.DrawTexture(LeftTorchRect, m_TorchTexture);
 		}
 		
-		Rect MainMenuRect = new Rect((MenuGroupSize.x * (0.15f)), (MenuGroupSize.y * (0.4f) + PauseItemSize.y * (2f)), PauseItemSize.x, PauseItemSize.y);
-		Rect MainMenuRectSha = new Rect(MainMenuRect.x+1, MainMenuRect.y+1, MainMenuRect.width, MainMenuRect.height);
+		Rect GiveUpRect = new Rect((MenuGroupSize.x * (0.15f)), (MenuGroupSize.y * (0.4f) + PauseItemSize.y * (2f)), PauseItemSize.x, PauseItemSize.y);
+		Rect GiveUpRectSha = new Rect(GiveUpRect.x+1, GiveUpRect.y+1, GiveUpRect.width, GiveUpRect.height);
 		
-		if(GUI.Button(MainMenuRect, m_oTitleBG))
+		if(GUI.Button(GiveUpRect, m_oTitleBG))
 		{
 			m_oManager.PlayQuitSound();
 			m_oManager.GiveUp();
 		}
 		
 		GUI.color = Color.black;
-		GUI.Label(MainMenuRectSha, m_oTexts.GetLocText("Adv_GiveUp"), PopupButtonStyle);
+		GUI.Label(GiveUpRectSha, m_oTexts.GetLocText("Adv_GiveUp"), PopupButtonStyle);
 		GUI.color = Color.white;
-		GUI.Label(MainMenuRect, m_oTexts.GetLocText("Adv_GiveUp"), PopupButtonStyle);
+		GUI.Label(GiveUpRect, m_oTexts.GetLocText("Adv_GiveUp"), PopupButtonStyle);
 		
 		
 		if(!OnMobile)
 		{
-			Rect RightTorchRect = new Rect(MainMenuRect.x+TorchSize.x, MainMenuRect.y-TorchSize.y*0.1f, -1f*TorchSize.x, TorchSize.y);
+			Rect RightTorchRect = new Rect(GiveUpRect.x+TorchSize.x, GiveUpRect.y-TorchSize.y*0.1f, -1f*TorchSize.x, TorchSize.y);
 			GUI.DrawTexture(RightTorchRect, m_TorchTexture);
 		}
 	}
