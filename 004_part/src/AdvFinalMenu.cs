@@ -106,8 +106,8 @@ public class AdvFinalMenu : MonoBehaviour
 		// appear to match the board textures' proportions.
 		Vector2 Board = new Vector2(Screen.width * 0.25f, Screen.height * 0.8789f);
 		float Ypos = Screen.height - Board.y;
-		Vector2 BoardSize = new Vector2(Board.x * 0.2598f, Board.y * 0.2474f);
-		Vector2 TorchPos = new Vector2((Screen.width - Board.x) - BoardSize.x, Board.y * 0.0385f + Ypos);
+		Vector2 LevelSize = new Vector2(Board.x * 0.2598f, Board.y * 0.2474f);
+		Vector2 LevelPos = new Vector2((Screen.width - Board.x) - LevelSize.x, Board.y * 0.0385f + Ypos);
 		float BottomWidth = Screen.width - (Board.x * 2);
 		
 		
@@ -128,7 +128,7 @@ public class AdvFinalMenu : MonoBehaviour
         GUI.DrawTexture(new Rect(Board.x,Board.y*0.9365f+Ypos,BottomWidth,BottomWidth*0.03515f),m_BoardBottom);
 		GUI.DrawTexture(new Rect(Board.x,Board.y*0.7295f+Ypos,BottomWidth,BottomWidth*0.03515f),m_BoardBottom);
 		GUI.DrawTexture(new Rect(Board.x*0.985f,Board.y*0.7945f+Ypos,BottomWidth*1.013f,BottomWidth*0.03125f),m_BoardBottom);
-		GUI.DrawTexture(new Rect(TorchPos.x,TorchPos.y,BoardSize.x,BoardSize.y),m_BoardLevel);
+		GUI.DrawTexture(new Rect(LevelPos.x,LevelPos.y,LevelSize.x,LevelSize.y),m_BoardLevel);
 		
 		/*Texte*/
 		uint RewardToDisplay = (uint)(m_oAdvData.m_uRewardAfterAdventure * (1 + m_oAdvData.GetPlayerLevel()));
@@ -199,17 +199,17 @@ public class AdvFinalMenu : MonoBehaviour
 		// the animated offset, rotation and scale.
 		if(m_oAdvData.GetPlayerLevel()>=1)
 		{
-			GUI.DrawTexture(new Rect(TorchPos.x,TorchPos.y+BoardSize.y*0.25f,BoardSize.x,BoardSize.y*0.2095f),m_BoardStar);
+			GUI.DrawTexture(new Rect(LevelPos.x,LevelPos.y+LevelSize.y*0.25f,LevelSize.x,LevelSize.y*0.2095f),m_BoardStar);
 			if(m_oAdvData.GetPlayerLevel()>=2)
 			{
-				GUI.DrawTexture (new Rect(TorchPos.x,TorchPos.y+BoardSize.y*0.5f,BoardSize.x,BoardSize.y*0.2095f),m_BoardStar);
+				GUI.DrawTexture (new Rect(LevelPos.x,LevelPos.y+LevelSize.y*0.5f,LevelSize.x,LevelSize.y*0.2095f),m_BoardStar);
 				if(m_oAdvData.GetPlayerLevel()>=3)
 				{
-					GUI.DrawTexture (new Rect(TorchPos.x,TorchPos.y+BoardSize.y*0.73f,BoardSize.x,BoardSize.y*0.2095f),m_BoardStar);
+					GUI.DrawTexture (new Rect(LevelPos.x,LevelPos.y+LevelSize.y*0.73f,LevelSize.x,LevelSize.y*0.2095f),m_BoardStar);
 				}
 				else
 				{
-					Rect PosStar = new Rect(TorchPos.x+XStar, TorchPos.y+BoardSize.y*0.73f+YStar, BoardSize.x, BoardSize.y*0.2095f);
+					Rect PosStar = new Rect(LevelPos.x+XStar, LevelPos.y+LevelSize.y*0.73f+YStar, LevelSize.x, LevelSize.y*0.2095f);
 					GUIUtility.RotateAroundPivot(ScaleStar*360.0f, PosStar.center);
 					GUIUtility.ScaleAroundPivot(new Vector2(ScaleStar,ScaleStar),PosStar.center);
 					GUI.DrawTexture (PosStar,m_BoardStar);
@@ -220,7 +220,7 @@ public class AdvFinalMenu : MonoBehaviour
 			}
 			else
 			{
-				Rect PosStar = new Rect(TorchPos.x+XStar, TorchPos.y+BoardSize.y*0.5f+YStar, BoardSize.x, BoardSize.y*0.2095f);
+				Rect PosStar = new Rect(LevelPos.x+XStar, LevelPos.y+LevelSize.y*0.5f+YStar, LevelSize.x, LevelSize.y*0.2095f);
 				GUIUtility.RotateAroundPivot(ScaleStar*360.0f, PosStar.center);
 				GUIUtility.ScaleAroundPivot(new Vector2(ScaleStar,ScaleStar),PosStar.center);
 				GUI.DrawTexture (PosStar,m_BoardStar);
@@ -230,7 +230,7 @@ public class AdvFinalMenu : MonoBehaviour
 		}
 		else
 		{
-			Rect PosStar = new Rect(TorchPos.x+XStar, TorchPos.y+BoardSize.y*0.25f+YStar, BoardSize.x, BoardSize.y*0.2095f);
+			Rect PosStar = new Rect(LevelPos.x+XStar, LevelPos.y+LevelSize.y*0.25f+YStar, LevelSize.x, LevelSize.y*0.2095f);
 			GUIUtility.RotateAroundPivot(ScaleStar*360.0f, PosStar.center);
 			GUIUtility.ScaleAroundPivot(new Vector2(ScaleStar,ScaleStar),PosStar.center);
 			GUI.DrawTexture (PosStar,m_BoardStar);
