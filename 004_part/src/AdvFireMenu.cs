@@ -205,18 +205,18 @@ public class AdvFireMenu : MonoBehaviour
 			
             // Same six-digit padded format as the final menu, with the localized separator.
             String PearlCountFormatted = String.Format(OriginalFormatting, m_oAdvData.GetPearlCount()).Replace(",", Separator);
-			Rect 	IconPosFire = new Rect(0.0f, a_oGroupSize.y * 0.88f, a_oGroupSize.y * 0.08f, a_oGroupSize.y * 0.08f);
-            Rect 	TextPosFire = new Rect(IconPosFire.width, IconPosFire.y - IconPosFire.height*0.2f, a_oGroupSize.x * 0.5f, a_oGroupSize.y * 0.1f);
-			Rect 	TextPosFireBg = new Rect(TextPosFire.x+1, TextPosFire.y+1, TextPosFire.width, TextPosFire.height);
-			Rect	GetMoreText = new Rect(IconPosFire.width, IconPosFire.y + IconPosFire.height*0.5f, a_oGroupSize.x * 0.5f, a_oGroupSize.y * 0.1f);
+			Rect 	PearlIconPos = new Rect(0.0f, a_oGroupSize.y * 0.88f, a_oGroupSize.y * 0.08f, a_oGroupSize.y * 0.08f);
+            Rect 	PearlTextPos = new Rect(PearlIconPos.width, PearlIconPos.y - PearlIconPos.height*0.2f, a_oGroupSize.x * 0.5f, a_oGroupSize.y * 0.1f);
+			Rect 	PearlTextPosBg = new Rect(PearlTextPos.x+1, PearlTextPos.y+1, PearlTextPos.width, PearlTextPos.height);
+			Rect	GetMoreText = new Rect(PearlIconPos.width, PearlIconPos.y + PearlIconPos.height*0.5f, a_oGroupSize.x * 0.5f, a_oGroupSize.y * 0.1f);
 			Rect	GetMoreTextBg = new Rect(GetMoreText.x+1, GetMoreText.y+1, GetMoreText.width, GetMoreText.height);
 
-			GUI.DrawTexture(IconPosFire, m_oPearlIcon);
+			GUI.DrawTexture(PearlIconPos, m_oPearlIcon);
 			
 			GUI.color = Color.black;
-			GUI.Label(TextPosFireBg, PearlCountFormatted, PearlStyle);
+			GUI.Label(PearlTextPosBg, PearlCountFormatted, PearlStyle);
 			GUI.color = Color.white;
-			GUI.Label(TextPosFire, PearlCountFormatted, PearlStyle);
+			GUI.Label(PearlTextPos, PearlCountFormatted, PearlStyle);
 			
 			GUI.color = Color.black;
 			GUI.Label(GetMoreTextBg, m_oTexts.GetLocText("Adv_GetMore"), PearlStyleGetMore);
