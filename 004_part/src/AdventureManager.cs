@@ -286,9 +286,9 @@ public class AdventureManager : MonoBehaviour
 	
 	private void ComputeDayOnModifier(ref float Health, ref float Social, ref float Team)
 	{
-		int dayOn = GetComponent<ImmunityAndComfortManager>().GetDifficulty();
+		int difficulty = GetComponent<ImmunityAndComfortManager>().GetDifficulty();
 		// Difficulty 10 gives a factor of 1.12: -10 becomes -11.2 and +10 becomes 8.8.
-		float factor = 1 + dayOn*2 * 0.006f;
+		float factor = 1 + difficulty*2 * 0.006f;
 		if(Health < 0.0f)
 		{
 			Health = Health * factor;
