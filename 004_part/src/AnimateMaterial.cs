@@ -44,15 +44,15 @@ public class AnimateMaterial : MonoBehaviour
         {
             return;
         }
-        Vector2 offsetCam = m_Renderer.materials[m_IdWaterSlice].mainTextureOffset;
+        Vector2 textureOffset = m_Renderer.materials[m_IdWaterSlice].mainTextureOffset;
         // The two layers scroll in opposite directions at different rates, 0.4 and 0.06 units per
         // second.
-        offsetCam.x -= 0.4f * Time.deltaTime;
-        m_Renderer.materials[m_IdWaterSlice].mainTextureOffset = offsetCam;
+        textureOffset.x -= 0.4f * Time.deltaTime;
+        m_Renderer.materials[m_IdWaterSlice].mainTextureOffset = textureOffset;
 
-        offsetCam = m_Renderer.materials[m_IdMainMaterial].mainTextureOffset;
-        offsetCam.x += 0.06f * Time.deltaTime;
-        m_Renderer.materials[m_IdMainMaterial].mainTextureOffset = offsetCam;
+        textureOffset = m_Renderer.materials[m_IdMainMaterial].mainTextureOffset;
+        textureOffset.x += 0.06f * Time.deltaTime;
+        m_Renderer.materials[m_IdMainMaterial].mainTextureOffset = textureOffset;
 	}
 
     /// <summary>
