@@ -35,8 +35,8 @@ public class Coconut : Fruit {
 	public override void StartMove(float force) {
 		base.StartMove(force);
 		m_Alpha = 1.0f;
-		Color pouet = new Color(1,1,1);
-		m_Transform.renderer.material.color = pouet;
+		Color fadeColor = new Color(1,1,1);
+		m_Transform.renderer.material.color = fadeColor;
 		this.gameObject.renderer.enabled = true;
 	}
 	
@@ -45,8 +45,8 @@ public class Coconut : Fruit {
 			float EaseFactor = 0.0f;
 			// After being cut the coconut fades out while it keeps moving.
 			m_Alpha = Mathf.SmoothDamp(m_Alpha, 0.0f, ref EaseFactor, Time.deltaTime * 5);
-			Color pouet = new Color(1,1,1,m_Alpha);
-			m_Transform.renderer.material.color = pouet;
+			Color fadeColor = new Color(1,1,1,m_Alpha);
+			m_Transform.renderer.material.color = fadeColor;
 		}
 
 		// Look for fruits hit by the coconut
