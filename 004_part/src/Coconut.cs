@@ -56,23 +56,23 @@ public class Coconut : Fruit {
 		// Stops at the first fruit hit, so at most one push per frame.
 		while(!CoconutHit && FruitIdx < m_Fruits.Count)
 		{
-			GameObject Fruit = (GameObject) m_Fruits[FruitIdx];
+			GameObject fruitObject = (GameObject) m_Fruits[FruitIdx];
 			// A fruit with its renderer off has been cut already and is skipped.
-			if(Fruit.renderer.enabled) {	// Not cut yet
-				Fruit FruitScript = (Fruit) Fruit.GetComponent<Fruit>();
+			if(fruitObject.renderer.enabled) {	// Not cut yet
+				Fruit FruitScript = fruitObject.GetComponent<Fruit>();
 				if(!FruitScript.CanBeCut()) {
 					FruitIdx++;
 					continue;
 				}
-				Vector3 posFruit = Fruit.rigidbody.transform.position;	// Positions
+				Vector3 posFruit = fruitObject.rigidbody.transform.position;	// Positions
 				// The z difference is dropped so the distance check works in the screen plane
 				// only.
 				posCoco.z = posFruit.z;
-				if(Vector3.Distance(posCoco, Fruit.transform.position) < 1) {
+				if(Vector3.Distance(posCoco, fruitObject.transform.position) < 1) {
 					// Trajectoire
 					Vector3 trajFruit = Vector3.zero;
 					Vector3 posF = m_Transform.position;
-					trajFruit.x = posF.x - Fruit.transform.position.x;
+					trajFruit.x = posF.x - fruitObject.transform.position.x;
 					// The x push is never below 0.5, then scaled by 10, so it is at least 5.
 					if(trajFruit.x < 0.5f) trajFruit.x = 0.5f;
 					
