@@ -38,10 +38,10 @@ public class ComboMessage : MonoBehaviour
 		m_TimerDraw = 0;
 		m_Alpha = 1;
 		// Needs m_TXCombo assigned before Start. The aspect ratio keeps the texture unstretched: a
-		// 512x128 texture gives _delta 4, so on a 1080 px screen it draws 75.6 px tall and 302.4
+		// 512x128 texture gives aspectRatio 4, so on a 1080 px screen it draws 75.6 px tall and 302.4
 		// px wide.
-		float _delta = (System.Convert.ToSingle (m_TXCombo.width) / (float)m_TXCombo.height);
-		m_SizeTexture = new Vector2 ((Screen.height * 0.07f) * _delta, Screen.height * 0.07f);
+		float aspectRatio = (System.Convert.ToSingle (m_TXCombo.width) / (float)m_TXCombo.height);
+		m_SizeTexture = new Vector2 ((Screen.height * 0.07f) * aspectRatio, Screen.height * 0.07f);
 
 		return;
 	}
