@@ -1087,7 +1087,7 @@ public class MainGame : MonoBehaviour {
 	/// three digits, so 7 becomes "007". Negative numbers always fall into the three-digit branch.
 	/// </summary>
 	public string ChooseFormat(int number){
-		string StringFormatThousand = "{0:000}";
+		string StringFormatHundred = "{0:000}";
 		
 		if (number >= 100000) {
 			return m_StringFormatHundredThousand;
@@ -1096,7 +1096,7 @@ public class MainGame : MonoBehaviour {
 		}else if(number >= 1000){
 			return m_StringFormatThousand;
 		}else{
-			return StringFormatThousand;
+			return StringFormatHundred;
 		}
 	}
 	
