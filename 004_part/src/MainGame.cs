@@ -741,7 +741,7 @@ public class MainGame : MonoBehaviour {
 				Rect Rect1 	= new Rect(m_RectGroupGameOver.width*0.15f, m_RectGroupGameOver.height*0.1f	+ besttextsize.y*3.1f	, besttextsize.x, besttextsize.y);
 				Rect Rect2	= new Rect(m_RectGroupGameOver.width*0.15f, m_RectGroupGameOver.height*0.1f	+ besttextsize.y*4.3f	, besttextsize.x, besttextsize.y);
 				
-				Rect BackShadow 	= new Rect(Rect1.x+1.0f, Rect1.y+1.0f, Rect1.width, Rect1.height);
+				Rect RetryShadow 	= new Rect(Rect1.x+1.0f, Rect1.y+1.0f, Rect1.width, Rect1.height);
 				Rect MenuShadow	= new Rect(Rect2.x+1.0f, Rect2.y+1.0f, Rect2.width, Rect2.height);
 				
 				
@@ -764,7 +764,7 @@ public class MainGame : MonoBehaviour {
 					}
 					
 					GUI.color = Color.black;
-					GUI.Label(BackShadow, GetText("Game_TryAgain"), GameOverBackTextStyle);
+					GUI.Label(RetryShadow, GetText("Game_TryAgain"), GameOverBackTextStyle);
 					GUI.color = Color.white;
 					GUI.Label(Rect1, GetText("Game_TryAgain"), GameOverBackTextStyle);
 					if( OnMobile == false ) {
