@@ -915,8 +915,8 @@ public class MainGame : MonoBehaviour {
 		DrawShadow(rect, label, guiStyle);
 		// Either a click or the matching pad or keyboard button, Valid or Back, counts as pressing
 		// the button.
-		bool r = valid?m_PauseObject.HasBeenPressedValid():m_PauseObject.HasBeenPressedBack();
-		if( GUI.Button( rect, label, guiStyle ) || r ) {
+		bool padPressed = valid?m_PauseObject.HasBeenPressedValid():m_PauseObject.HasBeenPressedBack();
+		if( GUI.Button( rect, label, guiStyle ) || padPressed ) {
 			return true;
 		}
 		return false;
@@ -925,9 +925,9 @@ public class MainGame : MonoBehaviour {
 	public bool DrawShadowButtonColored(Rect rect, string label, GUIStyle guiStyle, bool valid, Color color ) {
 		DrawShadow(rect, label, guiStyle);
 		GUI.color = color;
-		bool r = valid?m_PauseObject.HasBeenPressedValid():m_PauseObject.HasBeenPressedBack();
+		bool padPressed = valid?m_PauseObject.HasBeenPressedValid():m_PauseObject.HasBeenPressedBack();
 		
-		if( GUI.Button( rect, label, guiStyle ) || r ) {
+		if( GUI.Button( rect, label, guiStyle ) || padPressed ) {
 			// GUI.color is restored to white on both paths so later widgets are not tinted.
 			GUI.color = Color.white;
 			return true;
