@@ -73,15 +73,15 @@ public class ManageSequences : MonoBehaviour
 			return;
 
 		// Accelerate the timer and the max power of the wind
-		float lsRef = 0.0f;
+		float smoothVelocity = 0.0f;
 		// The smoothing time scales with deltaTime, so the approach is gradual rather than a true
 		// fixed 120-second ramp. The wind interval shrinks toward MIN_TIMER_WIND times the factor.
 		m_MaxTimeWind = Mathf.SmoothDamp(m_MaxTimeWind, MIN_TIMER_WIND * m_PlayerCarac,  // Player carac change increasing speed
-											ref lsRef, TIME_REACH_MAX * Time.deltaTime);
+											ref smoothVelocity, TIME_REACH_MAX * Time.deltaTime);
 
-		lsRef = 0.0f;
+		smoothVelocity = 0.0f;
 		m_MaxForce = Mathf.SmoothDamp(m_MaxForce, MAX_FORCE * m_PlayerCarac,  // Player carac change increasing speed
-											ref lsRef, TIME_REACH_MAX * Time.deltaTime);
+											ref smoothVelocity, TIME_REACH_MAX * Time.deltaTime);
 
 		// Wind part
 		m_TimerWind += Time.deltaTime;
