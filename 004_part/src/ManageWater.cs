@@ -10,15 +10,15 @@ public class ManageWater : MonoBehaviour
 	
 	void Start()
 	{
-		bool lQualityLow = QualityManagement.CheckQuality();
+		bool lQualityHigh = QualityManagement.CheckQuality();
 		
 		// These device models always get the fake water, whatever the quality check says.
 		if(SystemInfo.deviceModel.Contains("Nexus One") || SystemInfo.deviceModel.Contains("Nexus S"))
 		{
-			lQualityLow = false;	
+			lQualityHigh = false;	
 		}
-		// Fake Water instead of real one
-		if(lQualityLow)
+		// Real Water
+		if(lQualityHigh)
 		{
 			m_FakeWaterPlaneA.active = false;
 			m_FakeWaterPlaneB.active = false;
@@ -30,7 +30,7 @@ public class ManageWater : MonoBehaviour
             }
 			m_RealWater.active = true;
 		}
-		else	// Real Water
+		else	// Fake Water instead of real one
 		{
 			m_FakeWaterPlaneA.active = true;
             m_FakeWaterPlaneB.active = true;
