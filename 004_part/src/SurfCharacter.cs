@@ -694,10 +694,9 @@ public class SurfCharacter : MainGame
 		m_Emitter.Play();
 			
 		ContactPoint contact = collisionInfo.contacts[0];
-		// Despite the name, this is an angle in degrees between board up and the contact normal.
-		float dot = Vector3.Angle(m_Transform.up, contact.normal);
+		float landingAngle = Vector3.Angle(m_Transform.up, contact.normal);
 		
-			if( m_Animations.ChooseLanding( m_Rigidbody.velocity.magnitude, dot, m_InputManager.isPress(0) == 1) )
+			if( m_Animations.ChooseLanding( m_Rigidbody.velocity.magnitude, landingAngle, m_InputManager.isPress(0) == 1) )
 		{
 			//Splash Effect
 			m_SplashEmitterTransform.position = contact.point;
