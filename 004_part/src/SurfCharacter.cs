@@ -384,7 +384,7 @@ public class SurfCharacter : MainGame
 		
 		//Rotate
 		float value = 0;
-		float dump = 0;
+		float dampVelocity = 0;
 		
 		if(m_Collide == false)
 		{
@@ -401,17 +401,17 @@ public class SurfCharacter : MainGame
 		}
 		
 		// SmoothDamp from 0 yields this frame's step only. The step moves from target into saved,
-		// so m_SavedAngle always holds the total applied rotation. dump is reset so no velocity
+		// so m_SavedAngle always holds the total applied rotation. dampVelocity is reset so no velocity
 		// carries over.
-		value = Mathf.SmoothDamp(0, m_TargetAngle, ref dump, 4*Time.deltaTime);
+		value = Mathf.SmoothDamp(0, m_TargetAngle, ref dampVelocity, 4*Time.deltaTime);
 		m_Transform.Rotate(Vector3.right, value);
 		m_TargetAngle -= value;
 		m_SavedAngle += value;
 		
 		//Shadow rotate
-		dump = 0;
+		dampVelocity = 0;
 		value = 0;
-		value = Mathf.SmoothDamp(0, m_ShadowTargetAngle, ref dump, 1.5f*Time.deltaTime);
+		value = Mathf.SmoothDamp(0, m_ShadowTargetAngle, ref dampVelocity, 1.5f*Time.deltaTime);
 			m_ShadowTransform.Rotate(Vector3.forward, value);
 			m_ShadowTargetAngle -= value;
 			m_ShadowSavedAngle += value;
