@@ -613,13 +613,13 @@ public class ThrowGame : MainGame
 	{
 		// check if a coconut is always here => if yes then check for moving object
 		// else go to show last lvl and check for next lvl
-		bool alreadyThrowing = false;
+		bool stillMoving = false;
 		int idCoco = 0;
-		while( !alreadyThrowing && idCoco < m_Coconuts.Length )
+		while( !stillMoving && idCoco < m_Coconuts.Length )
 		{
 			if ( m_Coconuts[idCoco].gameObject.active )
 			{
-				alreadyThrowing = true;
+				stillMoving = true;
 			}
 			else
 			{
@@ -627,20 +627,20 @@ public class ThrowGame : MainGame
 			}
 		}
 
-		if ( alreadyThrowing )
+		if ( stillMoving )
 		{
 			return;
 		}
 
 
 		// check for moving object
-		alreadyThrowing = false;
+		stillMoving = false;
 		int i = 0;
-		while( !alreadyThrowing && i < m_MovableObjects.Count )
+		while( !stillMoving && i < m_MovableObjects.Count )
 		{
 			if ( m_MovableObjects[i].velocity.magnitude > 0.1f )
 			{
-				alreadyThrowing = true;
+				stillMoving = true;
 			}
 			else
 			{
@@ -648,7 +648,7 @@ public class ThrowGame : MainGame
 			}
 		}
 
-		if ( !alreadyThrowing )
+		if ( !stillMoving )
 		{
 			// test win
 			if ( m_CurrentNbPearls >= m_Levels[m_IdCurrentLevel].pearlsToGet )
