@@ -208,7 +208,7 @@ public class ThrowGame : MainGame
 		m_TimerShowWon = 0.0f;
 		m_TimeBetweenThrow = 0;
 
-		m_IdPearlSound = 1;
+		m_IdPearlSound = (int)SOUNDS_NAME.PEARL_1;
 		m_TimerPearl = 0.0f;
 
 		m_NbRetry = 0;
@@ -314,7 +314,7 @@ public class ThrowGame : MainGame
 
 		m_TimerPearl = 0.0f;
 
-		m_IdPearlSound = 1;
+		m_IdPearlSound = (int)SOUNDS_NAME.PEARL_1;
 
 		m_MultSin = 1.0f;
 
@@ -406,7 +406,7 @@ public class ThrowGame : MainGame
 			m_TimerPearl -= Time.deltaTime;
 			if ( m_TimerPearl <= 0 )
 			{
-				m_IdPearlSound = 1;
+				m_IdPearlSound = (int)SOUNDS_NAME.PEARL_1;
 			}
 		}
 	}
@@ -772,7 +772,7 @@ public class ThrowGame : MainGame
 				m_Sounds[m_IdPearlSound].Play();
 				// Climbs through PEARL_1..PEARL_8 and then stays on PEARL_8 until m_TimerPearl
 				// resets it.
-				m_IdPearlSound = Mathf.Min( m_IdPearlSound + 1, 8 );
+				m_IdPearlSound = Mathf.Min( m_IdPearlSound + 1, (int)SOUNDS_NAME.PEARL_8 );
 			}
 
 			m_TimerPearl = 1.0f;
