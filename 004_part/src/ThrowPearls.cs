@@ -76,13 +76,13 @@ public class ThrowPearls : MonoBehaviour {
             m_Taken = true;
             m_Renderer.enabled = false;
 
-            int i = 1;
+            int nbPearls = 1;
             // Points follow the parent's tag, not the parent's name used for counting.
             if (transform.parent.tag == "BigBonus")
             {
-                i = 5;
+                nbPearls = 5;
             }
-            m_Game.AddPearl(i);
+            m_Game.AddPearl(nbPearls);
         }
 
     }
