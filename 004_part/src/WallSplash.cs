@@ -68,11 +68,11 @@ public class WallSplash : MonoBehaviour
 		else
         {
             m_CurrentPlane = 1;
-            Vector2 zerozero = Vector2.up;
-            zerozero.y *= -1;
+            Vector2 down = Vector2.up;
+            down.y *= -1;
             // Angle is measured from (0,-1) and is unsigned (0 to 180), so the sign of direction.x
             // makes it signed. For example, (-1,0) gives -90.
-            m_Angle = Vector2.Angle(zerozero, direction);
+            m_Angle = Vector2.Angle(down, direction);
             if(direction.x < 0)
                 m_Angle *= -1;
             m_Renderer.material = m_MaterialSplashDir;
