@@ -42,7 +42,7 @@ public class WallSplash : MonoBehaviour
 	//cast the splash with all the variables needed
 	public void StartSplash(Vector2 direction, Vector3 position)
     {
-        if (m_StartSplash && m_CurrentPlane == 1)
+        if (m_StartSplash && m_CurrentPlane == (int)TYPE_SPLASH.DIR)
             m_Transform.Rotate(0, -m_Angle, 0);
         m_StartSplash = true;
         m_TimerFadeSplash = 0;
@@ -58,7 +58,7 @@ public class WallSplash : MonoBehaviour
         // zero direction always gives the plain splash because it has no angle.
         if (Random.Range(0, NB_PLANES) == 0 || direction == Vector2.zero)
         {
-            m_CurrentPlane = 0;
+            m_CurrentPlane = (int)TYPE_SPLASH.NORMAL;
             m_Renderer.material = m_MaterialSplash;
             Vector3 scale = m_Transform.localScale;
             scale.x = 0.3f;
@@ -67,7 +67,7 @@ public class WallSplash : MonoBehaviour
         }
 		else
         {
-            m_CurrentPlane = 1;
+            m_CurrentPlane = (int)TYPE_SPLASH.DIR;
             Vector2 down = Vector2.up;
             down.y *= -1;
             // Angle is measured from (0,-1) and is unsigned (0 to 180), so the sign of direction.x
@@ -100,7 +100,7 @@ public class WallSplash : MonoBehaviour
             {
                 m_Renderer.enabled = false;
                 m_StartSplash = false;
-                if(m_CurrentPlane == 1)
+                if(m_CurrentPlane == (int)TYPE_SPLASH.DIR)
                     m_Transform.Rotate(0, -m_Angle, 0);
             }
             else
