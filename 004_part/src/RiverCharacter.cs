@@ -102,9 +102,9 @@ public class RiverCharacter : MainGame
         
         gameObject.layer = 2;
         
-        m_Background = m_Game.GetComponent<RiverBackground>() as RiverBackground;
+        m_Background = m_Game.GetComponent<RiverBackground>();
 
-		m_Camera = GameObject.Find ("CameraRiver").GetComponent<RiverCamera> () as RiverCamera;
+		m_Camera = GameObject.Find ("CameraRiver").GetComponent<RiverCamera> ();
 		m_Camera.SetTimeReachMax (TIME_REACH_MAX);
 		m_CameraTransform = m_Camera.transform;
 		m_StartCamera = false;
@@ -119,7 +119,7 @@ public class RiverCharacter : MainGame
 
         m_SpawnPoint = gameObject.transform.position;
         m_Target = m_SpawnPoint;
-        m_Transform = gameObject.transform as Transform;
+        m_Transform = gameObject.transform;
         m_Animation = gameObject.animation;
         m_StartRotation = m_Transform.rotation;
         m_IndexPos = new Vector2(3,1);
