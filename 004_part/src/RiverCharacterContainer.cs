@@ -31,7 +31,7 @@ public class RiverCharacterContainer : MonoBehaviour {
 		playerObj.transform.localPosition = Vector3.zero;
 		
 		// Init sons
-		RiverCharacter character = playerObj.GetComponent<RiverCharacter>() as RiverCharacter;
+		RiverCharacter character = playerObj.GetComponent<RiverCharacter>();
 		// The character's game object is the container's parent, so the container must sit
 		// directly under it.
 		character.m_Game = transform.parent.gameObject;
