@@ -64,13 +64,13 @@ public class UIToolkitTop : UIToolkit
     public void InitPearl(Rect rect)
     {
         m_pearl = addSprite("CompteurPerle.png", (int)rect.x, (int)rect.y);
-        m_pearl.setSize((float)rect.width, (float)rect.height);
+        m_pearl.setSize(rect.width, rect.height);
     }
 
     public void InitPlank(Rect rectPlank, Rect rectLabel, Rect rectValue)
     {
         m_planche = addSprite("planche1.tga", (int)rectPlank.x, (int)rectPlank.y);
-        m_planche.setSize((float)rectPlank.width, (float)rectPlank.height);
+        m_planche.setSize(rectPlank.width, rectPlank.height);
 
         if (textManager == null)
             return;
@@ -90,7 +90,7 @@ public class UIToolkitTop : UIToolkit
         valuePos = new Vector2(pearlPosition.x + (int)(m_pearl.width * 1.05f), -m_pearl.position.y + m_pearl.height * 0.3f);
         m_shadowVPearl = textManager.addTextInstance("pearls", valuePos.x + 2, valuePos.y + 2);
         m_shadowVPearl.color = Color.black;
-        m_shadowVPearl.textScale = (float)m_pearl.height * 0.2f / 32f;
+        m_shadowVPearl.textScale = m_pearl.height * 0.2f / 32f;
         m_valuePearl = textManager.addTextInstance("pearls", valuePos.x, valuePos.y);
         m_valuePearl.textScale = m_shadowVPearl.textScale;
 
@@ -104,7 +104,7 @@ public class UIToolkitTop : UIToolkit
         m_shadowVPlank = textManager.addTextInstance("000 000", valuePos.x + 2, valuePos.y + 2);
         m_shadowVPlank.alignMode = UITextAlignMode.Right;
         m_shadowVPlank.color = Color.black;
-        m_shadowVPlank.textScale = (float)m_planche.height * 0.2f / 32f;
+        m_shadowVPlank.textScale = m_planche.height * 0.2f / 32f;
         m_valuePlank = textManager.addTextInstance("000 000", valuePos.x, valuePos.y);
         m_valuePlank.alignMode = UITextAlignMode.Right;
         m_valuePlank.textScale = m_shadowVPlank.textScale;
@@ -118,7 +118,7 @@ public class UIToolkitTop : UIToolkit
         m_shadowLPlank = textManager.addTextInstance("Label", labelPos.x + 2, labelPos.y + 2);
         m_shadowLPlank.color = Color.black;
         m_shadowLPlank.text = m_gameScript.getLabelOnPlank();
-        m_shadowLPlank.textScale = (float)m_planche.height * 0.2f / 32f;
+        m_shadowLPlank.textScale = m_planche.height * 0.2f / 32f;
         m_labelPlank = textManager.addTextInstance("Label", labelPos.x, labelPos.y);
         m_labelPlank.text = m_gameScript.getLabelOnPlank();
         m_labelPlank.textScale = m_shadowLPlank.textScale;
