@@ -303,9 +303,7 @@ public class DayEventManager : MonoBehaviour
 			}
 		}
 		
-		DayEvent evt = new DayEvent(id, txt, param1, param2, param3, healthModifier, socialModifier, teamModifier, specialEvent, specialEventVariaton);
-		
-		return evt;
+		return new DayEvent(id, txt, param1, param2, param3, healthModifier, socialModifier, teamModifier, specialEvent, specialEventVariaton);
 	}
 	
 	private DayEvent GetRandomGoodEvent()
