@@ -7,8 +7,7 @@ public class UnactiveAllChildrenAtStart : MonoBehaviour
 		// Only children are hidden; this object stays active.
 		foreach (Transform child in transform)
 		{
-			GameObject obj = child.gameObject;
-			obj.SetActiveRecursively(false);
+			child.gameObject.SetActiveRecursively(false);
 		}
 	}
 }
