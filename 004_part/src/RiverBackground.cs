@@ -156,7 +156,7 @@ public class RiverBackground : MonoBehaviour {
 		Color _tmpColor = m_TXSequence[m_BackgroundIdTx[m_CurrentBackground]].GetPixel(width, height);
 		if (_tmpColor == Color.white) // Rock
 		{
-			return 0;
+			return (int)TYPE_OBSTACLE.ROCK;
 		}
 		else if ((_tmpColor == Color.red) || (_tmpColor == Color.blue) || (_tmpColor == Color.magenta))
 		{
@@ -164,11 +164,11 @@ public class RiverBackground : MonoBehaviour {
 			int cI=0;
 			// Looks for the broken rock placed from this exact pixel on the current background, so
 			// only that one plays its break animation later.
-			while(!isFind && cI<m_AllObjects[1].objects.Length)
+			while(!isFind && cI<m_AllObjects[(int)TYPE_OBSTACLE.BROKEN_ROCK].objects.Length)
 			{
-				if ((m_AllObjects[1].idBackground[cI] == m_CurrentBackground) &&
-					(m_AllObjects[1].posTab[cI].x == width) &&
-					(m_AllObjects[1].posTab[cI].y == height) )
+				if ((m_AllObjects[(int)TYPE_OBSTACLE.BROKEN_ROCK].idBackground[cI] == m_CurrentBackground) &&
+					(m_AllObjects[(int)TYPE_OBSTACLE.BROKEN_ROCK].posTab[cI].x == width) &&
+					(m_AllObjects[(int)TYPE_OBSTACLE.BROKEN_ROCK].posTab[cI].y == height) )
 				{
 					isFind = true;
 				}
@@ -178,7 +178,7 @@ public class RiverBackground : MonoBehaviour {
 			if (isFind)
 			{
 				m_IdBrokenRock = cI;
-				m_AllObjects[1].objects[m_IdBrokenRock].animation.CrossFade("Game04_rock_idle_break");
+				m_AllObjects[(int)TYPE_OBSTACLE.BROKEN_ROCK].objects[m_IdBrokenRock].animation.CrossFade("Game04_rock_idle_break");
 			}
 			// A broken-rock colour is reported even when no pooled object sits on the pixel;
 			// m_IdBrokenRock then keeps its previous value.
@@ -189,11 +189,11 @@ public class RiverBackground : MonoBehaviour {
 			bool isFind = false;
 			int cI=0;
 			// Same lookup for crocodiles; the found index is what StartAnimCrocodile attacks with.
-			while(!isFind && cI<m_AllObjects[2].objects.Length)
+			while(!isFind && cI<m_AllObjects[(int)TYPE_OBSTACLE.CROCODILE].objects.Length)
 			{
-				if ((m_AllObjects[2].idBackground[cI] == m_CurrentBackground) &&
-					(m_AllObjects[2].posTab[cI].x == width) &&
-					(m_AllObjects[2].posTab[cI].y == height) )
+				if ((m_AllObjects[(int)TYPE_OBSTACLE.CROCODILE].idBackground[cI] == m_CurrentBackground) &&
+					(m_AllObjects[(int)TYPE_OBSTACLE.CROCODILE].posTab[cI].x == width) &&
+					(m_AllObjects[(int)TYPE_OBSTACLE.CROCODILE].posTab[cI].y == height) )
 				{
 					isFind = true;
 				}
@@ -345,11 +345,11 @@ public class RiverBackground : MonoBehaviour {
 								m_AllObjects[thisTypeObj].posTab[idObjCreate] = new Vector2(widthTex, heightTex);
 								if (thisTypeObj == (int)TYPE_OBSTACLE.BROKEN_ROCK)
 								{
-									m_AllObjects[1].objects[idObjCreate].animation.Play("Game04_rock_idle");
+									m_AllObjects[(int)TYPE_OBSTACLE.BROKEN_ROCK].objects[idObjCreate].animation.Play("Game04_rock_idle");
 								}
 								else if (thisTypeObj == (int)TYPE_OBSTACLE.CROCODILE)
 								{
-									m_AllObjects[2].objects[idObjCreate].animation.Play("Game04_croco_idle");
+									m_AllObjects[(int)TYPE_OBSTACLE.CROCODILE].objects[idObjCreate].animation.Play("Game04_croco_idle");
 								}
 							}
 							if (thisTypeObj==(int)TYPE_OBSTACLE.PEARLS)
@@ -440,7 +440,7 @@ public class RiverBackground : MonoBehaviour {
 	{
 		if (m_IdCrocodile != -1)
 		{
-			m_AllObjects[2].objects[m_IdCrocodile].animation.Play("Game04_croco_attack");
+			m_AllObjects[(int)TYPE_OBSTACLE.CROCODILE].objects[m_IdCrocodile].animation.Play("Game04_croco_attack");
 		}
 	}
 	
@@ -448,7 +448,7 @@ public class RiverBackground : MonoBehaviour {
 	{
 		if (m_IdBrokenRock != -1)
 		{
-			m_AllObjects[1].objects[m_IdBrokenRock].animation.Play("Game04_rock_break");
+			m_AllObjects[(int)TYPE_OBSTACLE.BROKEN_ROCK].objects[m_IdBrokenRock].animation.Play("Game04_rock_break");
 		}
 	}
 
