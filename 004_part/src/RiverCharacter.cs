@@ -396,14 +396,14 @@ public class RiverCharacter : MainGame
 				}
 			    break;
 			    // Everything is fine, we have landed properly
-			    case 0:
+			    case (int)RiverBackground.TYPE_OBSTACLE.ROCK:
 			    {
 				    PlaySoundLandRock();
 				}
 			    break;
 
                 // We are on a cracked rock, let the timer start for the animation
-			    case 1:
+			    case (int)RiverBackground.TYPE_OBSTACLE.BROKEN_ROCK:
                 {
                     m_TimerBrokenRock = m_TimeBrokenRock;
                     m_IsOnBrokenRock = true;
@@ -412,7 +412,7 @@ public class RiverCharacter : MainGame
 			    break;
 
                 // On a croco
-			    case 2:
+			    case (int)RiverBackground.TYPE_OBSTACLE.CROCODILE:
                 {
                     // Always true here, since UpdateGame returns earlier while the super jump is
                     // active.
@@ -437,7 +437,7 @@ public class RiverCharacter : MainGame
 			    break;
                 
                 // On a caillou
-			    case 3:
+			    case (int)RiverBackground.TYPE_OBSTACLE.PEARLS:
 				{
 					PlaySoundLandRock();
 				}
@@ -445,7 +445,7 @@ public class RiverCharacter : MainGame
             }
 			
 			// Animation version croco
-			if (rockState == 2)
+			if (rockState == (int)RiverBackground.TYPE_OBSTACLE.CROCODILE)
 			{
 				m_Animation.Play("Game04_jump_land_croco");
 			}
