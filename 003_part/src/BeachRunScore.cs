@@ -240,11 +240,11 @@ public class BeachRunScore : MonoBehaviour
             Vector2 MaxBackButtonPos = new Vector2((Screen.width - MaxBackButtonSize.x) / 2.0f, (Screen.height - MaxBackButtonSize.y) / 2.0f);
 
             Vector2 PlancheSize = new Vector2(MaxSize.x * 0.7f, MaxSize.x * 0.7f * 0.25f);
-            Vector2 PlanchePos = new Vector2(Screen.width * 0.38f, Screen.height * 0.1f);
-            Vector2 PlanchePosOffset = new Vector2(Screen.width * 0.0225f, Screen.height * 0.06f);
+            Vector2 ScorePlancheSize = new Vector2(Screen.width * 0.38f, Screen.height * 0.1f);
+            Vector2 ScorePlanchePos = new Vector2(Screen.width * 0.0225f, Screen.height * 0.06f);
 
             string GroupSep = AllText.GetLocText("Numeric_Separator");
-            string DistanceBaseNumber = "{0:0,000}";
+            string PearlCountFormat = "{0:0,000}";
             string DistanceNumber = "{0:00,000}";
             string NewRecordTxt = AllText.GetLocText("Score_NewRecord");
 
@@ -282,7 +282,7 @@ public class BeachRunScore : MonoBehaviour
                 GameScoreTextStyle = AllText.GetStyleForSize(TextManager.FontType.Survivant,
                                                              TextAnchor.MiddleLeft,
                                                              15,
-                                                             PlanchePos.x);
+                                                             ScorePlancheSize.x);
 
                 GameScoreTextStyle2 = new GUIStyle(GameScoreTextStyle);
                 GameScoreTextStyle2.alignment = TextAnchor.MiddleRight;
@@ -335,32 +335,32 @@ public class BeachRunScore : MonoBehaviour
                 // The comma is then replaced with the localized separator from Numeric_Separator.
                 string DistanceCount = string.Format(DistanceNumber, Mathf.FloorToInt(DistanceScore)).Replace(",", GroupSep);
 
-                string DistanceTxt = AllText.GetLocText("Score_Pearl") + ":";
-                string DiamondCountBase2 = string.Format(DistanceBaseNumber, DiamondCount).Replace(",", GroupSep);
+                string PearlText = AllText.GetLocText("Score_Pearl") + ":";
+                string DiamondCountBase2 = string.Format(PearlCountFormat, DiamondCount).Replace(",", GroupSep);
 
                 GUI.color = Color.black;
                 GUI.Label(new Rect(MaxSize.x * 0.15f + 1.0f, MaxSize.y * 0.185f + 1.0f, MaxSize.x * 0.7f, MaxSize.y / 10), DistanceText, GameScoreGOTextStyle2);
                 GUI.Label(new Rect(MaxSize.x * 0.15f + 1.0f, MaxSize.y * 0.185f + 1.0f, MaxSize.x * 0.7f, MaxSize.y / 10), DistanceCount, GameScoreGOTextStyle3);
 
-                GUI.Label(new Rect(MaxSize.x * 0.15f + 1.0f, MaxSize.y * 0.365f + 1.0f, MaxSize.x * 0.7f, MaxSize.y / 10), DistanceTxt, GameScoreGOTextStyle2);
+                GUI.Label(new Rect(MaxSize.x * 0.15f + 1.0f, MaxSize.y * 0.365f + 1.0f, MaxSize.x * 0.7f, MaxSize.y / 10), PearlText, GameScoreGOTextStyle2);
                 GUI.Label(new Rect(MaxSize.x * 0.15f + 1.0f, MaxSize.y * 0.365f + 1.0f, MaxSize.x * 0.7f, MaxSize.y / 10), DiamondCountBase2, GameScoreGOTextStyle3);
 
                 GUI.color = Color.white;
                 GUI.Label(new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.185f, MaxSize.x * 0.7f, MaxSize.y / 10), DistanceText, GameScoreGOTextStyle2);
-                GUI.Label(new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.365f, MaxSize.x * 0.7f, MaxSize.y / 10), DistanceTxt, GameScoreGOTextStyle2);
+                GUI.Label(new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.365f, MaxSize.x * 0.7f, MaxSize.y / 10), PearlText, GameScoreGOTextStyle2);
                 GUI.Label(new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.185f, MaxSize.x * 0.7f, MaxSize.y / 10), DistanceCount, GameScoreGOTextStyle3);
                 GUI.Label(new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.365f, MaxSize.x * 0.7f, MaxSize.y / 10), DiamondCountBase2, GameScoreGOTextStyle3);
 
-                Rect PauseButtonMenuRect = new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.1f + PlancheSize.y * 3.1f, PlancheSize.x, PlancheSize.y);
+                Rect RetryButtonRect = new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.1f + PlancheSize.y * 3.1f, PlancheSize.x, PlancheSize.y);
                 Rect PauseButtonQuitRect = new Rect(MaxSize.x * 0.15f, MaxSize.y * 0.1f + PlancheSize.y * 4.3f, PlancheSize.x, PlancheSize.y);
 
-                Rect PauseButtonMenuRectText = new Rect(PauseButtonMenuRect.x + 1.0f, PauseButtonMenuRect.y + 1.0f, PauseButtonMenuRect.width, PauseButtonMenuRect.height);
+                Rect PauseButtonMenuRectText = new Rect(RetryButtonRect.x + 1.0f, RetryButtonRect.y + 1.0f, RetryButtonRect.width, RetryButtonRect.height);
                 Rect PauseButtonQuitRectText = new Rect(PauseButtonQuitRect.x + 1.0f, PauseButtonQuitRect.y + 1.0f, PauseButtonQuitRect.width, PauseButtonQuitRect.height);
 
-                Vector2 FlammeSize = new Vector2(PauseButtonMenuRect.height * 0.75f, PauseButtonMenuRect.height * 1.0f);
+                Vector2 FlammeSize = new Vector2(RetryButtonRect.height * 0.75f, RetryButtonRect.height * 1.0f);
                 if (GlobalData.GetGameMode() == GameMode.Scoring)
                 {
-                    if (GUI.Button(PauseButtonMenuRect, Planche))
+                    if (GUI.Button(RetryButtonRect, Planche))
                     {
                         RetryFunction();
                         // Setting the debounce here stops a pad press in the same frame from
@@ -371,12 +371,12 @@ public class BeachRunScore : MonoBehaviour
                     GUI.color = Color.black;
                     GUI.Label(PauseButtonMenuRectText, AllText.GetLocText("Game_TryAgain"), GameScorePauseButtonTextStyle);
                     GUI.color = Color.white;
-                    GUI.Label(PauseButtonMenuRect, AllText.GetLocText("Game_TryAgain"), GameScorePauseButtonTextStyle);
+                    GUI.Label(RetryButtonRect, AllText.GetLocText("Game_TryAgain"), GameScorePauseButtonTextStyle);
 
                     // The negative width mirrors the torch horizontally. The x offset of one torch
                     // width keeps it at the left edge of the button.
                     if (!OnMobile)
-                        GUI.DrawTexture(new Rect(PauseButtonMenuRect.x + FlammeSize.x, PauseButtonMenuRect.y - FlammeSize.y * 0.1f, -1.0f * FlammeSize.x, FlammeSize.y), TorchTexture);
+                        GUI.DrawTexture(new Rect(RetryButtonRect.x + FlammeSize.x, RetryButtonRect.y - FlammeSize.y * 0.1f, -1.0f * FlammeSize.x, FlammeSize.y), TorchTexture);
                 }
 
                 string QuitText = AllText.GetLocText("MainMenu_Back");
@@ -440,17 +440,17 @@ public class BeachRunScore : MonoBehaviour
                     // game-over screen shows the full value.
                     string DistanceCount = string.Format(DistanceNumber, Mathf.FloorToInt(Mathf.Min(999999, DistanceScore))).Replace(",", GroupSep);
 
-                    GUI.DrawTexture(new Rect(PlanchePosOffset.x, PlanchePosOffset.y, PlanchePos.x, PlanchePos.y), Planche);
+                    GUI.DrawTexture(new Rect(ScorePlanchePos.x, ScorePlanchePos.y, ScorePlancheSize.x, ScorePlancheSize.y), Planche);
 
                     GUI.color = Color.black;
-                    GUI.Label(new Rect(PlanchePosOffset.x + PlanchePos.x * 0.05f + 1, PlanchePosOffset.y + 1, PlanchePos.x, PlanchePos.y), AllText.GetLocText("Score_Distance"), GameScoreTextStyle);
-                    GUI.Label(new Rect(PlanchePosOffset.x + PlanchePos.x * 0.09f + 1, PlanchePosOffset.y + 1, PlanchePos.x * 0.85f, PlanchePos.y), DistanceCount, GameScoreTextStyle2);
+                    GUI.Label(new Rect(ScorePlanchePos.x + ScorePlancheSize.x * 0.05f + 1, ScorePlanchePos.y + 1, ScorePlancheSize.x, ScorePlancheSize.y), AllText.GetLocText("Score_Distance"), GameScoreTextStyle);
+                    GUI.Label(new Rect(ScorePlanchePos.x + ScorePlancheSize.x * 0.09f + 1, ScorePlanchePos.y + 1, ScorePlancheSize.x * 0.85f, ScorePlancheSize.y), DistanceCount, GameScoreTextStyle2);
                     GUI.color = Color.white;
-                    GUI.Label(new Rect(PlanchePosOffset.x + PlanchePos.x * 0.05f, PlanchePosOffset.y, PlanchePos.x, PlanchePos.y), AllText.GetLocText("Score_Distance"), GameScoreTextStyle);
-                    GUI.Label(new Rect(PlanchePosOffset.x + PlanchePos.x * 0.09f, PlanchePosOffset.y, PlanchePos.x * 0.85f, PlanchePos.y), DistanceCount, GameScoreTextStyle2);
+                    GUI.Label(new Rect(ScorePlanchePos.x + ScorePlancheSize.x * 0.05f, ScorePlanchePos.y, ScorePlancheSize.x, ScorePlancheSize.y), AllText.GetLocText("Score_Distance"), GameScoreTextStyle);
+                    GUI.Label(new Rect(ScorePlanchePos.x + ScorePlancheSize.x * 0.09f, ScorePlanchePos.y, ScorePlancheSize.x * 0.85f, ScorePlancheSize.y), DistanceCount, GameScoreTextStyle2);
                     // DIAMOND
-                    string DiamondCountBase1 = string.Format(DistanceBaseNumber, DiamondCount).Replace(",", GroupSep);
-                    Vector2 DiamondTextSize = new Vector2(PlanchePos.y, PlanchePos.y);
+                    string DiamondCountBase1 = string.Format(PearlCountFormat, DiamondCount).Replace(",", GroupSep);
+                    Vector2 DiamondTextSize = new Vector2(ScorePlancheSize.y, ScorePlancheSize.y);
                     Vector2 DiamondPanelPosOffset = new Vector2(Screen.width * 0.65f, Screen.height * 0.06f);
                     GUI.DrawTexture(new Rect(DiamondPanelPosOffset.x, DiamondPanelPosOffset.y, DiamondTextSize.x, DiamondTextSize.y), DiamondCounter);
 
@@ -463,26 +463,26 @@ public class BeachRunScore : MonoBehaviour
                         Vector2 ButtonSize = new Vector2(Screen.height * 0.2f, Screen.height * 0.2f);
                         Vector2 ButtonPosLeft = new Vector2(0.0f, Screen.height * 0.8f);
                         Vector2 ButtonPosRight = new Vector2(Screen.width - ButtonSize.x, Screen.height * 0.8f);
-                        Vector2 TextOrgTitle = new Vector2(ButtonPosRight.x + ButtonSize.x / 2.0f, ButtonPosRight.y + ButtonSize.y / 2.0f);
+                        Vector2 RightButtonCenter = new Vector2(ButtonPosRight.x + ButtonSize.x / 2.0f, ButtonPosRight.y + ButtonSize.y / 2.0f);
 
-                        uint Right = 0;
-                        uint Left = 0;
+                        uint LeftButtonFrame = 0;
+                        uint RightButtonFrame = 0;
                         // A pressed direction picks the second texture, so GameButton needs two
                         // entries: released and pressed.
                         if (GameObject.Find("InputManager").GetComponent<inputManager>().isPress((int)NavigAction.UseByGame) != 0)
-                            Right = 1;
+                            LeftButtonFrame = 1;
                         if (GameObject.Find("InputManager").GetComponent<inputManager>().isPress((int)NavigAction.UseByGame2) != 0)
-                            Left = 1;
+                            RightButtonFrame = 1;
 
                         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
                         {
-                            GUI.DrawTexture(new Rect(ButtonPosLeft.x, ButtonPosLeft.y, ButtonSize.x, ButtonSize.y), GameButton[(int)Right]);
+                            GUI.DrawTexture(new Rect(ButtonPosLeft.x, ButtonPosLeft.y, ButtonSize.x, ButtonSize.y), GameButton[(int)LeftButtonFrame]);
 
                             // The right button is the same texture rotated 90 degrees around its
                             // centre. Rotating back by -90 restores the GUI matrix.
-                            GUIUtility.RotateAroundPivot(90, new Vector2(TextOrgTitle.x, TextOrgTitle.y));
-                            GUI.DrawTexture(new Rect(ButtonPosRight.x, ButtonPosRight.y, ButtonSize.y, ButtonSize.y), GameButton[(int)Left]);
-                            GUIUtility.RotateAroundPivot(-90, new Vector2(TextOrgTitle.x, TextOrgTitle.y));
+                            GUIUtility.RotateAroundPivot(90, new Vector2(RightButtonCenter.x, RightButtonCenter.y));
+                            GUI.DrawTexture(new Rect(ButtonPosRight.x, ButtonPosRight.y, ButtonSize.y, ButtonSize.y), GameButton[(int)RightButtonFrame]);
+                            GUIUtility.RotateAroundPivot(-90, new Vector2(RightButtonCenter.x, RightButtonCenter.y));
                         }
                     }
                 }
@@ -536,9 +536,9 @@ public class BeachRunScore : MonoBehaviour
                         {
                             GUI.DrawTexture(TutorialScreenRect, TutorialScreenTV);
 
-                            float bS = TutorialScreenRect.height / 5.0f;
-                            GUI.DrawTexture(new Rect(TutorialScreenRect.x + TutorialScreenRect.width * 0.185f, TutorialScreenRect.y + TutorialScreenRect.height * 0.7f, bS, bS), TutorialScreenTVButton1);
-                            GUI.DrawTexture(new Rect(TutorialScreenRect.x + TutorialScreenRect.width * 0.69f, TutorialScreenRect.y + TutorialScreenRect.height * 0.7f, bS, bS), TutorialScreenTVButton2);
+                            float buttonSize = TutorialScreenRect.height / 5.0f;
+                            GUI.DrawTexture(new Rect(TutorialScreenRect.x + TutorialScreenRect.width * 0.185f, TutorialScreenRect.y + TutorialScreenRect.height * 0.7f, buttonSize, buttonSize), TutorialScreenTVButton1);
+                            GUI.DrawTexture(new Rect(TutorialScreenRect.x + TutorialScreenRect.width * 0.69f, TutorialScreenRect.y + TutorialScreenRect.height * 0.7f, buttonSize, buttonSize), TutorialScreenTVButton2);
                         }
 
                         // The whole tutorial image acts as one invisible button, so any tap on it
@@ -848,13 +848,13 @@ public class BeachRunScore : MonoBehaviour
             SpriteDrawer.Show(true);
             SpriteDrawer.Resume();
             GameObject IM = GameObject.Find("InputManager");
-            inputManager Input = IM.GetComponent<inputManager>();
+            inputManager InputMgr = IM.GetComponent<inputManager>();
 
             if (ShowTutorialScreen == true)
             {
                 // On the help screen, A, Start or Escape closes it.
-                if (Input.hasBeenPress((int)NavigAction.Valid) != 0 ||
-                   Input.hasBeenPress((int)NavigAction.Back) != 0 ||
+                if (InputMgr.hasBeenPress((int)NavigAction.Valid) != 0 ||
+                   InputMgr.hasBeenPress((int)NavigAction.Back) != 0 ||
                    UnityEngine.Input.GetKeyDown(KeyCode.Escape))
                 {
                     ShowTutorialScreen = false;
@@ -863,7 +863,7 @@ public class BeachRunScore : MonoBehaviour
             }
             else
             {
-                if (Input.hasBeenPress((int)NavigAction.Valid) != 0)
+                if (InputMgr.hasBeenPress((int)NavigAction.Valid) != 0)
                 {
                     if (OnGameOver)
                     {
@@ -924,7 +924,7 @@ public class BeachRunScore : MonoBehaviour
 
                 // Start or Escape resumes from pause. On the game-over screen it retries in
                 // Classic and does nothing in Adventure.
-                if (Input.hasBeenPress((int)NavigAction.Back) != 0 || UnityEngine.Input.GetKeyDown(KeyCode.Escape))
+                if (InputMgr.hasBeenPress((int)NavigAction.Back) != 0 || UnityEngine.Input.GetKeyDown(KeyCode.Escape))
                 {
                     if (OnGameOver)
                     {
@@ -939,7 +939,7 @@ public class BeachRunScore : MonoBehaviour
 
                 // On the game-over screen, only Classic has two entries to move between. In
                 // Adventure the cursor stays on quit.
-                if (Input.hasBeenPress((int)NavigAction.Up) != 0)
+                if (InputMgr.hasBeenPress((int)NavigAction.Up) != 0)
                 {
                     if (OnGameOver)
                     {
@@ -959,7 +959,7 @@ public class BeachRunScore : MonoBehaviour
                     }
                     WaitInputClear = 0.5f;
                 }
-                else if (Input.hasBeenPress((int)NavigAction.Down) != 0)
+                else if (InputMgr.hasBeenPress((int)NavigAction.Down) != 0)
                 {
                     if (OnGameOver)
                     {

@@ -50,10 +50,10 @@ public class MiniGameSelection : MonoBehaviour
 	
 	public virtual void  Init ( Vector2 GroupSize  )
 	{
-		TheMenu = (MainMenuScript)GetComponent( typeof( MainMenuScript ) as Type );
-		AllGameData = (GameData)GameObject.Find( "GameData" ).GetComponent( typeof( GameData ) as Type );
-		AllText = (TextManager)GameObject.Find( "GameData" ).GetComponent( typeof( TextManager ) as Type );
-		CharacterSelectionDrawer = (CharacterSelection)GetComponent( typeof( CharacterSelection ) as Type );
+		TheMenu = (MainMenuScript)GetComponent( typeof( MainMenuScript ) );
+		AllGameData = (GameData)GameObject.Find( "GameData" ).GetComponent( typeof( GameData ) );
+		AllText = (TextManager)GameObject.Find( "GameData" ).GetComponent( typeof( TextManager ) );
+		CharacterSelectionDrawer = (CharacterSelection)GetComponent( typeof( CharacterSelection ) );
 		// Layout is derived from the group size. For example, a group height of 500 gives
 		// 110-pixel Back and Next buttons, placed 143 pixels above the bottom of the screen.
 		BackNextButtonSize = new Vector2( GroupSize.y * 0.22f, GroupSize.y * 0.22f );
@@ -276,18 +276,16 @@ public class MiniGameSelection : MonoBehaviour
 	public virtual void  BeginGUIMiniGameSelection ( Vector2 GroupPos ,   Vector2 GroupSize  )
 	{
 		bool Needed = true;
-		float TempXPos = 0;
-		MainMenuState NewMenuState;
-		float Alpha = 1.0f;
+		float AnimationOffset = 0;
 		Color C = GUI.color;
-		C.a = Alpha;
+		C.a = 1.0f;
 		GUI.color = C;
 
 		if( OnBgAnimation == Needed )
 		{
 			if( BGAnimator.animation.isPlaying )
 			{
-				TempXPos = BGAnimator.transform.localPosition.x * Screen.width;
+				AnimationOffset = BGAnimator.transform.localPosition.x * Screen.width;
 			}
 			else
 			{
@@ -298,9 +296,8 @@ public class MiniGameSelection : MonoBehaviour
 				if( TargetMenuState != MainMenuState.MiniGames )
 				{
 					TheMenu.SetState( TargetMenuState );
-					NewMenuState = TargetMenuState;
 					
-					switch( NewMenuState )
+					switch( TargetMenuState )
 					{
 					case MainMenuState.CharacterSelection:
 					
@@ -327,7 +324,7 @@ public class MiniGameSelection : MonoBehaviour
 		}
 		
 		//Draw background
-		GUI.BeginGroup( new Rect( GroupPos.x - TempXPos, GroupPos.y, GroupSize.x, GroupSize.y ) );
+		GUI.BeginGroup( new Rect( GroupPos.x - AnimationOffset, GroupPos.y, GroupSize.x, GroupSize.y ) );
 		GUI.DrawTexture( new Rect( 0, 0, GroupSize.x, GroupSize.y ), BGTexture );
 	}
 	
@@ -585,16 +582,16 @@ public class MiniGameSelection : MonoBehaviour
 			if( WaitInputClear == 0 && Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer )
 			{
 				InputManager = GameObject.Find( "InputManager" );
-				AllInputs = (inputManager)InputManager.GetComponent( typeof( inputManager ) as Type );
+				AllInputs = (inputManager)InputManager.GetComponent( typeof( inputManager ) );
 				// back
-				if( AllInputs.hasBeenPress( 5 ) != 0 )
+				if( AllInputs.hasBeenPress( (uint)MenuMGNavigation.Back ) != 0 )
 				{
 					BackSound.audio.Play(  );
 					BeginLeaveAnimation(  );
 					TargetMenuState = MainMenuState.CharacterSelection;
 				}
 				// validate
-				else if( AllInputs.hasBeenPress( 4 ) != 0 )
+				else if( AllInputs.hasBeenPress( (uint)MenuMGNavigation.Valid ) != 0 )
 				{
 					ValidSound.audio.Play(  );
 					TheMenu.NextAfterGameSelection( CurrentGame );
@@ -602,28 +599,28 @@ public class MiniGameSelection : MonoBehaviour
 				else
 				{
 					// up
-					if( AllInputs.hasBeenPress( 0 ) != 0 )
+					if( AllInputs.hasBeenPress( (uint)MenuMGNavigation.Up ) != 0 )
 					{
 						SelectSound.audio.Play(  );
 						CurrentGame = NextOnUp;
 						WaitInputClear = 0.5f;
 					}
 					// down
-					else if( AllInputs.hasBeenPress( 1 ) != 0 )
+					else if( AllInputs.hasBeenPress( (uint)MenuMGNavigation.Down ) != 0 )
 					{
 						SelectSound.audio.Play(  );
 						CurrentGame = NextOnDown;
 						WaitInputClear = 0.5f;
 					}
 					// right
-					else if( AllInputs.hasBeenPress( 3 ) != 0 )
+					else if( AllInputs.hasBeenPress( (uint)MenuMGNavigation.Right ) != 0 )
 					{
 						SelectSound.audio.Play(  );
 						CurrentGame = NextOnRight;
 						WaitInputClear = 0.5f;
 					}
 					// left
-					else if( AllInputs.hasBeenPress( 2 ) != 0 )
+					else if( AllInputs.hasBeenPress( (uint)MenuMGNavigation.Left ) != 0 )
 					{
 						SelectSound.audio.Play(  );
 						CurrentGame = NextOnLeft;

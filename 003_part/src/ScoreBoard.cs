@@ -107,8 +107,6 @@ public class ScoreBoard : MonoBehaviour
 	public virtual void DrawScores(Vector2 GroupPos,Vector2 GroupSize) 
 	{
 		
-		bool AlwaysGameUnlocked = true;
-		
 		Vector2 PlanchSize		= new Vector2(GroupSize.x*0.7f, GroupSize.x * 0.0875f);
 		// The board is 3.3 icon heights tall and 70% of the plank width, so it tracks the icon
 		// size rather than the group height.
@@ -171,11 +169,11 @@ public class ScoreBoard : MonoBehaviour
 				Rect HintShadow	= new Rect (HintRec.x + 1, HintRec.y + 1, HintRec.width, HintRec.height);
 				
 				string Separator= AllText.GetLocText("Numeric_Separator");
-				string ShowACAS	= "{0:000,000}";
+				string ScoreFormat	= "{0:000,000}";
 				// Pads to six digits with a group separator, which is then swapped for the
 				// localized one. For example, 1234 gives "001,234", and 1234.6 rounds to
 				// "001,235".
-				string ComputeValue = string.Format(ShowACAS,GetGameScore(5-i)).Replace(",",Separator);
+				string ScoreText = string.Format(ScoreFormat,GetGameScore(5-i)).Replace(",",Separator);
 				
 				GUI.color = Color.black;
 				GUI.Label(
@@ -184,7 +182,7 @@ public class ScoreBoard : MonoBehaviour
 					ScoreTextStyle3);
 				GUI.Label(
 					HintShadow,
-					ComputeValue,
+					ScoreText,
 					ScoreTextStyle2);			
 				GUI.Label(
 					HintShadow,
@@ -199,7 +197,7 @@ public class ScoreBoard : MonoBehaviour
 						ScoreTextStyle3);
 				GUI.Label(
 						HintRec,
-						ComputeValue,
+						ScoreText,
 						ScoreTextStyle2);			
 				GUI.Label(
 					HintRec,
@@ -217,7 +215,7 @@ public class ScoreBoard : MonoBehaviour
 			float TrOffset1		= 0;
 			float TrOffset2		= 0;
 			// bottom left
-			if (OnButtonAnimation == AlwaysGameUnlocked)
+			if (OnButtonAnimation)
 			{
 				if (ButtonAnimator[1].animation.isPlaying)
 				{	
@@ -650,12 +648,11 @@ public class ScoreBoard : MonoBehaviour
 						Application.platform != RuntimePlatform.IPhonePlayer)
 			{
 				// retrieve the inputManager
-				GameObject temp = GameObject.Find("InputManager");
-				inputManager inputManage = (inputManager)temp.GetComponent(typeof(inputManager));
+				inputManager inputManage = (inputManager)GameObject.Find("InputManager").GetComponent(typeof(inputManager));
 
-				// Input 5 returns to the main menu. The leave animation plays first, and the state
+				// Back returns to the main menu. The leave animation plays first, and the state
 				// change happens when it ends.
-				if (inputManage.hasBeenPress(5) != 0)
+				if (inputManage.hasBeenPress((uint)MenuScoreNavigation.Back) != 0)
 				{
 					BackSound.audio.Play();
 					BeginLeaveAnimation();
@@ -663,22 +660,22 @@ public class ScoreBoard : MonoBehaviour
 				}
 				else
 				{
-					if (inputManage.hasBeenPress(0) != 0) 		{	
+					if (inputManage.hasBeenPress((uint)MenuScoreNavigation.Up) != 0) 		{	
 						SelectSound.audio.Play();
 						CurrentGame		= NextOnUp;	
 						WaitInputClear 	= 0.5f;	
 					}
-					else if (inputManage.hasBeenPress(1) != 0) 	{	
+					else if (inputManage.hasBeenPress((uint)MenuScoreNavigation.Down) != 0) 	{	
 						SelectSound.audio.Play();
 						CurrentGame		= NextOnDown;
 						WaitInputClear 	= 0.5f;	
 					}
-					else if (inputManage.hasBeenPress(3) != 0) 	{	
+					else if (inputManage.hasBeenPress((uint)MenuScoreNavigation.Right) != 0) 	{	
 						SelectSound.audio.Play();
 						CurrentGame		= NextOnRight;
 						WaitInputClear 	= 0.5f;	
 					}
-					else if (inputManage.hasBeenPress(2) != 0) 	{	
+					else if (inputManage.hasBeenPress((uint)MenuScoreNavigation.Left) != 0) 	{	
 						SelectSound.audio.Play();
 						CurrentGame		= NextOnLeft;
 						WaitInputClear 	= 0.5f;	

@@ -9,10 +9,10 @@ using Random = UnityEngine.Random;
 [Serializable]
 public class SharkSequence : MonoBehaviour
 {
-    public virtual void InitWithId(int description, float SpeedFactor)
+    public virtual void InitWithId(int sequenceIndex, float SpeedFactor)
     {
-        GameObject gameObject = GameObject.Find("ObstaclesContainer");
-        Texture2D sequenceDesc = ((SequenceCreator) gameObject.GetComponent(typeof(SequenceCreator))).GetSequenceDesc(description);
+        GameObject obstaclesContainer = GameObject.Find("ObstaclesContainer");
+        Texture2D sequenceDesc = ((SequenceCreator) obstaclesContainer.GetComponent(typeof(SequenceCreator))).GetSequenceDesc(sequenceIndex);
         name = "SharkSequence";
         // Grid origin; each pixel column steps x by 0.025 and each row steps y by 0.125, so an
         // 8-row map spans -0.4375 to 0.4375.
@@ -25,15 +25,12 @@ public class SharkSequence : MonoBehaviour
             for (uint j = 0; (long) j < (long) height; ++j)
             {
                 Color pixel = sequenceDesc.GetPixel(((int) i), ((int) j));
-                Color black;
                 {
-                    Color temp = pixel;
-                    black = Color.black;
-                    if (temp == black)
+                    if (pixel == Color.black)
                     {
                         // FindChild returns the first free shark still in the pool; once the pool
                         // is empty, extra black pixels are skipped.
-                        Transform transformed = gameObject.transform.FindChild("Shark");
+                        Transform transformed = obstaclesContainer.transform.FindChild("Shark");
                         if (((UnityEngine.Object) transformed))
                         {
                             GameObject sharkObject = transformed.gameObject;
@@ -66,14 +63,12 @@ public class SharkSequence : MonoBehaviour
     /// </summary>
     public virtual void SendObstaclesToContainer()
     {
-        GameObject gameObject = GameObject.Find("ObstaclesContainer");
-        while (((bool) (this.transform.GetChildCount() > 0)))
+        GameObject obstaclesContainer = GameObject.Find("ObstaclesContainer");
+        while (this.transform.GetChildCount() > 0)
         {
             GameObject stuffObject;
-            Transform stuffObj;
-            stuffObj = this.transform.GetChild(0);
-            stuffObject = stuffObj.gameObject;
-            stuffObject.transform.parent = gameObject.transform;
+            stuffObject = this.transform.GetChild(0).gameObject;
+            stuffObject.transform.parent = obstaclesContainer.transform;
             stuffObject.SetActiveRecursively(false);
         }
     }

@@ -9,10 +9,10 @@ using Random = UnityEngine.Random;
 [Serializable]
 public class StaticSequence : MonoBehaviour
 {
-    public virtual void InitWithId(int description, float SpeedFactor)
+    public virtual void InitWithId(int sequenceIndex, float SpeedFactor)
     {
-        GameObject gameObject = GameObject.Find("ObstaclesContainer");
-        Texture2D sequenceDesc = ((SequenceCreator) gameObject.GetComponent(typeof(SequenceCreator))).GetSequenceDesc(description);
+        GameObject obstaclesContainer = GameObject.Find("ObstaclesContainer");
+        Texture2D sequenceDesc = ((SequenceCreator) obstaclesContainer.GetComponent(typeof(SequenceCreator))).GetSequenceDesc(sequenceIndex);
         name = "StaticSequence";
         // Same grid as SharkSequence: 0.025 per column, 0.125 per row, starting at (-0.4875,
         // -0.4375).
@@ -25,20 +25,13 @@ public class StaticSequence : MonoBehaviour
             for (uint j = 0; (long) j < (long) height; ++j)
             {
                 Color pixel = sequenceDesc.GetPixel(((int) i), ((int) j));
-                Color magenta;
-                Color red;
-                Color blue;
-                Color cyan;
-                Color green;
-                Color white;
-                white = Color.white;
                 // Colours must match exactly; any other pixel, black included, leaves the cell
                 // empty here.
-                if (pixel == white)
+                if (pixel == Color.white)
                 {
                     // Takes the first pooled item of that name; if none is left, the cell stays
                     // empty.
-                    Transform pearl = gameObject.transform.FindChild("Pearl");
+                    Transform pearl = obstaclesContainer.transform.FindChild("Pearl");
                     if (((UnityEngine.Object) pearl))
                     {
                         GameObject pearlObject = pearl.gameObject;
@@ -50,10 +43,9 @@ public class StaticSequence : MonoBehaviour
                 }
                 else
                 {
-                    green = Color.green;
-                    if (pixel == green)
+                    if (pixel == Color.green)
                     {
-                        Transform bigPearl = gameObject.transform.FindChild("BigPearl");
+                        Transform bigPearl = obstaclesContainer.transform.FindChild("BigPearl");
                         if (((UnityEngine.Object) bigPearl))
                         {
                             GameObject bigPearlObject = bigPearl.gameObject;
@@ -65,10 +57,9 @@ public class StaticSequence : MonoBehaviour
                     }
                     else
                     {
-                        cyan = Color.cyan;
-                        if (pixel == cyan)
+                        if (pixel == Color.cyan)
                         {
-                            Transform fantomBonus = gameObject.transform.FindChild("Fantom");
+                            Transform fantomBonus = obstaclesContainer.transform.FindChild("Fantom");
                             if (((UnityEngine.Object) fantomBonus))
                             {
                                 // Spawns only about 30% of the time; the item stays in the pool
@@ -85,10 +76,9 @@ public class StaticSequence : MonoBehaviour
                         }
                         else
                         {
-                            magenta = Color.magenta;
-                            if (pixel == magenta)
+                            if (pixel == Color.magenta)
                             {
-                                Transform o2Bonus = gameObject.transform.FindChild("O2Bonus");
+                                Transform o2Bonus = obstaclesContainer.transform.FindChild("O2Bonus");
                                 if (((UnityEngine.Object) o2Bonus))
                                 {
                                     // Same 30% chance as the Fantom bonus.
@@ -104,10 +94,9 @@ public class StaticSequence : MonoBehaviour
                             }
                             else
                             {
-                                red = Color.red;
-                                if (pixel == red)
+                                if (pixel == Color.red)
                                 {
-                                    Transform transformed = gameObject.transform.FindChild("Jellyfish");
+                                    Transform transformed = obstaclesContainer.transform.FindChild("Jellyfish");
                                     if (((UnityEngine.Object) transformed))
                                     {
                                         GameObject jellyfishObject = transformed.gameObject;
@@ -128,10 +117,9 @@ public class StaticSequence : MonoBehaviour
                                 }
                                 else
                                 {
-                                    blue = Color.blue;
-                                    if (pixel == blue)
+                                    if (pixel == Color.blue)
                                     {
-                                        Transform transformed = gameObject.transform.FindChild("O2Spawner");
+                                        Transform transformed = obstaclesContainer.transform.FindChild("O2Spawner");
                                         if (((UnityEngine.Object) transformed))
                                         {
                                             GameObject o2CarrierObject = transformed.gameObject;
@@ -163,14 +151,12 @@ public class StaticSequence : MonoBehaviour
     /// </summary>
     public virtual void SendObstaclesToContainer()
     {
-        GameObject gameObject = GameObject.Find("ObstaclesContainer");
-        while (((bool) (this.transform.GetChildCount() > 0)))
+        GameObject obstaclesContainer = GameObject.Find("ObstaclesContainer");
+        while (this.transform.GetChildCount() > 0)
         {
             GameObject stuffObject;
-            Transform stuffObj;
-            stuffObj = this.transform.GetChild(0);
-            stuffObject = stuffObj.gameObject;
-            stuffObject.transform.parent = gameObject.transform;
+            stuffObject = this.transform.GetChild(0).gameObject;
+            stuffObject.transform.parent = obstaclesContainer.transform;
             stuffObject.SetActiveRecursively(false);
         }
     }

@@ -423,18 +423,18 @@ public class SwimRunScore : MonoBehaviour
 					
 					GameOverText+="!";
 					
-					Rect ButtonRect=new Rect(GroupSizeGOver.x*0.1f,GroupSizeGOver.y*0.02f,GroupSizeGOver.x*0.8f,GroupSizeGOver.y*0.12f);
+					Rect TitleRect=new Rect(GroupSizeGOver.x*0.1f,GroupSizeGOver.y*0.02f,GroupSizeGOver.x*0.8f,GroupSizeGOver.y*0.12f);
 					
-					Rect ButtonLabelRect=new Rect(ButtonRect.x+1, ButtonRect.y+1, ButtonRect.width, ButtonRect.height);
-					GUI.DrawTexture(ButtonRect,Planche);
+					Rect TitleLabelRect=new Rect(TitleRect.x+1, TitleRect.y+1, TitleRect.width, TitleRect.height);
+					GUI.DrawTexture(TitleRect,Planche);
 					
 					GUI.color=Color.black;
-					GUI.Label(ButtonLabelRect, GameOverText, GameScorePauseTextStyle);
+					GUI.Label(TitleLabelRect, GameOverText, GameScorePauseTextStyle);
 					
 					GUI.color=Color.white;
 					
 					
-					GUI.Label(ButtonRect, GameOverText, GameScorePauseTextStyle);
+					GUI.Label(TitleRect, GameOverText, GameScorePauseTextStyle);
 				
 					
 				
@@ -612,7 +612,7 @@ public class SwimRunScore : MonoBehaviour
 						if(WaitInputClear==0 )
 						{
 							inputManager inputManagerInstance = GameObject.Find("InputManager").GetComponent(typeof(inputManager)) as inputManager;
-							if(inputManagerInstance.hasBeenPress(0)>0 || Input.GetKeyDown(KeyCode.Escape))
+							if(inputManagerInstance.hasBeenPress((uint)NavigActionSwim.Back)>0 || Input.GetKeyDown(KeyCode.Escape))
 							{
 								KeyboardUsed=true;
 								WaitInputClear=0.5f;
@@ -1050,7 +1050,7 @@ public class SwimRunScore : MonoBehaviour
 			}
 			else
 			{
-				if(InputManagerInstance.hasBeenPress(4)>0)
+				if(InputManagerInstance.hasBeenPress((uint)NavigActionSwim.Valid)>0)
 				{
 					if(OnGameOver)
 					{
@@ -1109,7 +1109,7 @@ public class SwimRunScore : MonoBehaviour
 				
 				// Back (button 0) or Escape is a shortcut: retry on game over in normal mode,
 				// otherwise resume.
-				if(InputManagerInstance.hasBeenPress(0)>0 || Input.GetKeyDown(KeyCode.Escape))
+				if(InputManagerInstance.hasBeenPress((uint)NavigActionSwim.Back)>0 || Input.GetKeyDown(KeyCode.Escape))
 				{
 					if(OnGameOver)
 					{
@@ -1123,7 +1123,7 @@ public class SwimRunScore : MonoBehaviour
 				}
 				
 				
-				if(InputManagerInstance.hasBeenPress(3)>0)
+				if(InputManagerInstance.hasBeenPress((uint)NavigActionSwim.Up)>0)
 				{
 					if(OnGameOver)
 					{
@@ -1143,7 +1143,7 @@ public class SwimRunScore : MonoBehaviour
 					
 					WaitInputClear=0.5f;
 				}
-				else if(InputManagerInstance.hasBeenPress(1)>0)
+				else if(InputManagerInstance.hasBeenPress((uint)NavigActionSwim.Down)>0)
 				{
 					if(OnGameOver)
 					{
@@ -1215,21 +1215,21 @@ public class SwimRunScore : MonoBehaviour
 	/// </summary>
 	public void ComputeFlammePos()
 	{
-		Vector2 GroupSize=new Vector2(Screen.height*0.82f,Screen.height);
+		Vector2 PanelSize=new Vector2(Screen.height*0.82f,Screen.height);
 		
-		Vector2 PauseItemSize=new Vector2(GroupSize.x*0.7f,GroupSize.x*0.7f*0.25f);
+		Vector2 PauseItemSize=new Vector2(PanelSize.x*0.7f,PanelSize.x*0.7f*0.25f);
 		
 		if(OnGameOver)
 		{
 			switch(CurrentGOState)
 			{
 				case NavigPauseStateSwim.GORetry:					
-							SpriteDrawer.m_RectDraw.x=GroupSize.x*0.165f;
-							SpriteDrawer.m_RectDraw.y=GroupSize.y*0.1f+PauseItemSize.y*2.5f;
+							SpriteDrawer.m_RectDraw.x=PanelSize.x*0.165f;
+							SpriteDrawer.m_RectDraw.y=PanelSize.y*0.1f+PauseItemSize.y*2.5f;
 				break;
 				case NavigPauseStateSwim.GOQuit:
-							SpriteDrawer.m_RectDraw.x=GroupSize.x*0.165f;
-							SpriteDrawer.m_RectDraw.y=GroupSize.y*0.1f+PauseItemSize.y*3.7f;
+							SpriteDrawer.m_RectDraw.x=PanelSize.x*0.165f;
+							SpriteDrawer.m_RectDraw.y=PanelSize.y*0.1f+PauseItemSize.y*3.7f;
 				break;
 			}
 		}
@@ -1238,25 +1238,25 @@ public class SwimRunScore : MonoBehaviour
 			switch(CurrentPauseState)
 			{
 				case NavigPauseStateSwim.Resume:
-						SpriteDrawer.m_RectDraw.x=GroupSize.x*0.165f;
+						SpriteDrawer.m_RectDraw.x=PanelSize.x*0.165f;
 						// In adventure mode Resume sits in the Retry slot, so the cursor uses that
 						// row.
 						if(GlobalData.GetGameMode()==GameMode.Adventure)
-							SpriteDrawer.m_RectDraw.y=GroupSize.y*0.1f+PauseItemSize.y*1.3f;
+							SpriteDrawer.m_RectDraw.y=PanelSize.y*0.1f+PauseItemSize.y*1.3f;
 						else
-							SpriteDrawer.m_RectDraw.y=GroupSize.y*0.1f+PauseItemSize.y*0.1f;
+							SpriteDrawer.m_RectDraw.y=PanelSize.y*0.1f+PauseItemSize.y*0.1f;
 				break;
 				case NavigPauseStateSwim.Retry:
-						SpriteDrawer.m_RectDraw.x=GroupSize.x*0.165f;
-						SpriteDrawer.m_RectDraw.y=GroupSize.y*0.1f+PauseItemSize.y*1.3f;
+						SpriteDrawer.m_RectDraw.x=PanelSize.x*0.165f;
+						SpriteDrawer.m_RectDraw.y=PanelSize.y*0.1f+PauseItemSize.y*1.3f;
 				break;
 				case NavigPauseStateSwim.Help:
-						SpriteDrawer.m_RectDraw.x=GroupSize.x*0.165f;
-						SpriteDrawer.m_RectDraw.y=GroupSize.y*0.1f+PauseItemSize.y*2.5f;
+						SpriteDrawer.m_RectDraw.x=PanelSize.x*0.165f;
+						SpriteDrawer.m_RectDraw.y=PanelSize.y*0.1f+PauseItemSize.y*2.5f;
 				break;
 				case NavigPauseStateSwim.Quit:
-						SpriteDrawer.m_RectDraw.x=GroupSize.x*0.165f;
-						SpriteDrawer.m_RectDraw.y=GroupSize.y*0.1f+PauseItemSize.y*3.7f;
+						SpriteDrawer.m_RectDraw.x=PanelSize.x*0.165f;
+						SpriteDrawer.m_RectDraw.y=PanelSize.y*0.1f+PauseItemSize.y*3.7f;
 				break;
 			}
 		}

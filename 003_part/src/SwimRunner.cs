@@ -105,7 +105,7 @@ public class SwimRunner : MonoBehaviour
 				break;
 				
             case SwimerState.OnSwimUp:
-					MyTransform.Translate(new Vector3(0.000000f, Time.deltaTime * (float)MoveSpeed, 0.000000f));
+					MyTransform.Translate(new Vector3(0.000000f, Time.deltaTime * MoveSpeed, 0.000000f));
 					CanGoDown = true;
 					// Vertical speed starts at 2 and accelerates by 2 per second, scaled by game
 					// speed.
@@ -113,8 +113,8 @@ public class SwimRunner : MonoBehaviour
 					
 					// Reaching a bound clamps the position and blocks further movement that way
 					// until the opposite direction is taken.
-					if(MyTransform.position.y >= (float)MaxY){
-						MyTransform.position = new Vector3(MyTransform.position.x, (float)MaxY, MyTransform.position.z);
+					if(MyTransform.position.y >= MaxY){
+						MyTransform.position = new Vector3(MyTransform.position.x, MaxY, MyTransform.position.z);
 						StopSwimUp();
 						CanGoUp = false;
 					}
@@ -130,7 +130,7 @@ public class SwimRunner : MonoBehaviour
 					
 					
 					if(MyTransform.position.y <= MinY){
-						MyTransform.position = new Vector3(MyTransform.position.x, (float)MinY, MyTransform.position.z);
+						MyTransform.position = new Vector3(MyTransform.position.x, MinY, MyTransform.position.z);
 						StopSwimDown();
 						CanGoDown = false;
 					}
@@ -150,8 +150,7 @@ public class SwimRunner : MonoBehaviour
     }
     
 	public virtual void TryGoDown(){
-		bool bCanGoDown = true;
-		if(((inputManager)TheInputManager.GetComponent(typeof(inputManager))).isPress((uint)NavigActionSwim.UseByGame) != 0 && CanGoDown == bCanGoDown && !(TimeOnSwim > (float)0)) SwimDown();
+		if(((inputManager)TheInputManager.GetComponent(typeof(inputManager))).isPress((uint)NavigActionSwim.UseByGame) != 0 && CanGoDown && !(TimeOnSwim > (float)0)) SwimDown();
     }
 	
 	public virtual void TryStopSwimUp(){
@@ -159,10 +158,9 @@ public class SwimRunner : MonoBehaviour
     }
 	
 	public virtual void TryGoUp(){
-		bool bCanGoUp = true;
 		// Holding the down key dives; releasing it climbs, so the swimmer rises whenever the key
 		// is up.
-		if(((inputManager)TheInputManager.GetComponent(typeof(inputManager))).isRelease((uint)NavigActionSwim.UseByGame) != 0 && CanGoUp == bCanGoUp && !(TimeOnSwim > (float)0)) SwimUp();
+		if(((inputManager)TheInputManager.GetComponent(typeof(inputManager))).isRelease((uint)NavigActionSwim.UseByGame) != 0 && CanGoUp && !(TimeOnSwim > (float)0)) SwimUp();
     }
 	
 	public virtual void TryStopSwimDown(){
@@ -343,14 +341,14 @@ public class SwimRunner : MonoBehaviour
 			return;
 			
         if (Thecollider.gameObject.name == "Pearl" || Thecollider.gameObject.name == "BigPearl") {
-            uint improve = (uint)1;
+            uint pearlValue = (uint)1;
             if(Thecollider.gameObject.name == "BigPearl")
-                improve = (uint)5;
+                pearlValue = (uint)5;
             
 			// Collectables are children two levels under their spawned root, which is the object
 			// disabled.
 			Thecollider.transform.parent.parent.gameObject.SetActiveRecursively(false);
-			if((bool)TheGame) TheGame.SendMessage("AddDiamond", improve);
+			if((bool)TheGame) TheGame.SendMessage("AddDiamond", pearlValue);
 		}
 		else if(Thecollider.gameObject.name == "Fantom"){
 			Thecollider.transform.parent.parent.gameObject.SetActiveRecursively(false);

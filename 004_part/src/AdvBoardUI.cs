@@ -194,13 +194,13 @@ public class AdvBoardUI : MonoBehaviour {
 		if (m_fEnterFade > 0.0f)
 		{
 			m_fEnterFade = Mathf.Max(0.0f, m_fEnterFade - Time.deltaTime);
-			Color oFader = GUI.color;
-			Color oFader1 = oFader;
+			Color oPreviousColor = GUI.color;
+			Color oFadeColor = oPreviousColor;
 
-			oFader1.a = m_fEnterFade;
-			GUI.color = oFader1;
+			oFadeColor.a = m_fEnterFade;
+			GUI.color = oFadeColor;
 			GUI.DrawTexture(new Rect(0.0f, 0.0f, Screen.width, Screen.height), m_oFadeTexture);
-			GUI.color = oFader;
+			GUI.color = oPreviousColor;
 
 			bResult = false;
 		}
@@ -579,11 +579,11 @@ public class AdvBoardUI : MonoBehaviour {
 
 		Vector2 LifeBarSize = new Vector2(HudGroupSize.x / 3.1f, HudGroupSize.y / 2.2f);
 
-		// This is the empty fraction, not the filled one. For example, a health of 75 gives 0.25,
+		// The empty fraction of each bar. For example, a health of 75 gives 0.25,
 		// so the grey cover spans the right quarter of the inner bar.
-		float fHealthFill = 1.0f - 1.0f * m_oAdventureData.GetHealthToShow() / 100.0f;
-		float fSocialFill = 1.0f - 1.0f * m_oAdventureData.GetSocialToShow() / 100.0f;
-		float fTeamFill = 1.0f - 1.0f * m_oAdventureData.GetTeamToShow() / 100.0f;
+		float fHealthEmpty = 1.0f - 1.0f * m_oAdventureData.GetHealthToShow() / 100.0f;
+		float fSocialEmpty = 1.0f - 1.0f * m_oAdventureData.GetSocialToShow() / 100.0f;
+		float fTeamEmpty = 1.0f - 1.0f * m_oAdventureData.GetTeamToShow() / 100.0f;
 		
 		if (m_oAdventureData.GetCurrentTeam() != AdventureData.AdvTeam.Merge)
 		{
@@ -601,13 +601,13 @@ public class AdvBoardUI : MonoBehaviour {
 			
 			// The extra pixel of width hides a seam at the right edge. This is only done in the
 			// three-bar layout.
-			Rect HealthCrop = new Rect(HealthFill.x + (1.0f - fHealthFill) * HealthFill.z, HealthFill.y, fHealthFill * HealthFill.z + 1.0f, HealthFill.w);
+			Rect HealthCrop = new Rect(HealthFill.x + (1.0f - fHealthEmpty) * HealthFill.z, HealthFill.y, fHealthEmpty * HealthFill.z + 1.0f, HealthFill.w);
 			GUI.DrawTexture(HealthCrop, m_oGreyTex);
 			
-			Rect SocialCrop = new Rect(SocialFill.x + (1.0f - fSocialFill) * SocialFill.z, SocialFill.y, fSocialFill * SocialFill.z + 1.0f, SocialFill.w);
+			Rect SocialCrop = new Rect(SocialFill.x + (1.0f - fSocialEmpty) * SocialFill.z, SocialFill.y, fSocialEmpty * SocialFill.z + 1.0f, SocialFill.w);
 			GUI.DrawTexture(SocialCrop, m_oGreyTex);
 			
-			Rect TeamCrop = new Rect(TeamFill.x + (1.0f - fTeamFill) * TeamFill.z, HealthFill.y, fTeamFill * TeamFill.z + 1.0f, TeamFill.w);
+			Rect TeamCrop = new Rect(TeamFill.x + (1.0f - fTeamEmpty) * TeamFill.z, HealthFill.y, fTeamEmpty * TeamFill.z + 1.0f, TeamFill.w);
 			GUI.DrawTexture(TeamCrop, m_oGreyTex);
 			
 			GUI.DrawTexture(new Rect(HealthBarPos.x, HealthBarPos.y, LifeBarSize.x, LifeBarSize.y), m_oPowerBar);
@@ -629,10 +629,10 @@ public class AdvBoardUI : MonoBehaviour {
 			GUI.DrawTexture(new Rect(HealthBarPos.x, HealthBarPos.y, LifeBarSize.x, LifeBarSize.y), m_oPowerBarColor);
 			GUI.DrawTexture(new Rect(SocialBarPos.x, SocialBarPos.y, LifeBarSize.x, LifeBarSize.y), m_oPowerBarColor);
 
-			Rect HealthCrop = new Rect(HealthFill.x + (1.0f - fHealthFill) * HealthFill.z, HealthFill.y, fHealthFill * HealthFill.z, HealthFill.w);
+			Rect HealthCrop = new Rect(HealthFill.x + (1.0f - fHealthEmpty) * HealthFill.z, HealthFill.y, fHealthEmpty * HealthFill.z, HealthFill.w);
 			GUI.DrawTexture(HealthCrop, m_oGreyTex);
 			
-			Rect SocialCrop = new Rect(SocialFill.x + (1.0f - fSocialFill) * SocialFill.z, SocialFill.y, fSocialFill * SocialFill.z, SocialFill.w);
+			Rect SocialCrop = new Rect(SocialFill.x + (1.0f - fSocialEmpty) * SocialFill.z, SocialFill.y, fSocialEmpty * SocialFill.z, SocialFill.w);
 			GUI.DrawTexture(SocialCrop, m_oGreyTex);
 			
 			GUI.DrawTexture(new Rect(HealthBarPos.x, HealthBarPos.y, LifeBarSize.x, LifeBarSize.y), m_oPowerBar);
@@ -783,12 +783,12 @@ public class AdvBoardUI : MonoBehaviour {
 			// The pulsing notification shows in every state except WaitForDay.
 			if (m_oAdventureData.GetDayState() != AdventureData.DayState.WaitForDay)
 			{
-				Color fader = GUI.color;
-				Color fader1 = fader;
-				fader1.a = m_fCurrentAlphaNotification;
-				GUI.color = fader1;
+				Color previousColor = GUI.color;
+				Color fadeColor = previousColor;
+				fadeColor.a = m_fCurrentAlphaNotification;
+				GUI.color = fadeColor;
 				GUI.DrawTexture(new Rect(LateralBgPos.x + ButtonActionPos.x * 0.3f - fButtonWidth * 0.2f, LateralBgY + ButtonActionPos.y * 0.4f + fButtonWidth * 0.07f, fButtonWidth * 0.3f, fButtonWidth * 0.3f), m_oNotification);
-				GUI.color = fader;
+				GUI.color = previousColor;
 			}		
 		}
 
@@ -886,9 +886,8 @@ public class AdvBoardUI : MonoBehaviour {
 		float fHutX = ButtonPos.x + (ButtonActionPos.x - fSize) * 0.5f;
 		float fHutY = ButtonPos.y + ButtonActionPos.y * 0.13f;
 
-		// Despite its name, this value is an x position: the pearl icon, which is half size, is
-		// centred horizontally in the button area.
-		float fCrateY = ButtonPos.x + (ButtonActionPos.x - fSize * 0.5f) * 0.5f;
+		// The pearl icon, which is half size, is centred horizontally in the button area.
+		float fPearlIconX = ButtonPos.x + (ButtonActionPos.x - fSize * 0.5f) * 0.5f;
 
 		string sSeparator = m_oTexts.GetLocText("Numeric_Separator");
 		// The pearl count is padded to six digits with a group comma, and the comma is then
@@ -936,7 +935,7 @@ public class AdvBoardUI : MonoBehaviour {
 
 		string sPearl = string.Format(sNumericFormat, m_oAdventureData.GetPearlCount()).Replace(",", sSeparator);
 
-		GUI.DrawTexture(new Rect(fCrateY, fHutY + fSize * 2.1f, fSize * 0.5f, fSize * 0.5f), m_oPearlCounter);
+		GUI.DrawTexture(new Rect(fPearlIconX, fHutY + fSize * 2.1f, fSize * 0.5f, fSize * 0.5f), m_oPearlCounter);
 
 		GUI.color = Color.black;
 		GUI.Label(new Rect(ButtonPos.x + 1, fHutY + fSize * 2.2f + 1, LateralBgSize.x * 0.7f, fSize), sPearl, GUITextStyleAlign);

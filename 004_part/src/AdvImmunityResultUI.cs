@@ -387,9 +387,9 @@ public class AdvImmunityResultUI : MonoBehaviour {
 			if(JaugeEliminated != 4 || !m_Finish)
 				oTorch4.DrawSprite();
 			
-			Texture2D 	oPerso3 = m_oGenericMan;
-			Texture2D 	oPerso4 = m_oGenericMan;
-			Texture2D 	oPerso1 = m_oGenericMan;
+			Texture2D 	oHead1 = m_oGenericMan;
+			Texture2D 	oHead2 = m_oGenericMan;
+			Texture2D 	oHead3 = m_oGenericMan;
 			// Slots 1, 2 and 3 are drawn on gauges 1, 2 and 4, and the player's own head is on
 			// gauge 3.
 			int iRemovable1 	= m_oAdvData.GetRemovablePlayerId(1);
@@ -398,21 +398,21 @@ public class AdvImmunityResultUI : MonoBehaviour {
 			// Removable ids of 4 or below use the girl head, and any higher id uses the man head.
 			if(iRemovable1 <= 4)
 			{
-				oPerso3 = m_oGenericGirl;
+				oHead1 = m_oGenericGirl;
 			}
 			if(iRemovable2 <= 4)
 			{
-				oPerso4 = m_oGenericGirl;
+				oHead2 = m_oGenericGirl;
 			}
 			if(iRemovable3 <= 4)
 			{
-				oPerso1 = m_oGenericGirl;
+				oHead3 = m_oGenericGirl;
 			}
-			GUI.DrawTexture(new Rect(JaugeOffset, HeadYpos, TorchWidth, TorchWidth), oPerso3);
-			GUI.DrawTexture(new Rect(HeadPos5, HeadYpos, TorchWidth, TorchWidth), oPerso4);
+			GUI.DrawTexture(new Rect(JaugeOffset, HeadYpos, TorchWidth, TorchWidth), oHead1);
+			GUI.DrawTexture(new Rect(HeadPos5, HeadYpos, TorchWidth, TorchWidth), oHead2);
 			
 			GUI.DrawTexture(new Rect(HeadPos4, HeadYpos, TorchWidth, TorchWidth), m_oPlayerHead[m_oAdvData.GetPlayerIndex()]);
-			GUI.DrawTexture(new Rect(HeadPos6, HeadYpos, TorchWidth, TorchWidth), oPerso1);
+			GUI.DrawTexture(new Rect(HeadPos6, HeadYpos, TorchWidth, TorchWidth), oHead3);
 			
 		}
 		else
@@ -523,14 +523,12 @@ public class AdvImmunityResultUI : MonoBehaviour {
 		GUI.color = Color.white;
 		GUI.Label(new Rect(a_oGroupSize.x * 0.1f, a_oGroupSize.y * 0.25f, a_oGroupSize.x * 0.8f, a_oGroupSize.y * 0.2f), oNameDesc, PopupDescStyle);
 
-		Rect FightButtonRect = new Rect(a_oGroupSize.x - a_oGroupSize.y * 0.3f,
+		Rect NextButtonRect = new Rect(a_oGroupSize.x - a_oGroupSize.y * 0.3f,
 		                                a_oGroupSize.y * 0.65f,
 		                                a_oGroupSize.y * 0.3f,
 		                                a_oGroupSize.y * 0.3f);
 
-		float X = 0;
-
-		Rect ReturnButtonRect = new Rect(X,
+		Rect ReturnButtonRect = new Rect(0,
 										 a_oGroupSize.y * 0.65f,
 		                                 a_oGroupSize.y * 0.3f,
 		                                 a_oGroupSize.y * 0.3f);
@@ -554,16 +552,16 @@ public class AdvImmunityResultUI : MonoBehaviour {
 		}
 		else
 		{
-			if(GUI.Button(FightButtonRect, m_NextButton))
+			if(GUI.Button(NextButtonRect, m_NextButton))
 			{
 				m_oManager.PlayQuitSound();
 				ApplyElimintation();
 			}
 			
 			GUI.color = Color.black;
-			GUI.Label(FightButtonRect, m_oTexts.GetLocText("MainMenu_Next"), PopupButtonStyle);
+			GUI.Label(NextButtonRect, m_oTexts.GetLocText("MainMenu_Next"), PopupButtonStyle);
 			GUI.color = Color.white;
-			GUI.Label(FightButtonRect, m_oTexts.GetLocText("MainMenu_Next"), PopupButtonStyle);
+			GUI.Label(NextButtonRect, m_oTexts.GetLocText("MainMenu_Next"), PopupButtonStyle);
 		}
 
 		GUI.EndGroup();
@@ -656,14 +654,14 @@ public class AdvImmunityResultUI : MonoBehaviour {
 		Vector2 IconSize		= new Vector2(a_oGroupSize.y * 0.25f, a_oGroupSize.y * 0.25f);
 
         float   OffsetX     	= (a_oGroupSize.x / 2) - IconSize.x / 2;
-        float   SocialPosX  	= OffsetX + (    IconSize.x * 1);
-        float   TeamPosX    	= OffsetX - (    IconSize.x * 1);
+        float   TeamIconX  	= OffsetX + (    IconSize.x * 1);
+        float   SocialIconX    	= OffsetX - (    IconSize.x * 1);
 		float 	SocialPosRealX	= OffsetX;
 		
 		// Outside the merged team, the social icon moves left to make room for the team icon. When
 		// merged it stays centred alone.
 		if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.Merge)
-			SocialPosRealX = TeamPosX;
+			SocialPosRealX = SocialIconX;
 		
 		GUI.DrawTexture(new Rect(SocialPosRealX, a_oGroupSize.y * 0.6f, IconSize.x, IconSize.y), m_oSocial);
 		GUI.color = Color.black;
@@ -679,16 +677,16 @@ public class AdvImmunityResultUI : MonoBehaviour {
 		GUI.color = Color.white;
         if(m_oAdvData.GetCurrentTeam() != AdventureData.AdvTeam.Merge)
         {
-            GUI.DrawTexture(new Rect(SocialPosX, a_oGroupSize.y * 0.6f, IconSize.x, IconSize.y), m_oTeam);
+            GUI.DrawTexture(new Rect(TeamIconX, a_oGroupSize.y * 0.6f, IconSize.x, IconSize.y), m_oTeam);
 			GUI.color = Color.black;
-			GUI.Label(new Rect(SocialPosX + 1, a_oGroupSize.y * 0.6f + 1, IconSize.x, IconSize.y), Team.ToString(), m_ModifierStyle);
+			GUI.Label(new Rect(TeamIconX + 1, a_oGroupSize.y * 0.6f + 1, IconSize.x, IconSize.y), Team.ToString(), m_ModifierStyle);
 			
 			GUI.color = Color.green;
 			if(Team <= 0)
 			{
 				GUI.color = Color.red;
 			}
-			GUI.Label(new Rect(SocialPosX, a_oGroupSize.y * 0.6f, IconSize.x, IconSize.y), Team.ToString(), m_ModifierStyle);
+			GUI.Label(new Rect(TeamIconX, a_oGroupSize.y * 0.6f, IconSize.x, IconSize.y), Team.ToString(), m_ModifierStyle);
 			GUI.color = Color.white;
         }
 		
@@ -730,27 +728,27 @@ public class AdvImmunityResultUI : MonoBehaviour {
     /// </summary>
     private void ApplyElimintation()
     {
-        int JaugeEliminated2 = 0;
+        int iEliminatedSlot = 0;
         if (m_oAdvData.GetCurrentTeamCount() >= 4)
         {
-            JaugeEliminated2 = JaugeEliminated;
+            iEliminatedSlot = JaugeEliminated;
             if (JaugeEliminated == 4)
             {
-                JaugeEliminated2 = 3;
+                iEliminatedSlot = 3;
             }
         }
         else
         {
-            JaugeEliminated2 = JaugeEliminated;
+            iEliminatedSlot = JaugeEliminated;
             if (JaugeEliminated == 3)
             {
-                JaugeEliminated2 = 2;
+                iEliminatedSlot = 2;
             }
         }
 
         // Health, Social and Team are the values left over from the last DrawImmunityResult frame,
         // after the modifiers were applied.
-        m_oAdventure.ApplyElimination(Health, Social, Team, JaugeEliminated2);
+        m_oAdventure.ApplyElimination(Health, Social, Team, iEliminatedSlot);
 
         m_oManager.ClosePopupMenu(true);
     }

@@ -449,14 +449,14 @@ public class CliffCharacter : MainGame {
 		m_cliffGUI.HideAll();
 
 		// sounds
-		m_IdPearlSound = 6;
+		m_IdPearlSound = (int)SOUNDS_NAME.PEARL_1;
 		m_TimerPearl = 0.0f;
 	}
 
 
 	public override void Reset ()
 	{
-		m_Musics[2].Play();
+		m_Musics[(int)MUSICS_NAME.MAIN].Play();
 		base.Reset ();
 		m_Score = 0;
 		m_NbPearls = 0;
@@ -575,7 +575,7 @@ public class CliffCharacter : MainGame {
 					// Random.Range on ints excludes the upper bound, so this picks index 1 or 2
 					// (female jump sounds) or, with temp = 2, index 3 or 4 (male jump sounds),
 					// matching the order of SOUNDS_NAME.
-					int idSound = Random.Range(1+temp, 2+temp + 1);
+					int idSound = Random.Range((int)SOUNDS_NAME.JUMP_FEMALE_1 + temp, (int)SOUNDS_NAME.JUMP_FEMALE_2 + temp + 1);
 					m_Sounds[idSound].Play();
 				}
 				// Gravity and the move toward m_TargetMove only start once the jump animation has
@@ -633,13 +633,13 @@ public class CliffCharacter : MainGame {
 		if(m_TimerPearl > 0.0f){
 			m_TimerPearl -= Time.deltaTime;
 			if(m_TimerPearl <= 0.0f){
-				m_IdPearlSound = 6;
+				m_IdPearlSound = (int)SOUNDS_NAME.PEARL_1;
 			}
 		}
 
 	}
 
-	private float AddSpeed()
+	private float GetSpeedMultiplier()
 	{
 		return m_MultSpeed;
 	}
@@ -647,7 +647,7 @@ public class CliffCharacter : MainGame {
 	private void UpdateCharacterMove()
 	{
 		// vector position
-		m_Gravity = Mathf.Lerp(m_Gravity, MAX_GRAVITY*AddSpeed(), Time.deltaTime);
+		m_Gravity = Mathf.Lerp(m_Gravity, MAX_GRAVITY*GetSpeedMultiplier(), Time.deltaTime);
 		float distYByGravity = m_Gravity * Time.deltaTime;
 		if(m_GlobalData){
 			// With a health multiplier below 1 the fall gets faster; for example, 0.8 gives a
@@ -807,9 +807,9 @@ public class CliffCharacter : MainGame {
 				m_DrawFail = false;
 				// play sounds
 				if(m_JumpSucceed && m_TempScore >= m_ScoreTotal)
-					m_Musics[0].Play();
+					m_Musics[(int)MUSICS_NAME.BEST_SCORE].Play();
 				else
-					m_Musics[1].Play();
+					m_Musics[(int)MUSICS_NAME.GAME_OVER].Play();
 			}
 			break;
 
@@ -1281,7 +1281,7 @@ TextAnchor.MiddleCenter, 6, m_BackNextButtonSize.x*0.65f);
 			m_CurrentFrontFlip = front;
 		}
 		// appliquer la rotation demandée
-		m_TargetAngle += !front ? DELTA_ROTATION*AddSpeed()*Time.deltaTime : -DELTA_ROTATION*AddSpeed()*Time.deltaTime;
+		m_TargetAngle += !front ? DELTA_ROTATION*GetSpeedMultiplier()*Time.deltaTime : -DELTA_ROTATION*GetSpeedMultiplier()*Time.deltaTime;
 	}
 	private void DownBackFlipButton(bool useClic)
 	{
@@ -1305,7 +1305,7 @@ TextAnchor.MiddleCenter, 6, m_BackNextButtonSize.x*0.65f);
 			// diving
 			if(other.gameObject.name == "TriggerGameOver"){
 				// son plouf
-				int idSound = Random.Range(14,17);
+				int idSound = Random.Range((int)SOUNDS_NAME.SPLASH_1, (int)SOUNDS_NAME.SPLASH_3 + 1);
 				m_Sounds[idSound].Play();
 
 				// animation game over
@@ -1381,13 +1381,13 @@ TextAnchor.MiddleCenter, 6, m_BackNextButtonSize.x*0.65f);
 	private void AddPearl(int nbPearl)
 	{
 		if(nbPearl == 5){
-			m_Sounds[0].Play();
+			m_Sounds[(int)SOUNDS_NAME.BIG_PEARL].Play();
 		}
 		else{
 			// Little pearls climb through PEARL_1 to PEARL_8 (indices 6 to 13) and stop at the
 			// top. UpdateGame returns to index 6 once one second passes without a pickup.
 			m_Sounds[m_IdPearlSound].Play();
-			m_IdPearlSound = Mathf.Min(m_IdPearlSound+1, 13);
+			m_IdPearlSound = Mathf.Min(m_IdPearlSound+1, (int)SOUNDS_NAME.PEARL_8);
 		}
 		m_TimerPearl = 1.0f;
 

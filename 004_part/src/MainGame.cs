@@ -741,7 +741,7 @@ public class MainGame : MonoBehaviour {
 				Rect Rect1 	= new Rect(m_RectGroupGameOver.width*0.15f, m_RectGroupGameOver.height*0.1f	+ besttextsize.y*3.1f	, besttextsize.x, besttextsize.y);
 				Rect Rect2	= new Rect(m_RectGroupGameOver.width*0.15f, m_RectGroupGameOver.height*0.1f	+ besttextsize.y*4.3f	, besttextsize.x, besttextsize.y);
 				
-				Rect BackShadow 	= new Rect(Rect1.x+1.0f, Rect1.y+1.0f, Rect1.width, Rect1.height);
+				Rect RetryShadow 	= new Rect(Rect1.x+1.0f, Rect1.y+1.0f, Rect1.width, Rect1.height);
 				Rect MenuShadow	= new Rect(Rect2.x+1.0f, Rect2.y+1.0f, Rect2.width, Rect2.height);
 				
 				
@@ -764,7 +764,7 @@ public class MainGame : MonoBehaviour {
 					}
 					
 					GUI.color = Color.black;
-					GUI.Label(BackShadow, GetText("Game_TryAgain"), GameOverBackTextStyle);
+					GUI.Label(RetryShadow, GetText("Game_TryAgain"), GameOverBackTextStyle);
 					GUI.color = Color.white;
 					GUI.Label(Rect1, GetText("Game_TryAgain"), GameOverBackTextStyle);
 					if( OnMobile == false ) {
@@ -915,8 +915,8 @@ public class MainGame : MonoBehaviour {
 		DrawShadow(rect, label, guiStyle);
 		// Either a click or the matching pad or keyboard button, Valid or Back, counts as pressing
 		// the button.
-		bool r = valid?m_PauseObject.HasBeenPressedValid():m_PauseObject.HasBeenPressedBack();
-		if( GUI.Button( rect, label, guiStyle ) || r ) {
+		bool padPressed = valid?m_PauseObject.HasBeenPressedValid():m_PauseObject.HasBeenPressedBack();
+		if( GUI.Button( rect, label, guiStyle ) || padPressed ) {
 			return true;
 		}
 		return false;
@@ -925,9 +925,9 @@ public class MainGame : MonoBehaviour {
 	public bool DrawShadowButtonColored(Rect rect, string label, GUIStyle guiStyle, bool valid, Color color ) {
 		DrawShadow(rect, label, guiStyle);
 		GUI.color = color;
-		bool r = valid?m_PauseObject.HasBeenPressedValid():m_PauseObject.HasBeenPressedBack();
+		bool padPressed = valid?m_PauseObject.HasBeenPressedValid():m_PauseObject.HasBeenPressedBack();
 		
-		if( GUI.Button( rect, label, guiStyle ) || r ) {
+		if( GUI.Button( rect, label, guiStyle ) || padPressed ) {
 			// GUI.color is restored to white on both paths so later widgets are not tinted.
 			GUI.color = Color.white;
 			return true;
@@ -1087,7 +1087,7 @@ public class MainGame : MonoBehaviour {
 	/// three digits, so 7 becomes "007". Negative numbers always fall into the three-digit branch.
 	/// </summary>
 	public string ChooseFormat(int number){
-		string StringFormatThousand = "{0:000}";
+		string StringFormatHundred = "{0:000}";
 		
 		if (number >= 100000) {
 			return m_StringFormatHundredThousand;
@@ -1096,7 +1096,7 @@ public class MainGame : MonoBehaviour {
 		}else if(number >= 1000){
 			return m_StringFormatThousand;
 		}else{
-			return StringFormatThousand;
+			return StringFormatHundred;
 		}
 	}
 	

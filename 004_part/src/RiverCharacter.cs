@@ -102,9 +102,9 @@ public class RiverCharacter : MainGame
         
         gameObject.layer = 2;
         
-        m_Background = m_Game.GetComponent<RiverBackground>() as RiverBackground;
+        m_Background = m_Game.GetComponent<RiverBackground>();
 
-		m_Camera = GameObject.Find ("CameraRiver").GetComponent<RiverCamera> () as RiverCamera;
+		m_Camera = GameObject.Find ("CameraRiver").GetComponent<RiverCamera> ();
 		m_Camera.SetTimeReachMax (TIME_REACH_MAX);
 		m_CameraTransform = m_Camera.transform;
 		m_StartCamera = false;
@@ -119,7 +119,7 @@ public class RiverCharacter : MainGame
 
         m_SpawnPoint = gameObject.transform.position;
         m_Target = m_SpawnPoint;
-        m_Transform = gameObject.transform as Transform;
+        m_Transform = gameObject.transform;
         m_Animation = gameObject.animation;
         m_StartRotation = m_Transform.rotation;
         m_IndexPos = new Vector2(3,1);
@@ -396,14 +396,14 @@ public class RiverCharacter : MainGame
 				}
 			    break;
 			    // Everything is fine, we have landed properly
-			    case 0:
+			    case (int)RiverBackground.TYPE_OBSTACLE.ROCK:
 			    {
 				    PlaySoundLandRock();
 				}
 			    break;
 
                 // We are on a cracked rock, let the timer start for the animation
-			    case 1:
+			    case (int)RiverBackground.TYPE_OBSTACLE.BROKEN_ROCK:
                 {
                     m_TimerBrokenRock = m_TimeBrokenRock;
                     m_IsOnBrokenRock = true;
@@ -412,7 +412,7 @@ public class RiverCharacter : MainGame
 			    break;
 
                 // On a croco
-			    case 2:
+			    case (int)RiverBackground.TYPE_OBSTACLE.CROCODILE:
                 {
                     // Always true here, since UpdateGame returns earlier while the super jump is
                     // active.
@@ -437,7 +437,7 @@ public class RiverCharacter : MainGame
 			    break;
                 
                 // On a caillou
-			    case 3:
+			    case (int)RiverBackground.TYPE_OBSTACLE.PEARLS:
 				{
 					PlaySoundLandRock();
 				}
@@ -445,7 +445,7 @@ public class RiverCharacter : MainGame
             }
 			
 			// Animation version croco
-			if (rockState == 2)
+			if (rockState == (int)RiverBackground.TYPE_OBSTACLE.CROCODILE)
 			{
 				m_Animation.Play("Game04_jump_land_croco");
 			}

@@ -208,7 +208,7 @@ public class ThrowGame : MainGame
 		m_TimerShowWon = 0.0f;
 		m_TimeBetweenThrow = 0;
 
-		m_IdPearlSound = 1;
+		m_IdPearlSound = (int)SOUNDS_NAME.PEARL_1;
 		m_TimerPearl = 0.0f;
 
 		m_NbRetry = 0;
@@ -314,7 +314,7 @@ public class ThrowGame : MainGame
 
 		m_TimerPearl = 0.0f;
 
-		m_IdPearlSound = 1;
+		m_IdPearlSound = (int)SOUNDS_NAME.PEARL_1;
 
 		m_MultSin = 1.0f;
 
@@ -406,7 +406,7 @@ public class ThrowGame : MainGame
 			m_TimerPearl -= Time.deltaTime;
 			if ( m_TimerPearl <= 0 )
 			{
-				m_IdPearlSound = 1;
+				m_IdPearlSound = (int)SOUNDS_NAME.PEARL_1;
 			}
 		}
 	}
@@ -613,13 +613,13 @@ public class ThrowGame : MainGame
 	{
 		// check if a coconut is always here => if yes then check for moving object
 		// else go to show last lvl and check for next lvl
-		bool alreadyThrowing = false;
+		bool stillMoving = false;
 		int idCoco = 0;
-		while( !alreadyThrowing && idCoco < m_Coconuts.Length )
+		while( !stillMoving && idCoco < m_Coconuts.Length )
 		{
 			if ( m_Coconuts[idCoco].gameObject.active )
 			{
-				alreadyThrowing = true;
+				stillMoving = true;
 			}
 			else
 			{
@@ -627,20 +627,20 @@ public class ThrowGame : MainGame
 			}
 		}
 
-		if ( alreadyThrowing )
+		if ( stillMoving )
 		{
 			return;
 		}
 
 
 		// check for moving object
-		alreadyThrowing = false;
+		stillMoving = false;
 		int i = 0;
-		while( !alreadyThrowing && i < m_MovableObjects.Count )
+		while( !stillMoving && i < m_MovableObjects.Count )
 		{
 			if ( m_MovableObjects[i].velocity.magnitude > 0.1f )
 			{
-				alreadyThrowing = true;
+				stillMoving = true;
 			}
 			else
 			{
@@ -648,7 +648,7 @@ public class ThrowGame : MainGame
 			}
 		}
 
-		if ( !alreadyThrowing )
+		if ( !stillMoving )
 		{
 			// test win
 			if ( m_CurrentNbPearls >= m_Levels[m_IdCurrentLevel].pearlsToGet )
@@ -772,7 +772,7 @@ public class ThrowGame : MainGame
 				m_Sounds[m_IdPearlSound].Play();
 				// Climbs through PEARL_1..PEARL_8 and then stays on PEARL_8 until m_TimerPearl
 				// resets it.
-				m_IdPearlSound = Mathf.Min( m_IdPearlSound + 1, 8 );
+				m_IdPearlSound = Mathf.Min( m_IdPearlSound + 1, (int)SOUNDS_NAME.PEARL_8 );
 			}
 
 			m_TimerPearl = 1.0f;
