@@ -292,6 +292,17 @@ namespace Game.Tests
 			run.Run("swipe " + ScreenPoint(ThrowScene.Sling) + " " + ScreenPoint(end), "frames 6");
 		}
 
+		/// Three short throws that take no pearl, and the wait until the level is judged lost.
+		static void MissThreeTimes(HostRun run)
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				Throw(run, 20f, 0.5f);
+				run.Run("frames 40");
+			}
+			run.Run("frames 200");
+		}
+
 		static string ScreenPoint(Vector3 world)
 		{
 			Vector3 s = Camera.main.WorldToScreenPoint(world);
@@ -358,12 +369,7 @@ namespace Game.Tests
 				ClickOn(run, "button", "OK");
 
 				// Three short throws on the next level lose it; going on costs 40% of the pearls.
-				for (int i = 0; i < 3; i++)
-				{
-					Throw(run, 20f, 0.5f);
-					run.Run("frames 40");
-				}
-				run.Run("frames 200");
+				MissThreeTimes(run);
 				Assert.NotNull(Drawn(run, "label", "Continue for 2 pearls ?"));
 				ClickOn(run, "button", "Yes");
 				Assert.Equal(1, game.m_NbPearls);
@@ -371,12 +377,7 @@ namespace Game.Tests
 				Assert.NotNull(Drawn(run, "label", " / 4"));
 
 				uint before = Data.GetDiamondCount();
-				for (int i = 0; i < 3; i++)
-				{
-					Throw(run, 20f, 0.5f);
-					run.Run("frames 40");
-				}
-				run.Run("frames 200");
+				MissThreeTimes(run);
 				ClickOn(run, "button", "No");
 				Assert.Equal(before + 1, Data.GetDiamondCount());
 				run.Run("frames 2");
@@ -396,12 +397,7 @@ namespace Game.Tests
 				// A win after every retry is used still ends on the completion bonus.
 				for (int retry = 0; retry < retries; retry++)
 				{
-					for (int i = 0; i < 3; i++)
-					{
-						Throw(run, 20f, 0.5f);
-						run.Run("frames 40");
-					}
-					run.Run("frames 200");
+					MissThreeTimes(run);
 					ClickOn(run, "button", "Yes");
 				}
 				foreach (float[] level in new[] { new[] { 30f, 45f }, new[] { 20f, 45f }, new[] { 60f, 30f } })

@@ -324,7 +324,7 @@ namespace Game.Tests
 		public void OnAPhoneTheMenuLeadsToTheGame()
 		{
 			using HostRun run = Start(RuntimePlatform.Android);
-			run.Run("frames 120", "click 1 1", "frames 3");
+			run.Run("frames 120", HostRun.CloseFeaturedApp);
 			Click(run, "Mini-games");
 			run.Run("frames 60");
 			Click(run, "Next");

@@ -39,6 +39,10 @@ namespace Game.Tests
 			Host.Program.Start(m_FirstScene);
 		}
 
+		/// After the splash of a first start, the featured app covers the menu until a click closes it;
+		/// the game hears of the close a frame later.
+		public const string CloseFeaturedApp = "click 1 1\nframes 3";
+
 		public void Run(params string[] commands)
 		{
 			foreach (string command in commands.SelectMany(c => c.Split('\n')))

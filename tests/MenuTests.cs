@@ -12,7 +12,7 @@ namespace Game.Tests
 	public class MenuTests : System.IDisposable
 	{
 		// The splash (two pictures), the entry slide of the menu, and a click that closes the featured app.
-		const string ToMainMenu = "frames 110\nclick 1 1\nframes 3";
+		const string ToMainMenu = "frames 110\n" + CloseFeaturedApp;
 		// A slide of the menu's animators and the 0.5 s input cooldown.
 		const string Slide = "frames 40";
 
