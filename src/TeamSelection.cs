@@ -212,10 +212,10 @@ public class TeamSelection : MonoBehaviour
 		string 	PlayerTeamDesc = string.Empty;
 		switch (CurrentTeam) {
 			case TeamMenuState.Red:
-				PlayerTeamDesc = AllText.GetLocText("MainMenu_YellowTeamDesc");
+				PlayerTeamDesc = AllText.GetLocText("MainMenu_RedTeamDesc");
 				break;
 			case TeamMenuState.Yellow:
-				PlayerTeamDesc = AllText.GetLocText("MainMenu_RedTeamDesc");
+				PlayerTeamDesc = AllText.GetLocText("MainMenu_YellowTeamDesc");
 			break;
 		}
 		return PlayerTeamDesc;
