@@ -315,9 +315,9 @@ public class Fruit : MonoBehaviour
 		m_Pause = true;
 		if (m_State == STATE.JUMP)
 		{
-			m_Rigidbody.isKinematic = true;
 			m_VelocityFruit = m_Rigidbody.velocity;
 			m_AngleVelocityFruit = m_Rigidbody.angularVelocity;
+			m_Rigidbody.isKinematic = true;
 		}
 		if (m_FruitType == FRUIT_TYPE.BANANAS ||
 		    m_FruitType == FRUIT_TYPE.ORANGE ||
@@ -327,9 +327,9 @@ public class Fruit : MonoBehaviour
 			{
 				for (int i = 0; i < 2; i++)
 				{
-					m_FruitParts[i].rigidbody.isKinematic = true;
 					m_VelocityFruitPart[i] = m_FruitParts[i].rigidbody.velocity;
 					m_AngleVelocityFruitPart[i] = m_FruitParts[i].rigidbody.angularVelocity;
+					m_FruitParts[i].rigidbody.isKinematic = true;
 				}
 			}
 		}

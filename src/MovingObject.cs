@@ -122,13 +122,13 @@ public class MovingObject : MonoBehaviour {
 		// on enleve la gravité
 		// et on le rend inactif
 		m_Rigidbody.useGravity = false;
-		// Kinematic freezes the body in place; velocity is read after this, so it must still hold
-		// the pre-pause value for Resume to restore it.
-		m_Rigidbody.isKinematic = true;
 		
 		// save vitesse
 		m_SavedVelocity = m_Rigidbody.velocity;
 		m_SavedAngularVelocity = m_Rigidbody.angularVelocity;
+		// Kinematic freezes the body in place and clears its velocity, so the velocity is saved
+		// first for Resume to restore.
+		m_Rigidbody.isKinematic = true;
 	}
 	
 	/*

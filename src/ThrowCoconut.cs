@@ -194,11 +194,11 @@ public class ThrowCoconut : MonoBehaviour {
 		
 		// juste pour etre sur on retire le rigidbody de la noix de coco
 		m_Rigidbody.useGravity = false;
-		m_Rigidbody.isKinematic = true;
 		
 		// save de la velocity
 		m_SavedVelocity = m_Rigidbody.velocity;
 		m_SavedAngularVelocity = m_Rigidbody.angularVelocity;
+		m_Rigidbody.isKinematic = true;
 	}
 	
 	/*

@@ -332,6 +332,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APauseKeepsTheFlyingCoconutAndAStruckCrateMoving()
+		{
+			using (HostRun run = Start("Throw", adventure: true, platform: RuntimePlatform.Android))
+			{
+				ClickOn(run, "button", "");
+				ThrowGame game = HostRun.Find<ThrowGame>("ThrowGame");
+				Transform coconut = GameObject.Find("Coconut0").transform;
+				Rigidbody crate = GameObject.Find("crate_3").rigidbody;
+				Throw(run, 30f);
+				run.Run("frames 10");
+				// The crate as a hit leaves it, sliding away.
+				crate.velocity = new Vector3(3f, 0f, 0f);
+				ClickOn(run, "texture", "<Pause>");
+				Vector3 coconutAtPause = coconut.position;
+				float crateAtPause = crate.position.x;
+				run.Run("frames 20");
+				Assert.Equal(coconutAtPause, coconut.position);
+				ClickOn(run, "label", "Resume");
+				run.Run("frames 5");
+				Assert.True(crate.position.x > crateAtPause);
+				// The flight goes on where it stopped: the same pearls and the plank as without a pause.
+				run.Run("frames 35");
+				Assert.Equal(3, game.m_NbPearls);
+				Assert.False(GameObject.Find("plank_2").collider.enabled);
+			}
+		}
+
+		[Fact]
 		public void EveryPearlWinsTheLevelAndOkShowsTheNext()
 		{
 			using (HostRun run = Start("Throw", adventure: true, platform: RuntimePlatform.Android))

@@ -291,6 +291,7 @@ namespace Game.Tests
 			Fruit fruit = WaitFlying(run, Splittable);
 			Color color = Color.white;
 			string chrono = Blade.getChrono(ref color);
+			Vector3 spin = fruit.rigidbody.angularVelocity;
 			run.Run("key Escape", "frames 2");
 			Vector3 held = fruit.transform.position;
 			run.Run("frames 60");
@@ -300,6 +301,8 @@ namespace Game.Tests
 
 			run.Run("frames 20", "key Escape", "frames 5");
 			Assert.NotEqual(held, fruit.transform.position);
+			// It flies on as it flew, still spinning.
+			Assert.True(fruit.rigidbody.angularVelocity.magnitude > spin.magnitude / 2f);
 			Assert.DoesNotContain("\"Resume\"", run.Screen());
 		}
 

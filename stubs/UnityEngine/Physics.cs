@@ -27,7 +27,20 @@ namespace UnityEngine
 		public float drag;
 		public float angularDrag = 0.05f;
 		public bool useGravity = true;
-		public bool isKinematic;
+		bool m_IsKinematic;
+		public bool isKinematic
+		{
+			get { return m_IsKinematic; }
+			// Made kinematic, the body stops at once: it reports no velocity from then on.
+			set
+			{
+				m_IsKinematic = value;
+				if (value)
+				{
+					velocity = angularVelocity = Vector3.zero;
+				}
+			}
+		}
 		public bool freezeRotation;
 		[NonSerialized] Vector3 m_Force;
 		[NonSerialized] Vector3 m_Torque;
@@ -83,8 +96,7 @@ namespace UnityEngine
 		{
 			if (isKinematic)
 			{
-				// Moved by its scripts only: from the next step on it reports no velocity (a script
-				// that reads it at once, when pausing, still gets the last one).
+				// Moved by its scripts only.
 				m_Force = m_Torque = Vector3.zero;
 				velocity = angularVelocity = Vector3.zero;
 				return;
