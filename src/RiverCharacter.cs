@@ -207,9 +207,10 @@ public class RiverCharacter : MainGame
 
         m_Transform.rotation = m_StartRotation;
 
-        // Entering GAME may start the super jump at once when GlobalData allows a bonus.
-        ChangeMainState(MAIN_STATE.GAME);
 		m_Musics[(int)MUSICS_NAME.MAIN].Play();
+        // Entering GAME may start the super jump at once when GlobalData allows a bonus, which
+        // pauses the music again.
+        ChangeMainState(MAIN_STATE.GAME);
 
         m_Animation.Play("Game04_idle");
     }
