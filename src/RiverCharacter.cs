@@ -851,9 +851,9 @@ public class RiverCharacter : MainGame
                     {
                         found = true;
                         m_IndexPos.x = rockPos.x;
-                        // posTmp.y adjusts the row count, so a rock found one row short makes a
-                        // 9-row jump.
-                        nbCases += (int)posTmp.y;
+                        // The found row's offset from the target adjusts the row count, so a rock
+                        // found one row short makes a 9-row jump.
+                        nbCases += (int)(rockPos.y - newIndex.y);
                         ApplyJump(nbCases);
                     }
                     else
